@@ -1,0 +1,40 @@
+using System;
+using System.Drawing;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Interop;
+using System.Windows.Media.Imaging;
+
+namespace VeldaTro.Britenix.Library
+{
+    public partial class WpfControlPictureShow : UserControl
+    {
+        public WpfControlPictureShow()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// A relative path is resolved by BitmapImage against its base URI. Loading is set up
+        /// between BeginInit and EndInit, as BitmapImage requires.
+        /// </summary>
+        public WpfControlPictureShow(string strImage) : this()
+        {
+            Uri myUri = new Uri(strImage, UriKind.RelativeOrAbsolute);
+            BitmapImage bi = new BitmapImage();
+            bi.BeginInit();
+            bi.UriSource = myUri;
+            bi.EndInit();
+            PictureShowArea.Source = bi;
+        }
+
+        /// <summary>
+        /// Converts a GDI+ Bitmap through its HBITMAP. Int32Rect.Empty takes the whole image.
+        /// </summary>
+        public WpfControlPictureShow(Bitmap bitmapImage) : this()
+        {
+            BitmapSource bs = Imaging.CreateBitmapSourceFromHBitmap(bitmapImage.GetHbitmap(), IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+            PictureShowArea.Source = bs;
+        }
+    }
+}
