@@ -3,7 +3,7 @@ using System.Diagnostics;
 using System.IO;
 
 using HandleTripleS;
-using VeldaTro.Britenix.Portable.CL;
+using VeldaTro.Britenix.CL;
 using VeldaTro.Britenix.Portable.Library;
 using VeldaTro.Britenix.Library;
 using VeldaTro.Britenix.Program;

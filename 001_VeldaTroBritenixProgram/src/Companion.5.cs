@@ -751,6 +751,295 @@ namespace VeldaTro.Britenix.Program {
             return -1;
         }
         #endregion
+
+        #region Members the pieces call
+        /// <summary>
+        /// Whether module number may run: only a loaded licence that is in force today and lists the
+        /// module, or a module that comprises it in the module list, lets it run. Otherwise the user
+        /// is told and false is returned.
+        /// </summary>
+        internal bool LicensedNumber(int number) {
+            if (ldc != null) {
+                DateTime now = DateTime.Now;
+                foreach (LicenceDetails ld in ldc) {
+                    if ((ld.lv == LicenceValidities.Valid || ld.lv == LicenceValidities.Valid_Evaluation || ld.lv == LicenceValidities.Valid_Archive)
+                        && ld.Starts <= now && now <= ld.Stops && ld.Numbers != null) {
+                        foreach (int licensed in ld.Numbers) {
+                            if (licensed == number || ModuleComprises(licensed, number))
+                                return true;
+                        }
+                    }
+                }
+            }
+            MessageBox.Show(AllTexts.ERR_Licence_Fail + " " + number.ToString(), AllTexts.INF_Banner_Unable, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            return false;
+        }
+
+        /// <summary>
+        /// Whether module lists number in its Comprises, directly or through a module it comprises.
+        /// Only higher numbers are followed, as in the module list view, so the search always ends.
+        /// </summary>
+        private bool ModuleComprises(int module, int number) {
+            System.Data.DataTable dtModules = dsModuleList.Tables["Module"];
+            if (dtModules == null)
+                return false;
+            foreach (System.Data.DataRow dr in dtModules.Rows) {
+                if (Convert.ToInt32(dr["Value"]) != module || dr["Comprises"] == DBNull.Value)
+                    continue;
+                foreach (string s in ((string)dr["Comprises"]).Split(' ')) {
+                    int within;
+                    if (int.TryParse(s, out within) && within > module && (within == number || ModuleComprises(within, number)))
+                        return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// The dealer's public key that signs licence packets of this version, from those already
+        /// read or else from the dealer's key file (Dealer_LicenceVersion.xml) in the program
+        /// folder. Null, with the fault logged, when there is none.
+        /// </summary>
+        internal static System.Security.Cryptography.DSACryptoServiceProvider GetDealerKey(string sLicenceFile, LicencePacket lp,
+            EntryLog elLog, LicenceDealerVersionCollection ldvcKnown, string sFolder) {
+            string sVersion = lp.LicenceVersion.ToString();
+            foreach (LicenceDealerVersion ldv in ldvcKnown) {
+                if (ldv.Dealer == lp.Dealer && ldv.Version == sVersion)
+                    return ldv.dcsp;
+            }
+            string sKeyFile = Path.Combine(sFolder, lp.Dealer + "_" + sVersion + ".xml");
+            try {
+                System.Security.Cryptography.DSACryptoServiceProvider dcsp = new System.Security.Cryptography.DSACryptoServiceProvider();
+                dcsp.FromXmlString(File.ReadAllText(sKeyFile));
+                ldvcKnown.Add(new LicenceDealerVersion(sVersion, lp.Dealer, dcsp));
+                return dcsp;
+            }
+            catch (Exception ex) {
+                elLog.AddFault(sLicenceFile, AllTexts.ERR_Licence_File + " " + sKeyFile, ex);
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// The module numbers of a licence, read from its space or comma separated list. A token
+        /// that is no number, or a number the module list does not hold, is logged and left out.
+        /// </summary>
+        internal static void GetNumbers(EntryLog elLog, string sLicenceFile, System.Data.DataTable dtModules, string sNumbers, out int[] licenceNumbers) {
+            System.Collections.Generic.List<int> numbers = new System.Collections.Generic.List<int>();
+            foreach (string s in (sNumbers ?? "").Split(new char[] { ' ', ',', ';' }, StringSplitOptions.RemoveEmptyEntries)) {
+                int number;
+                bool known = false;
+                if (int.TryParse(s, out number)) {
+                    foreach (System.Data.DataRow dr in dtModules.Rows) {
+                        if (Convert.ToInt32(dr["Value"]) == number) {
+                            known = true;
+                            break;
+                        }
+                    }
+                }
+                if (known)
+                    numbers.Add(number);
+                else
+                    elLog.AddFault(sLicenceFile, AllTexts.ERR_Licence_File + " " + s);
+            }
+            licenceNumbers = numbers.ToArray();
+        }
+
+        /// <summary>
+        /// Shows or hides the top level menus of a main menu; the items below keep their own state.
+        /// </summary>
+        internal static void MakeMainMenuVisible(Menu menuMain, bool visible) {
+            foreach (MenuItem mi in menuMain.MenuItems)
+                mi.Visible = visible;
+        }
+
+        /// <summary>
+        /// The general font for the window and the list font for the entry list, from the settings.
+        /// </summary>
+        private void SetMainFonts() {
+            Font = HandleProjectSettings.GetFontGeneral(psMain);
+            listViewEntries.Font = HandleProjectSettings.GetFontListView(psMain);
+        }
+
+        /// <summary>
+        /// True, after telling the user, when the project has no file yet or holds unsaved changes.
+        /// </summary>
+        internal bool NeedsSaving() {
+            if (pdMain.Pdp.HasChanged || string.IsNullOrWhiteSpace(pdMain.Pdp.FullPath)) {
+                MessageBox.Show(AllTexts.ERR_Save_Please, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Keeps the answer given in a log about supplemental warnings in the project.
+        /// </summary>
+        internal void WarningSupplemental(WarningsToShow wts) {
+            pdMain.Pdp.WarningSupplemental = wts;
+            pdMain.Pdp.HasChanged = true;
+            ChangedToStatus();
+        }
+
+        /// <summary>
+        /// Keeps the answer given in a log about verbatim warnings in the project.
+        /// </summary>
+        internal void WarningVerbatim(WarningsToShow wts) {
+            pdMain.Pdp.WarningVerbatim = wts;
+            pdMain.Pdp.HasChanged = true;
+            ChangedToStatus();
+        }
+
+        /// <summary>
+        /// Reads a project file into pd, replacing what pd held. bIsExport: started for an export,
+        /// so faults are not shown in a log window. bIntoCopy: pd is a copy beside the main project,
+        /// so the main window does not watch its file. False when the file could not be read.
+        /// </summary>
+        private bool LoadQDF(bool bIsExport, string sFullPath, bool bIntoCopy, ProjectDistinct pd, bool bIsReflect) {
+            EntryLog elLog = new EntryLog(AllTexts.INF_Log_Load, sFullPath);
+            Cursor cOld = Cursor;
+            Cursor = Cursors.WaitCursor;
+            try {
+                pd.ClearAll();
+                GeneralProject.SetProjectFullPath(pd.Pdp, sFullPath);
+                pd.Pdp.ProjectName = Path.GetFileNameWithoutExtension(sFullPath);
+                using (StreamReader srQDF = new StreamReader(sFullPath, true)) {
+                    QDFParsingClass.LoadFromProjectFile(elLog, srQDF, pd);
+                }
+                pd.Pdp.ProjectIsReflect = bIsReflect;
+                pd.Pdp.DtLastChangedQDF = File.GetLastWriteTimeUtc(sFullPath);
+                pd.Pdp.HasChanged = false;
+            }
+            catch (Exception ex) {
+                Cursor = cOld;
+                MessageBox.Show(ex.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
+            }
+            Cursor = cOld;
+            if (!bIntoCopy) {
+                dtAskedReloadQDF = pd.Pdp.DtLastChangedQDF;
+                fswQDF = new FileSystemWatcher(Path.GetDirectoryName(sFullPath), Path.GetFileName(sFullPath));
+                fswQDF.NotifyFilter = NotifyFilters.LastWrite;
+                fswQDF.SynchronizingObject = this;
+                fswQDF.Changed += new FileSystemEventHandler(fswQDF_Changed);
+                fswQDF.EnableRaisingEvents = true;
+            }
+            if (elLog.HasContents && !bIsExport) {
+                FormLog flView = new FormLog(this, elLog, null);
+                AddOwnedForm(flView);
+                flView.Show();
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Opens a project file as pd, after releasing the lock held on the file pd had before.
+        /// </summary>
+        private bool OpenQDF(bool bIsExport, string sFullPath, ProjectDistinct pd, bool bIsReflect) {
+            CompanionTools.CloseTheQDF(pd);
+            return LoadQDF(bIsExport, sFullPath, pd != pdMain, pd, bIsReflect);
+        }
+
+        /// <summary>
+        /// Opens a packed project (.qpsmrpr) as the main project, moving the event handlers over.
+        /// </summary>
+        private bool OpenQPSMRpr(string sProjectToOpen) {
+            ProjectDistinct pdLoaded;
+            if (!CompanionTools.LoadQPSMRpr(sProjectToOpen, out pdLoaded))
+                return false;
+            CompanionTools.CloseTheQDF(pdMain);
+            pdMain.Pdp.EhEntryChanged -= new EventHandlerEntryChanged(pdMain_ehEntryChanged);
+            pdMain.Pdp.EhReloadRequested -= new ProjectDetailsPortable.EventHandlerReloadRequested(pdMain_ehReloadRequested);
+            pdMain.Pdp.EhHelpCall -= new ProjectDetailsPortable.EventHandlerHelpCall(pdp_ehHelpCall);
+            pdMain = pdLoaded;
+            pdMain.Pdp.DtLastChangedQDF = File.GetLastWriteTimeUtc(sProjectToOpen);
+            pdMain.Pdp.EhEntryChanged += new EventHandlerEntryChanged(pdMain_ehEntryChanged);
+            pdMain.Pdp.EhReloadRequested += new ProjectDetailsPortable.EventHandlerReloadRequested(pdMain_ehReloadRequested);
+            pdMain.Pdp.EhHelpCall += new ProjectDetailsPortable.EventHandlerHelpCall(pdp_ehHelpCall);
+            return true;
+        }
+
+        /// <summary>
+        /// Scans the project before it is saved or written out, unless noScan; faults are shown in a
+        /// log. False only when the scan itself fails.
+        /// </summary>
+        private bool PrepareForSave(bool noScan) {
+            if (noScan)
+                return true;
+            try {
+                EntryLog eLog = new EntryLog(AllTexts.INF_Log_ScanBefore, pdMain.Pdp.FullPath);
+                CheckEntryClass.CheckBuildAll(false, eLog, pdMain.Pdp);
+                if (eLog.HasContents) {
+                    FormLog flView = new FormLog(this, eLog, null);
+                    AddOwnedForm(flView);
+                    flView.Show();
+                }
+                return true;
+            }
+            catch (Exception ex) {
+                MessageBox.Show(ex.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// For a project with classic input, checks the classic limits; entries that break them are
+        /// selected and logged, and false is returned.
+        /// </summary>
+        private bool CheckClassic() {
+            if (!pdMain.Pdp.ClassicInput)
+                return true;
+            EntryLog el = new EntryLog(AllTexts.INF_Log_Classic, pdMain.Pdp.FullPath);
+            CheckEntryClass.CheckClassicAll(el, pdMain.Pdp);
+            if (!el.HasContents)
+                return true;
+            if (pdMain.Pdp.EntryListInfoFlagged != null) {
+                pdMain.Pdp.EntryListInfoSelected = pdMain.Pdp.EntryListInfoFlagged;
+                SelectedHasChanged(false);
+            }
+            FormLog frmLog = new FormLog(this, el, null);
+            AddOwnedForm(frmLog);
+            frmLog.Show();
+            return false;
+        }
+
+        /// <summary>
+        /// Start request /export: the export dialog for the opened project.
+        /// </summary>
+        private void DoExport() {
+            DataExportOnly();
+        }
+
+        /// <summary>
+        /// A project opened for data entry only starts the data input of all entries.
+        /// </summary>
+        private void DoDataEntry() {
+            TestDataInputFromMain(false);
+        }
+
+        /// <summary>
+        /// A project opened for analysis only opens the tables.
+        /// </summary>
+        private void DoAnalysis() {
+            AnalysisTablesOpen(false);
+        }
+
+        /// <summary>
+        /// For a ClickOnce install: fetches and installs an available update, then restarts.
+        /// </summary>
+        private void InstallUpdateSyncWithInfo() {
+            try {
+                System.Deployment.Application.ApplicationDeployment ad = System.Deployment.Application.ApplicationDeployment.CurrentDeployment;
+                if (ad.CheckForUpdate()) {
+                    ad.Update();
+                    Application.Restart();
+                }
+            }
+            catch (Exception ex) {
+                MessageBox.Show(ex.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+        #endregion
     }
     #endregion
 }

@@ -7,21 +7,7 @@ using System.Drawing;
 using System.Runtime.CompilerServices;
 using System.Text;
 using System.Windows.Forms;
-using CompanionMR;
-using CompanionMR.Action;
-using CompanionMR.Data;
-using CompanionMR.Debug;
-using CompanionMR.Export;
-using CompanionMR.Info;
-using CompanionMR.Internal;
-using CompanionMR.Metabase;
-using CompanionMR.Move;
-using CompanionMR.Parts;
-using CompanionMR.Project;
-using CompanionMR.Run;
-using CompanionMR.Update;
-using Echo;
-using Verification;
+using VeldaTro.Britenix.Portable.Library;
 #endregion
 
 namespace VeldaTro.Britenix.Program

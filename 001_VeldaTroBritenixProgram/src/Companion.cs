@@ -9,9 +9,7 @@ using System.Windows.Forms;
 using System.IO.Packaging;
 using System.Xml.Schema;
 using VeldaTro.Britenix.Portable.Library;
-using VeldaTro.Britenix.Windows.Library;
 using VeldaTro.Britenix.Library;
-using VeldaTro.Britenix.WpfControls;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Presentation;
@@ -74,8 +72,6 @@ namespace VeldaTro.Britenix.Program
 		private DataRecordBlock drbAnalysis;
 
 		private bool noStop;
-		private bool enabledNow;
-		private bool visibleNow;
 
 		#region Windows Form Designer generated code
 
@@ -506,7 +502,6 @@ namespace VeldaTro.Britenix.Program
         private MenuItem menuItemFileSinglesSPSS;
         private MenuItem menuItemFileSpreadSPSS;
         private MenuItem menuItemInputMultiCombinations;
-        private IContainer components;
 		#endregion
 
 

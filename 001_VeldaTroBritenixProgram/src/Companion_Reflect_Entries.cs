@@ -3,17 +3,13 @@ using System.Linq;
 using System.Windows.Forms;
 using System.IO;
 using System.Deployment.Application;
-using BusinessLogic;
 using VeldaTro.Britenix.Library;
 using VeldaTro.Britenix.Portable.Library;
-using TriboniaControls;
 using HandleTripleS;
 
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
-using CompanionCL.Properties;
-using VeldaTro.SetFileDecoding;
 
 namespace VeldaTro.Britenix.Program
 {

@@ -11,7 +11,7 @@ using VeldaTro.Britenix.Portable.Library;
 using VeldaTro.Britenix.Library;
 using VeldaTro.Britenix.Program;
 
-using FormEntryUpdate;
+using static VeldaTro.Britenix.Program.FormEntryUpdate;
 
 namespace VeldaTro.Britenix.Program
 {

@@ -1829,7 +1829,7 @@ namespace VeldaTro.Britenix.Program
         PT.DataLog dlLog = new PT.DataLog(PT.AllTexts.INF_Log_Save, ofd.FileName, 10000);
         // A mismatched extension only warns; the save still goes ahead with the type that was
         // detected.
-        if (rdd.RawDataOpenWrite(ofd.FileName, dlLog, ref rdtNew))
+        if (rdd.RawDataOpenWrite(ofd.FileName, dlLog, out rdtNew))
         {
           if (isBin)
           {

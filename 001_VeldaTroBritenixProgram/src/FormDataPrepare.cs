@@ -23,7 +23,7 @@ namespace VeldaTro.Britenix.Program
         private readonly DataFileDataList dfdl;
 
         // Filter to caller's filter
-        private VeldaTro.Britenix.Portable.Library.FormEntryUpdate.EntryUpdateInfo eui = null;
+        private FormEntryUpdate.EntryUpdateInfo eui = null;
         // One data file to prepare from others
         private DataFileData dfdPrepare = null;
         // List of data files to add when initialising
@@ -580,7 +580,7 @@ namespace VeldaTro.Britenix.Program
                 // Opening the output decides the raw data type from the chosen file name; a type
                 // that does not match the project's binary or character setting only produces a
                 // warning, and saving still goes on.
-                if (rdd.RawDataOpenWrite(sfd.FileName, dl, ref rdt))
+                if (rdd.RawDataOpenWrite(sfd.FileName, dl, out rdt))
                     {
                     // Create file for 
                     if (boolBinary)

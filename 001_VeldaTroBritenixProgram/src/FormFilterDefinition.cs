@@ -1,4 +1,4 @@
-using FormEntryUpdate;
+using EntryUpdateInfo = VeldaTro.Britenix.Program.FormEntryUpdate.EntryUpdateInfo;
 using VeldaTro.Britenix.Library;
 using VeldaTro.Britenix.Portable.Library;
 using System;

@@ -4,8 +4,6 @@ using System.Drawing;
 
 using VeldaTro.Britenix.Portable.Library;
 using VeldaTro.Britenix.Library;
-using VeldaTro.Britenix.Report.File.Open;
-using VeldaTro.Britenix.Report.File.Save;
 
 namespace VeldaTro.Britenix.Program
 {

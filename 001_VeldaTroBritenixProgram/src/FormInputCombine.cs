@@ -9,7 +9,6 @@ using System.Windows.Forms;
 
 using VeldaTro.Britenix.Library;
 using VeldaTro.Britenix.Portable.Library;
-using VeldaTro.Britenix.Portable.Data;
 using System.IO;
 
 namespace VeldaTro.Britenix.Program
@@ -862,7 +861,7 @@ namespace VeldaTro.Britenix.Program
 
                 // The file type comes from the chosen name. A type that does not match the binary
                 // or character setting only shows a message, and writing still goes ahead.
-                blPossible = rdd.RawDataOpenWrite(sfd.FileName, dlSaveHeader, out rdt, out blRDOW);
+                blPossible = rdd.RawDataOpenWrite(sfd.FileName, dlSaveHeader, out rdt);
                 if (blPossible)
                 {
                     if (blBinary)
@@ -923,7 +922,7 @@ namespace VeldaTro.Britenix.Program
                 hfl.HistoryFileAdd();
 
                 // If writing throws, the count stays 0 and the message below still reports it.
-                lRawDataWritten = RawDataTools.OutputRawDataPlus(mainClass.psMain, drbCombined, DataSelected.AllColumns, null, rdd, rdt, blRDOW, dlSaveData);
+                lRawDataWritten = RawDataTools.OutputRawDataPlus(mainClass.psMain, drbCombined, DataSelected.AllColumns, null, rdd, dlSaveData);
             }
             catch (Exception ex)
             {
@@ -964,7 +963,7 @@ namespace VeldaTro.Britenix.Program
 
                 if (sfd2.ElLogSpread.HasContents)
                 {
-                    FormLog fl = new FormLog(mainClass, sfd2.ElLogSpread);                   // Display error log of saving as spreadsheet type file
+                    FormLog fl = new FormLog(mainClass, sfd2.ElLogSpread, null);                   // Display error log of saving as spreadsheet type file
                     this.AddOwnedForm(fl);
                     fl.Show();
                 }

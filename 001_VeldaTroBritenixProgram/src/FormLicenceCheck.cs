@@ -4,7 +4,6 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 
-using VeldaTro.Britenix.General;
 using VeldaTro.Britenix.Portable.Library;
 using VeldaTro.Britenix.Program;
 

@@ -3,6 +3,7 @@ using System.Data;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
+using VeldaTro.Britenix.Portable.Library;
 
 namespace VeldaTro.Britenix.Program
 {

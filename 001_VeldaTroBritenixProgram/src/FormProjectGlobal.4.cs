@@ -12,7 +12,6 @@ namespace VeldaTro.Britenix.Program
     public partial class FormProjectGlobal : Form
     {
         #region enumerations
-        private enum ProjectGlobalTabs : int { General = 0, RawData = 1, Input = 2, FTP = 3, CATI = 4, CardTypes = 5, Texts = 6, Unknown = 7 };
         #endregion
 
         #region routine

@@ -6,18 +6,6 @@ namespace VeldaTro.Britenix.Program
 {
     public partial class FormProjectGlobal : Form
     {
-        // all tab names stored here for reference but they aren't much used
-        enum ProjectGlobalTabs
-        {
-            PGT_General,
-            PGT_Input,
-            PGT_Texts,
-            PGT_Cards,
-            PGT_Data,
-            PGT_CATI,
-            PGT_FTP
-        }
-
         private Button buttonOK;
         private Button buttonCancel;
         private ImageList imageListCardTypes;

@@ -7,7 +7,6 @@ using System.Text;
 using System.Windows.Forms;
 
 // Additional imported
-using PsGenTools;
 using System.Drawing.Printing;
 
 

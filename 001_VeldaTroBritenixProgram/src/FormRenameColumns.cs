@@ -242,7 +242,7 @@ namespace VeldaTro.Britenix.Program
 		/// </summary>
 		private void GetFromFile()
 		{
-			SpreadFileDetails sfdNew = new SpreadFileDetails(homogenise: false);
+			SpreadFileDetails sfdNew = new SpreadFileDetails(false);
 			try
 			{
 				openFileDialogCSV.InitialDirectory = mainClass.GetProjectDirectory();

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using VeldaTro.Britenix.Library;
 using VeldaTro.Britenix.Portable.Library;
-using CompanionCL;
 
 namespace VeldaTro.Britenix.Program
 {

@@ -60,7 +60,7 @@ namespace VeldaTro.Britenix.Program
 		InitializeComponent();
 		//
 		//
-		this.Font = VeldaTro.Britenix.HandleProjectSettings.GetFontGeneral(mainClass.psMain);
+		this.Font = HandleProjectSettings.GetFontGeneral(mainClass.psMain);
 		// The designer built its own HelpProvider in InitializeComponent; replacing the field here
 		// only swaps the reference, and the keywords already set stay on the designer's provider.
 		helpProviderCompanion = mainClass.helpProviderCompanion;

@@ -236,6 +236,7 @@ namespace VeldaTro.Britenix.Program
         internal enum FileSavedStatus
         {
             NoData = 0,
+            None = NoData,
             Loaded = 1,
             Changed = 2,
             Saved = 3,

@@ -879,7 +879,7 @@ namespace VeldaTro.Britenix.Program
                     CompanionTools.FixDataLocations(pdMain, formOwner);
                     RawDataDetails rddLocal = new RawDataDetails(pdMain.Pdp);
                     dlData = new DataLog(AllTexts.INF_Log_Save, sfdBox.FileName, 10000L);
-                    if (rddLocal.RawDataOpenWrite(sfdBox.FileName, dlData, ref rdtIn))
+                    if (rddLocal.RawDataOpenWrite(sfdBox.FileName, dlData, out rdtIn))
                     {
                         // A binary project must get one of the binary raw types from the chosen
                         // extension, and a character project one of the character types. A

@@ -6,36 +6,11 @@ using System.Windows.Forms;
 using System.Xml.Linq;
 using VeldaTro.Britenix.Portable.Library;
 using VeldaTro.Britenix.Library;
-using FormEntryUpdate;
 
 namespace VeldaTro.Britenix.Program
 {
     public partial class UserControlQuestion : UserControl
     {
-        
-        // References on creation.
-        ProjectDistinct pdMain;
-        ProjectDetailsPortable Pdp;
-        EntryUpdateInfo eui;
-
-
-        private ToolBarButton toolBarButtonQRAdd;
-        private ToolBarButton toolBarButtonQRCopy;
-        private ToolBarButton toolBarButtonQRCut;
-        private ToolBarButton toolBarButtonQRFirst;
-        private ToolBarButton toolBarButtonQRIns;
-        private ToolBarButton toolBarButtonQRInsBefore;
-        private ToolBarButton toolBarButtonQRLast;
-        private ToolBarButton toolBarButtonQRPaste;
-        private ToolBarButton toolBarButtonQRReserve;
-        private ToolBarButton toolBarButtonQRSelectAll;
-        private ToolBarButton toolBarButtonQRNext;
-        private ToolBarButton toolBarButtonQRPrevious;
-        internal ListView listViewQuestionResponsesFull;
-        private ResponseCollection rcSelected;
-        private Timer timerResponse;
-        private ToolBarButton toolBarButtonQRMoveUp;
-        private ToolBarButton toolBarButtonQRMoveDown;
 
         private void textBoxQADataEntry_TextChanged(object sender, EventArgs e)
         {
@@ -366,7 +341,7 @@ namespace VeldaTro.Britenix.Program
         {
             try
             {
-                ((FormEntryUpdate.FormEntryUpdate)eui.formOwner).ShowToolResponseInput();
+                ((FormEntryUpdate)eui.formOwner).ShowToolResponseInput();
             }
             catch { }
         }
@@ -375,7 +350,7 @@ namespace VeldaTro.Britenix.Program
         {
             try
             {
-                ((FormEntryUpdate.FormEntryUpdate)eui.formOwner).ShowToolResponseAnalysis();
+                ((FormEntryUpdate)eui.formOwner).ShowToolResponseAnalysis();
             }
             catch { }
         }

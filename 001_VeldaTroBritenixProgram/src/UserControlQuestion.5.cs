@@ -101,7 +101,7 @@ namespace VeldaTro.Britenix.Program
 			textBoxResponseCode.Enabled = false;
 		}
 
-		private void EntryUpdateQuestion(EntryParts entryPart, object ObjectChanged)
+		private void EntryUpdateQuestion(EntryParts entryPart, object ObjectChanged = null)
 		{
 			if (eui.euib.InEntryShow || eui.euib.QeShowing == null)
 			{

@@ -14,7 +14,7 @@ namespace VeldaTro.Britenix.Program
         /// </summary>
         /// <param name="entryPart"></param>
         /// <param name="objectChanged"></param>
-        private void ChangeResponse(EntryParts entryPart, Object objectChanged)
+        private void ChangeResponse(EntryParts entryPart, Object objectChanged = null)
         {
             // No changes are passed on while the form is being filled or while no question is
             // shown.

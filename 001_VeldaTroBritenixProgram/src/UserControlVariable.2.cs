@@ -369,7 +369,7 @@ namespace VeldaTro.Britenix.Program {
             this.VResponsesPaste(false);
         }
 
-        internal void EntryUpdateVariable(EntryParts entryPart, object ObjectChanged) {
+        internal void EntryUpdateVariable(EntryParts entryPart, object ObjectChanged = null) {
             // Nothing is written while the panel is filling its own controls (InEntryShow) or when
             // no entry is shown; every change handler relies on this guard.
             if (!this.eui.euib.InEntryShow && this.eui.euib.VeShowing != null) {

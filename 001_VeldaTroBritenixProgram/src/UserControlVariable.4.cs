@@ -8,9 +8,6 @@ using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
 using DocumentFormat.OpenXml.Drawing.Spreadsheet;
 using VeldaTro.Britenix.Portable.Library;
-using HandleAxOpenXML;
-using HandleMonitor;
-using HandleReport;
 using System.Xml.Serialization;
 
 namespace VeldaTro.Britenix.Program

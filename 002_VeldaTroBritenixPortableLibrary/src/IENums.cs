@@ -23,7 +23,14 @@ namespace VeldaTro.Britenix.Portable.Library
         /// <summary>
         /// Lines are added by @PBFT entries.
         /// </summary>
-        PaperBefore = 3
+        PaperBefore = 3,
+        After = 4,
+        Before = 5,
+        ButtonTitle = 6,
+        DataAfter = 7,
+        DataBefore = 8,
+        ExtraText = 9,
+        ListNumbers = 10
     }
 
     /// <summary>
@@ -45,6 +52,7 @@ namespace VeldaTro.Britenix.Portable.Library
         /// Find cumulative percentages, instead of 'running' (re-based), which is the default.
         /// </summary>
         PercentCumulative = 1 << 1,  // Make percentages cumulative not re-based.
+        NoFlags = 0
     }
 
     /// <summary>
@@ -100,7 +108,129 @@ namespace VeldaTro.Britenix.Portable.Library
         /// <summary>
         /// Only text allowed.
         /// </summary>
-        None
+        None,
+        AlphaNumVerbatim,
+        AmountFromList,
+        AmountInitialList,
+        AnsDate,
+        AnsTime,
+        AsCharacter,
+        AsCurrency,
+        AsFloat,
+        AsInteger,
+        AsMemo,
+        AsMontetary,
+        AsResponseSingle,
+        AsText,
+        AutoNumber,
+        AutoText,
+        CS_multi,
+        CS_open,
+        CategoriesMultiple,
+        CategoriesOrthogonal,
+        CheckBoxes,
+        Choice,
+        CodeInitialList,
+        CompanionDate,
+        CompanionTime,
+        Currency,
+        DMY,
+        DataAlphaNumeric,
+        DataMoney,
+        DataNumeric,
+        DateDDMMYYYY,
+        DateDay,
+        DateMMYYYY,
+        DateTime,
+        Decimal,
+        DisplayOnly,
+        Double,
+        Empty,
+        EnteredCharacter,
+        EnteredNumber,
+        EnteredText,
+        FIGURE,
+        FloatNumber,
+        FoundListByNumber,
+        FreeText,
+        InformationObject,
+        Input,
+        Int,
+        IntLists,
+        IntTicked,
+        LongText,
+        Memo,
+        MultiChoice,
+        MultiCoded,
+        MultiOrInteger,
+        MultiResponse,
+        MultiResponseList,
+        MultiTick,
+        Multichoice,
+        Multiple,
+        MultipleChoice,
+        NA,
+        NUMBER,
+        NoAnswerNeeded,
+        NoResponse,
+        Number,
+        NumberFloat,
+        NumberInteger,
+        NumberOrText,
+        NumberReal,
+        NumeralAutocode,
+        NumeralDecimal,
+        NumeralInteger,
+        NumeralOnly,
+        Numeric,
+        NumericAbsolute,
+        NumericPicture,
+        NumericRelative,
+        OTHER,
+        OpenDate,
+        OpenDateTime,
+        Other,
+        Periods,
+        Pic,
+        ProcessRecord,
+        PunchList,
+        QShortDate,
+        QShortTime,
+        Q_Numeric,
+        Q_Single,
+        Quantity,
+        QueEC,
+        ReadAfterInterview,
+        ReadBeforeInterview,
+        Real,
+        Scan,
+        SelectOne,
+        Serial,
+        ShortText,
+        SingleChoice,
+        SingleHtmlList,
+        SingleLine,
+        Strict,
+        Table,
+        Text,
+        TextAnswer,
+        TextOption,
+        TextResponse,
+        TextSingle,
+        Time4,
+        Time6,
+        Variable,
+        VariableText,
+        VerbatimText,
+        Weights,
+        YN,
+        YearCE,
+        YearMonthCE,
+        YesNo,
+        idDate,
+        idTime,
+        single_CI,
+        single_MCIF
     }
 
     /// <summary>
@@ -158,7 +288,16 @@ namespace VeldaTro.Britenix.Portable.Library
         /// <summary>
         /// The cells have all been read if we need them.
         /// </summary>
-        Ready = 4  // All done.
+        Ready = 4, // All done.
+        CSVLoaded = 5,
+        CSVOpening = 6,
+        DataLoad = 7,
+        DataSet = 8,
+        Loading = 9,
+        SeparatorCheck = 10,
+        Stopped = 11,
+        binaryScan = 12,
+        binaryType = 13
     }
 
     /// <summary>
@@ -209,7 +348,45 @@ namespace VeldaTro.Britenix.Portable.Library
         /// <summary>
         /// XLSX or XLSM file loaded using ExcelDataReader.
         /// </summary>
-        Excel12 = 8
+        Excel12 = 8,
+        CMA = 9,
+        CSVC = 10,
+        CSVSelect = 11,
+        CSVSurvey = 12,
+        Excel = 13,
+        Excel10th = 14,
+        FOD = 15,
+        FODX = 16,
+        FOP = 17,
+        FOPX = 18,
+        FromClipBoard = 19,
+        Internet = 20,
+        MRD = 21,
+        OpenXML = 22,
+        ProjectCSV = 23,
+        QPS = 24,
+        QPSMR = 25,
+        QPSMRda = 26,
+        QTables = 27,
+        QVid = 28,
+        Standard = 29,
+        Tabbed = 30,
+        TripleS = 31,
+        TxtOrBits = 32,
+        XLS = 33,
+        XLSX = 34,
+        compact = 35,
+        csv = 36,
+        delimitText = 37,
+        extendedcomma = 38,
+        flatcomma = 39,
+        manual = 40,
+        none = 41,
+        qpsmrDa = 42,
+        tabbed = 43,
+        unicodeText = 44,
+        unknown = 45,
+        xml = 46
     }
 
     /// <summary>
@@ -240,7 +417,24 @@ namespace VeldaTro.Britenix.Portable.Library
         /// <summary>
         /// The value passed to the input format program with '-c1'. For some QUETAR this will be the first column with data.
         /// </summary>
-        InputStart = 4
+        InputStart = 4,
+        AllFields = 5,
+        AsCSV = 6,
+        CSV_SN_NV = 7,
+        CombineFilesVerbatim = 8,
+        ExportTable = 9,
+        None = 10,
+        RESPSONSE = 11,
+        RawData = 12,
+        RawDataConvert = 13,
+        SeparatedValueForm = 14,
+        UseForSpreadData = 15,
+        Weighting = 16,
+        With_VeldaTro_ProjectName = 17,
+        ZZZSetQuotes = 18,
+        compressN = 19,
+        directNew = 20,
+        tempNew = 21
     }
 
     /// <summary>
@@ -259,7 +453,13 @@ namespace VeldaTro.Britenix.Portable.Library
         /// <summary>
         /// Maybe more records, maybe not.
         /// </summary>
-        Optional
+        Optional,
+        Missing = 3,
+        Normal = 4,
+        OverCard = 5,
+        Reminder = 6,
+        SingleCard = 7,
+        Variable = 8
     }
 
     /// <summary>
@@ -326,7 +526,19 @@ namespace VeldaTro.Britenix.Portable.Library
         /// <summary>
         /// The last column using this location has been removed.
         /// </summary>
-        ReferenceRemove
+        ReferenceRemove,
+        Block,
+        DuplicateEntry,
+        DuplicateTreatment,
+        Erase,
+        NeedToChange,
+        Nothing,
+        Overwrite,
+        ReferenceNotFound,
+        ReferenceToEntry,
+        RemoveFromReference,
+        Rename,
+        Update
     }
 
     /// <summary>
@@ -352,7 +564,9 @@ namespace VeldaTro.Britenix.Portable.Library
         /// <summary>
         /// 'Loaded' into a normal Windows DateTime, but copied as a string in ISO 8601 format.
         /// </summary>
-        DateTime = 3  // Loaded as DateTime.
+        DateTime = 3, // Loaded as DateTime.
+        Number = 4,
+        String = 5
     }
 
     /// <summary>
@@ -388,7 +602,19 @@ namespace VeldaTro.Britenix.Portable.Library
         /// <summary>
         /// Everything is now okay.
         /// </summary>
-        Ready = 5  // Read everything.
+        Ready = 5, // Read everything.
+        AllDataCheck = 6,
+        CheckEmpty = 7,
+        CheckSet = 8,
+        Checked = 9,
+        NoChecks = 10,
+        None = 11,
+        Queued = 12,
+        RunningOverallViolations = 13,
+        Started = 14,
+        Stopped = 15,
+        Unknown = 16,
+        Unneeded = 17
     }
 
     /// <summary>
@@ -429,7 +655,10 @@ namespace VeldaTro.Britenix.Portable.Library
         /// <summary>
         /// There are 5 rows that are used for reserved columns.
         /// </summary>
-        ReservedDataColumns = 5 // How many entries in this enum.
+        ReservedDataColumns = 5, // How many entries in this enum.
+        DataSerial = 6,
+        Nothing = 7,
+        Serial = 8
     }
 
     /// <summary>
@@ -450,7 +679,9 @@ namespace VeldaTro.Britenix.Portable.Library
         /// <summary>
         /// TXPASTs and TXPAFTetc.
         /// </summary>
-        TextsOnly = 2
+        TextsOnly = 2,
+        APPLY = 3,
+        OnlyHighestValidValue = 4
     }
 
     /// <summary>
@@ -476,7 +707,10 @@ namespace VeldaTro.Britenix.Portable.Library
         ResponseSingleOnly = 1 << 15,
         ResponseRefusedAsInvalid = 1 << 16,
         ResponseUnallocatedAsInvalid = 1 << 17,
-        ValueOutOfRange = 1 << 20
+        ValueOutOfRange = 1 << 20,
+        NoCheck = 0,
+        NoChecks = 0,
+        None = 0
     }
 
     /// <summary>
@@ -507,7 +741,34 @@ namespace VeldaTro.Britenix.Portable.Library
         /// <summary>
         /// XML double-encoded for a restricted upload file.
         /// </summary>
-        Reflect
+        Reflect,
+        Ascii,
+        BinaryIBM,
+        BinaryType,
+        CSVRaw,
+        CSVResults,
+        CSVTripleS,
+        Combine,
+        Compress,
+        Dupli,
+        Excel,
+        IDF,
+        Invalid,
+        OpenXMLType,
+        Other,
+        PortableMd,
+        QDT,
+        RFStat,
+        Raw,
+        RawFileData,
+        RawRespondent,
+        ShowFileData,
+        SpreadData,
+        Table,
+        UnicodeType,
+        excel,
+        raw,
+        spreadsheet
     }
 
     /// <summary>
@@ -543,7 +804,38 @@ namespace VeldaTro.Britenix.Portable.Library
         /// <summary>
         /// Used for appointments.
         /// </summary>
-        DateTimes
+        DateTimes,
+        Character,
+        Date,
+        DateTime,
+        DateTimeValue,
+        DateTimeValueList,
+        Dbl,
+        DilDateTimes,
+        DilDoubles,
+        DilLongs,
+        DilReponses,
+        DilStrings,
+        Double,
+        DoubleValue,
+        DoubleValueList,
+        Entry,
+        EntryDataFiguresResponseInfoList,
+        Int,
+        IntMulti,
+        Integer,
+        Long,
+        LongValue,
+        LongValueList,
+        QuestionResponseNo,
+        Real,
+        RespRimAndMarkers,
+        Response,
+        SliceEntryFigures,
+        Str,
+        String,
+        StringInfoList,
+        StringValue
     }
 
     /// <summary>
@@ -608,7 +900,9 @@ namespace VeldaTro.Britenix.Portable.Library
         Central,
         Local,
         FTP,
-        FromView
+        FromView,
+        BothPublicPrivateData,
+        None
     }
 
     /// <summary>
@@ -639,7 +933,11 @@ namespace VeldaTro.Britenix.Portable.Library
         /// <summary>
         /// Not used; were using 'mEntries'?
         /// </summary>
-        Entry = 4
+        Entry = 4,
+        LocationICardN = 5,
+        LocationIFieldJobI = 6,
+        LocationIFieldSerI = 7,
+        LocationISentry = 8
     }
 
     /// <summary>
@@ -660,7 +958,12 @@ namespace VeldaTro.Britenix.Portable.Library
         /// <summary>
         /// Move this entry to the end of all the entries.
         /// </summary>
-        End
+        End,
+        Any,
+        Begin,
+        Ends,
+        Front,
+        Start
     }
 
     /// <summary>
@@ -681,7 +984,36 @@ namespace VeldaTro.Britenix.Portable.Library
         /// <summary>
         /// Preserved the same alignment found for the rows when this set of data locations were loaded.
         /// </summary>
-        Frozen
+        Frozen,
+        AlwaysTry,
+        Area,
+        Columnar,
+        Continuous,
+        DtPerEntry,
+        DtPerProject,
+        Error,
+        Exclude,
+        Exists,
+        FREE_ALL_LOCATIONS,
+        Fixed,
+        FromColumn,
+        FrozenLocations,
+        Full,
+        IfNewEntry,
+        Ignore,
+        ManualLocations,
+        None,
+        Off,
+        Predefined,
+        ProjectFile,
+        QuestionsKeepDataWidth,
+        SET_LOCATIONS,
+        Specific,
+        Standard,
+        Suppress,
+        Unmodified,
+        WithEntry,
+        WithResponses
     }
 
     /// <summary>
@@ -754,7 +1086,32 @@ namespace VeldaTro.Britenix.Portable.Library
         ErrorValueOutOfRange, // = 28, // Outside limit for a numerical type.
         ErrorDuplicateSerial, // = 29, // People will put duplicate serial numbers in.
         ErrorDuplicateMatch, // = 30, // Provide what the duplicated information was.
-        AbortProjectChanged // = 31
+        AbortProjectChanged, // = 31
+        AttributeOK,
+        Bad,
+        Blank,
+        CorrectValue,
+        DefinitionColumnError,
+        DefinitionEntryNotValid,
+        FaultySet,
+        INVALID,
+        Information,
+        IntegerTooHigh,
+        NoProblem,
+        NotSet,
+        NumericNotInRange,
+        OtherColumnError,
+        OtherIDColumnDuplicate,
+        ProcessingError,
+        SerialColumnDuplicate,
+        SerialRowReused,
+        SerialRowUnused,
+        Serial_Duplicates,
+        SpreadTooManyResponses,
+        SpreadUnknown,
+        Success,
+        TestListOverMax,
+        _NULL_
     };
 
     /// <summary>
@@ -785,7 +1142,9 @@ namespace VeldaTro.Britenix.Portable.Library
         /// <summary>
         /// E.g. QPSMRtabl.exe where unable to open.
         /// </summary>
-        Abort // =4 // E.g. QPSMRtabl.exe where unable to open.
+        Abort, // =4 // E.g. QPSMRtabl.exe where unable to open.
+        Info,
+        Warn
     };
 
     /// <summary>
@@ -819,7 +1178,12 @@ namespace VeldaTro.Britenix.Portable.Library
         /// </summary>
         DoNotCheck = 0,
         CountOnly,
-        CountAndList
+        CountAndList,
+        AsError,
+        Combine,
+        FileRead,
+        FileRefresh,
+        NotProgram
     }
 
     /// <summary>
@@ -900,7 +1264,12 @@ namespace VeldaTro.Britenix.Portable.Library
         /// <summary>
         /// QPSMR .qrf file from Reflect website
         /// </summary>
-        qrf = 14
+        qrf = 14,
+        BDPcs = 15,
+        BDTpc = 16,
+        BatPc = 17,
+        fxdchar = 18,
+        fxdcharWithEnds = 19
     }
 
     /// <summary>
@@ -943,7 +1312,23 @@ namespace VeldaTro.Britenix.Portable.Library
         /// <summary>
         /// All the data has loaded okay.
         /// </summary>
-        Ready
+        Ready,
+        AllDataRead,
+        CSVDone,
+        Closed,
+        ColumnCheck,
+        Complete,
+        DataScanned,
+        Empty,
+        IsComplete,
+        Loaded,
+        OkayRead,
+        Opening,
+        PreparingDataFile,
+        SetRead,
+        Stopped,
+        Unknown,
+        Unneeded
     }
 
     /// <summary>
@@ -961,7 +1346,30 @@ namespace VeldaTro.Britenix.Portable.Library
         ReadAgainLoad,
         ReadAgainCheck,
         ReadAgainWhole,
-        ReadAgainVerbatim
+        ReadAgainVerbatim,
+        Append,
+        ChooseFileToRead,
+        Existing,
+        FilePartOpenAll,
+        FlexibleSingle,
+        LoadData,
+        MakeResultsFiles,
+        NamedFileToLoad,
+        NotUsed,
+        OfficeMoving,
+        OneFileFromOnline,
+        Open,
+        PrepareFile,
+        ReadFileWholeForce,
+        ReadToCombine,
+        Reload,
+        ReloadForOutput,
+        ReloadSingle,
+        Selected,
+        StartLoadingThese,
+        Summary,
+        VerbatimCheck,
+        normal
     }
 
     /// <summary>
@@ -979,7 +1387,19 @@ namespace VeldaTro.Britenix.Portable.Library
         Dead = 4,
         Empty = 5,
         Partial = 6,
-        Available = 7
+        Available = 7,
+        AllChecksDone = 8,
+        AllChecksToDo = 9,
+        ClosedDown = 10,
+        Closing = 11,
+        Complete = 12,
+        DetailsForEnquiries = 13,
+        HasInternalErrors = 14,
+        Loaded = 15,
+        LoadedOK = 16,
+        NoDataAtAll = 17,
+        ReadyToStart = 18,
+        Stopped = 19
     }
 
     /// <summary>
@@ -992,7 +1412,14 @@ namespace VeldaTro.Britenix.Portable.Library
         /// </summary>
         All = 0,
         ColumnSelectedOnly,
-        NotColumnSelectedOnly
+        NotColumnSelectedOnly,
+        AllColumns,
+        AllData,
+        Coded,
+        Complete,
+        DATA_ALL,
+        None,
+        Uncoded
     }
 
     /// <summary>
@@ -1059,7 +1486,17 @@ namespace VeldaTro.Britenix.Portable.Library
         /// <summary>
         ///  Results for cases with column not selected only.
         /// </summary>
-        NotSelectedOnly // COL_NOT_SELECTED_ONLY
+        NotSelectedOnly, // COL_NOT_SELECTED_ONLY
+        All,
+        AllCol,
+        AllMeasurements,
+        AllRows,
+        Columns,
+        Excluded,
+        Included,
+        Rows,
+        Source,
+        WithLocationsAndTotals
     }
 
     /// <summary>
@@ -1105,7 +1542,27 @@ namespace VeldaTro.Britenix.Portable.Library
         FunctionCount,
         FunctionScore,
         FunctionMin,
-        FunctionMax
+        FunctionMax,
+        Add,
+        DivideEntry,
+        Multiply,
+        MultiplyEntry,
+        Subtract,
+        ValueAddto,
+        // Other names that callers use for the members above.
+        Close = ControlClose,
+        ConstantValue = ValueConstant,
+        Count = FunctionCount,
+        Divide = ControlDivide,
+        Max = FunctionMax,
+        MaxValue = FunctionMax,
+        Min = FunctionMin,
+        MinValue = FunctionMin,
+        Minus = ControlMinus,
+        Open = ControlOpen,
+        Plus = ControlPlus,
+        Score = FunctionScore,
+        Times = ControlTimes
     }
 
     /// <summary>
@@ -1137,7 +1594,29 @@ namespace VeldaTro.Britenix.Portable.Library
         /// <summary>
         /// As syntax only but we can't run it yet.
         /// </summary>
-        AllOK
+        AllOK,
+        Active,
+        BlackText,
+        Complete,
+        DEF_QTF,
+        DTC_None,
+        DTC_Valid,
+        DefActive,
+        DefOK,
+        DefinitionOk,
+        Fixup,
+        FullyValid,
+        High,
+        IsInput,
+        Loaded,
+        None,
+        OK,
+        Set,
+        Syntax,
+        Used,
+        // Other names that callers use for the members above.
+        CheckedRefs = RefsOK,
+        CheckedSyntax = SyntaxOK
     }
 
     /// <summary>
@@ -1169,7 +1648,90 @@ namespace VeldaTro.Britenix.Portable.Library
         Range,
         CompareEqualTo, // Only ControlTypes[ctTYPE_CONTROL_EQUAL]
         CompareGreaterThan, // Only ControlTypes[ctTYPE_CONTROL_GREATER]
-        CompareLessThan // Only ControlTypes[ctTYPE_CONTROL_LESS]
+        CompareLessThan, // Only ControlTypes[ctTYPE_CONTROL_LESS]
+        AnswerIsThisOption,
+        AnswerIsThisValue,
+        AnyAnswer,
+        AsCurrency,
+        Multiple,
+        OB,
+        Otherwise,
+        RespTotals,
+        SpecialPUSH,
+        ValueTotals,
+        not,
+        // Other names that callers use for the members above.
+        And = ControlAnd,
+        Close = ControlClose,
+        DefAnd = ControlAnd,
+        DefClose = ControlClose,
+        DefFalse = ControlSpecialFalse,
+        DefIsBigger = CompareGreaterThan,
+        DefIsCompare = CompareEqualTo,
+        DefIsEmpty = Empty,
+        DefIsEqual = OneValue,
+        DefIsGreater = GreaterThan,
+        DefIsIllegal = NotValid,
+        DefIsLess = LessThan,
+        DefIsMulti = MultiCoded,
+        DefIsRange = Range,
+        DefIsSingle = SingleCoded,
+        DefIsSmaller = CompareLessThan,
+        DefOpen = ControlOpen,
+        DefOr = ControlOr,
+        DefReject = ControlSpecialReject,
+        DefTrue = ControlSpecialTrue,
+        EntryBlank = Empty,
+        EntryMultiResponse = MultiCoded,
+        EntrySingleResponse = SingleCoded,
+        EntryUndefined = Empty,
+        Equal = OneValue,
+        EqualCompare = CompareEqualTo,
+        Greater = CompareGreaterThan,
+        Identical = CompareEqualTo,
+        InRange = Range,
+        IsBlank = Empty,
+        IsResponse = OneValue,
+        IsResponseMulti = MultiCoded,
+        IsResponseSingle = SingleCoded,
+        IsUndefined = Empty,
+        IsWithRange = Range,
+        LeftBracket = ControlOpen,
+        Less = CompareLessThan,
+        LessCompare = CompareLessThan,
+        MoreCompare = CompareGreaterThan,
+        MoreThan = GreaterThan,
+        Open = ControlOpen,
+        OperatorAnd = ControlAnd,
+        OperatorOr = ControlOr,
+        Or = ControlOr,
+        RightBracket = ControlClose,
+        SelectionMany = MultiCoded,
+        SelectionOne = SingleCoded,
+        Single = OneValue,
+        SpecialClose = ControlClose,
+        SpecialEmpty = Empty,
+        SpecialFalse = ControlSpecialFalse,
+        SpecialInvalid = NotValid,
+        SpecialOpen = ControlOpen,
+        SpecialReject = ControlSpecialReject,
+        SpecialTrue = ControlSpecialTrue,
+        True = OneValue,
+        Value = OneValue,
+        ValueCompareEqual = CompareEqualTo,
+        ValueCompareGreater = CompareGreaterThan,
+        ValueCompareLess = CompareLessThan,
+        ValueEqual = OneValue,
+        ValueEqualEntry = CompareEqualTo,
+        ValueGreater = GreaterThan,
+        ValueLess = LessThan,
+        ValueLessEntry = CompareLessThan,
+        ValueMore = GreaterThan,
+        ValueMoreEntry = CompareGreaterThan,
+        ValueRange = Range,
+        and = ControlAnd,
+        or = ControlOr,
+        value = OneValue
     }
 
     /// <summary>
@@ -1183,7 +1745,13 @@ namespace VeldaTro.Britenix.Portable.Library
         Unknown,
         Response,
         MeanScore,
-        MeanValue
+        MeanValue,
+        DifferenceInMeanScores,
+        DifferenceInMeanValues,
+        DifferenceInResponseRates,
+        HitMiss,
+        Mean,
+        Value
     }
 
     public enum DraggingType
@@ -1193,7 +1761,10 @@ namespace VeldaTro.Britenix.Portable.Library
         /// </summary>
         NotDragging = 0,
         Entry = 1,
-        EntryCollection = 2
+        EntryCollection = 2,
+        collection = 3,
+        none = 4,
+        single = 5
     }
 
     public enum EndOfRecordResult
@@ -1227,26 +1798,129 @@ namespace VeldaTro.Britenix.Portable.Library
         /// The values are implicit, in alphabetical order. Inserting a member renumbers the rest.
         /// </summary>
         Unknown = 0,
+        Additional,
         AdditionalText,
+        All,
+        Allowed,
+        AnswerConnect,
+        AnswerConnectGuess,
+        AnswerConnectWait,
+        AnswerNumeric,
         AnswerType,
+        AppliedEntry,
+        AppliedList,
+        AQFExclamation,
+        AQFQueFiltersApplied,
+        AQFSearchPattern,
+        AQFSearchPatternKind,
         ArithmeticAndText,
         ArithmeticDefinition,
+        ArithmeticInputFlags,
+        ArithmeticSyntax,
+        ArithmeticText,
+        BaseText,
+        ClassicAuto,
+        Click,
         CodeTo,
+        Command,
+        DataFormat,
         DataLocation,
         DataLocationPlacement,
         DecimalPlaces,
+        Decimals,
+        Definition,
+        Display,
+        EntryTexts,
         EntryValidRange,
+        EpDataLocation,
+        EpFilterHold,
+        EpFilterLogic,
+        EpFilterTokens,
+        EpFilterValue,
+        EpName,
+        EpNone,
+        Exe,
         Execute,
+        Field,
+        Filter,
+        FilterApplied,
         FilterDefinition,
         FilterEntryType,
+        Filters,
+        FiltersApplied,
+        FiltersAppliedBaseText,
         FiltersAppliedBlock,
         FiltersAppliedText,
+        FiltersLink,
+        Fixture,
+        Flags,
+        GraphIsHistogram,
+        IfThen,
+        Ignore,
+        Image,
+        Information,
         InputFlags,
         Instruct,
+        Instruction,
+        Lengths,
+        Locate,
+        Location,
+        LR,
         Name,
+        None,
+        Open,
+        Option,
+        Options,
+        PageBreak,
+        PartAll,
+        PartFilterDefinitionText,
+        PartQuestionResponse,
+        PartStart,
+        PartText,
         Picture,
+        Placement,
+        Plus,
+        PostWriteProcess,
         PreSelect,
+        Preselect,
+        ProcessRecord,
+        QueDataWidth,
+        QueForwardFiltersAllowed,
+        Question,
+        QuestionName,
+        QuestionResponseFilter,
+        QuestionResponseLocation,
+        QuestionResponseRouting,
+        QuestionResponses,
+        QuestionResponseSelection,
+        QuestionResponseSupplemental,
+        QuestionResponseText,
+        QuestionText,
+        QueVarAnswerType,
+        QueVarDecimalPlaces,
+        QueVarDefList,
+        QueVarDropDownWidth,
+        QueVarFiltersApplied,
+        QueVarIgnoreCase,
+        QueVarLeftmostText,
+        QueVarList,
+        QueVarName,
+        QueVarResponseList,
+        QueVarStoreInData,
+        QueVarText,
+        RandomName,
+        Range,
+        RejectSupplemental,
+        RelatesToOtherData,
+        Repeat,
+        Response,
+        ResponseAnalysis,
+        ResponseDefinition,
+        ResponseFlags,
+        ResponseGroup,
         ResponseList,
+        ResponseLocation,
+        ResponseMinOneAnswerPerUser,
         ResponseOneDefinition,
         ResponseOneFilter,
         ResponseOneLocation,
@@ -1255,11 +1929,46 @@ namespace VeldaTro.Britenix.Portable.Library
         ResponseOneScore,
         ResponseOneSyntaxAndText,
         ResponseOneText,
+        Responses,
+        ResponseScore,
+        ResponseText,
+        ResponseTextAndDefinition,
+        ResponseTextLengthMax,
+        ResponseTexts,
+        ResponseType,
+        ResponseVisibleMax,
+        Route,
         Routing,
+        RoutingAfter,
+        SetDefault,
         Settings,
         Sizes,
         SyntaxAndText,
-        Text
+        TermFull,
+        TestsFilter,
+        Text,
+        TextFilter,
+        Texts,
+        TimeGap,
+        TimeHardEnd,
+        TimeInputNumberAttempts,
+        TimeInputNumberAttemptsPerUser,
+        TimePeriodToProcess,
+        Type,
+        UndefinedAsZero,
+        UseForSample,
+        UserLocationRequest,
+        VariableResponse,
+        VariableScore,
+        VariableSetting,
+        VariableSource,
+        VariableText,
+        VariableTypeChanged,
+        VariableUndefinedAsZero,
+        VariableValue,
+        Week2,
+        Week6,
+        WholeText
     }
 
     /// <summary>
@@ -1274,7 +1983,12 @@ namespace VeldaTro.Britenix.Portable.Library
         NeededForDirect, // IN_DIRECT
         NeededForIndirect, // IN_INDIRECT
         RefersToDirect, // OUT_DIRECT or OUT_ONLY_HERE
-        RefersToIndirect // OUT_INDIRECT
+        RefersToIndirect, // OUT_INDIRECT
+        NEED_DIRECT,
+        NEED_INDIRECT,
+        NONE,
+        REF_DIRECT,
+        REF_INDIRECT
     }
     public enum EntrySelectActions
     {
@@ -1284,7 +1998,11 @@ namespace VeldaTro.Britenix.Portable.Library
         Only = 0, // To search one attribute.
         Add,      // From searching, add a synonym.
         Deselect, // After only, so search for exclusions.    
-        AllBut    // All attributes but the selected (must have an already selection).
+        AllBut, // All attributes but the selected (must have an already selection).
+        ADD,
+        ALL_BUT,
+        DESELECT,
+        ONLY
     }
 
     /// <summary>
@@ -1353,7 +2071,47 @@ namespace VeldaTro.Britenix.Portable.Library
         Question = 4, // QST, BQE, EQE
         Syntax = 5, // STX
         Table = 6, // TAB
-        Variable = 7  // VAR
+        Variable = 7, // VAR
+        All = 8,
+        Category = 9,
+        Compute = 10,
+        EntryFilter = 11,
+        EntryOperator = 12,
+        EntryQuestion = 13,
+        EntryRoute = 14,
+        EtFilterOnly = 15,
+        EtGridStarter = 16,
+        EtQuestion = 17,
+        FILTERS = 18,
+        FilterDefined = 19,
+        FilterType = 20,
+        Grid = GridIn,
+        GridEntry = 22,
+        HelpText = 23,
+        Infor = 24,
+        Level = 25,
+        Logic = 26,
+        None = 27,
+        OriginalNumber = 28,
+        PageBlank = 29,
+        Paragraph = 30,
+        QUESTION = 31,
+        QuestionOrVariable = 32,
+        QuestionType = 33,
+        Questioning = 34,
+        Questionnaire = 35,
+        Remark = 36,
+        Response = 37,
+        ResponseType = 38,
+        Select = 39,
+        Special = 40,
+        VARIABLE = 41,
+        VariableChange = 42,
+        VariableE = 43,
+        VariableType = 44,
+        Verify = 45,
+        WorkVariable = 46,
+        idFilter = 47
     }
 
     /// <summary>
@@ -1388,7 +2146,11 @@ namespace VeldaTro.Britenix.Portable.Library
         Unknown,
         SPSS,
         TripleS,
-        MultiToSingle
+        MultiToSingle,
+        NO_CHANGE,
+        SPLIT,
+        SXSS,
+        TRIO
     }
 
     /// <summary>
@@ -1417,7 +2179,12 @@ namespace VeldaTro.Britenix.Portable.Library
         StandardQDF,
         UnicodeQDF,
         QPSMRproject,
-        QPSMRinput
+        QPSMRinput,
+        BigEndianUnicode,
+        DataEntryFile,
+        OnlyQDF,
+        QDF,
+        Unicode
     }
 
     /// <summary>
@@ -1430,7 +2197,12 @@ namespace VeldaTro.Britenix.Portable.Library
         /// </summary>
         Unknown = 0,
         UsingQTF,
-        DummyQTF
+        DummyQTF,
+        CL,
+        Loaded,
+        Original,
+        QuickTables,
+        TOPLINE
     }
 
     /// <summary>
@@ -1451,7 +2223,15 @@ namespace VeldaTro.Britenix.Portable.Library
         /// <summary>
         /// Local filter for Scripter to EXCLUDE or COMPLETE.
         /// </summary>
-        Hold = 2
+        Hold = 2,
+        Basic = 3,
+        CaseFilter = 4,
+        FilterHold = 5,
+        FtHold = 6,
+        FtPass = 7,
+        IncludeRecordHL = 8,
+        Notification = 9,
+        Sort = 10
     }
 
     /// <summary>
@@ -1467,7 +2247,15 @@ namespace VeldaTro.Britenix.Portable.Library
         /// Overall is 0, so a default value applies to both samples.
         /// </summary>
         SampleA, // 'A'
-        SampleB // 'B'
+        SampleB, // 'B'
+        DISTINCTION,
+        DISTINCTION_A,
+        DistinctionA,
+        DistinctionB,
+        DistinctionListA,
+        DistinctionListB,
+        FILTER,
+        Filter
     }
 
     /// <summary>
@@ -1503,7 +2291,39 @@ namespace VeldaTro.Britenix.Portable.Library
         /// <summary>
         /// The definition is for any of the responses to qualify.
         /// </summary>
-        OneResponse
+        OneResponse,
+        AQuestion,
+        BaseFilter,
+        BaseIgnored,
+        BaseQuestion,
+        BaseResponses,
+        BaseSelected,
+        ExcludeBase,
+        ExcludeResponse,
+        Filter,
+        IncludeBase,
+        IncludeResponse,
+        NotAQuestion,
+        NotBaseQuestion,
+        NotBaseResponses,
+        NotFilter,
+        NotQuestion,
+        NotResponse,
+        NotRestrictor,
+        Question,
+        QuestionFlip,
+        Quota,
+        ReportFilter,
+        Response,
+        ResponseFilter,
+        ResponseFlip,
+        ResponseOnly,
+        ResponseUnique,
+        Restrictor,
+        Select,
+        User,
+        WordListRepeat,
+        ehBLANK
     }
 
     /// <summary>
@@ -1529,7 +2349,17 @@ namespace VeldaTro.Britenix.Portable.Library
         /// <summary>
         /// Filter doesn't use this property; delegate to its entry.
         /// </summary>
-        SyntaxAndText
+        SyntaxAndText,
+        All,
+        ChangeDescription,
+        ChangeLogic,
+        FilterIndex,
+        Syntax,
+        TextAndDefinition,
+        UserClear,
+        WhatLogicText,
+        WhatTokens,
+        WhatValue
     }
 
     /// <summary>
@@ -1758,7 +2588,70 @@ namespace VeldaTro.Britenix.Portable.Library
         WSH = 214,
         WST = 215,
         WVT = 216,
-        ZBD = 217
+        ZBD = 217,
+        AutoTransposeEnable = 218,
+        AutoTransposedColumnPercentageBelowSubTotal = 219,
+        AutoTransposedColumnPercentageDisplay = 220,
+        AutoTransposedColumnPercentageOnSubTotal = 221,
+        CellSize = 222,
+        ColumnLabelWidth = 223,
+        Crossbreak_Interval_1 = 224,
+        Crossbreak_Interval_2 = 225,
+        Crossbreak_Interval_3 = 226,
+        Crossbreak_Multistat_Option = 227,
+        DTH = 228,
+        FiTableDrillColStats = 229,
+        FiTableDrillOverlapping = 230,
+        FiTableDrillRowStats = 231,
+        FootSig = 232,
+        FormatShowBases = 233,
+        FormatShowHiddenBases = 234,
+        FormatSigColumns = 235,
+        FormatSigTests = 236,
+        KeyPercHigh = 237,
+        KeyPercLow = 238,
+        KeyPercMid = 239,
+        KeyShowEnabled = 240,
+        LevelA = 241,
+        LevelB = 242,
+        LevelC = 243,
+        MeansKeyFigureDecPlaces = 244,
+        MinMean = 245,
+        MinProp = 246,
+        NPBF = 247,
+        NumericIsSignificanceLevel = 248,
+        PercentageBase = 249,
+        PercentageConfidenceLead = 250,
+        PercentageKeyFigureDecPlaces = 251,
+        RowLabelWidth = 252,
+        ShowSigLevelKey = 253,
+        SigDifferenceBracket = 254,
+        SigGroups = 255,
+        SigLevelThresholdLower = 256,
+        SigLevelThresholdMiddle = 257,
+        SigLevelThresholdUpper = 258,
+        SigLowerA = 259,
+        SigLowerB = 260,
+        SigLowerC = 261,
+        SigMean = 262,
+        SigProp = 263,
+        StandardDeviationsDecPlaces = 264,
+        Suppress = 265,
+        ThresholdForBoldb = 266,
+        ThresholdForDarkLettering = 267,
+        ThresholdForMention = 268,
+        TotalMarkerA = 269,
+        TotalMarkerB = 270,
+        WeightedFigureDecPlaces = 271,
+        fiStatsSigBlue = 272,
+        fiStatsSigLevel = 273,
+        fiStatsSigRed = 274,
+        fi_TablesSigLevel1 = 275,
+        fi_TablesSigLevel2 = 276,
+        fi_TablesSigLevel3 = 277,
+        idSigZRange = 278,
+        idSignificanceLevel = 279,
+        idSignificanceTests = 280
     }
 
     /// <summary>
@@ -1794,7 +2687,8 @@ namespace VeldaTro.Britenix.Portable.Library
         ExecuteOnly, // FORMATS_BOTH_EXECUTE.
         TXPrintOnly, // FORMATS_BOTH_PRINT.
         PrintOnly, // FORMATS_COMPILE_PRINT.
-        ExecuteAndPrint // FORMATS_EXECUTE_PRINT.
+        ExecuteAndPrint, // FORMATS_EXECUTE_PRINT.
+        TXT
     }
 
     /// <summary>
@@ -1809,7 +2703,8 @@ namespace VeldaTro.Britenix.Portable.Library
         ArithWithU,     // Arith with expression starting '+U'.
         DivideByZero,   // Only for arithmetic.
         TooBig,         // Only for arithmetic.
-        ValidValue
+        ValidValue,
+        Missing
     }
 
     /// <summary>
@@ -1944,7 +2839,26 @@ namespace VeldaTro.Britenix.Portable.Library
         ManualRefused,
         ManualDontKnow,
         ManualValue,
-        ManualFaulty
+        ManualFaulty,
+        AnswerError,
+        AnswerNonApp,
+        AnswerNotYet,
+        AnswerSet,
+        Clear,
+        ClickingMeansIWantToEmptyIt,
+        DontKnow,
+        Empty,
+        EmptyError,
+        Error,
+        InputCompleted,
+        InputEmpty,
+        Invalid,
+        Keyed,
+        Lock,
+        Locked,
+        NoChecksYet,
+        Unknown,
+        isUnknown
     }
 
     // Match the InputAttr enum of the array with input flags.
@@ -1971,7 +2885,10 @@ namespace VeldaTro.Britenix.Portable.Library
         UseForQuota = 1 << 9, // Include in target.qta for CATI.
         IgnoreCase = 1 << 10, // This doesn't do anything yet.
         UndefinedAsZero = 1 << 11, // This doesn't do anything yet.
-        AnswerLock = 1 << 12 // Definitive answer for further call.
+        AnswerLock = 1 << 12, // Definitive answer for further call.
+        FromPreviousQuota = 1 << 13,
+        FromPreviousSample = 1 << 14,
+        NoFlags = 0
     }
 
     /// <summary>
@@ -1986,7 +2903,14 @@ namespace VeldaTro.Britenix.Portable.Library
         Ignored = 0, // -1/(setting not valid) -> do nothing
         Used = 1,    //  0/(draw and drop through and don't set finished) -> draw the new control and drop through
         Completed = 2, //  1/(set finished allowing stop) -> set change finished to stop a call
-        Faulty = 3     //  2/(set finished but not allowed to stop) -> set Faulty.
+        Faulty = 3, //  2/(set finished but not allowed to stop) -> set Faulty.
+        End = 4,
+        Ended = 5,
+        NothingKeyed = 6,
+        Start = 7,
+        Unused = 8,
+        Unwanted = 9,
+        Wanted = 10
     }
 
     /// <summary>
@@ -2030,7 +2954,10 @@ namespace VeldaTro.Britenix.Portable.Library
         /// the response instead.
         /// </summary>
         Add,            // +, So 1 becomes 1+2
-        Subtract        // -, so 1 becomes 1-2
+        Subtract, // -, so 1 becomes 1-2
+        KeyOff,
+        KeyOn,
+        KeyToggle
     }
 
     // Basic types of valid character.
@@ -2044,7 +2971,9 @@ namespace VeldaTro.Britenix.Portable.Library
         /// Single is 0, the default.
         /// </summary>
         Single = 0,
-        UsedMultiPrefix
+        UsedMultiPrefix,
+        NotRandom,
+        Random
     }
 
     public enum InputPauseResult
@@ -2147,7 +3076,19 @@ namespace VeldaTro.Britenix.Portable.Library
         Changed, // User changed response (mNewKeyed).
         Leaving, // Just moved on.
         Backwards, // Just moved back.
-        Closing // Pause of closing input.
+        Closing, // Pause of closing input.
+        AfterFilling,
+        BeforeOperatorFocus,
+        Empty,
+        Emptying,
+        FinalChecking,
+        FromElementMenu,
+        FromMultipleCatiSequence,
+        None,
+        OnLeave,
+        PreparedScreen,
+        UserValue,
+        WhilstInputting
     }
 
     /// <summary>
@@ -2164,7 +3105,13 @@ namespace VeldaTro.Britenix.Portable.Library
         OutOfQuota = 2, // Quota has been reached for GWID/Postcode sector.
         Ineligible = 3, // Screened out.
         Aborted = 4, // Call aborted, including by answering machine.
-        Partial = 5  // Reaching the end of a STP, match CatiOutcomes.Partial, 'Clean' since Dec 2012
+        Partial = 5, // Reaching the end of a STP, match CatiOutcomes.Partial, 'Clean' since Dec 2012
+        Close = 6,
+        NextSeq = 7,
+        NoLeave = 8,
+        NotRouting = 9,
+        OnBadEnd = 10,
+        OnGoodEnd = 11
     }
 
     /// <summary>
@@ -2207,7 +3154,11 @@ namespace VeldaTro.Britenix.Portable.Library
         Project,
         InputFileDefinition, // STP/STZ [INPUT]
         InputFileCheck, // CHK/CHZ [INTEST]
-        InputFileOptions // OPT/OPZ [OPTION]
+        InputFileOptions, // OPT/OPZ [OPTION]
+        InputFileHeader,
+        MediaFile,
+        PictureFile,
+        ProjectMain
     }
 
     /// <summary>
@@ -2220,7 +3171,14 @@ namespace VeldaTro.Britenix.Portable.Library
         /// </summary>
         Unknown = 0,
         RandomBegin = 1,
-        RandomEnd = 2
+        RandomEnd = 2,
+        BeginRandom = 3,
+        EndRandom = 4,
+        FileExe = 5,
+        FileProject = 6,
+        NamedRandomEnd = 7,
+        NamedRandomStart = 8,
+        Randomization = 9
     }
 
     /// <summary>
@@ -2267,7 +3225,20 @@ namespace VeldaTro.Britenix.Portable.Library
         RunSTP, // Used to run live input tables run.
         Tables, // Used for analysis of offline input.
         CreateReflectFile, // In RSTP only
-        ExportFromReflect   // In RSTP only
+        ExportFromReflect, // In RSTP only
+        ChangeView,
+        CommentaryListing,
+        CreateListing,
+        CsvTC,
+        PROJECTORBACKUP,
+        Review,
+        STPRun,
+        TablesOverall,
+        TabletExport,
+        TabletImport,
+        TabletReset,
+        TemplateCreator,
+        ToRun
     }
 
     /// <summary>
@@ -2281,7 +3252,8 @@ namespace VeldaTro.Britenix.Portable.Library
         /// given.
         /// </summary>
         RawLineUnicode = 101,
-        RawLineBinary = 102
+        RawLineBinary = 102,
+        RawLine = 103
     }
 
     /// <summary>
@@ -2327,7 +3299,16 @@ namespace VeldaTro.Britenix.Portable.Library
         /// <summary>
         /// We have collated all the bits ready for further use.
         /// </summary>
-        Ready
+        Ready,
+        AllDataScan,
+        CollateDone,
+        None,
+        Openineg,
+        ReadDone,
+        ReadSet,
+        SortDone,
+        Stopped,
+        TypeCheck
     }
 
     /// <summary>
@@ -2368,7 +3349,42 @@ namespace VeldaTro.Britenix.Portable.Library
         /// <summary>
         /// Specified columns and rows ASCII version of CBA/CBE.
         /// </summary>
-        CSI
+        CSI,
+        ACECompressed,
+        Asc_1,
+        BibBinary,
+        BibScrambled,
+        BibZip,
+        BinaryCBA,
+        BinaryCBE,
+        BinaryCSI,
+        BinaryIBM,
+        BinaryUnit,
+        CQuantum,
+        Cbe_4,
+        Cbe_5,
+        Cbe_6,
+        Character,
+        CharacterASC,
+        CharacterAsc,
+        CharacterCNP,
+        CharacterUNI,
+        CharacterUni,
+        CompanionBinary,
+        DataStream,
+        FixedWidthEcipseText,
+        FixedWidthSimpleText,
+        IBMOLD,
+        IBM_csi,
+        LineDelimitedEclipseText,
+        LineDelimitedOpenExcelText,
+        LineDelimitedSimpleText,
+        None,
+        Quantum,
+        Quantum_cbe,
+        UTF8,
+        Unicode,
+        VELDATRO
     }
 
     /// <summary>
@@ -2416,7 +3432,8 @@ namespace VeldaTro.Britenix.Portable.Library
         PrintOnly = 1 << 24, // Show only on printout.
         LayoutBlank = 1 << 25, // Allow and record declining to answer.
         LayoutDash = 1 << 26, // Match the dash print type for paper versions.
-        LayoutUnderline = 1 << 27 // Match the underline print type for paper versions.
+        LayoutUnderline = 1 << 27, // Match the underline print type for paper versions.
+        NoFlags = 0
     }
 
     /// <summary>
@@ -2465,7 +3482,28 @@ namespace VeldaTro.Britenix.Portable.Library
         /// <summary>
         /// For #ROUTE Routing_Text
         /// </summary>
-        Text
+        Text,
+        AllSkip,
+        BackToQuestion,
+        CloseCaseEnd,
+        Closing,
+        Display,
+        Entry,
+        EntryNumber,
+        ForceEndEarly,
+        ForceEndSurvey,
+        GoTo,
+        Logic,
+        NamedBranch,
+        NamedQuestion,
+        NextQuestion,
+        NextSeq,
+        NoRouting,
+        Postcode,
+        Response,
+        ResponseText,
+        ToQuestion,
+        ToText
     }
 
     /// <summary>
@@ -2483,7 +3521,9 @@ namespace VeldaTro.Britenix.Portable.Library
         Serial, // Sample serial number to use.
         Key, // Sample key to target list (like a serial but doesn't mark as used).
         Number, // Sample record number of supplemental cases.
-        Normal // Sample attribute shown in target list.
+        Normal, // Sample attribute shown in target list.
+        CopyCol,
+        Encrypted
     }
 
     /// <summary>
@@ -2510,7 +3550,10 @@ namespace VeldaTro.Britenix.Portable.Library
         /// </summary>
         None = 0,
         Simple,
-        Regular
+        Regular,
+        ANY,
+        REGEX,
+        SIMPLE
     }
 
     public enum SelectRangeType
@@ -2520,7 +3563,14 @@ namespace VeldaTro.Britenix.Portable.Library
         /// </summary>
         Normal = 0, // Make sure SampleMember::member_d.range_type is SRT_NORMAL by default.
         AppointmentsOnly,
-        DeadOnly
+        DeadOnly,
+        Appointments,
+        CompareResponseRange,
+        DeadlinesOnly,
+        EPortable_Library_02_Names,
+        EPortable_Library_04_Appointments,
+        EPortable_Library_05_Dead,
+        EditMatrix
     }
 
     public enum SerialReserve
@@ -2552,7 +3602,28 @@ namespace VeldaTro.Britenix.Portable.Library
         None,
         HigherA,
         HigherB,
-        HigherC
+        HigherC,
+        GreenBackgroundBold,
+        GreenBackgroundLight,
+        GreenBackgroundNormal,
+        Grey,
+        GreyBackground,
+        MarkerFillColour_Blue_Over,
+        MarkerFillColour_Blue_Under,
+        MarkerFillColour_None,
+        MarkerFillColour_Red_Over,
+        MarkerFillColour_Red_Under,
+        MarkerFillColour_Yellow_Over,
+        MarkerFillColour_Yellow_Under,
+        PaleCyan,
+        PaleYellow,
+        RedBackgroundBold,
+        RedBackgroundLight,
+        RedBackgroundNormal,
+        SoldCyan,
+        SoldYellow,
+        StrongCyan,
+        StrongYellow
     }
 
     /// <summary>
@@ -2571,7 +3642,17 @@ namespace VeldaTro.Britenix.Portable.Library
         /// <summary>
         ///  Via dialler.
         /// </summary>
-        Invade
+        Invade,
+        BlaiseCAWI,
+        CATI2,
+        InVade,
+        None,
+        PDSInvader,
+        Pause,
+        RDD,
+        Simul,
+        Study,
+        ViglenBlack
     }
 
     public enum SortOrderPortable
@@ -2624,7 +3705,8 @@ namespace VeldaTro.Britenix.Portable.Library
         /// <summary>
         /// Value 6, the last of the implicit values.
         /// </summary>
-        ValueTable
+        ValueTable,
+        Addition
     }
 
     /// <summary>
@@ -2660,7 +3742,19 @@ namespace VeldaTro.Britenix.Portable.Library
         /// P, S, T. No+NoE, NoSD+NoSDE.
         /// </summary>
         HorizontalPercent,
-        Marker
+        Marker,
+        ColumnPercentage,
+        Counts,
+        HorizontalPercentages,
+        IntMarkers,
+        Markers,
+        RowPercentage,
+        Square,
+        ToSigNotAllHidden,
+        VerticalPercentages,
+        marker,
+        responseFirst,
+        responseMiddle
     }
 
     public enum TableClassicExportType
@@ -2699,7 +3793,12 @@ namespace VeldaTro.Britenix.Portable.Library
         /// <summary>
         /// Without any data.
         /// </summary>
-        AlwaysShow = 2
+        AlwaysShow = 2,
+        Off = 3,
+        Show = 4,
+        ShowHide = 5,
+        Use = 6,
+        UseFilter = 7
     }
 
     /// <summary>
@@ -2724,7 +3823,21 @@ namespace VeldaTro.Britenix.Portable.Library
 
         SpecialHeader = 6,
 
-        SpecialFooter = 7
+        SpecialFooter = 7,
+        ARITH = 8,
+        ColsDone = 9,
+        FOOTER = 10,
+        Footer = 11,
+        GRID = 12,
+        HEADER = 13,
+        Header = 14,
+        MANIP = 15,
+        NewGrid = 16,
+        None = 17,
+        RootFooterEntry = 18,
+        RootSpecialEntry = 19,
+        SNIPPET = 20,
+        STANDARD = 21
     }
 
     /// <summary>
@@ -2748,7 +3861,14 @@ namespace VeldaTro.Britenix.Portable.Library
     {
         // Don't change this order unless you also update NameContents2.WhatAbout enum WhatAbout and also TableStoreToString() switch::case WHAT_ABOUT
         Unweighted = 0,
-        Weighted = 1
+        Weighted = 1,
+        HitMiss = 2,
+        MoreOptions = 3,
+        Raw = 4,
+        RawCounts = 5,
+        Standard = 6,
+        WeightedCounts = 7,
+        weighted = 8
     }
    
     /// <summary>
@@ -2764,7 +3884,23 @@ namespace VeldaTro.Britenix.Portable.Library
         OK,
         Varies,
         OldGrid,
-        NewGrid
+        NewGrid,
+        Blank,
+        Conflicting,
+        Definition,
+        Filled,
+        FilledGrid,
+        GridNameOK,
+        Missing,
+        Multiple,
+        NewGridOK,
+        No,
+        NoEntryAndEmpty,
+        None,
+        NotApplicable,
+        OldGridChange,
+        SpecialOK,
+        Yes
     }
 
     /// <summary>
@@ -2783,7 +3919,38 @@ namespace VeldaTro.Britenix.Portable.Library
         Present,
         Count,
         StatsMean,
-        StatsStandardDeviation
+        StatsStandardDeviation,
+        Aggregate,
+        Combination,
+        CountColumn,
+        EffectiveSampleSize,
+        GrandTotalColumn,
+        HorizontalPercentages,
+        MissingColumn,
+        QueVar,
+        QuestionCommentMean,
+        RowHeading,
+        TotalColumn,
+        TotalColumn2,
+        TotalColumnFrequency,
+        Totals,
+        TrColPercent,
+        TrCount,
+        TrMean,
+        TrMissing,
+        TrNormal,
+        TrStdDev,
+        TrTotal,
+        TrUnweighted,
+        Unweighted,
+        counts,
+        effective,
+        missing,
+        response,
+        statsMean,
+        statsSDV,
+        totals,
+        unweighted
     }
 
     /// <summary>
@@ -2798,7 +3965,20 @@ namespace VeldaTro.Britenix.Portable.Library
         NormalTable,
         OverlayTable,
         FromSTP,
-        FromDrillDown
+        FromDrillDown,
+        Banner,
+        Cells,
+        Global,
+        GlobalForProject,
+        OVERLAY,
+        Overlay,
+        STP,
+        Standard,
+        TABLE,
+        TET_TableCell,
+        TOL_TableOverlay,
+        TOP,
+        TableAll
     }
 
     /// <summary>
@@ -2824,7 +4004,13 @@ namespace VeldaTro.Britenix.Portable.Library
         /// </summary>
         DoNotUse    = 0,
         YesUse      = 1,
-        ReloadWhole = 2
+        ReloadWhole = 2,
+        AskAgain = 3,
+        Cancel = 4,
+        GoAhead = 5,
+        ReadRawAgain = 6,
+        UseFiledataList = 7,
+        UseNow = 8
     }
 
     /// <summary>
@@ -2852,7 +4038,12 @@ namespace VeldaTro.Britenix.Portable.Library
         NoneHere = 0,
         NotAsked = 1,
         Show = 2,
-        NoShow = 3
+        NoShow = 3,
+        Active = 4,
+        Ask = 5,
+        Hide = 6,
+        Off = 7,
+        On = 8
     }
 
     /// <summary>
@@ -2874,6 +4065,40 @@ namespace VeldaTro.Britenix.Portable.Library
         MultiCombinations,
         CodingFileExport,
         ToAnother,
-        Combinations // The combinations dialog.
+        Combinations, // The combinations dialog.
+        BLANK,
+        CSVNoSingleMultipleSuffixes,
+        DATA_EXPORT3SIG,
+        DATA_EXPORTMULTI,
+        DATA_EXPORTSINGLE,
+        DATA_EXPORTSPLIT,
+        DATA_EXPORTTRIO,
+        DoNotOpen,
+        Excel,
+        ExportedCodingSelected,
+        ExportedData_Data,
+        MakingAnalysis,
+        None,
+        QuantumMultReasonably,
+        QuantumMulti,
+        ReadThenWriteDataDirectEdit,
+        ReflectIntegration_SPSS_PPState,
+        ReflectIntegration_SPSS_Values_Only,
+        ReflectIntegration_SPSS_Variables_Values,
+        ReflectIntegration_SSS,
+        ReportCrossTabTxt,
+        ReportTableCombinations,
+        analysisFile,
+        dataExportCodeFile,
+        dataTextToVariables,
+        dataToAnother,
+        dataViewCombinations,
+        exportSPSS,
+        exportSPSSSingles,
+        exportSPSSWithGrids,
+        exportSinglesNative,
+        exportTripleS,
+        multiCombinations,
+        none
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Text;
-using VeldaTro.CommonPortable;
 
 namespace VeldaTro.Britenix.Portable.Library
 {
@@ -18,7 +17,7 @@ namespace VeldaTro.Britenix.Portable.Library
         /// </summary>
         public static long OutputRawData(DataTable dt, int[] ColumnsInData, 
             DataSelected dsSelected, RawDataDetails rddOut, DataLog dlLog,
-            long[] ArrayPositions)
+            long[] ArrayPositions = null)
         {
             long PosIndex = 0;
             // Per-record writers log their errors through rddOut.DataLogCurrent, so the log must

@@ -8,7 +8,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Forms;
 using System.Text.RegularExpressions;
-using TabulateIt;
 
 namespace VeldaTro.Britenix.Portable.Library
 {

@@ -2549,8 +2549,8 @@ namespace VeldaTro.Britenix.Portable.Library
                     }
                     if (newColumn2 > 0)
                     {
-                        Int64 valToCheck, valFactor;
-                        RawDataConvert.MaxValueForWidth(newWidth2, out valToCheck, out valFactor);
+                        Int64 valToCheck = 0, valFactor = 0;
+                        RawDataConvert.MaxValueForWidth(newWidth2, ref valToCheck, ref valFactor);
                         Int64 oldSerial;
                         if (RawDataConvert.GetValueFromString(sWork, newColumn2 - 1, newWidth2, out oldSerial) == DataValueTypes.Good)
                         {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using VeldaTro.Britenix.Portable.Controls;
 
 namespace VeldaTro.Britenix.Portable.Library
 {

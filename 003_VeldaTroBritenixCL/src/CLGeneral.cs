@@ -136,6 +136,14 @@ namespace VeldaTro.Britenix.CL
         }
 
 
+        /// <summary>
+        /// Shows a PP message box, with the stop icon for errors. Kept apart so that the callers
+        /// also run, and log, where WPF cannot be loaded.
+        /// </summary>
+        private static void ShowMessage(string strMessage, bool isError)
+        {
+            MessageBox.Show(strMessage, AllTexts.INF_Banner_Request, MessageBoxButton.OK, isError ? MessageBoxImage.Hand : MessageBoxImage.Exclamation);
+        }
         public static int PPShowWarning(CLDetails clDetails, string clText, string strPlus)
         {
             // Extra text is joined with a space here, while errors put it on a new line. Both
@@ -150,7 +158,7 @@ namespace VeldaTro.Britenix.CL
 
             if (clDetails.Silent <= 0)
             {
-                MessageBox.Show(strMessage, AllTexts.INF_Banner_Request, MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                ShowMessage(strMessage, false);
             }
             return 0;
         }
@@ -164,7 +172,7 @@ namespace VeldaTro.Britenix.CL
             CLineToLog(clDetails, strMessage);
             if (clDetails.Silent <= 0)
             {
-                MessageBox.Show(strMessage, AllTexts.INF_Banner_Request, MessageBoxButton.OK, MessageBoxImage.Hand);
+                ShowMessage(strMessage, true);
             }
             return 0;
         }

@@ -93,6 +93,10 @@ namespace VeldaTro.Britenix.CL
     public enum CLProgress : int
     {
         Running = 0,
+        /// <summary>
+        /// Another name for Running, the state the pre-processor checks before each step.
+        /// </summary>
+        Working = Running,
         Finished,
         Failed,
         Aborted

@@ -395,8 +395,7 @@ namespace VeldaTro.Britenix.CL
                                     {
                                         clDetails.PPDetails.AskDetails.AskIndex = intIndex;
                                         clDetails.PPDetails.AskDetails.AskType = PPAskType.Value;
-                                        AskPopup aspPopup = new AskPopup(clDetails);
-                                        aspPopup.ShowDialog();
+                                        PP_ShowAsk(clDetails);
                                     }
                                 }
                                 else if (long.TryParse(strSetting, out long lSetting))
@@ -2255,8 +2254,7 @@ namespace VeldaTro.Britenix.CL
                 }
                 if (clDetails.Silent <= 1)
                 {
-                    AskPopup aspPopup = new AskPopup(clDetails);
-                    aspPopup.ShowDialog();
+                    PP_ShowAsk(clDetails);
                 }
                 return PPCommandResult.CheckAndLeave;
             }
@@ -5324,6 +5322,15 @@ namespace VeldaTro.Britenix.CL
             ppDetails.QueueLastFew.Enqueue(cNext);
         }
 
+        /// <summary>
+        /// Shows the ask window for the question set in AskDetails. Kept apart so that the methods
+        /// calling it also run where WPF cannot be loaded.
+        /// </summary>
+        private static void PP_ShowAsk(CLDetails clDetails)
+        {
+            AskPopup aspPopup = new AskPopup(clDetails);
+            aspPopup.ShowDialog();
+        }
         /// <summary>
         /// When the current character is an escape, the character it escapes is shown in its place.
         /// </summary>

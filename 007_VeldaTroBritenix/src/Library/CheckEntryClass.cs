@@ -57,6 +57,14 @@ namespace VeldaTro.Britenix.Library
             return true;
         }
 
+        /// <summary>
+        /// Checks a project against itself: pdpCheck is also the main project.
+        /// </summary>
+        public static bool CheckBuildAll(bool fromClip, EntryLog elLog, ProjectDetailsPortable pdpCheck)
+        {
+            return CheckBuildAll(fromClip, elLog, pdpCheck, pdpCheck);
+        }
+
         #endregion Check All Entries
 
         #region Enums
@@ -65,7 +73,11 @@ namespace VeldaTro.Britenix.Library
         {
             Unknown = 0,
             CheckFromSyntax = 1,
-            CheckRefsOnly = 2
+            CheckRefsOnly = 2,
+            /// <summary>After an edit: reparses only a definition not yet CheckedSyntax, like CheckRefsOnly.</summary>
+            CheckAndPut = 3,
+            /// <summary>After a paste: reparses only a definition not yet CheckedSyntax, like CheckRefsOnly.</summary>
+            Swat = 4
         }
 
         #endregion Enums

@@ -326,7 +326,7 @@ namespace VeldaTro.Britenix.Library
         //
         public static void ReformProjectMultis(EntryLog elLog, string strNewQDF,
             ProjectDetailsPortable pdp, WhyOpeningDataFile Wodf, DataRecordBlock drb,
-            out ProjectDetailsPortable pdpOut, out DataRecordBlock drbOut) 
+            ref ProjectDetailsPortable pdpOut, ref DataRecordBlock drbOut) 
         {
             drbOut = null;
             pdpOut = pdp.CloneForExport(true);
@@ -3959,7 +3959,7 @@ namespace VeldaTro.Britenix.Library
         //
         // decide if we want to write this response or not
         //
-        static bool WantThisResponse(ProjectDetailsPortable Pdp, Response qrThis)
+        internal static bool WantThisResponse(ProjectDetailsPortable Pdp, Response qrThis)
         {
             //
             // no point in including rejections

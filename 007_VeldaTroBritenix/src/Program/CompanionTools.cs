@@ -161,7 +161,7 @@ namespace VeldaTro.Britenix.Program
         /// it parses as an int within MinValue..MaxValue inclusive. On failure the box takes the
         /// project's "faulty" colour; on success the colour is reset.
         /// </summary>
-        public static bool ValueFromTextBox(ProjectSettings ps, TextBox tbIn, bool allowBlank, int MinValue, int MaxValue, out int ValueFound, bool ShowError)
+        public static bool ValueFromTextBox(ProjectSettings ps, TextBox tbIn, bool allowBlank, int MinValue, int MaxValue, out int ValueFound, bool ShowError = false)
         {
             // Set first so every return path, including the catch, leaves a defined value.
             ValueFound = 0;

@@ -20,7 +20,7 @@ namespace VeldaTro.Britenix.Program
         /// position, and writes one row per non-blank answer text with every sharing entry name in
         /// its own column. ds stays null when no such entry exists.
         /// </summary>
-        public static void OutputAllResponseTexts(ProjectDetailsPortable Pdp, out DataSet ds)
+        public static void OutputAllResponseTexts(ProjectDetailsPortable Pdp, ref DataSet ds)
         {
             ds = null;
             List<SameResponseTexts> LstRT = new List<SameResponseTexts>();
@@ -469,7 +469,7 @@ namespace VeldaTro.Britenix.Program
         /// non-notification filters, and list variables not referenced by a later question are left
         /// out.
         /// </summary>
-        public static void OutputAllTexts(Form formOwner, ProjectDetailsPortable Pdp, EntryLog elLog, out DataSet ds, bool All)
+        public static void OutputAllTexts(Form formOwner, ProjectDetailsPortable Pdp, EntryLog elLog, ref DataSet ds, bool All)
         {
             ds = new DataSet(AllTexts.CON_Author_XML);
             DataTable dt = new DataTable(AllTexts.CON_Text_File);

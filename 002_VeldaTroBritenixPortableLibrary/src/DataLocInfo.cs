@@ -1,0 +1,36 @@
+namespace VeldaTro.Britenix.Portable.Library
+{
+    /// <summary>
+    /// One column in use in the raw data: its location, what uses it (an entry's response and
+    /// code, or the job, serial or card number) and whether it clashes with another use.
+    /// </summary>
+    public class DataLocInfo
+    {
+        public DataLocInfoSpecials DataLocInfoSpecial { get; set; }
+
+        public int DataLocation { get; set; }
+
+        public string DataLocationDisplay { get; set; }
+
+        public Entry Entry { get; set; }
+
+        public string EntryName { get; set; }
+
+        public string EntryNameDisplay { get; set; }
+
+        public AnswerType AnswerType { get; set; }
+
+        public int ResponseBase1 { get; set; }
+
+        public int DataCodeAsIntBase1 { get; set; }
+
+        public char DataCodeAsCharUser { get; set; }
+
+        /// <summary>
+        /// Another use has the same column and code.
+        /// </summary>
+        public bool Duplicate { get; set; }
+
+        public bool Faulty { get; set; }
+    }
+}

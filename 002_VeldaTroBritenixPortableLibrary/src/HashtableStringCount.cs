@@ -1,0 +1,21 @@
+using System.Collections;
+
+namespace VeldaTro.Britenix.Portable.Library
+{
+    /// <summary>
+    /// Counts string values: each value is held once, keyed by itself, with the counts added up.
+    /// </summary>
+    public class HashtableStringCount : Hashtable
+    {
+        /// <summary>
+        /// Adds the count to the value already held, or holds the value with its count.
+        /// </summary>
+        public void IncludeOrAdd(ListStringCount itemNew)
+        {
+            if (this[itemNew.Identifier] is ListStringCount itemHeld)
+                itemHeld.Count += itemNew.Count;
+            else
+                Add(itemNew.Identifier, itemNew);
+        }
+    }
+}
