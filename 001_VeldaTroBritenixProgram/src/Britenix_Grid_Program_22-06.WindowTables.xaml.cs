@@ -149,7 +149,13 @@ namespace VeldaTro.Britenix.Program
          ToolRunTablesSelected.Click += ToolRunTablesSelected_Click ;
          ToolRunTables.Click += ToolRunTables_Click ;
 
-         // Lists
+         // Lists: the drag setters of the list items come from IStyleConnector.Connect (97 groups, 100 entries)
+         var groupsItemStyle = new Style( typeof( ListViewItem ) ) ;
+         ( (System.Windows.Markup.IStyleConnector) this ).Connect( 97, groupsItemStyle ) ;
+         GroupsList.ItemContainerStyle = groupsItemStyle ;
+         var entriesItemStyle = new Style( typeof( ListViewItem ) ) ;
+         ( (System.Windows.Markup.IStyleConnector) this ).Connect( 100, entriesItemStyle ) ;
+         EntriesList.ItemContainerStyle = entriesItemStyle ;
          EntriesList.SelectionChanged += EntriesList_SelectionChanged ;
          TablesListView.Drop += TablesListView_Drop ;
          TablesListView.DragEnter += TablesListView_DragEnter ;

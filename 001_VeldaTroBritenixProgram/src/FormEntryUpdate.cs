@@ -2453,7 +2453,7 @@ namespace VeldaTro.Britenix.Program
                         // Undo details for a single response carry a ResponseOne. The real
                         // response is selected so that the change is visible.
                         var soq = (ResponseOne)pu.AsObject;
-                        if (usercontrolQ.MoveToResponse(soq.ResponseReal))
+                        if (usercontrolQ.MoveToResponse((QuestionResponse)soq.ResponseReal))
                         {
                             EntryUpdateShowStatus();
                             usercontrolQ.EntryUpdateShowQuestion(pu.EntryPart, true, true);
@@ -2476,7 +2476,7 @@ namespace VeldaTro.Britenix.Program
                     if (Entry.EntryPartIsResponseOne(pu.EntryPart))
                     {
                         var res = (ResponseOne)pu.AsObject;
-                        if (usercontrolV.MoveToVResponse(res.ResponseReal))
+                        if (usercontrolV.MoveToVResponse((VariableResponse)res.ResponseReal))
                         {
                             EntryUpdateShowStatus();
                             usercontrolV.EntryUpdateShowVariable(pu.EntryPart, true, true);

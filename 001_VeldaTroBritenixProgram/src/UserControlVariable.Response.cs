@@ -496,13 +496,13 @@ namespace VeldaTro.Britenix.Program {
 
                 while (indexStart < indexEnd) {
                     // not guaranteed to be directly next to one-another:
-                    int l = VResponseFindOne(this.rcSelected[indexStart]);
-                    int r = VResponseFindOne(this.rcSelected[indexEnd]);
+                    int l = VResponseFindOne((VariableResponse)this.rcSelected[indexStart]);
+                    int r = VResponseFindOne((VariableResponse)this.rcSelected[indexEnd]);
 
                     // A response that can no longer be found (index -1) leaves that pair
                     // unswapped.
                     if ((l >= 0) && (r >= 0)) {
-                        VariableResponse vrSwap = ((QueVarEntry)eui.euib.VeShowing).ResponseList[l];
+                        VariableResponse vrSwap = (VariableResponse)((QueVarEntry)eui.euib.VeShowing).ResponseList[l];
 
                         ((QueVarEntry)eui.euib.VeShowing).ResponseList[l] = ((QueVarEntry)eui.euib.VeShowing).ResponseList[r];
                         ((QueVarEntry)eui.euib.VeShowing).ResponseList[r] = vrSwap;
@@ -588,7 +588,7 @@ namespace VeldaTro.Britenix.Program {
 
             // The focus starts at the list position of the last collected selection, found by
             // searching from the end. Each removal below then moves it down one.
-            VariableResponse vrDownOne = this.rcSelected[this.rcSelected.Count - 1];
+            VariableResponse vrDownOne = (VariableResponse)this.rcSelected[this.rcSelected.Count - 1];
 
             for (int i = ((QueVarEntry)eui.euib.VeShowing).ResponseList.Count - 1; i >= 0; i--) {
                 if (((QueVarEntry)eui.euib.VeShowing).ResponseList[i] == vrDownOne) {

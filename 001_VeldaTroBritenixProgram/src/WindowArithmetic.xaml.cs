@@ -398,7 +398,7 @@ namespace VeldaTro.Britenix.Program {
             ArithCheckArithOK(out _, out EntryLog el);
 
             if (el.HasContents) {
-                WpfLog wl = new WpfLog(Pdp, psMain, el) { Owner = this };
+                WpfLog wl = new WpfLog(Pdp, psMain, el, null) { Owner = this };
                 wl.ShowDialog();
             }
         }

@@ -12,11 +12,6 @@ namespace VeldaTro.Britenix.Program
 {
     public partial class WpfDataDrill : Window
     {
-        private enum ModeSetting {
-            Tables = 0,
-            Distinction = 1
-        }
-
         #region Threaded Calculations
         /// <summary>
         /// Runs on the background worker thread. It must not touch WPF controls; results go into

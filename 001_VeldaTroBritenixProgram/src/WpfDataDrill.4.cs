@@ -12,10 +12,6 @@ using System.Windows.Documents;
 using System.Windows.Threading;
 using WinForms = System.Windows.Forms;
 using Microsoft.Win32;
-using C1.WPF.C1Chart;
-using C1.WPF.FlexChart;
-using C1.WPF.FlexChart.Animations;
-using C1.WPF.C1Gauge;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using Wp = DocumentFormat.OpenXml.Wordprocessing;
@@ -30,14 +26,6 @@ namespace VeldaTro.Britenix.Program
     /// </summary>
     public partial class WpfDataDrill : Window
         {
-        private readonly ProjectDetailsPortable pdp;
-        private List<BuildCellGridRef> bcgrList;
-        private TableOptionsSettings tosGlobal;
-        private int colsInSheet;
-        private ExcelTableInfo xti;
-
-        private TableFigures tfNow;
-
         /// <summary>
         /// Builds the hover tooltip for a table cell each time it opens, so it always reflects the
         /// current tfNow. The cell is found by matching the sender against the ToggleButtons

@@ -63,7 +63,7 @@ namespace VeldaTro.Britenix.Program
         /// </summary>
         public
         WpfEntryChoose(ProjectSettings psMainIn, ProjectDetailsPortable pdpIn, 
-        EntryChooseTypes santIn, int numberIn, string sEntryNameAtStart, string sEntryForbidden)
+        EntryChooseTypes santIn, int numberIn, string sEntryNameAtStart, string sEntryForbidden = null)
         {
             InitializeComponent();
             psMain = psMainIn;

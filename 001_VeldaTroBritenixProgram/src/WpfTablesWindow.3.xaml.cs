@@ -329,7 +329,7 @@ namespace VeldaTro.Britenix.Program
 			{
 				case TableWhereToAdd.After:
 					return GetLastSelectedIndex() + 1;
-				case TableWhereToAdd.Start:
+				case TableWhereToAdd.Top:
 					return 0;
 				case TableWhereToAdd.Before:
 					return GetFirstSelectedIndex();

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using FormEntryUpdate;
+using EntryUpdateInfo = VeldaTro.Britenix.Program.FormEntryUpdate.EntryUpdateInfo;
 
 
 namespace VeldaTro.Britenix.Program
@@ -108,7 +108,7 @@ namespace VeldaTro.Britenix.Program
             }
 
             // Levels only apply when tul is not NA. In that case the combo is ignored.
-            if (tul == TableUseLevel.NA)
+            if (tul == TableUseLevel.No)
             {
                 return;
             }

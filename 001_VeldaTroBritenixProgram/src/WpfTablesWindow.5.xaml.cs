@@ -199,7 +199,7 @@ namespace VeldaTro.Britenix.Program
 			_ = CheckTablesClass.CheckTableArithRefs(el, Pdp, tdc, strName, 0, tac, out _, out _); // We don't need to know all the tables referenced
 			if (el.HasContents)
 			{
-				Window wl = new WpfLog(Pdp, psMain, el)
+				Window wl = new WpfLog(Pdp, psMain, el, null)
 				{
 					Owner = this
 				};
@@ -281,7 +281,7 @@ namespace VeldaTro.Britenix.Program
 			}
 			if (el.HasContents)
 			{
-				Window wl = new WpfLog(Pdp, psMain, el)
+				Window wl = new WpfLog(Pdp, psMain, el, null)
 				{
 					Owner = this
 				};
@@ -310,7 +310,7 @@ namespace VeldaTro.Britenix.Program
 			}
 			if (el.HasContents)
 			{
-				Window wl = new WpfLog(Pdp, psMain, el)
+				Window wl = new WpfLog(Pdp, psMain, el, null)
 				{
 					Owner = this
 				};

@@ -44,7 +44,7 @@ namespace VeldaTro.Britenix.Program
                     // Zero grid rows for the typed name means the text may carry a trailing part
                     // after '%', '_' or '.'; the retry below strips that part once and looks the
                     // name up again.
-                    if ((ngrg = CL.CreateSTP.GetGridRowEntries(Pdp, t, out ecGrid, out sl)) == 0)
+                    if ((ngrg = Library.CreateSTP.GetGridRowEntries(Pdp, t, out ecGrid, out sl)) == 0)
                     {
                         int sp;
                         // With none of the three separator characters there is no shorter name to
@@ -65,7 +65,7 @@ namespace VeldaTro.Britenix.Program
                         drawingTables = true;
                         RowsEntry.Text = t;
                         drawingTables = df;
-                        ngrg = CL.CreateSTP.GetGridRowEntries(Pdp, t, out ecGrid, out sl);
+                        ngrg = Library.CreateSTP.GetGridRowEntries(Pdp, t, out ecGrid, out sl);
                     }
                     if (ngrg > 0)
                     {
@@ -690,10 +690,6 @@ namespace VeldaTro.Britenix.Program
             }
             drawingTables = save;
         }  //  SetFilterTextForeground
-        Point pointDragEntryStart;
-        bool dragStartLogged = false;
-        EntryCollection ecDragged;
-        EntryGroupCollection egcDragged;
 
         /// <summary>
         /// Records where a possible drag starts and takes a snapshot of the selection. Moves

@@ -30,7 +30,7 @@ namespace VeldaTro.Britenix.Program
 
             // For Novice users the level combo is left unchanged. For other users it follows
             // enable, and its text is cleared when disabling.
-            if (tul != ProjectClassic.TableUserLevel.Novice)
+            if (tul != TableUseLevel.No)
             {
                 ComboLevel.IsEnabled = enable;
                 if (!enable)

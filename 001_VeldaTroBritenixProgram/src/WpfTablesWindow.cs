@@ -13,8 +13,6 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using DocumentFormat.OpenXml;
 using HandleOpenXML;
-using CompanionCL;
-using CompanionTools;
 using Microsoft.Win32;
 using VeldaTro.Britenix.Program;
 using Color = System.Windows.Media.Color;
@@ -27,8 +25,6 @@ using Size = System.Windows.Size;
 
 namespace VeldaTro.Britenix.Program
 {
-	using BitF = BitFunctions;
-
 	/// <summary>
 	/// The WPF Tables interface.
 	/// </summary>

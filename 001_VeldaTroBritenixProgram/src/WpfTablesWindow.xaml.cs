@@ -82,6 +82,7 @@ namespace VeldaTro.Britenix.Program
         public WpfTablesWindow()
         {
             InitializeComponent();
+            ConnectLayout();
         }
 
         /// <summary>

@@ -110,6 +110,17 @@ namespace VeldaTro.Britenix.Portable.Library
     }
 
     /// <summary>
+    /// Sets each filter's position (for sorting) from its entry, then removes repeats; with
+    /// allowBoth the same name may stay once per filter type.
+    /// </summary>
+    public void BasesTidy(BaseFilterCollection bfc, bool allowBoth)
+    {
+      foreach (BaseFilter bf in bfc)
+        bf.LastBase1 = EntryFindEntryBase1(bf.BaseName, bf.LastBase1);
+      bfc.BasesTidy(allowBoth);
+    }
+
+    /// <summary>
     /// The base text: the block's own text, else the texts of the entries filtered on.
     /// </summary>
     public string BaseTextUse(FiltersAppliedBlock fab)

@@ -14,7 +14,7 @@ namespace VeldaTro.Britenix.Portable.Library
             return cell == null || cell == DBNull.Value;
         }
 
-        public static int GetIntFromDR(object cell)
+        public static int GetIntFromDR(this object cell)
         {
             return IsEmpty(cell) ? 0 : Convert.ToInt32(cell);
         }
@@ -34,7 +34,7 @@ namespace VeldaTro.Britenix.Portable.Library
             return !IsEmpty(cell) && Convert.ToBoolean(cell);
         }
 
-        public static DateTime GetDateTimeFromDR(object cell)
+        public static DateTime GetDateTimeFromDR(this object cell)
         {
             return IsEmpty(cell) ? DateTime.MinValue : Convert.ToDateTime(cell);
         }
@@ -45,6 +45,14 @@ namespace VeldaTro.Britenix.Portable.Library
         public static string GetStringFromDR(object cell, string Format = null)
         {
             return ToText(cell, Format, CultureInfo.CurrentCulture);
+        }
+
+        /// <summary>
+        /// The cell as text; with NullIfEmpty an empty cell gives null rather than an empty string.
+        /// </summary>
+        public static string GetStringFromDR(object cell, bool NullIfEmpty)
+        {
+            return NullIfEmpty && IsEmpty(cell) ? null : GetStringFromDR(cell);
         }
 
         /// <summary>

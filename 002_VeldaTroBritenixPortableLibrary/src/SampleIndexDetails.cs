@@ -14,7 +14,7 @@ namespace VeldaTro.Britenix.Portable.Library
 
         public DataSet dsIndex { get; set; }
 
-        public bool Encrypted { get; set; }
+        public int Encrypted { get; set; }
 
         public bool IncludeList { get; set; }
 

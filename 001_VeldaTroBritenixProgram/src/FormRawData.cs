@@ -1,0 +1,178 @@
+using System;
+using System.ComponentModel;
+using System.IO;
+using System.Windows.Forms;
+using VeldaTro.Britenix.Library;
+using VeldaTro.Britenix.Portable.Library;
+
+namespace VeldaTro.Britenix.Program
+{
+    /// <summary>
+    /// Window showing a raw data file one line a record, with find and replace inside a column range
+    /// (through FormToolFindRaw) and saving back to the file.
+    /// </summary>
+    public class FormRawData : Form
+    {
+        private readonly Companion mainClass;
+        private readonly ProjectDistinct pdMain;
+        private readonly string strFileName;
+        private string[] lines = new string[0];
+        private bool hasChanged;
+        private TextBox textBoxRaw;
+        private MenuStrip menuStripRaw;
+        private ToolStripMenuItem fileToolStripMenuItem, fileSaveToolStripMenuItem, fileExitToolStripMenuItem;
+        private ToolStripMenuItem editToolStripMenuItem, editFindToolStripMenuItem, editReplaceToolStripMenuItem;
+        private BackgroundWorker backgroundWorkerRaw;
+
+        /// <summary>
+        /// True when the lines shown are records collated from several cards; these are not replaced.
+        /// </summary>
+        public bool collated;
+
+        /// <summary>
+        /// Shows the raw data file strFileNameIn, or the project's data file when it is null.
+        /// </summary>
+        public FormRawData(Companion mainClassIn, ProjectDistinct pdMainIn, string strFileNameIn)
+        {
+            mainClass = mainClassIn;
+            pdMain = pdMainIn;
+            strFileName = strFileNameIn ?? pdMain.Pdp.DataFullPath;
+            InitializeComponent();
+            Font = HandleProjectSettings.GetFontGeneral(mainClass.psMain);
+            textBoxRaw.Font = HandleProjectSettings.GetFontListView(mainClass.psMain);
+            Text += " " + strFileName;
+            backgroundWorkerRaw.DoWork += (s, e) => e.Result = File.ReadAllLines(strFileName);
+            backgroundWorkerRaw.RunWorkerCompleted += BackgroundWorkerRaw_RunWorkerCompleted;
+            Load += (s, e) => backgroundWorkerRaw.RunWorkerAsync();
+            Closing += FormRawData_Closing;
+        }
+
+        private void InitializeComponent()
+        {
+            ComponentResourceManager resources = new ComponentResourceManager(typeof(FormRawData));
+            textBoxRaw = new TextBox { Name = "textBoxRaw", Multiline = true, WordWrap = false, ScrollBars = ScrollBars.Both, Dock = DockStyle.Fill, HideSelection = false };
+            fileSaveToolStripMenuItem = new ToolStripMenuItem(null, null, (s, e) => RawSave()) { Name = "fileSaveToolStripMenuItem" };
+            fileExitToolStripMenuItem = new ToolStripMenuItem(null, null, (s, e) => Close()) { Name = "fileExitToolStripMenuItem" };
+            editFindToolStripMenuItem = new ToolStripMenuItem(null, null, (s, e) => ShowFind(false)) { Name = "editFindToolStripMenuItem" };
+            editReplaceToolStripMenuItem = new ToolStripMenuItem(null, null, (s, e) => ShowFind(true)) { Name = "editReplaceToolStripMenuItem" };
+            fileToolStripMenuItem = new ToolStripMenuItem(null, null, fileSaveToolStripMenuItem, fileExitToolStripMenuItem) { Name = "fileToolStripMenuItem" };
+            editToolStripMenuItem = new ToolStripMenuItem(null, null, editFindToolStripMenuItem, editReplaceToolStripMenuItem) { Name = "editToolStripMenuItem" };
+            menuStripRaw = new MenuStrip { Name = "menuStripRaw" };
+            menuStripRaw.Items.AddRange(new ToolStripItem[] { fileToolStripMenuItem, editToolStripMenuItem });
+            backgroundWorkerRaw = new BackgroundWorker();
+            foreach (ToolStripMenuItem tsmi in new[] { fileToolStripMenuItem, fileSaveToolStripMenuItem, fileExitToolStripMenuItem, editToolStripMenuItem, editFindToolStripMenuItem, editReplaceToolStripMenuItem })
+                resources.ApplyResources(tsmi, tsmi.Name);
+            Controls.Add(textBoxRaw);
+            Controls.Add(menuStripRaw);
+            MainMenuStrip = menuStripRaw;
+            resources.ApplyResources(this, "$this");
+        }
+
+        private void BackgroundWorkerRaw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            if (e.Error != null) { MessageBox.Show(e.Error.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Error); Close(); return; }
+            lines = (string[])e.Result;
+            textBoxRaw.Lines = lines;
+            textBoxRaw.TextChanged += (s, ea) => hasChanged = true;
+        }
+
+        private void FormRawData_Closing(object sender, CancelEventArgs e)
+        {
+            if (backgroundWorkerRaw.IsBusy) { e.Cancel = true; return; }
+            if (hasChanged && MessageBox.Show(AllTexts.QUE_File_NotSaved, AllTexts.INF_Banner_Question, MessageBoxButtons.YesNo,
+                MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2) != DialogResult.Yes) { e.Cancel = true; }
+        }
+
+        private void ShowFind(bool replace)
+        {
+            FormToolFindRaw formFind = new FormToolFindRaw(mainClass, this, replace);
+            AddOwnedForm(formFind);
+            formFind.Show();
+        }
+
+        private void RawSave()
+        {
+            if (IsRawBusy()) { return; }
+            try
+            {
+                File.WriteAllLines(strFileName, textBoxRaw.Lines);
+                hasChanged = false;
+                MessageBox.Show(AllTexts.INF_File_Saved, AllTexts.INF_Banner_Information, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            }
+            catch (Exception ex) { MessageBox.Show(ex.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Error); }
+        }
+
+        /// <summary>
+        /// True, after telling the user, while the file is still being read.
+        /// </summary>
+        public bool IsRawBusy()
+        {
+            if (!backgroundWorkerRaw.IsBusy) { return false; }
+            MessageBox.Show(AllTexts.ERR_Busy_Background, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            return true;
+        }
+
+        /// <summary>
+        /// Finds the next whatText lying wholly within columns colFrom to colTo (0-based) from the
+        /// position in frs (after it once something was found), selects it when showFound, and counts it.
+        /// </summary>
+        public bool EditFindNext(int colFrom, int colTo, string whatText, FindRawSelected frs, bool showFound)
+        {
+            if (!FindNext(textBoxRaw.Lines, colFrom, colTo, whatText, frs)) { return false; }
+            if (showFound)
+            {
+                textBoxRaw.Select(textBoxRaw.GetFirstCharIndexFromLine(frs.lineSelected) + frs.colSelected, whatText.Length);
+                textBoxRaw.ScrollToCaret();
+            }
+            return true;
+        }
+
+        private static bool FindNext(string[] shown, int colFrom, int colTo, string whatText, FindRawSelected frs)
+        {
+            int after = frs.howManyFound > 0 ? 1 : 0;
+            for (int line = Math.Max(frs.lineSelected, 0); line < shown.Length && whatText.Length > 0; line++)
+            {
+                int start = line == frs.lineSelected ? Math.Max(frs.colSelected + after, colFrom) : colFrom;
+                int col = start < shown[line].Length ? shown[line].IndexOf(whatText, start, StringComparison.Ordinal) : -1;
+                if (col < 0 || col + whatText.Length - 1 > colTo) { continue; }
+                frs.lineSelected = line;
+                frs.colSelected = col;
+                frs.howManyFound++;
+                return true;
+            }
+            return false;
+        }
+
+        private static bool ReplaceFound(string[] shown, string whatText, string withText, FindRawSelected frs)
+        {
+            if (frs.howManyFound == 0 || frs.lineSelected >= shown.Length ||
+                string.CompareOrdinal(shown[frs.lineSelected], frs.colSelected, whatText, 0, whatText.Length) != 0) { return false; }
+            shown[frs.lineSelected] = shown[frs.lineSelected].Remove(frs.colSelected, whatText.Length).Insert(frs.colSelected, withText);
+            frs.howManyReplaced++;
+            // The search goes on after the text put in.
+            frs.colSelected += withText.Length - 1;
+            return true;
+        }
+
+        /// <summary>
+        /// Replaces the text found last (at the position in frs) with withText, then finds the next.
+        /// </summary>
+        public void EditReplace(int colFrom, int colTo, string whatText, string withText, FindRawSelected frs)
+        {
+            string[] shown = textBoxRaw.Lines;
+            if (ReplaceFound(shown, whatText, withText, frs)) { textBoxRaw.Lines = shown; }
+            EditFindNext(colFrom, colTo, whatText, frs, true);
+        }
+
+        /// <summary>
+        /// Replaces every whatText lying within columns colFrom to colTo of every line.
+        /// </summary>
+        public void EditReplaceAll(int colFrom, int colTo, string whatText, string withText, FindRawSelected frs)
+        {
+            string[] shown = textBoxRaw.Lines;
+            frs.lineSelected = frs.colSelected = frs.howManyFound = 0;
+            while (FindNext(shown, colFrom, colTo, whatText, frs)) { ReplaceFound(shown, whatText, withText, frs); }
+            textBoxRaw.Lines = shown;
+        }
+    }
+}
