@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Deployment;
-using System.Deployment.Application;
 using System.Windows;
 using System.Runtime.Serialization.Json;
 using System.Windows.Controls;

@@ -317,7 +317,7 @@ namespace VeldaTro.Britenix.Program
 
                     if (qve.FiltersApplied.BaseCount > 0)
                     {
-                        BaseFilterList bfl = qve.FiltersApplied.BaseList;
+                        BaseFilterCollection bfl = qve.FiltersApplied.BaseList;
 
                         foreach (BaseFilter bf in bfl)
                         {

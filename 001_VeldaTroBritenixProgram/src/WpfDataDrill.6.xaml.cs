@@ -9,10 +9,9 @@ using System.Windows.Controls.Primitives; // ToggleButton
 using System.Windows.Input; // MouseButtonEventArgs
 using System.Windows.Media; // Brush
 using System.Windows.Shapes; // Rectangle
-using VeldaTro.Britenix.CL.Library;
+using VeldaTro.Britenix.CL;
 using VeldaTro.Britenix.Portable.Library;
 using HandleTripleS.Names;
-using VeldaTro.Britenix.Program.Displayers;
 
 #endregion
 

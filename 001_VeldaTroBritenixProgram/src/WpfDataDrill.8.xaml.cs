@@ -107,7 +107,7 @@ namespace VeldaTro.Britenix.Program
                                                     }
                                                     curListTextPosOver = iedfriNow.TextForOver;
                                                     cellNow = Library.OpenXMLHandling.MakeCell(++colsSoFar, xti.RowsSoFar, tfNow.TrdCols.Edf.StrAllTexts[curListTextPosOver]);
-                                                    cellNow.StyleIndex = (UInt32Value)xti.Tsi.IndexStyleCI;
+                                                    cellNow.StyleIndex = (uint)xti.Tsi.IndexStyleCI;
                                                     rowNow.AppendChild(cellNow);
                                                     idxRowOver = colsSoFar;
                                                     xti.Cbc.AddOrMergeBorder(new Library.CellBorder(colsSoFar, xti.RowsSoFar, true, true, false, true));
@@ -187,7 +187,7 @@ namespace VeldaTro.Britenix.Program
                                                     }
                                                     curListTextPosHead = iedfriNow.TextForHeader;
                                                     cellNow = Library.OpenXMLHandling.MakeCell(++colsSoFar, xti.RowsSoFar, tfNow.TrdCols.Edf.StrAllTexts[curListTextPosHead]);
-                                                    cellNow.StyleIndex = (UInt32Value)xti.Tsi.IndexStyleCI;
+                                                    cellNow.StyleIndex = (uint)xti.Tsi.IndexStyleCI;
                                                     rowNow.AppendChild(cellNow);
                                                     idxRowHead = colsSoFar;
                                                     xti.Cbc.AddOrMergeBorder(new Library.CellBorder(colsSoFar, xti.RowsSoFar, true, true, false, true));
@@ -280,7 +280,7 @@ namespace VeldaTro.Britenix.Program
                                     }
                                     string strWrite = GetNormalLabel(tfNow.TrdCols, cInN, false);
                                     cellNow = Library.OpenXMLHandling.MakeCell(++colsSoFar, xti.RowsSoFar, strWrite);
-                                    cellNow.StyleIndex = (UInt32Value)xti.Tsi.IndexStyleCL;
+                                    cellNow.StyleIndex = (uint)xti.Tsi.IndexStyleCL;
                                     rowNow.AppendChild(cellNow);
                                     xti.Cbc.AddOrMergeBorder(new Library.CellBorder(colsSoFar, xti.RowsSoFar, false, true, false, isLast));
                                 }
@@ -291,7 +291,7 @@ namespace VeldaTro.Britenix.Program
                             // Non-normal rims (totals and similar kinds) take one cell at their
                             // own position instead of following colsSoFar.
                             cellNow = Library.OpenXMLHandling.MakeCell(trow.PositionInView, xti.RowsSoFar, trow.GetLabel());
-                            cellNow.StyleIndex = (UInt32Value)xti.Tsi.IndexStyleCL;
+                            cellNow.StyleIndex = (uint)xti.Tsi.IndexStyleCL;
                             rowNow.AppendChild(cellNow);
                             xti.Cbc.AddOrMergeBorder(new Library.CellBorder(trow.PositionInView, xti.RowsSoFar, false, true, false, isLast));
                         }
@@ -343,7 +343,7 @@ namespace VeldaTro.Britenix.Program
                                                     strColId += "(" + cid + ")";
                                                 }
                                                 cellNow = Library.OpenXMLHandling.MakeCell(++colsSoFar, xti.RowsSoFar, strColId);
-                                                cellNow.StyleIndex = (UInt32Value)xti.Tsi.IndexStyleCM;
+                                                cellNow.StyleIndex = (uint)xti.Tsi.IndexStyleCM;
                                                 rowNow.AppendChild(cellNow);
                                                 xti.Cbc.AddOrMergeBorder(new Library.CellBorder(colsSoFar, xti.RowsSoFar, false, false, false, true));
                                             }
@@ -356,7 +356,7 @@ namespace VeldaTro.Britenix.Program
                                     // identifier row keeps the same borders and style across the
                                     // table.
                                     cellNow = Library.OpenXMLHandling.MakeCell(trow.PositionInView, xti.RowsSoFar);
-                                    cellNow.StyleIndex = (UInt32Value)xti.Tsi.IndexStyleCM;
+                                    cellNow.StyleIndex = (uint)xti.Tsi.IndexStyleCM;
                                     rowNow.AppendChild(cellNow);
                                     xti.Cbc.AddOrMergeBorder(new Library.CellBorder(trow.PositionInView, xti.RowsSoFar, false, false, false, true));
                                 }
@@ -439,7 +439,7 @@ namespace VeldaTro.Britenix.Program
                                                 rowNow.AppendChild(Library.OpenXMLHandling.MakeCellShared(++colsSoFar, xti.RowsSoFar, xti.SharedStringRI));
                                                 xti.Cbc.AddOrMergeBorder(new Library.CellBorder(2, xti.RowsSoFar, true, false, true, false));
                                                 cellNow = Library.OpenXMLHandling.MakeCell(++colsSoFar, xti.RowsSoFar, tfNow.TrdRows.Edf.StrAllTexts[curListTextPosOver]);
-                                                cellNow.StyleIndex = (UInt32Value)xti.Tsi.IndexStyleRI;
+                                                cellNow.StyleIndex = (uint)xti.Tsi.IndexStyleRI;
                                                 rowNow.AppendChild(cellNow);
                                                 if (!isFirstNormal)
                                                 {
@@ -459,7 +459,7 @@ namespace VeldaTro.Britenix.Program
                                                 rowNow.AppendChild(Library.OpenXMLHandling.MakeCell(++colsSoFar, xti.RowsSoFar, "RH"));
                                                 xti.Cbc.AddOrMergeBorder(new Library.CellBorder(2, xti.RowsSoFar, true, false, true, false));
                                                 cellNow = Library.OpenXMLHandling.MakeCell(++colsSoFar, xti.RowsSoFar, tfNow.TrdRows.Edf.StrAllTexts[curListTextPosHead]);
-                                                cellNow.StyleIndex = (UInt32Value)xti.Tsi.IndexStyleRI;
+                                                cellNow.StyleIndex = (uint)xti.Tsi.IndexStyleRI;
                                                 rowNow.AppendChild(cellNow);
                                                 if (!isFirstNormal)
                                                 {

@@ -8,7 +8,6 @@ using System.Windows.Input;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
-using WpfValidate;
 using VeldaTro.Britenix.Portable.Library;
 using VeldaTro.Britenix.Library;
 
@@ -64,23 +63,23 @@ namespace VeldaTro.Britenix.Program
                         // Style slots 2, 1 and 0 of IndexStyleNFW[0] are the lower styles for
                         // high, mid and low. The higher row uses slots 4, 5 and 6. Keep these in
                         // step with how TableStyleIndices builds the array.
-                        xlCell.StyleIndex = (UInt32Value)xti.Tsi.IndexStyleNFW[0][2];
+                        xlCell.StyleIndex = (uint)xti.Tsi.IndexStyleNFW[0][2];
                         xlRow.AppendChild(xlCell);
                     }
                     if (sigMed > 0 && sigMed < 100)
                     {
                         xlCell = OpenXMLHandling.MakeCell(++colsSoFar, xti.RowsSoFar, sigMed.ToString("0.#") + "%");
-                        xlCell.StyleIndex = (UInt32Value)xti.Tsi.IndexStyleNFW[0][1];
+                        xlCell.StyleIndex = (uint)xti.Tsi.IndexStyleNFW[0][1];
                         xlRow.AppendChild(xlCell);
                     }
                     if (sigLow > 0 && sigLow < 100)
                     {
                         xlCell = OpenXMLHandling.MakeCell(++colsSoFar, xti.RowsSoFar, sigLow.ToString("0.#") + "%");
-                        xlCell.StyleIndex = (UInt32Value)xti.Tsi.IndexStyleNFW[0][0];
+                        xlCell.StyleIndex = (uint)xti.Tsi.IndexStyleNFW[0][0];
                         xlRow.AppendChild(xlCell);
                     }
                     xlCell = OpenXMLHandling.MakeCell(++colsSoFar, xti.RowsSoFar, AllTexts.INF_Sig_Lower);
-                    xlCell.StyleIndex = (UInt32Value)xti.Tsi.IndexStyleFT;
+                    xlCell.StyleIndex = (uint)xti.Tsi.IndexStyleFT;
                     xlRow.AppendChild(xlCell);
                     xlRow = OpenXMLHandling.AddNewRow(xti);
                     xti.XlSheetData.AppendChild(xlRow);
@@ -91,30 +90,30 @@ namespace VeldaTro.Britenix.Program
                     if (sigHigh > 0 && sigHigh < 100)
                     {
                         xlCell = OpenXMLHandling.MakeCell(++colsSoFar, xti.RowsSoFar, sigHigh.ToString("0.#") + "%");
-                        xlCell.StyleIndex = (UInt32Value)xti.Tsi.IndexStyleNFW[0][4];
+                        xlCell.StyleIndex = (uint)xti.Tsi.IndexStyleNFW[0][4];
                         xlRow.AppendChild(xlCell);
                     }
                     if (sigMed > 0 && sigMed < 100)
                     {
                         xlCell = OpenXMLHandling.MakeCell(++colsSoFar, xti.RowsSoFar, sigMed.ToString("0.#") + "%");
-                        xlCell.StyleIndex = (UInt32Value)xti.Tsi.IndexStyleNFW[0][5];
+                        xlCell.StyleIndex = (uint)xti.Tsi.IndexStyleNFW[0][5];
                         xlRow.AppendChild(xlCell);
                     }
                     if (sigLow > 0 && sigLow < 100)
                     {
                         xlCell = OpenXMLHandling.MakeCell(++colsSoFar, xti.RowsSoFar, sigLow.ToString("0.#") + "%");
-                        xlCell.StyleIndex = (UInt32Value)xti.Tsi.IndexStyleNFW[0][6];
+                        xlCell.StyleIndex = (uint)xti.Tsi.IndexStyleNFW[0][6];
                         xlRow.AppendChild(xlCell);
                     }
                     xlCell = OpenXMLHandling.MakeCell(++colsSoFar, xti.RowsSoFar, AllTexts.INF_Sig_Higher);
-                    xlCell.StyleIndex = (UInt32Value)xti.Tsi.IndexStyleFT;
+                    xlCell.StyleIndex = (uint)xti.Tsi.IndexStyleFT;
                     xlRow.AppendChild(xlCell);
                 }
                 else
                 {
                     OpenXMLHandling.AddEmptyCell(xlRow, ++colsSoFar, xti.RowsSoFar);
                     xlCell = OpenXMLHandling.MakeCell(++colsSoFar, xti.RowsSoFar, AllTexts.INF_SigLevel_NoRest + " " + sigNoRest.ToString("0.#") + "%");
-                    xlCell.StyleIndex = (UInt32Value)xti.Tsi.IndexStyleFT;
+                    xlCell.StyleIndex = (uint)xti.Tsi.IndexStyleFT;
                     xlRow.AppendChild(xlCell);
                 }
             }
@@ -175,7 +174,7 @@ namespace VeldaTro.Britenix.Program
                     sb.Append(AllTexts.INF_SigLevel_NoMarker + " " + sigNoRest.ToString("0.#") + "%");
                 }
                 xlCell = OpenXMLHandling.MakeCell(++colsSoFar, xti.RowsSoFar, sb.ToString());
-                xlCell.StyleIndex = (UInt32Value)xti.Tsi.IndexStyleFT;
+                xlCell.StyleIndex = (uint)xti.Tsi.IndexStyleFT;
                 xlRow.AppendChild(xlCell);
             }
         }
@@ -300,7 +299,7 @@ namespace VeldaTro.Britenix.Program
                     OpenXMLHandling.AddEmptyCell(xlRow, ++colsSoFar, xti.RowsSoFar);
                     xlText = AllTexts.INF_Table_Base + " " + fent.Text;
                     xlCell = OpenXMLHandling.MakeCell(++colsSoFar, xti.RowsSoFar, xlText);
-                    xlCell.StyleIndex = (UInt32Value)xti.Tsi.IndexStyleBT;
+                    xlCell.StyleIndex = (uint)xti.Tsi.IndexStyleBT;
                     xlRow.AppendChild(xlCell);
                 }
                 foreach (EntryDataFigures edf in DrillDownSampleA)
@@ -314,7 +313,7 @@ namespace VeldaTro.Britenix.Program
                     OpenXMLHandling.AddEmptyCell(xlRow, ++colsSoFar, xti.RowsSoFar);
                     xlText = AllTexts.INF_Distinction_SampleA + ": " + fent.Text;
                     xlCell = OpenXMLHandling.MakeCell(++colsSoFar, xti.RowsSoFar, xlText);
-                    xlCell.StyleIndex = (UInt32Value)xti.Tsi.IndexStyleVT;
+                    xlCell.StyleIndex = (uint)xti.Tsi.IndexStyleVT;
                     xlRow.AppendChild(xlCell);
                 }
                 // With no sample B, a single row is still written, labelled as "the rest".
@@ -342,7 +341,7 @@ namespace VeldaTro.Britenix.Program
                         xlText = AllTexts.INF_Distinction_SampleB + ": " + AllTexts.INF_Filter_TheRest;
                     }
                     xlCell = OpenXMLHandling.MakeCell(++colsSoFar, xti.RowsSoFar, xlText);
-                    xlCell.StyleIndex = (UInt32Value)xti.Tsi.IndexStyleVT;
+                    xlCell.StyleIndex = (uint)xti.Tsi.IndexStyleVT;
                     xlRow.AppendChild(xlCell);
                 }
                 // An empty row divides the title block from the headers.
@@ -402,7 +401,7 @@ namespace VeldaTro.Britenix.Program
         void DistinctionAddColumn(Row xlRow, string strColLabel)
         {
             Cell xlCell = OpenXMLHandling.MakeCell(++colsSoFar, xti.RowsSoFar, strColLabel);
-            xlCell.StyleIndex = (UInt32Value)xti.Tsi.IndexStyleCI;
+            xlCell.StyleIndex = (uint)xti.Tsi.IndexStyleCI;
             xlRow.AppendChild(xlCell);
             // Each header cell gets the flags given here, merged with any border already held for
             // that cell.

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Input;
 using System.Data;
 using VeldaTro.Britenix.Portable.Library;
-using VeldaTro.CrossInterfaces;
 using VeldaTro.Britenix.Library;
 
 

@@ -97,85 +97,6 @@ namespace VeldaTro.Britenix.Program
         private VeldaTro.Britenix.Portable.Library.TableFiguresType tftGlobal;
         #endregion
 
-        #region -------- Controls --------
-
-        internal System.Windows.Controls.ProgressBar StatusProgress;
-        internal System.Windows.Controls.TextBlock StatusRecords;
-        internal System.Windows.Controls.TextBlock StatusFileName;
-        internal System.Windows.Controls.Grid GridDrillDownUser;
-        internal System.Windows.Controls.RowDefinition RowDefGroupsList;
-        internal System.Windows.Controls.Button ButtonOpenFile;
-        internal System.Windows.Controls.Button ButtonTablesGlobal;
-        internal System.Windows.Controls.Button UseWeighted;
-        internal System.Windows.Controls.Image ImageWeightedOn;
-        internal System.Windows.Controls.Button HideGroups;
-        internal System.Windows.Controls.Button ModeTables;
-        internal System.Windows.Controls.Button ModeDistinction;
-        internal System.Windows.Controls.TextBlock RespondentWeightInUse;
-        internal System.Windows.Controls.Grid RespondentWeightDisplay;
-        internal System.Windows.Controls.TextBlock RespondentWeightName;
-        internal System.Windows.Controls.ListView GroupsList;
-        internal System.Windows.Controls.ListView EntriesList;
-        internal System.Windows.Controls.Grid EntriesUsedColumn;
-        internal System.Windows.Controls.RowDefinition RowDefFiltersList;
-        internal System.Windows.Controls.RowDefinition RowDefWeightsList;
-        internal System.Windows.Controls.RowDefinition RowDefColsList;
-        internal System.Windows.Controls.RowDefinition RowDefRowsList;
-        internal System.Windows.Controls.Button FiltersCut;
-        internal System.Windows.Controls.Grid FiltersListMain;
-        internal System.Windows.Controls.ListView FiltersList;
-        internal System.Windows.Controls.Button WeightsCut;
-        internal System.Windows.Controls.Button WeightsClear;
-        internal System.Windows.Controls.Grid WeightsListMain;
-        internal System.Windows.Controls.ListView WeightsList;
-        internal System.Windows.Controls.GridSplitter SplitterFC;
-        internal System.Windows.Controls.DockPanel PanelTableColumns;
-        internal System.Windows.Controls.Button ColumnsCut;
-        internal System.Windows.Controls.Button ColumnsClear;
-        internal System.Windows.Controls.Grid ColsListMain;
-        internal System.Windows.Controls.ListView ColsList;
-        internal System.Windows.Controls.DockPanel PanelSampleA;
-        internal System.Windows.Controls.ListView SampleAList;
-        internal System.Windows.Controls.DockPanel PanelTableRows;
-        internal System.Windows.Controls.Button RowsCut;
-        internal System.Windows.Controls.Button RowsClear;
-        internal System.Windows.Controls.Grid RowsListMain;
-        internal System.Windows.Controls.ListView RowsList;
-        internal System.Windows.Controls.DockPanel PanelSampleB;
-        internal System.Windows.Controls.ListView SampleBList;
-        internal System.Windows.Controls.ToolBar ToolBarTableMove;
-        internal System.Windows.Controls.Button ToolMovePrevious;
-        internal System.Windows.Controls.Button ToolMoveNext;
-        internal System.Windows.Controls.Button ToolMoveUp;
-        internal System.Windows.Controls.Button ToolMoveDown;
-        internal System.Windows.Controls.ToolBar ToolBarSelectFigures;
-        internal System.Windows.Controls.Button ToolbarFigures;
-        internal System.Windows.Controls.Image ImageRawCountsOn;
-        internal System.Windows.Controls.Button ToolbarPercentsVertical;
-        internal System.Windows.Controls.Image ImageVerticalOn;
-        internal System.Windows.Controls.Button ToolbarPercentsHorizontal;
-        internal System.Windows.Controls.Image ImageHorizontalOn;
-        internal System.Windows.Controls.Button ExcelView;
-        internal System.Windows.Controls.Button ExcelViewAll;
-        internal System.Windows.Controls.Button ExcelDistinction;
-        internal System.Windows.Controls.Image ExcelStartNow;
-        internal System.Windows.Controls.Label ScanningData;
-        internal System.Windows.Controls.Label PreparingDisplay;
-        internal System.Windows.Controls.Label DistinctionNotAllShown;
-        internal System.Windows.Controls.Label TableMoveNotice;
-        internal System.Windows.Controls.TextBlock TableTextDisplay;
-        internal System.Windows.Controls.StackPanel WeightsTextDisplay;
-        internal System.Windows.Controls.StackPanel FiltersTextDisplay;
-        internal System.Windows.Controls.StackPanel RowsAndColsText;
-        internal System.Windows.Controls.TextBlock ColTextDisplay;
-        internal System.Windows.Controls.TextBlock RowTextDisplay;
-        internal System.Windows.Controls.StackPanel DistinctTextDisplayA;
-        internal System.Windows.Controls.StackPanel DistinctTextDisplayB;
-        internal System.Windows.Controls.ScrollViewer ScrollGrids;
-        internal System.Windows.Controls.StackPanel TableGrid;
-        internal System.Windows.Controls.DataGrid DistinctionGrid;
-        #endregion
-
         #region -------- Constraction -------------------
 
         /// <summary>
@@ -194,6 +115,7 @@ namespace VeldaTro.Britenix.Program
         public WpfDataDrill()
         {
             InitializeComponent();
+            ConnectLayoutEvents();
         }
 
         /// <summary>

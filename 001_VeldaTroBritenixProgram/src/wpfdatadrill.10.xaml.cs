@@ -4,7 +4,6 @@ using DocumentFormat.OpenXml.Spreadsheet;
 using HandleOpenXML;
 using VeldaTro.Britenix.Library;
 using VeldaTro.Britenix.Portable.Library;
-using VeldaTro.Britenix.WPF.Library;
 using System;
 using System.Data.OleDb;
 using System.Linq;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
+using System.Globalization;
 
 namespace VeldaTro.Britenix.Portable.Library
 {
@@ -80,6 +81,11 @@ namespace VeldaTro.Britenix.Portable.Library
 
         private int fileIndex;
 
+        /// <summary>
+        /// Entries after this base-1 position get no column (see UsedEntriesOnly).
+        /// </summary>
+        private int usedEntriesBase1 = int.MaxValue;
+
         public DataRecordBlock(ProjectDetailsPortable pdpIn)
         {
             PdpForData = pdpIn;
@@ -104,7 +110,7 @@ namespace VeldaTro.Britenix.Portable.Library
             {
                 Entry e = EntryCollection[i];
                 ColumnsInData[i] = -1;
-                if (!e.HasAnswerInData)
+                if (!e.HasAnswerInData || i >= usedEntriesBase1)
                     continue;
                 ColumnsInData[i] = DataTable.Columns.Count;
                 DataTable.Columns.Add(e.Name, ColumnType(e));
@@ -393,6 +399,367 @@ namespace VeldaTro.Britenix.Portable.Library
                         drac.AddText(str);
                     }
                     drac.AnyValidValue++;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Keeps only the entries up to LastEntryBase1 in the table that MakeDataSet makes next.
+        /// </summary>
+        public void UsedEntriesOnly(int LastEntryBase1)
+        {
+            usedEntriesBase1 = LastEntryBase1;
+        }
+
+        /// <summary>
+        /// The answer in dr of the entry at base-1 position b (0 for the serial number); a filter
+        /// with no data column gives the result of its definition on the record.
+        /// </summary>
+        private object ValueInRow(DataRow dr, int b)
+        {
+            int col = b == 0 ? (int)DataConstants.ColumnSerial : ColumnsInData[b - 1];
+            if (col >= 0)
+                return dr[col];
+            var fe = EntryCollection[b - 1] as FilterEntry;
+            bool isReject = false;
+            return fe == null ? null : (object)InputRecordBlock.DefinitionIsTrue(fe.dtc, PdpForData, n => ValueInRow(dr, n), ref isReject);
+        }
+
+        /// <summary>
+        /// Whether the definition holds for the record drqc.DataRow; isReject is set when a reject
+        /// part was reached. An entry named that is not in the project sets dlit and is logged.
+        /// </summary>
+        public bool IsDefinitionTrue(DataRecordQuestionCheck drqc, string strWhat, DefTestCollection dtc, ref bool isReject, ref DataLogItemTypes dlit)
+        {
+            if (dtc != null)
+                foreach (DefTest dt in dtc)
+                    if (dt is DefTestEntry dte && InputRecordBlock.FindBase1(EntryCollection, dte.EntryName, ref dte.LastBase1) < 0)
+                    {
+                        dlit = DataLogItemTypes.ErrorEntryNotFound;
+                        drqc.DataLog?.AddItem(dlit, drqc.RawSerialDetail, drqc.Entry, strWhat + " " + dte.EntryName);
+                    }
+            return InputRecordBlock.DefinitionIsTrue(dtc, PdpForData, b => ValueInRow(drqc.DataRow, b), ref isReject);
+        }
+
+        /// <summary>
+        /// Whether drqc.Entry is filtered out of the record: a whole-entry base filter that does not
+        /// hold (or a "not" one that does). A filter entry counts as holding when true, any other
+        /// entry when answered. An answer kept in a filtered entry sets dlit to ErrorResponseFiltered.
+        /// </summary>
+        public bool IsFiltered(DataRecordQuestionCheck drqc, ref DataLogItemTypes dlit)
+        {
+            var qve = drqc.Entry as QueVarEntry;
+            if (qve == null || qve.FiltersApplied == null || qve.FiltersApplied.BaseList == null)
+                return false;
+            foreach (BaseFilter bf in qve.FiltersApplied.BaseList)
+            {
+                if (bf.FilterType != FilterTypes.WholeEntry && bf.FilterType != FilterTypes.NotWholeEntry)
+                    continue;
+                int b = InputRecordBlock.FindBase1(EntryCollection, bf.BaseName, ref bf.LastBase1);
+                if (b < 0)
+                {
+                    dlit = DataLogItemTypes.ErrorEntryNotFound;
+                    drqc.DataLog?.AddItem(dlit, drqc.RawSerialDetail, qve, bf.BaseName);
+                    continue;
+                }
+                object v = ValueInRow(drqc.DataRow, b);
+                bool holds = v is bool ok ? ok : v != null && v != DBNull.Value && Convert.ToString(v, CultureInfo.CurrentCulture).Trim().Length > 0;
+                if (holds == (bf.FilterType == FilterTypes.WholeEntry))
+                    continue;
+                int own = EntryCollection.EntryFindEntryBase1(qve.Name);
+                if (own > 0 && ColumnsInData[own - 1] >= 0 && drqc.DataRow[ColumnsInData[own - 1]] != DBNull.Value)
+                    dlit = DataLogItemTypes.ErrorResponseFiltered;
+                return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Checks the answers of the record qct.DataRow against their entries (responses, codes,
+        /// ranges, filters) and logs, in qct.DataLog, the faults that qct.DataEditChecks asks for.
+        /// </summary>
+        public void CheckSerialRaw(DataRecordQuestionCheck qct)
+        {
+            for (int e = 0; e < EntryCollection.Count; e++)
+            {
+                var qve = EntryCollection[e] as QueVarEntry;
+                if (qve == null || ColumnsInData[e] < 0 || qct.DataRow[ColumnsInData[e]] == DBNull.Value)
+                    continue;
+                object v = qct.DataRow[ColumnsInData[e]];
+                DataLogItemTypes dlit = InputRecordBlock.CheckValue(qve, v);
+                DataEditChecks need = dlit == DataLogItemTypes.ErrorResponseSingleOnly ? DataEditChecks.ResponseSingleOnly
+                    : dlit == DataLogItemTypes.ErrorValueOutOfRange || dlit == DataLogItemTypes.ErrorTooManyCharacters ? DataEditChecks.ValueOutOfRange
+                    : DataEditChecks.ResponseInvalid;
+                if (dlit == DataLogItemTypes.None && (qct.DataEditChecks & DataEditChecks.ResponseFiltered) != 0)
+                {
+                    qct.Entry = qve;
+                    IsFiltered(qct, ref dlit);
+                    need = DataEditChecks.ResponseFiltered;
+                }
+                if (dlit != DataLogItemTypes.None && (qct.DataEditChecks & need) != 0)
+                    qct.DataLog?.AddItem(dlit, qct.RawSerialDetail, qve, Convert.ToString(v, CultureInfo.CurrentCulture));
+            }
+        }
+
+        /// <summary>
+        /// Fills the session entries ZZZDTS (date), ZZZTMS (time), ZZZUNS (user) and ZZZCNS
+        /// (computer) of the records that have no session date yet, before the data is saved.
+        /// </summary>
+        public void SetSessionZZZ()
+        {
+            if (DataTable == null)
+                return;
+            var ep = new EntryPositionsZZZ(PdpForData);
+            int dts = SessionColumn(ep.Base1ZZZDTS);
+            if (dts < 0)
+                return;
+            DateTime now = DateTime.Now;
+            foreach (DataRow dr in DataTable.Rows)
+            {
+                if (dr[dts] != DBNull.Value)
+                    continue;
+                SetSessionCell(dr, dts, now, false);
+                SetSessionCell(dr, SessionColumn(ep.Base1ZZZTMS), now, true);
+                SetSessionCell(dr, SessionColumn(ep.Base1ZZZUNS), Environment.UserName, false);
+                SetSessionCell(dr, SessionColumn(ep.Base1ZZZCNS), Environment.MachineName, false);
+            }
+        }
+
+        private int SessionColumn(int base1)
+        {
+            return base1 > 0 ? ColumnsInData[base1 - 1] : -1;
+        }
+
+        /// <summary>
+        /// Puts v in an empty cell in the column's type; a date or time going to a number column
+        /// becomes YYYYMMDD or HHMMSS.
+        /// </summary>
+        private void SetSessionCell(DataRow dr, int col, object v, bool isTime)
+        {
+            if (col < 0 || dr[col] != DBNull.Value)
+                return;
+            Type t = DataTable.Columns[col].DataType;
+            if (v is DateTime d && t != typeof(DateTime) && t != typeof(string))
+                v = isTime ? DataConvertDT.DateTimeToHHMMSS(d) : DataConvertDT.DateTimeToYYYYMMDD(d);
+            dr[col] = Convert.ChangeType(v, t, CultureInfo.CurrentCulture);
+        }
+
+        /// <summary>
+        /// Whether a row is in the selection: by its selected column (3) for the selected or coded
+        /// choices, every row otherwise.
+        /// </summary>
+        private static bool IsSelected(DataRow dr, DataSelected ds)
+        {
+            int selected = GetCell.GetIntFromDR(dr[(int)DataConstants.ColumnSelected]);
+            if (ds == DataSelected.ColumnSelectedOnly || ds == DataSelected.Coded)
+                return selected != 0;
+            if (ds == DataSelected.NotColumnSelectedOnly || ds == DataSelected.Uncoded)
+                return selected == 0;
+            return true;
+        }
+
+        /// <summary>
+        /// Adds to sfdOut.DtInUse the CSV columns: the serial number, then each entry held in data,
+        /// carrying the entry (and the format of decimals) for HandleSpread.SaveDataToCSV.
+        /// </summary>
+        public void OutputCSVHeader(SpreadFileDetails sfdOut)
+        {
+            if (sfdOut.DtInUse == null)
+                sfdOut.DtInUse = new DataTable(DataName);
+            sfdOut.DtInUse.Columns.Add(AllTexts.CON_Serial_Name, typeof(long));
+            for (int i = 0; i < EntryCollection.Count; i++)
+            {
+                if (ColumnsInData[i] < 0)
+                    continue;
+                Entry e = EntryCollection[i];
+                DataColumn dc = sfdOut.DtInUse.Columns.Add(e.Name, DataTable.Columns[ColumnsInData[i]].DataType);
+                dc.ExtendedProperties["Entry"] = e;
+                if (e is QueVarEntry qve && qve.AnswerType == AnswerType.Float && qve.DecimalPlaces > 0)
+                    dc.ExtendedProperties["Format"] = qve.FormatForDisplay;
+            }
+        }
+
+        /// <summary>
+        /// Makes sfdOut.DtInUse the CSV form of the selected records (of DtModified when
+        /// UseModified): serial number and the answer of each entry held in data.
+        /// </summary>
+        public void OutputCSVData(DataSelected dsSelected, bool UseModified, SpreadFileDetails sfdOut)
+        {
+            sfdOut.DtInUse = new DataTable(DataName);
+            OutputCSVHeader(sfdOut);
+            foreach (DataRow dr in (UseModified ? DtModified : DataTable).Rows)
+            {
+                if (dr.RowState == DataRowState.Deleted || !IsSelected(dr, dsSelected))
+                    continue;
+                DataRow drOut = sfdOut.DtInUse.NewRow();
+                drOut[0] = dr[(int)DataConstants.ColumnSerial];
+                int c = 1;
+                foreach (int col in ColumnsInData)
+                    if (col >= 0)
+                        drOut[c++] = dr[col];
+                sfdOut.DtInUse.Rows.Add(drOut);
+            }
+        }
+
+        /// <summary>
+        /// Matches the columns of sfd.DtInUse to entries by their headings: sfd.EntriesBase1 gets,
+        /// for each column, 0 for the serial number, the entry's base-1 position, or -1 when none
+        /// matches. No column is split by response here (EntriesMultiResponse stays 0). Columns
+        /// are matched the same way when a CATI sample is being built.
+        /// </summary>
+        public void CSVCheckColumns(bool BuildingSampleForCATI)
+        {
+            int count = sfd.DtInUse.Columns.Count;
+            sfd.EntriesBase1 = new int[count];
+            sfd.EntriesMultiResponse = new int[count];
+            for (int i = 0; i < count; i++)
+            {
+                string name = sfd.DtInUse.Columns[i].ColumnName.Trim();
+                int last = 0;
+                sfd.EntriesBase1[i] = name == EntryConstants.SerialName ? 0 : InputRecordBlock.FindBase1(EntryCollection, name, ref last);
+            }
+        }
+
+        /// <summary>
+        /// As CSVCheckColumns for a Triple-S file, whose columns are placed by the project: the
+        /// serial at columnCSVSerial and each entry at its ColumnCSV (from 1).
+        /// </summary>
+        public void CSVCheckColumnsTripleS()
+        {
+            int count = sfd.DtInUse.Columns.Count;
+            sfd.EntriesBase1 = new int[count];
+            sfd.EntriesMultiResponse = new int[count];
+            for (int i = 0; i < count; i++)
+                sfd.EntriesBase1[i] = i == PdpForData.columnCSVSerial - 1 ? 0 : -1;
+            for (int e = 0; e < EntryCollection.Count; e++)
+            {
+                int c = EntryCollection[e].ColumnCSV - 1;
+                if (c >= 0 && c < count)
+                    sfd.EntriesBase1[c] = e + 1;
+            }
+        }
+
+        /// <summary>
+        /// Reads the rows of sfd.DtInUse into the table through sfd.EntriesBase1 (CSVCheckColumns):
+        /// the serial from its column (else the row number), each entry's text converted to its
+        /// column's type. A text that does not convert is logged and left empty.
+        /// </summary>
+        public void CSVGetData()
+        {
+            if (DataTable == null)
+                MakeDataSet();
+            int serialCol = Array.IndexOf(sfd.EntriesBase1, 0);
+            int row = 0;
+            foreach (DataRow drIn in sfd.DtInUse.Rows)
+            {
+                row++;
+                if (bwData != null && bwData.CancellationPending)
+                {
+                    WasStopped = true;
+                    return;
+                }
+                if (bwData != null && bwData.WorkerReportsProgress)
+                    bwData.ReportProgress(row * 100 / sfd.DtInUse.Rows.Count);
+                long serial = serialCol >= 0 ? GetCell.GetLongFromDR(drIn[serialCol]) : row;
+                var rsd = new RawSerialDetail(serial);
+                DataRow dr = MakeDataRow(new object[] { fileIndex, serial, 0, 0 }, dlLog);
+                for (int i = 0; i < sfd.EntriesBase1.Length; i++)
+                {
+                    int b = sfd.EntriesBase1[i];
+                    if (b <= 0 || ColumnsInData[b - 1] < 0)
+                        continue;
+                    string text = GetCell.GetStringFromDR(drIn[i]).Trim();
+                    if (text.Length == 0)
+                        continue;
+                    Entry e = EntryCollection[b - 1];
+                    Type t = DataTable.Columns[ColumnsInData[b - 1]].DataType;
+                    try
+                    {
+                        if (t == typeof(bool))
+                            dr[ColumnsInData[b - 1]] = text == "1" || string.Equals(text, bool.TrueString, StringComparison.OrdinalIgnoreCase)
+                                || string.Equals(text, AllTexts.INF_Logic_True, StringComparison.CurrentCultureIgnoreCase);
+                        else if (e.AnswerType == AnswerType.Multi)
+                            dr[ColumnsInData[b - 1]] = DataConvert.PutMultiToData(DataConvert.GetMultiIntFromDataQuick(text));
+                        else
+                            dr[ColumnsInData[b - 1]] = Convert.ChangeType(text, t, CultureInfo.CurrentCulture);
+                    }
+                    catch (Exception ex)
+                    {
+                        dlLog?.AddItem(DataLogItemTypes.ErrorEntryNotValid, rsd, e, text + " " + ex.Message);
+                    }
+                }
+                DataTable.Rows.Add(dr);
+            }
+        }
+
+        /// <summary>
+        /// The base-1 positions of the verbatim entries, of those named in listNames only when it
+        /// is not null.
+        /// </summary>
+        private List<int> VerbatimBase1(List<string> listNames)
+        {
+            var list = new List<int>();
+            for (int i = 0; i < EntryCollection.Count; i++)
+                if (EntryCollection[i].AnswerType == AnswerType.AlphaNumVerbatim
+                    && (listNames == null || listNames.Exists(n => string.Compare(n, EntryCollection[i].Name, true) == 0)))
+                    list.Add(i + 1);
+            return list;
+        }
+
+        /// <summary>
+        /// Sets cintVerbatimBase1 to the verbatim entries (those in listNames when not null).
+        /// </summary>
+        public void VerbatimEntriesList(List<string> listNames)
+        {
+            cintVerbatimBase1 = VerbatimBase1(listNames);
+        }
+
+        /// <summary>
+        /// Lets go of the verbatim details and the verbatim file's table once they are in the data.
+        /// </summary>
+        public void VerbatimTidy()
+        {
+            vdcVerbatim?.Clear();
+            if (sfdVerbatim != null)
+            {
+                sfdVerbatim.DsSpread?.Dispose();
+                sfdVerbatim.DsSpread = null;
+                sfdVerbatim.DtInUse = null;
+            }
+        }
+
+        /// <summary>
+        /// Makes sfdOut.DtInUse the empty verbatim table: serial, entry, verbatim entry and text.
+        /// </summary>
+        public void MakeNewVerbatimTable(SpreadFileDetails sfdOut)
+        {
+            sfdOut.DtInUse = new DataTable(AllTexts.CON_File_Verbatim);
+            sfdOut.DtInUse.Columns.Add(AllTexts.CON_Verbatim_Serial, typeof(long));
+            sfdOut.DtInUse.Columns.Add(AllTexts.CON_Verbatim_Entry, typeof(string));
+            sfdOut.DtInUse.Columns.Add(AllTexts.CON_Verbatim_VerbatimEntry, typeof(string));
+            sfdOut.DtInUse.Columns.Add(AllTexts.CON_Verbatim_Verbatim, typeof(string));
+        }
+
+        /// <summary>
+        /// Makes sfdOut.DtInUse the verbatim table of the selected records: one row for each
+        /// non-blank verbatim answer (of the entries in listNames when not null).
+        /// </summary>
+        public void VerbatimMakeData(DataSelected dsSelected, List<string> listNames, SpreadFileDetails sfdOut)
+        {
+            MakeNewVerbatimTable(sfdOut);
+            List<int> entries = VerbatimBase1(listNames);
+            foreach (DataRow dr in DataTable.Rows)
+            {
+                if (!IsSelected(dr, dsSelected))
+                    continue;
+                foreach (int b in entries)
+                {
+                    int col = ColumnsInData[b - 1];
+                    string text = col < 0 ? "" : GetCell.GetStringFromDR(dr[col]);
+                    if (text.Trim().Length == 0)
+                        continue;
+                    string name = EntryCollection[b - 1].Name;
+                    sfdOut.DtInUse.Rows.Add(dr[(int)DataConstants.ColumnSerial], name, name, text);
                 }
             }
         }
