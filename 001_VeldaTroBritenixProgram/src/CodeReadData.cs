@@ -435,7 +435,7 @@ namespace VeldaTro.Britenix.Program
 
               rdd.DataLogCurrent = new DataLog(AllTexts.INF_Log_Scan, dfd.strFullName, 10000L);
               // No background worker is given here, so the scan runs on this thread.
-              if(!rdd.RawDataOpenReadPrepare(true, rawDetails, true, true, bw: null))
+              if(!rdd.RawDataOpenReadPrepare(true, rawDetails, true, true, bwRawIn: null))
               {
                 return false;
               }

@@ -187,7 +187,7 @@ namespace VeldaTro.Britenix.Program
                     if (filter)
                         {
                         // Yes, there is a possibility that two people will have exactly the same datestamp, but its small
-                        RawSerialDetail srd = new RawSerialDetail((long)dr[(int)DataCols.Timestamp], (int)dr[(int)DataCols.Serial]);
+                        RawSerialDetail srd = new RawSerialDetail((long)dr[(int)DataConstants.ColumnSerial], (int)dr[(int)DataConstants.ColumnSequence]);
                         DataRecordQuestionCheck drqc = new DataRecordQuestionCheck(dfd.dec, null, srd, dr, dlLog2);
                         DataLogItemTypes dlLogItemType = DataLogItemTypes.Success;
                         bool used = false;
@@ -434,7 +434,7 @@ namespace VeldaTro.Britenix.Program
                     {
                     // The record key is built for every row, whether or not a filter is used,
                     // because it also identifies the record in log entries.
-                    RawSerialDetail srd = new RawSerialDetail((long)dr[(int)DataCols.Timestamp], (int)dr[(int)DataCols.Serial]);
+                    RawSerialDetail srd = new RawSerialDetail((long)dr[(int)DataConstants.ColumnSerial], (int)dr[(int)DataConstants.ColumnSequence]);
                     DataRecordQuestionCheck drqc = new DataRecordQuestionCheck(dfd.dec, null, srd, dr, dlLog);
                     DataLogItemTypes dlLogItemType = DataLogItemTypes.Success;
                     object[] newRowToWrite;

@@ -388,7 +388,7 @@ namespace VeldaTro.Britenix.Program
                                     // target project's entry order.
                                     this.dfdGeneral.drb.ColumnsInData = block.ColumnsInData;
                                     RawDataTypes types = new RawDataTypes();
-                                    if (details.RawDataOpenWrite(dataFile, log, ref types))
+                                    if (details.RawDataOpenWrite(dataFile, log, out types))
                                     {
                                         new HistoryFileLine(dataFile, AllTexts.CON_Data_Save).HistoryFileAdd();
                                         recordsWritten = RawDataTools.OutputRawDataPlus(this.psMain, this.dfdGeneral.drb, DataSelected.All, null, details, log);
@@ -655,7 +655,7 @@ namespace VeldaTro.Britenix.Program
         {
         }
 
-        private bool CatiOpenQif(out string strFileQIF, out DetailsQIF dqif)
+        private bool CatiOpenQif(out string strFileQIF, out QifDetails dqif)
         {
             strFileQIF = "";
             dqif = null;

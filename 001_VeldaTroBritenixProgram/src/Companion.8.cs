@@ -192,7 +192,7 @@ namespace VeldaTro.Britenix.Program {
 
                 // New response list has only one definition per response: no others
 
-                foreach ( ResponseBase rb in qve1.ResponseList ) { 
+                foreach ( Response rb in qve1.ResponseList ) { 
                     VariableResponse trb = rb.CloneAsVariableResponse();
                     // Each copied response keeps its text and number, but its only definition is
                     // "any answer", so no original definition is carried over.

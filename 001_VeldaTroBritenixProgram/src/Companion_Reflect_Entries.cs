@@ -726,7 +726,7 @@ namespace VeldaTro.Britenix.Program
                         // A value answer becomes one option tested with Equals against 0; only
                         // monetary answers keep the test as it is, and the rest are forced to
                         // integer.
-                        DefTestValue dtv = new DefTestValue(qve.Name, false, DefTestTypes.Equals, 0);
+                        DefTestValue dtv = new DefTestValue(qve.Name, false, DefTestTypes.OneValue, 0);
                         if (qve.AnswerType != AnswerType.AsMontetary)
                             dtv.DefToInteger(); // force not text in the variable
                         vr.dtc = new DefTestCollection(dtv);

@@ -332,7 +332,7 @@ namespace VeldaTro.Britenix.Program
                 RawDataTypes rdtUse = new RawDataTypes();
                 // History and output happen only if the raw file opened. Any problem is still
                 // shown from dlSave.
-                if (rddLoad.RawDataOpenWrite(strData, dlSave, ref rdtUse))
+                if (rddLoad.RawDataOpenWrite(strData, dlSave, out rdtUse))
                 {
                     HistoryFileLine hflLine = new HistoryFileLine(strData, AllTexts.CON_Data_Save);       // write action to history file
                     hflLine.HistoryFileAdd();

@@ -442,7 +442,7 @@ namespace VeldaTro.Britenix.Program
 
 				if (convert)
 				{
-					if (rddOut.RawDataOpenWrite(strFileNameOut, dlSave, ref rdtFileType))
+					if (rddOut.RawDataOpenWrite(strFileNameOut, dlSave, out rdtFileType))
 					{
 						if (pdMain.Pdp.BinaryDataFormat)
 						{

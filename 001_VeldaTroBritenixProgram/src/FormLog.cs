@@ -57,7 +57,7 @@ namespace VeldaTro.Britenix.Program {
         /// <summary>
         /// Pass null for sLogWhyIn to show the log without asking for a decision.
         /// </summary>
-        public FormLog(Companion mainClassIn, EntryLog elLogIn, string sLogWhyIn) {
+        public FormLog(Companion mainClassIn, EntryLog elLogIn, string sLogWhyIn = null) {
             InitializeComponent();
             mainClass = mainClassIn;
             elLog = elLogIn;

@@ -1,5 +1,4 @@
 using VeldaTro.Britenix.Portable.Library;
-using VeldaTro.Britenix.Tables;
 using VeldaTro.Britenix.Library;
 using VeldaTro.Britenix.Program;
 

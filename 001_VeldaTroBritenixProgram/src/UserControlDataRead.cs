@@ -812,7 +812,7 @@ namespace VeldaTro.Britenix.Program
                 // the before-cleaning flag in dec, then the normal scan.
                 if (dfo.IsCleaned)
                     dfd.drb.dlLog = new DataLog(AllTexts.INF_Log_ScanCleaned, dfd.drb.DataName, 10000L);
-                else if ((dfd.dec & DataEntryCheck.BeforeCleaning) != 0)
+                else if ((dfd.dec & DataEditChecks.Clean) != 0)
                     dfd.drb.dlLog = new DataLog(AllTexts.INF_Log_ScanBefore, dfd.drb.DataName, 10000L);
                 else
                     dfd.drb.dlLog = new DataLog(AllTexts.INF_Log_Scan, dfd.drb.DataName, 10000L);

@@ -60,10 +60,9 @@ namespace VeldaTro.Britenix.Portable.Library
         /// </summary>
         public static Type[] GetExtraTypes()
         {
-            Type[] bases = { typeof(Entry), typeof(DefTest), typeof(DefArith), typeof(Response) };
-            return typeof(General).Assembly.GetTypes()
-                .Where(t => t.IsPublic && t.IsClass && !t.IsAbstract && !t.IsGenericTypeDefinition && bases.Any(b => b != t && b.IsAssignableFrom(t)))
-                .OrderBy(t => t.FullName).ToArray();
+            return new[] { typeof(DefArithEntry), typeof(DefTestCharacter), typeof(DefTestEntry), typeof(DefTestValue), typeof(DefTestValueCompare),
+                typeof(FilterEntry), typeof(GridQuestionEntry), typeof(ProgramEntry), typeof(QuestionEntry), typeof(QuestionResponse),
+                typeof(VariableEntry), typeof(VariableResponse) };
         }
     }
 }

@@ -142,7 +142,6 @@ namespace VeldaTro.Britenix.Portable.Library
         DateDay,
         DateMMYYYY,
         DateTime,
-        Decimal,
         DisplayOnly,
         Double,
         Empty,
@@ -160,7 +159,6 @@ namespace VeldaTro.Britenix.Portable.Library
         IntTicked,
         LongText,
         Memo,
-        MultiChoice,
         MultiCoded,
         MultiOrInteger,
         MultiResponse,
@@ -168,7 +166,6 @@ namespace VeldaTro.Britenix.Portable.Library
         MultiTick,
         Multichoice,
         Multiple,
-        MultipleChoice,
         NA,
         NUMBER,
         NoAnswerNeeded,
@@ -202,12 +199,10 @@ namespace VeldaTro.Britenix.Portable.Library
         QueEC,
         ReadAfterInterview,
         ReadBeforeInterview,
-        Real,
         Scan,
         SelectOne,
         Serial,
         ShortText,
-        SingleChoice,
         SingleHtmlList,
         SingleLine,
         Strict,
@@ -230,7 +225,13 @@ namespace VeldaTro.Britenix.Portable.Library
         idDate,
         idTime,
         single_CI,
-        single_MCIF
+        single_MCIF,
+        // Other names of the types above, as the project file and the exports use them.
+        SingleChoice = Single,
+        MultiChoice = Multi,
+        MultipleChoice = Multi,
+        Decimal = Float,
+        Real = Float
     }
 
     /// <summary>
@@ -3158,7 +3159,7 @@ namespace VeldaTro.Britenix.Portable.Library
         InputFileHeader,
         MediaFile,
         PictureFile,
-        ProjectMain
+        ProjectMain = Project
     }
 
     /// <summary>

@@ -446,6 +446,26 @@ namespace VeldaTro.Britenix.Portable.Library
         }
 
         /// <summary>
+        /// Give each response of the question that takes data its own location and code, in order from the question's location
+        /// </summary>
+        public void AllocateResponseLocations(QuestionEntry qe)
+        {
+            if (qe.ResponseList == null)
+                return;
+            List<QuestionResponse> qrs = qe.ResponseList.OfType<QuestionResponse>().Where(qr => qr.NeedsDataLocation).ToList();
+            qrs.ForEach(qr => qr.SetDataCodeAsIntBase1(DataCodeOrder, 0));
+            int location = qe.DataLocation, code = 0;
+            foreach (QuestionResponse qr in qrs)
+            {
+                NextFreeDataCode(qe, ref location, ref code);
+                qr.DataLocationSet(qe.DataLocation, location);
+                qr.SetDataCodeAsIntBase1(DataCodeOrder, code);
+            }
+            HasChanged = true;
+            EntryLocsGlobalChanged();
+        }
+
+        /// <summary>
         /// Give the entries with data new locations, in order, after the location given
         /// </summary>
         public void DataLocationsAllocate(int locationAfter)

@@ -841,6 +841,17 @@ namespace VeldaTro.Britenix.Portable.Library
 
     public class DistinctionCompareResult : IComparable
     {
+        /// <summary>
+        /// Ways of comparing two samples (format SigDifferenceBracket); in these the records in both samples are counted in each
+        /// </summary>
+        public enum DistinctDisplay
+        {
+            /// <summary>The total takes records in one sample or the other</summary>
+            TotalBoundaryIsOr,
+            /// <summary>The total takes records in one sample and the other</summary>
+            TotalBoundaryIsAnd
+        }
+
         public DistinctionCompareType Dct { get; set; }
         public EntryDataFigures Edf { get; set; }
         public Response Response { get; set; }

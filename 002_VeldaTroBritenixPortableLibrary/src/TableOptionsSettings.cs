@@ -223,6 +223,46 @@ namespace VeldaTro.Britenix.Portable.Library
         /// </summary>
         public bool OutputUseZeroFormats { get; set; }
         /// <summary>
+        /// Hide rows whose total is zero
+        /// </summary>
+        public bool BlankSuppressRow { get; set; }
+        /// <summary>
+        /// Hide columns whose total is zero
+        /// </summary>
+        public bool BlankSuppressCol { get; set; }
+        /// <summary>
+        /// Colour significant cells in the spreadsheet
+        /// </summary>
+        public bool ColourSigSpread { get; set; } = true;
+        /// <summary>
+        /// Colour significant cells in the view
+        /// </summary>
+        public bool ColourSigView { get; set; } = true;
+        /// <summary>
+        /// Mark significant cells in the spreadsheet
+        /// </summary>
+        public bool MarkerSigSpread { get; set; } = true;
+        /// <summary>
+        /// Mark significant cells in the view
+        /// </summary>
+        public bool MarkerSigView { get; set; } = true;
+        /// <summary>
+        /// Leave records without an answer out of distinctions
+        /// </summary>
+        public bool DistinctionIgnoreEmpty { get; set; }
+        /// <summary>
+        /// Lowest significance level (percent) of distinctions shown, 0 for the default
+        /// </summary>
+        public double DistinctionSigLevel { get; set; }
+        /// <summary>
+        /// Most distinction rows shown
+        /// </summary>
+        public int MaxDistinctionRows { get; set; } = 1000;
+        /// <summary>
+        /// Show the confidence intervals when hovering over a cell
+        /// </summary>
+        public bool IntervalSigHover { get; set; }
+        /// <summary>
         /// Width of the row labels
         /// </summary>
         public int RowLabelWidth { get; set; }
@@ -294,6 +334,14 @@ namespace VeldaTro.Britenix.Portable.Library
         public bool IsDefaultLabel()
         {
             return StrFillColourLabel == DefaultFill && StrFontColourLabel == DefaultFont && SizeLabel == DefaultSize;
+        }
+
+        /// <summary>
+        /// The lowest of the significance levels given that are above zero, 0 when none is
+        /// </summary>
+        public double GetLowestSigLevel(params double[] levels)
+        {
+            return levels.Where(l => l > 0).DefaultIfEmpty(0).Min();
         }
 
         /// <summary>

@@ -926,10 +926,7 @@ namespace VeldaTro.Britenix.Library
 	                    dblTemp = 0D;
 	                    if (double.TryParse(strValue, out dblTemp))
 	                    {
-		                    // The value is parsed and written back with the current culture, so on
-		                    // a culture with a comma decimal mark Excel receives a text that is
-		                    // not a valid number.
-		                    strValue = dblTemp.ToString();
+		                    strValue = dblTemp.ToString(System.Globalization.CultureInfo.InvariantCulture);
 		                    refCell = MakeNumericCell(ExcelCellNames.GetExcelCellName(iColOutNumber, iRowIndex), strValue);
 		                    xlRow.Append(refCell);
 	                    }
@@ -956,7 +953,7 @@ namespace VeldaTro.Britenix.Library
 			                // parse as numbers, such as "Infinity" or "NaN".
 			                if (!char.IsLetter(strValue[0]) && double.TryParse(strValue, out dblTemp)) // https://stackoverflow.com/a/26417037
 			                {
-				                strValue = dblTemp.ToString();
+				                strValue = dblTemp.ToString(System.Globalization.CultureInfo.InvariantCulture);
 				                refCell = MakeNumericCell(ExcelCellNames.GetExcelCellName(iColOutNumber, iRowIndex), strValue);
 				                xlRow.Append(refCell);
 			                }

@@ -45,5 +45,61 @@ namespace VeldaTro.Britenix.Program.Properties
         {
             get { return (global::System.Drawing.Bitmap)ResourceManager.GetObject("ViewPassword"); }
         }
+
+        /// <summary>
+        /// XSLT stylesheet that turns the report XML into HTML: the data summary report: its title, and a table of base, empty and answer rows (text, count, percent) for each entry.
+        /// </summary>
+        internal static string Report_Summary_HTML
+        {
+            get { return ResourceManager.GetString("Report_Summary_HTML"); }
+        }
+
+        /// <summary>
+        /// XSLT stylesheet that turns the report XML into HTML: the questionnaire as asked: each question with its text and numbered responses.
+        /// </summary>
+        internal static string Questionnaire_Interview_Simple_HTML
+        {
+            get { return ResourceManager.GetString("Questionnaire_Interview_Simple_HTML"); }
+        }
+
+        /// <summary>
+        /// XSLT stylesheet that turns the report XML into HTML: the questionnaire as asked, with each question's location and width and each response's offset and code.
+        /// </summary>
+        internal static string Questionnaire_Interview_Locs_HTML
+        {
+            get { return ResourceManager.GetString("Questionnaire_Interview_Locs_HTML"); }
+        }
+
+        /// <summary>
+        /// XSLT stylesheet that turns the report XML into HTML: the questionnaire to check: a table of every entry with its type, answer, text and responses.
+        /// </summary>
+        internal static string Questionnaire_Check_Simple_HTML
+        {
+            get { return ResourceManager.GetString("Questionnaire_Check_Simple_HTML"); }
+        }
+
+        /// <summary>
+        /// XSLT stylesheet that turns the report XML into HTML: the questionnaire to check, with locations: the check table plus location, width and response offsets and codes.
+        /// </summary>
+        internal static string Questionnaire_Check_Locs_HTML
+        {
+            get { return ResourceManager.GetString("Questionnaire_Check_Locs_HTML"); }
+        }
+
+        /// <summary>
+        /// XSLT stylesheet that turns the report XML into HTML: the list of entries: name, type and text of each.
+        /// </summary>
+        internal static string Questionnaire_Entry_List_HTML
+        {
+            get { return ResourceManager.GetString("Questionnaire_Entry_List_HTML"); }
+        }
+
+        /// <summary>
+        /// XSLT stylesheet that turns the report XML into HTML: the interviewer instructions: each question that has one, with its instruction.
+        /// </summary>
+        internal static string Questionnaire_Instructions_HTML
+        {
+            get { return ResourceManager.GetString("Questionnaire_Instructions_HTML"); }
+        }
     }
 }

@@ -1,7 +1,7 @@
 namespace VeldaTro.Britenix.Library
 {
     /// <summary>
-    /// The kind of a report.
+    /// The kind of a report: the questionnaire, or the data summary saved to a file.
     /// </summary>
     public enum ReportType
     {
@@ -10,16 +10,13 @@ namespace VeldaTro.Britenix.Library
         /// </summary>
         Questionnaire = 0,
         /// <summary>
-        /// The questionnaire, as a file to view.
+        /// The data summary, saved to a file.
         /// </summary>
-        eQuestionnaire,
+        Save = 1,
         /// <summary>
-        /// The data summary, as a file to view.
+        /// The names the report form checks, the same kinds as above.
         /// </summary>
-        eSummary,
-        /// <summary>
-        /// Saved to a file.
-        /// </summary>
-        Save
+        eQuestionnaire = Questionnaire,
+        eSummary = Save
     }
 }

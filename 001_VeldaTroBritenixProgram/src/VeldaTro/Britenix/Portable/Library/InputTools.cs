@@ -93,7 +93,7 @@ namespace VeldaTro.Britenix.Portable.Library
 				{
 					// The list is one based, hence minus one; a column of zero or less is not in
 					// the data and is skipped.
-					int intCol = suid.Drb.ColumnsInData[intUNA - 1];	// zzzuna stored one based in list
+					int intCol = ((DataRecordBlock)suid.Drb).ColumnsInData[intUNA - 1];	// zzzuna stored one based in list
 					if (intCol > 0)
 					{
 						string str = GetCell.GetStringFromDR(suid.DataRowForRecord[intCol]);
