@@ -110,10 +110,11 @@ namespace VeldaTro.Britenix.Portable.Library
             {
                 Entry e = EntryCollection[i];
                 ColumnsInData[i] = -1;
-                if (!e.HasAnswerInData || i >= usedEntriesBase1)
-                    continue;
-                ColumnsInData[i] = DataTable.Columns.Count;
-                DataTable.Columns.Add(e.Name, ColumnType(e));
+                if (e.HasAnswerInData && i < usedEntriesBase1)
+                {
+                    ColumnsInData[i] = DataTable.Columns.Count;
+                    DataTable.Columns.Add(e.Name, ColumnType(e));
+                }
                 edic.Add(new EntryDataInfo { entry = e, columnInData = ColumnsInData[i] });
             }
             DtModified = DataTable.Clone();

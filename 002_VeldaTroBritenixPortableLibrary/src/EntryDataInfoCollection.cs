@@ -3,8 +3,9 @@ using System.Collections.Generic;
 namespace VeldaTro.Britenix.Portable.Library
 {
   /// <summary>
-  /// The entries with answers in the data, in data order, with their data table columns (after
-  /// the fixed columns file, serial, sequence, selected and input, as DataRecordBlock lays them).
+  /// One item per entry of the project, in its order, with the entry's data table column (after
+  /// the fixed columns file, serial, sequence, selected and input, as DataRecordBlock lays them);
+  /// -1 for an entry with no answer in the data.
   /// </summary>
   public class EntryDataInfoCollection : List<EntryDataInfo>
   {
@@ -21,9 +22,9 @@ namespace VeldaTro.Britenix.Portable.Library
 
     public EntryDataInfoCollection(ProjectDetailsPortable pdp)
     {
+      int column = FixedColumns;
       foreach (Entry e in pdp.Entries)
-        if (e.HasAnswerInData)
-          Add(new EntryDataInfo { entry = e, columnInData = FixedColumns + Count });
+        Add(new EntryDataInfo { entry = e, columnInData = e.HasAnswerInData ? column++ : -1 });
     }
   }
 }
