@@ -79,5 +79,23 @@ namespace VeldaTro.Britenix.Tests
             }
             Assert.Equal(first, Save(Path.Combine(dir, "again.qdf"), back).Replace("[again]", "[small]"));
         }
+
+        [Fact]
+        public void TableFormatsReadIntoSettingsAndRejectUnknownCodes()
+        {
+            ProjectDetailsPortable pdp = new ProjectDetailsPortable();
+            EntryLog log = new EntryLog();
+            FormatSettingList good = new FormatSettingList("DPS2/NATN/CAZ'*'");
+            Assert.True(CheckTablesClass.CheckFormats(log, pdp, "T1", TableWhereFormat.TablesGlobal, 1, good));
+            Assert.Empty(log.EntryLogFaults);
+            Assert.Equal(2, ((FormatSettingNumeric)good[0]).ValueLong);
+            Assert.False(((FormatSettingBoolean)good[1]).ValueBool);
+            Assert.Equal('*', ((FormatSettingCharacter)good[2]).ValueChar);
+
+            FormatSettingList bad = new FormatSettingList("DPS2/XYZ1/ABF");
+            CheckTablesClass.CheckFormats(log, pdp, "T1", TableWhereFormat.TablesGlobal, 1, bad);
+            Assert.Equal(DefStatus.Faulty, bad.FormatStatus);
+            Assert.Equal(2, log.EntryLogFaults.Count);
+        }
     }
 }
