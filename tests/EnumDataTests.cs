@@ -1,6 +1,11 @@
+using System.Data;
+using System.IO;
 using System.Linq;
+using DocumentFormat.OpenXml.Packaging;
+using DocumentFormat.OpenXml.Spreadsheet;
 using VeldaTro.Britenix.Library;
 using VeldaTro.Britenix.Portable.Library;
+using VeldaTro.Britenix.Program;
 using Xunit;
 
 namespace VeldaTro.Britenix.Tests
@@ -12,8 +17,9 @@ namespace VeldaTro.Britenix.Tests
     {
         /// <summary>
         /// Data open and save kinds: the first open is free, each handler's reason reaches its
-        /// continue step, each read request a branch of UserControlDataRead.DataReadStart, and the
-        /// multi export kinds reshape the multis in HandleExports.
+        /// continue step, each read request a branch of UserControlDataRead.DataReadStart, the
+        /// multi export kinds reshape the multis in HandleExports, each save kind writes its file,
+        /// an .xlsx is read as a workbook and read data is used at once.
         /// </summary>
         [Fact]
         public void DataOpenAndSaveKindsReachTheirBranches()
@@ -51,6 +57,46 @@ namespace VeldaTro.Britenix.Tests
                 HandleExports.ReformProjectMultis(new EntryLog(), "x.qdf", pdp, kind.Item1, drb, ref pdpOut, ref drbOut);
                 Assert.Equal(kind.Item2, string.Join(" ", pdpOut.Entries.Select(e => e.Name)));
             }
+
+            // Read and checked data is used at once: Finish in the export window goes ahead.
+            DataFileData dfd = new DataFileData("none.asc", DataEditChecks.None) { drb = drb, dcp = DataCheckProgress.Checked };
+            Assert.Equal(UseDataAnswer.GoAhead, dfd.UseDataNow(false));
+
+            // HandleSpread.SaveDataToCSV with the kind each caller passes.
+            string dir = Path.GetDirectoryName(drb.DataName);
+            DataTable dt = new DataTable("d");
+            dt.Columns.Add("Q1");
+            dt.Rows.Add("2");
+            foreach (CSVSaveType cst in new[] { CSVSaveType.RawData, CSVSaveType.RawDataConvert, CSVSaveType.AsCSV, CSVSaveType.directNew, CSVSaveType.CSV_SN_NV,
+                CSVSaveType.RESPSONSE, CSVSaveType.ZZZSetQuotes, CSVSaveType.CombineFilesVerbatim, CSVSaveType.UseForSpreadData, CSVSaveType.ExportTable,
+                CSVSaveType.Weighting, CSVSaveType.With_VeldaTro_ProjectName, CSVSaveType.tempNew, CSVSaveType.compressN, CSVSaveType.SeparatedValueForm })
+            {
+                string csv = Path.Combine(dir, cst + ".csv");
+                File.WriteAllText(csv, "old");
+                SpreadFileDetails sfd = new SpreadFileDetails(false) { StrFullFileName = csv, DtInUse = dt, ElLogSpread = new EntryLog() };
+                if (cst == CSVSaveType.tempNew)
+                    sfd.FsSpread = new FileStream(csv, FileMode.Open, FileAccess.ReadWrite, FileShare.Read);
+                Assert.Equal(1L, HandleSpread.SaveDataToCSV(sfd, cst));
+                sfd.CloseAll();
+                if (sfd.MsSpread != null)
+                    Assert.NotEqual(0L, sfd.MsSpread.Length);
+                else
+                    Assert.Equal(new[] { "Q1", "2" }, File.ReadAllLines(csv));
+            }
+
+            // A workbook is read through the Open XML reader, not as delimited text.
+            string xlsx = Path.Combine(dir, "book.xlsx");
+            using (SpreadsheetDocument doc = SpreadsheetDocument.Create(xlsx, DocumentFormat.OpenXml.SpreadsheetDocumentType.Workbook))
+            {
+                doc.AddWorkbookPart().Workbook = new Workbook(new Sheets());
+                doc.WorkbookPart.AddNewPart<WorkbookStylesPart>().Stylesheet = new Stylesheet(new CellFormats(new CellFormat()));
+                OpenXMLHandling.WriteExcelFile(doc, new DataTableOptions { Dtos = DataTableOutputScope.AllCol }, new DataSet { Tables = { dt.Copy() } });
+            }
+            Assert.Equal(DataFileType.excel, DataGeneral.GetFileTypeFromName(xlsx, out _));
+            SpreadFileDetails book = new SpreadFileDetails(false) { StrFullFileName = xlsx, ElLogSpread = new EntryLog(), CftSpread = HandleSpread.GetSpreadFileType(xlsx) };
+            SpreadDataTools.LoadSpreadFileToDataSet(book);
+            Assert.False(book.ElLogSpread.HasContents);
+            Assert.Equal("2", book.DsSpread.Tables[0].Rows[0][0].ToString());
         }
     }
 }
