@@ -813,7 +813,7 @@ namespace VeldaTro.Britenix.Program
 
               // Rows whose definition does not build are dropped here, so MergeDo only ever sees
               // valid definitions.
-              if (dtc.DefinitionStatus != PT.DefStatus.OK)
+              if (dtc.DefinitionStatus != PT.DefStatus.RefsOK)
               {
                 usedRowList[numRow] = RowUsed.FaultyMatch;
                 dlLog.AddItem(PT.DataLogItemTypes.OtherColumnError, rsd, null, strEntry);

@@ -260,7 +260,7 @@ namespace VeldaTro.Britenix.Program
                     }
                     // Only a High definition status counts as valid, and text gets the readable
                     // form of the filter only then.
-                    if (dtc.DefinitionStatus == DefStatus.High)
+                    if (dtc.DefinitionStatus == DefStatus.RefsOK)
                     {
                         ButtonFilterDefImage.Source = (ImageSource)this.FindResource("ImageDefinitionOK");
                         ButtonFilterDef.IsEnabled = false;
