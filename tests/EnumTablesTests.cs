@@ -40,6 +40,13 @@ namespace VeldaTro.Britenix.Tests
             Assert.True(new TableClassic(TableClassicType.ARITH).IsArithmetic);
             Assert.True(new TableClassic(TableClassicType.STANDARD, 0).IsStandard);
             Assert.True(new TableClassic(TableClassicType.GRID, 0).IsGrid);
+
+            // The CSV tables colour each marked cell by a style slot of seven.
+            foreach (SigMarkerFillColour smfc in VeldaTro.Britenix.Program.CodeTablesCSV.GetRowColours(new[] { "", "", "+++", "--", "-", "" }))
+                Assert.InRange((int)smfc, 0, 6);
+            // The drill counts the responses of a single question as TableFigures reads them.
+            QuestionEntry q = new QuestionEntry { Name = "Q1", AnswerType = AnswerType.Single };
+            Assert.Equal(DataInfoListType.ResponseNumbers, new EntryDataFigures(q, 0).Dilt);
         }
     }
 }
