@@ -544,6 +544,12 @@ namespace VeldaTro.Britenix.Portable.Library
             Key2 = new byte[16];
             Key3 = new byte[16];
             Key4 = new byte[16];
+            // AES keys of 256 bits and blocks of 128 bits (EntryConstants.KeySizePackage, BlockSizePackage)
+            InputFileKey = HandleRandom.GetBytesFromHexString(EntryConstants.StrKey2018 + EntryConstants.StrKey2020);
+            InputFileIV = HandleRandom.GetBytesFromHexString(EntryConstants.StrKey2023);
+            InputFileWhich = new int[] { 3, 11, 17, 13, 7, 9 };
+            AnalysisFileKey = HandleRandom.GetBytesFromHexString(EntryConstants.StrKey2024 + EntryConstants.StrKey2019);
+            AnalysisFileIV = HandleRandom.GetBytesFromHexString(EntryConstants.StrKey2026);
         }
 
         // Copies -------------

@@ -600,6 +600,7 @@ namespace VeldaTro.Britenix.Portable.Library
             DigitsForCard = 2;
             HandleFormats.MakeFormatInfoArray(this);
             HandleFormats.MakeFormatDictionary(this);
+            SetTempValues();
         }
 
         /// <summary>
