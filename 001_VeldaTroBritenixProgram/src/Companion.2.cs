@@ -130,6 +130,7 @@ namespace VeldaTro.Britenix.Program
 
       pdMain.Pdp.EhEntryChanged += new EventHandlerEntryChanged(pdMain_ehEntryChanged);
       pdMain.Pdp.EhReloadRequested += new ProjectDetailsPortable.EventHandlerReloadRequested(pdMain_ehReloadRequested);
+      pdMain.Pdp.EhProjectChanged += new EventHandler(pdMain_ehProjectChanged);
 
       //Check that the class WpfGetScale can be made usable
       //Using it that way is essential only for Wpf controls in forms such as:
@@ -535,6 +536,16 @@ namespace VeldaTro.Britenix.Program
       GlobalToStatus();
       EntryList();
       pdMain.Pdp.ProjectChangedPostEvent(false, this);
+    }
+
+    /// <summary>
+    /// The project has changed (entries cut, deleted, moved...): the entry list is drawn again
+    /// (unless it is being rebuilt) and the save icon and Changed panel follow HasChanged.
+    /// </summary>
+    void pdMain_ehProjectChanged(object sender, EventArgs ea)
+    {
+      EntryList();
+      ChangedToStatus();
     }
 
     void timerSelected_Tick(object sender, EventArgs e)

@@ -672,6 +672,7 @@ namespace VeldaTro.Britenix.Program
 					fswQDF.EnableRaisingEvents = false;
 					fswQDF = null;
 					}
+				CompanionTools.CloseTheQDF(pdMain);
 				pdMain.ClearAll();
 				Text = AllTexts.CON_Company_Name + " " + AllTexts.CON_Program_Short;
 				// The title shows " 64" when running as a 64-bit process, where the pointer size

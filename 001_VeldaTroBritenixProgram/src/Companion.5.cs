@@ -489,7 +489,19 @@ namespace VeldaTro.Britenix.Program {
             }
         }
 
+        /// <summary>
+        /// Shows the licences the program holds (none read yet is an empty list), to check or delete.
+        /// </summary>
         internal void ToolsViewLicences() {
+            try {
+                if (ldc == null)
+                    ldc = new LicenceDetailsCollection();
+                FormLicenceCheck flc = new FormLicenceCheck(this, ldc);
+                flc.ShowDialog();
+            }
+            catch (Exception ex) {
+                MessageBox.Show(ex.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
         private void ToolsOptions(bool setClassic) {
             try {
@@ -499,8 +511,11 @@ namespace VeldaTro.Britenix.Program {
                 bool? result = wdo.ShowDialog();
 
                 if (result == true) {
-                    //  options have changed
-                    psMain = WpfHandleProjectSettings.LoadSettings();
+                    //  options have changed; the folder and scale are not saved, so they are kept
+                    ProjectSettings psRead = WpfHandleProjectSettings.LoadSettings();
+                    psRead.ProgramExecutingFolder = psMain.ProgramExecutingFolder;
+                    psRead.DpiScale = psMain.DpiScale;
+                    psMain = psRead;
                     HandleProjectSettings.SetMainWindowWidths(this.listViewEntries, psMain.MainWindowColumnWidths);
                     SetMainFonts();
                     EntryList();
@@ -950,11 +965,13 @@ namespace VeldaTro.Britenix.Program {
             CompanionTools.CloseTheQDF(pdMain);
             pdMain.Pdp.EhEntryChanged -= new EventHandlerEntryChanged(pdMain_ehEntryChanged);
             pdMain.Pdp.EhReloadRequested -= new ProjectDetailsPortable.EventHandlerReloadRequested(pdMain_ehReloadRequested);
+            pdMain.Pdp.EhProjectChanged -= new EventHandler(pdMain_ehProjectChanged);
             pdMain.Pdp.EhHelpCall -= new ProjectDetailsPortable.EventHandlerHelpCall(pdp_ehHelpCall);
             pdMain = pdLoaded;
             pdMain.Pdp.DtLastChangedQDF = File.GetLastWriteTimeUtc(sProjectToOpen);
             pdMain.Pdp.EhEntryChanged += new EventHandlerEntryChanged(pdMain_ehEntryChanged);
             pdMain.Pdp.EhReloadRequested += new ProjectDetailsPortable.EventHandlerReloadRequested(pdMain_ehReloadRequested);
+            pdMain.Pdp.EhProjectChanged += new EventHandler(pdMain_ehProjectChanged);
             pdMain.Pdp.EhHelpCall += new ProjectDetailsPortable.EventHandlerHelpCall(pdp_ehHelpCall);
             return true;
         }
@@ -1004,10 +1021,16 @@ namespace VeldaTro.Britenix.Program {
         }
 
         /// <summary>
-        /// Start request /export: the export dialog for the opened project.
+        /// Start request /export: with an export file named, that export is run on the opened
+        /// project and the program closes; without one, the export dialog opens.
         /// </summary>
         private void DoExport() {
-            DataExportOnly();
+            if (strExtraFileStart == null) {
+                DataExportOnly();
+                return;
+            }
+            CodeRunDataExport.DoExportNow(true, pdMain, strExtraFileStart);
+            Close();
         }
 
         /// <summary>

@@ -870,11 +870,13 @@ namespace VeldaTro.Britenix.Program
                 // swap all events over first
                 pdMain.Pdp.EhEntryChanged -= new Portable.Library.EventHandlerEntryChanged(this.pdMain_ehEntryChanged);
                 pdMain.Pdp.EhReloadRequested -= new Portable.Library.ProjectDetailsPortable.EventHandlerReloadRequested(this.pdMain_ehReloadRequested);
+                pdMain.Pdp.EhProjectChanged -= new EventHandler(this.pdMain_ehProjectChanged);
                 pdMain.Pdp.EhHelpCall -= new Portable.Library.ProjectDetailsPortable.EventHandlerHelpCall(this.pdp_ehHelpCall);
                 // switchperoo!
                 pdMain = pdTemp;
                 pdMain.Pdp.EhEntryChanged += new Portable.Library.EventHandlerEntryChanged(this.pdMain_ehEntryChanged);
                 pdMain.Pdp.EhReloadRequested += new Portable.Library.ProjectDetailsPortable.EventHandlerReloadRequested(this.pdMain_ehReloadRequested);
+                pdMain.Pdp.EhProjectChanged += new EventHandler(this.pdMain_ehProjectChanged);
                 pdMain.Pdp.EhHelpCall += new Portable.Library.ProjectDetailsPortable.EventHandlerHelpCall(this.pdp_ehHelpCall);
                 blOpenOK = true;
 
