@@ -957,8 +957,36 @@ namespace VeldaTro.Britenix.Program
 		// === Exports ===============================================================================================================================
 		// ===========================================================================================================================================
 
+		/// <summary>
+		/// Adds the variables of a chosen Triple-S .xml to the project as entries; with ZeroIsReject
+		/// a value coded 0 becomes a reject.
+		/// </summary>
 		private void ImportTripleS(bool ZeroIsReject)
 			{
+			openFileDialogXML.InitialDirectory = GetProjectDirectory();
+			if (openFileDialogXML.ShowDialog() != DialogResult.OK)
+				return;
+			String sFileName = openFileDialogXML.FileName;
+			EntryLog elLoad = new EntryLog(AllTexts.INF_Log_Load, sFileName);
+			try
+				{
+				if (TripleSRead.LoadFromTripleS12File(elLoad, sFileName, pdMain.Pdp, ZeroIsReject) > 0)
+					{
+					SelectedHasChanged(false);
+					CompanionTools.ProjectHasBeenChanged(pdMain, this);
+					EntryList();
+					}
+				}
+			catch (Exception ex)
+				{
+				elLoad.AddFault(sFileName, AllTexts.ERR_File_Read, ex);
+				}
+			if (elLoad.HasContents)
+				{
+				FormLog flView = new FormLog(this, elLoad);
+				AddOwnedForm(flView);
+				flView.Show();
+				}
 			}
 
 		/// <summary>

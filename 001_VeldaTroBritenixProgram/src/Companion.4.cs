@@ -240,12 +240,137 @@ namespace VeldaTro.Britenix.Program
             }
         }
 
+        /// <summary>
+        /// The checks the Data › Check job makes on every record against the project's entries.
+        /// </summary>
+        private const DataEditChecks DataCheckChecks = DataEditChecks.ResponseInvalid | DataEditChecks.ResponseSingleOnly |
+            DataEditChecks.ResponseOutOfRange | DataEditChecks.ValueOutOfRange;
+
         private void DataCheckData()
         {
+            if (!(this.HasNoEntries() || (this.NeedsSaving() || this.NotFitForData())))
+            {
+                try
+                {
+                    // The file is read without checks; the full check follows once it is open, so a
+                    // file read earlier is checked again too.
+                    this.DataOpenThen(new DataFileOptions(DataEditChecks.None, false, true), this.DataCheckDataContinue);
+                }
+                catch (Exception exception)
+                {
+                    MessageBox.Show(exception.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                }
+            }
+        }
+
+        private void DataCheckDataContinue(DataRecordBlock drb)
+        {
+            drb.dlLog = new DataLog(AllTexts.INF_Log_Scan, drb.DataName, 0x2710L);
+            drb.CheckDataPrepare(false, false, DataCheckChecks, null);
+            drb.CheckDataBackground();
+            if (drb.dlLog.HasContents)
+            {
+                FormDataLog logForm = new FormDataLog(this, drb.dlLog);
+                base.AddOwnedForm(logForm);
+                logForm.Show();
+            }
+            else
+            {
+                MessageBox.Show(AllTexts.INF_Log_Nothing, AllTexts.INF_Banner_Information, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            }
         }
 
         private void DataViewData(bool updateAllowed, bool selectedOnly)
         {
+            // Viewing the selected entries needs a selection; SetSelectedList(true) gives 0 for none.
+            if (!(this.HasNoEntries() || (this.NeedsSaving() || (this.NotFitForData() || (selectedOnly && (this.SetSelectedList(true) == 0))))))
+            {
+                try
+                {
+                    this.DataOpenThen(new DataFileOptions(DataEditChecks.None, updateAllowed, true), drb => this.DataViewDataContinue(drb, updateAllowed, selectedOnly));
+                }
+                catch (Exception exception)
+                {
+                    MessageBox.Show(exception.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Shows the records in the data window, for the selected entries only when asked, and with
+        /// update allowed writes them back to the data file once the window is closed.
+        /// </summary>
+        private void DataViewDataContinue(DataRecordBlock drb, bool updateAllowed, bool selectedOnly)
+        {
+            DataRecordBlock drbShow = drb;
+            if (selectedOnly)
+            {
+                // The same records with the columns of the other entries left out, so an edit in
+                // the window reaches the data read.
+                drbShow = drb.CloneLayoutOnly();
+                drbShow.DataTable = drb.DataTable;
+                drbShow.ColumnsInData = (int[])drb.ColumnsInData.Clone();
+                for (int i = 0; i < drb.PdpForData.Entries.Count; i++)
+                {
+                    Entry entry = drb.PdpForData.Entries[i];
+                    if (!this.pdMain.Pdp.EntryListInfoSelected.Exists(info => info.EntryGet == entry))
+                    {
+                        drbShow.ColumnsInData[i] = -1;
+                    }
+                }
+            }
+            WpfDataDisplay display = new WpfDataDisplay(this.psMain, drbShow);
+            WindowInteropHelper helper = new WindowInteropHelper(display);
+            helper.Owner = this.Handle;
+            display.ShowDialog();
+            if (!updateAllowed)
+            {
+                return;
+            }
+            long recordsWritten = 0L;
+            DataLog log = new DataLog(AllTexts.INF_Log_Save, drb.DataName, 0x2710L);
+            RawDataDetails details = new RawDataDetails(drb.PdpForData);
+            RawDataTypes types;
+            if (details.RawDataOpenWrite(drb.DataName, log, out types))
+            {
+                new HistoryFileLine(drb.DataName, AllTexts.CON_Data_Save).HistoryFileAdd();
+                recordsWritten = RawDataTools.OutputRawDataPlus(this.psMain, drb, DataSelected.All, null, details, log);
+                details.Dispose();
+            }
+            if (log.HasContents)
+            {
+                FormDataLog logForm = new FormDataLog(this, log);
+                base.AddOwnedForm(logForm);
+                logForm.Show();
+            }
+            MessageBox.Show(recordsWritten.ToString() + AllTexts.INF_File_RecordsWritten + drb.DataName, AllTexts.INF_Banner_Information, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+        }
+
+        /// <summary>
+        /// Opens FormDataOpen for the user to choose and read a data file with the options in dfo,
+        /// and hands the records read to next once the file is open.
+        /// </summary>
+        private void DataOpenThen(DataFileOptions dfo, Action<DataRecordBlock> next)
+        {
+            DataFileDataList dfdl = new DataFileDataList();
+            FormDataOpen formDO = new FormDataOpen(this, this.pdMain, dfdl, DataReadRequest.normal, dfo);
+            base.AddOwnedForm(formDO);
+            formDO.DataOpenFinished += (sender, cea) =>
+            {
+                if (cea.Cancel || this.dfdc[dfdl[0]].drb == null)
+                {
+                    return;
+                }
+                try
+                {
+                    next(this.dfdc[dfdl[0]].drb);
+                }
+                catch (Exception exception)
+                {
+                    MessageBox.Show(exception.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                }
+            };
+            formDO.Show();
         }
 
         private void DataMergeData()
@@ -545,6 +670,7 @@ namespace VeldaTro.Britenix.Program
 
         private void DataExportReflect()
         {
+            this.ReflectDataExport(WhyOpeningDataFile.ReflectIntegration_SSS);
         }
 
         /// <summary>

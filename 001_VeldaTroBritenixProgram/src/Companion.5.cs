@@ -375,9 +375,57 @@ namespace VeldaTro.Britenix.Program {
 
             bwConvertCSV.RunWorkerAsync();
         }
+        /// <summary>
+        /// Runs a chosen script through the pre-processor only, without running it, and shows the
+        /// log of what it found.
+        /// </summary>
         private void CLCheckSTP() {
+            openFileDialogCL.InitialDirectory = GetProjectDirectory();
+
+            if (openFileDialogCL.ShowDialog() != DialogResult.OK)
+                return;
+
+            string sFileName = openFileDialogCL.FileName;
+            if (string.IsNullOrWhiteSpace(sFileName))
+                return;
+
+            CLDetails cldTest;
+            if (!CLRunInternalPP(sFileName, out cldTest))
+                MessageBox.Show(AllTexts.ERR_Check_Fail, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            CLShowLog(cldTest.StrLogFullName);
         }
+
+        /// <summary>
+        /// Shows the errors log "&lt;script&gt; Log.txt" that the last run of a chosen script left.
+        /// </summary>
         private void CLViewErrors() {
+            openFileDialogCL.InitialDirectory = GetProjectDirectory();
+
+            if (openFileDialogCL.ShowDialog() != DialogResult.OK)
+                return;
+
+            string sFileName = openFileDialogCL.FileName;
+            if (string.IsNullOrWhiteSpace(sFileName))
+                return;
+
+            CLShowLog(Path.ChangeExtension(sFileName, null) + " Log.txt");
+        }
+
+        /// <summary>
+        /// Opens a CL log with the program the system has for it.
+        /// </summary>
+        private void CLShowLog(string strLog) {
+            if (!File.Exists(strLog)) {
+                MessageBox.Show(AllTexts.ERR_File_NotFound + " " + strLog, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
+            try {
+                // Quoted so a path with spaces is opened as one file.
+                System.Diagnostics.Process.Start("\"" + strLog + "\"");
+            }
+            catch (Exception ex) {
+                MessageBox.Show(ex.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
         /// <summary>
         /// ask worker to convert CSV file

@@ -134,6 +134,7 @@ namespace VeldaTro.Britenix.Program
             {
                 if (HasNoEntries()) { return; }
                 SetSelectedList(true);
+                ProjectViewSelected();
             }
             catch (Exception ex)
             {
