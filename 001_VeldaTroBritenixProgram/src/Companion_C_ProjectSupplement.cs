@@ -591,28 +591,138 @@ namespace VeldaTro.Britenix.Program
 
         #region  Data Menu Code, Input
 
+        /// <summary>
+        /// Data entry on the project: with the options of the input file it was read from, else
+        /// in test mode, where nothing is written.
+        /// </summary>
         private void TestDataInputFromMain(bool SelectedOnly)
         {
+            InputFileOptions ifo = pdMain.Pdp.ifo;
+            if (ifo == null)
+            {
+                ifo = new InputFileOptions(DataInputType.Paper) { IsTestMode = true };
+            }
+            DataInputData(ifo, SelectedOnly, DataInputMode.Input);
         }
 
+        /// <summary>
+        /// Goes through the records of the project's data file to change them.
+        /// </summary>
         private void InputUpdateData()
         {
+            DataInputData(pdMain.Pdp.ifo ?? new InputFileOptions(DataInputType.Paper), false, DataInputMode.Update);
         }
 
+        /// <summary>
+        /// Opens the data entry window on the project's entries (only the selected ones when
+        /// asked); its data file is the options' one, else the project's name with .csv, in the
+        /// project's folder.
+        /// </summary>
         private void DataInputData(InputFileOptions ifo, bool SelectedOnly, DataInputMode dim)
         {
+            if (HasNoEntries())
+                return;
+            if (SelectedOnly && SetSelectedList(true) == 0)
+                return;
+            try
+            {
+                string strDataFile = Path.Combine(GetProjectDirectory(),
+                    string.IsNullOrWhiteSpace(ifo.StrDataFileName) ? pdMain.Pdp.ProjectName + ".csv" : ifo.StrDataFileName);
+                if (dim == DataInputMode.Update && !File.Exists(strDataFile))
+                {
+                    MessageBox.Show(AllTexts.ERR_File_NotFound + " " + strDataFile, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
+                }
+                InputWindowOptions iwo = new InputWindowOptions(ifo, dim == DataInputMode.Update) { SelectedOnly = SelectedOnly, UsingDataInput = true };
+                WpfDataInput wdi = new WpfDataInput(psMain, pdMain.Pdp, iwo, dim, strDataFile);
+                System.Windows.Interop.WindowInteropHelper wdiHelper = new System.Windows.Interop.WindowInteropHelper(wdi);
+                wdiHelper.Owner = Handle;
+                wdi.ShowDialog();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
 
+        /// <summary>
+        /// Writes the input file (.qpsmrinp) of the saved project, with its input options, for
+        /// Input use.
+        /// </summary>
         private void InputFileCreate()
         {
+            if (HasNoEntries() || NeedsSaving() || NotFitForData())
+                return;
+
+            saveFileDialogInput.InitialDirectory = GetProjectDirectory();
+            saveFileDialogInput.FileName = pdMain.Pdp.ProjectName;
+            if (saveFileDialogInput.ShowDialog() != DialogResult.OK)
+                return;
+
+            string sFileName = saveFileDialogInput.FileName;
+            Cursor cOld = this.Cursor;
+            this.Cursor = Cursors.WaitCursor;
+            try
+            {
+                InputFileOptions ifo = pdMain.Pdp.ifo != null ? pdMain.Pdp.ifo.Clone() : new InputFileOptions(DataInputType.Paper);
+                ifo.StrInputFileName = Path.GetFileName(sFileName);
+                ifo.strTitle = pdMain.Pdp.ProjectTitle;
+                if (ifo.SerialHigh == 0)
+                {
+                    InputTools.GetSerialRanges(pdMain.Pdp, out long low, out long high, out long lowExtra, out long highExtra);
+                    ifo.SerialLow = low;
+                    ifo.SerialHigh = high;
+                    ifo.SerialLowExtra = lowExtra;
+                    ifo.SerialHighExtra = highExtra;
+                }
+                InputPackage.WriteQPSMRinp(sFileName, pdMain.Pdp, ifo);
+                RecentList.AddToRecentList(psMain, sFileName);
+                this.Cursor = cOld;
+            }
+            catch (Exception ex)
+            {
+                this.Cursor = cOld;
+                MessageBox.Show(ex.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
+            // now use it?
+            if (MessageBox.Show(sFileName + AllTexts.QUE_File_UseNow, AllTexts.INF_Banner_Question,
+                  MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+            {
+                OpenAnotherProject(sFileName);
+            }
         }
 
         private void InputFileExtract()
         {
         }
 
+        /// <summary>
+        /// Fetches the input files from the project's download site into the project's folder;
+        /// with NewFilesOnly, those already there are left out.
+        /// </summary>
         private void InputDownloadFiles(bool NewFilesOnly)
         {
+            if (!pdMain.Pdp.UsesDownload || string.IsNullOrWhiteSpace(pdMain.Pdp.StrDownloadURL))
+            {
+                MessageBox.Show(AllTexts.ERR_Global_DownloadFTP, AllTexts.INF_Banner_User, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                return;
+            }
+            Cursor cOld = this.Cursor;
+            this.Cursor = Cursors.WaitCursor;
+            try
+            {
+                System.Collections.Generic.List<string> listFetched = InputDownload.DownloadFiles(Scramble.UnscrambleText(pdMain.Pdp.StrDownloadURL),
+                    Scramble.UnscrambleText(pdMain.Pdp.StrDownloadUser), Scramble.UnscrambleTwo(pdMain.Pdp.StrDownloadPassword), GetProjectDirectory(), NewFilesOnly);
+                this.Cursor = cOld;
+                MessageBox.Show(listFetched.Count > 0 ? string.Join(Environment.NewLine, listFetched) : AllTexts.INF_Log_Nothing,
+                    AllTexts.INF_Banner_Completed, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            }
+            catch (Exception ex)
+            {
+                this.Cursor = cOld;
+                MessageBox.Show(ex.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
 
         private void InputFileCombine()

@@ -817,12 +817,51 @@ namespace VeldaTro.Britenix.Program
         }
 
         /// <summary>
-        /// This always reports failure without being cancelled.
+        /// Reads an input file (.qpsmrinp) as the project, marked for data entry only, so that data
+        /// entry starts with the file's options once it is open. The current project stays
+        /// untouched unless the whole file reads.
         /// </summary>
         private bool OpenQPSMRinp(string sProjectToOpen, out bool OptionsCancelled)
         {
             OptionsCancelled = false;
-            return false;
+            bool blOpenOK = false;
+
+            Cursor c = this.Cursor;
+            this.Cursor = Cursors.WaitCursor;
+            try
+            {
+                Portable.Library.ProjectDetailsPortable pdpLoaded;
+                System.Collections.Generic.List<Portable.Library.PackagePartInfo> ppiList;
+                Portable.Library.InputFileDefinition ifd;
+                Portable.Library.InputFileCheck ifc;
+                Portable.Library.InputFileOptions ifo;
+                if (Library.PackageHandling.ReadQPSMRinp(sProjectToOpen, out pdpLoaded, out ppiList, out ifd, out ifc, out ifo))
+                {
+                    // the plain input window shows no pictures, so their copies go at once
+                    Library.PackageHandling.DeletePackageTempFiles(ppiList);
+                    Library.ProjectDistinct pdTemp = new Library.ProjectDistinct() { Pdp = pdpLoaded };
+                    RebuildDefinitions(pdTemp.Pdp, sProjectToOpen);
+                    Portable.Library.GeneralProject.SetProjectFullPath(pdTemp.Pdp, sProjectToOpen);
+                    pdTemp.Pdp.MakeEntryGroupList();
+
+                    pdMain.Pdp.EhEntryChanged -= new Portable.Library.EventHandlerEntryChanged(this.pdMain_ehEntryChanged);
+                    pdMain.Pdp.EhReloadRequested -= new Portable.Library.ProjectDetailsPortable.EventHandlerReloadRequested(this.pdMain_ehReloadRequested);
+                    pdMain.Pdp.EhHelpCall -= new Portable.Library.ProjectDetailsPortable.EventHandlerHelpCall(this.pdp_ehHelpCall);
+                    pdMain = pdTemp;
+                    pdMain.Pdp.EhEntryChanged += new Portable.Library.EventHandlerEntryChanged(this.pdMain_ehEntryChanged);
+                    pdMain.Pdp.EhReloadRequested += new Portable.Library.ProjectDetailsPortable.EventHandlerReloadRequested(this.pdMain_ehReloadRequested);
+                    pdMain.Pdp.EhHelpCall += new Portable.Library.ProjectDetailsPortable.EventHandlerHelpCall(this.pdp_ehHelpCall);
+                    blOpenOK = true;
+                }
+                this.Cursor = c;
+            }
+            catch (System.Exception x)
+            {
+                this.Cursor = c;
+                MessageBox.Show(x.Message, Portable.Library.AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+
+            return blOpenOK;
         }
 
         private bool OpenQPSMRan(string sProjectToOpen, out bool OptionsCancelled)
