@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.IO.Packaging;
 using System.Linq;
@@ -64,6 +65,42 @@ namespace VeldaTro.Britenix.Tests
                     Assert.Equal(3, ifc.EntryLength);
                 }
             }
+        }
+
+        [Fact]
+        public void RecordsEnteredReadBackWithTheirIndex()
+        {
+            // the data entry window's record writing, as it passes the records entered
+            ProjectDetailsPortable pdp = ModelTests.SmallQuestionnaire(out _, out _, out _);
+            DataRecordBlock drb = new DataRecordBlock(pdp);
+            drb.MakeDataSet();
+            string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".csv");
+            InputRecordFile irf = new InputRecordFile(drb, file, true);
+            for (long serial = 7; serial <= 8; serial++)
+            {
+                DataRow dr = drb.MakeDataRow(new object[] { 0, serial, 0, 0 }, null);
+                dr[drb.ColumnsInData[0]] = InputRecordFile.ToData(typeof(int), (int)serial - 6);
+                irf.AddRecord(dr);
+            }
+            irf.Close();
+
+            DataRecordBlock back = new DataRecordBlock(pdp);
+            back.MakeDataSet();
+            back.sfd = new SpreadFileDetails(false) { StrFullFileName = file };
+            Assert.True(VeldaTro.Britenix.Program.SpreadDataTools.ReadSpreadData(pdp, back.sfd));
+            back.CSVCheckColumns(false);
+            back.CSVGetData();
+            Assert.Equal(new object[] { 7L, 1, 8L, 2 }, back.DataTable.Rows.Cast<DataRow>().SelectMany(r => new[] { r[1], r[drb.ColumnsInData[0]] }));
+
+            byte[] data = File.ReadAllBytes(file);
+            byte[] index = File.ReadAllBytes(file + "_index");
+            StructDataIndexFront sdif = new StructDataIndexFront();
+            sdif.FromBytesInfo(index);
+            Assert.Equal(2, sdif.Slots);
+            StructDataIndexSlot sdis = new StructDataIndexSlot();
+            sdis.FromBytesInfo(index.Skip(StructDataIndexFront.FrontSizeAll + StructDataIndexSlot.SlotSizeAll).ToArray());
+            Assert.Equal(8, sdis.SerialNumber);
+            Assert.Equal("8,2", System.Text.Encoding.UTF8.GetString(data, (int)sdis.AddressInData, sdis.ByteLength).Trim());
         }
     }
 }

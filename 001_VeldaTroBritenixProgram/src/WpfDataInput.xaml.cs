@@ -65,7 +65,7 @@ namespace VeldaTro.Britenix.Program
             if (dim == DataInputMode.Update)
             {
                 SpreadFileDetails sfdRead = new SpreadFileDetails(false) { StrFullFileName = strDataFile };
-                HandleSpread.LoadCSVToDataSet(sfdRead);
+                SpreadDataTools.ReadSpreadData(Pdp, sfdRead);
                 drb.sfd = sfdRead;
                 drb.CSVCheckColumns(false);
                 drb.CSVGetData();
