@@ -1,6 +1,7 @@
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Text;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
 using VeldaTro.Britenix.Library;
@@ -97,6 +98,45 @@ namespace VeldaTro.Britenix.Tests
             SpreadDataTools.LoadSpreadFileToDataSet(book);
             Assert.False(book.ElLogSpread.HasContents);
             Assert.Equal("2", book.DsSpread.Tables[0].Rows[0][0].ToString());
+        }
+
+        /// <summary>
+        /// Answer types and location treatments as the forms set them go through the .qdf and come
+        /// back the same, a carry-forward to a multi is accepted and the SPSS export writes the
+        /// character answer.
+        /// </summary>
+        [Fact]
+        public void AnswerTypesGoThroughTheProjectFileAndExport()
+        {
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            ProjectDetailsPortable pdp = ProjectFileTests.SmallProject();
+            // The question form's Character text and Verbatim text, and HandleSample's key column.
+            pdp.Entries.Add(new QuestionEntry { Name = "CH", Text = "Why [Q2]?", AnswerType = AnswerType.Character, DataLocation = 9, DataWidth = 5 });
+            pdp.Entries.Add(new QuestionEntry { Name = "VB", Text = "Comments", AnswerType = AnswerType.Verbatim, DataLocation = 14, DataWidth = 20 });
+            pdp.Entries.Add(new QuestionEntry { Name = "IN", Text = "Key", AnswerType = AnswerType.Input, DataLocation = 34, DataWidth = 6 });
+            // The three settings of the global dialog's locations.
+            foreach (DataLocationTreatments dlt in new[] { DataLocationTreatments.Automatic, DataLocationTreatments.Manual, DataLocationTreatments.ProjectFile })
+            {
+                pdp.DataLocationTreatment = dlt;
+                ProjectFileTests.Save(Path.Combine(dir, "p.qdf"), pdp);
+                EntryLog log = new EntryLog();
+                ProjectDetailsPortable back = ProjectFileTests.Load(Path.Combine(dir, "p.qdf"), log).Pdp;
+                Assert.Empty(log.EntryLogFaults);
+                Assert.Equal(dlt, back.DataLocationTreatment);
+                Assert.Equal(pdp.Entries.Select(e => e.Name + " " + e.AnswerType + " " + e.DataLocation + "L" + ((QueVarEntry)e).DataWidth),
+                             back.Entries.Select(e => e.Name + " " + e.AnswerType + " " + e.DataLocation + "L" + ((QueVarEntry)e).DataWidth));
+            }
+
+            EntryLog check = new EntryLog();
+            CheckEntryClass.CheckBuildAll(false, check, pdp);
+            Assert.DoesNotContain(check.EntryLogFaults, f => f.Problem == AllTexts.ERR_Carry_Reference);
+
+            string sps = Path.Combine(dir, "p.sps");
+            EntryLog spsLog = new EntryLog();
+            HandleExports.SaveToSPSSFile(spsLog, sps, Path.Combine(dir, "p.asc"), pdp, WhyOpeningDataFile.exportSPSS, Encoding.UTF8, false);
+            string[] lines = File.ReadAllLines(sps);
+            Assert.Contains("CH 9-13 (A)", lines);
+            Assert.Contains("IN 34-39 (A)", lines);
         }
     }
 }
