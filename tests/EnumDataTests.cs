@@ -62,6 +62,9 @@ namespace VeldaTro.Britenix.Tests
             // Read and checked data is used at once: Finish in the export window goes ahead.
             DataFileData dfd = new DataFileData("none.asc", DataEditChecks.None) { drb = drb, dcp = DataCheckProgress.Checked };
             Assert.Equal(UseDataAnswer.GoAhead, dfd.UseDataNow(false));
+            // A read the user stopped (as UserControlDataRead marks it) counts as partial.
+            dfd.drs = DataReadStatus.HasInternalErrors;
+            Assert.Equal(UseDataAnswer.ReloadWhole, dfd.UseDataNow(true));
 
             // HandleSpread.SaveDataToCSV with the kind each caller passes.
             string dir = Path.GetDirectoryName(drb.DataName);

@@ -290,15 +290,15 @@ namespace VeldaTro.Britenix.Portable.Library
         /// The cells have all been read if we need them.
         /// </summary>
         Ready = 4, // All done.
-        CSVLoaded = 5,
-        CSVOpening = 6,
-        DataLoad = 7,
-        DataSet = 8,
-        Loading = 9,
-        SeparatorCheck = 10,
-        Stopped = 11,
-        binaryScan = 12,
-        binaryType = 13
+        CSVLoaded = Ready,
+        CSVOpening = Preparing,
+        DataLoad = LoadFile,
+        DataSet = Ready,
+        Loading = LoadFile,
+        SeparatorCheck = Preparing,
+        Stopped = Partial,
+        binaryScan = LoadFile,
+        binaryType = Preparing
     }
 
     /// <summary>
@@ -456,11 +456,11 @@ namespace VeldaTro.Britenix.Portable.Library
         /// </summary>
         Optional,
         Missing = 3,
-        Normal = 4,
-        OverCard = 5,
+        Normal = Fixed,
+        OverCard = Optional,
         Reminder = 6,
-        SingleCard = 7,
-        Variable = 8
+        SingleCard = Fixed,
+        Variable = Optional
     }
 
     /// <summary>
@@ -566,8 +566,8 @@ namespace VeldaTro.Britenix.Portable.Library
         /// 'Loaded' into a normal Windows DateTime, but copied as a string in ISO 8601 format.
         /// </summary>
         DateTime = 3, // Loaded as DateTime.
-        Number = 4,
-        String = 5
+        Number = Value,
+        String = Text
     }
 
     /// <summary>
@@ -604,17 +604,17 @@ namespace VeldaTro.Britenix.Portable.Library
         /// Everything is now okay.
         /// </summary>
         Ready = 5, // Read everything.
-        AllDataCheck = 6,
-        CheckEmpty = 7,
-        CheckSet = 8,
-        Checked = 9,
-        NoChecks = 10,
-        None = 11,
-        Queued = 12,
-        RunningOverallViolations = 13,
-        Started = 14,
-        Stopped = 15,
-        Unknown = 16,
+        AllDataCheck = Checking,
+        CheckEmpty = Empty,
+        CheckSet = Preparing,
+        Checked = Ready,
+        NoChecks = Empty,
+        None = NoData,
+        Queued = NoData,
+        RunningOverallViolations = Checking,
+        Started = Checking,
+        Stopped = Partial,
+        Unknown = NoData,
         Unneeded = 17
     }
 
@@ -657,9 +657,9 @@ namespace VeldaTro.Britenix.Portable.Library
         /// There are 5 rows that are used for reserved columns.
         /// </summary>
         ReservedDataColumns = 5, // How many entries in this enum.
-        DataSerial = 6,
-        Nothing = 7,
-        Serial = 8
+        DataSerial = ColumnSerial,
+        Nothing = NotUsed,
+        Serial = ColumnSerial
     }
 
     /// <summary>
@@ -936,10 +936,10 @@ namespace VeldaTro.Britenix.Portable.Library
         /// Not used; were using 'mEntries'?
         /// </summary>
         Entry = 4,
-        LocationICardN = 5,
-        LocationIFieldJobI = 6,
-        LocationIFieldSerI = 7,
-        LocationISentry = 8
+        LocationICardN = CardNumber,
+        LocationIFieldJobI = JobNumber,
+        LocationIFieldSerI = SerialNumber,
+        LocationISentry = Entry
     }
 
     /// <summary>
@@ -961,11 +961,11 @@ namespace VeldaTro.Britenix.Portable.Library
         /// Move this entry to the end of all the entries.
         /// </summary>
         End,
-        Any,
-        Begin,
-        Ends,
-        Front,
-        Start
+        Any = Normal,
+        Begin = Beginning,
+        Ends = End,
+        Front = Beginning,
+        Start = Beginning
     }
 
     /// <summary>
@@ -1089,31 +1089,31 @@ namespace VeldaTro.Britenix.Portable.Library
         ErrorDuplicateSerial, // = 29, // People will put duplicate serial numbers in.
         ErrorDuplicateMatch, // = 30, // Provide what the duplicated information was.
         AbortProjectChanged, // = 31
-        AttributeOK,
-        Bad,
-        Blank,
-        CorrectValue,
-        DefinitionColumnError,
-        DefinitionEntryNotValid,
-        FaultySet,
-        INVALID,
-        Information,
-        IntegerTooHigh,
-        NoProblem,
-        NotSet,
-        NumericNotInRange,
-        OtherColumnError,
-        OtherIDColumnDuplicate,
-        ProcessingError,
-        SerialColumnDuplicate,
-        SerialRowReused,
-        SerialRowUnused,
-        Serial_Duplicates,
-        SpreadTooManyResponses,
-        SpreadUnknown,
-        Success,
-        TestListOverMax,
-        _NULL_
+        AttributeOK = 32,
+        Bad = 33,
+        Blank = 34,
+        CorrectValue = 35,
+        DefinitionColumnError = 36,
+        DefinitionEntryNotValid = 37,
+        FaultySet = 38,
+        INVALID = 39,
+        Information = 40,
+        IntegerTooHigh = 41,
+        NoProblem = None,
+        NotSet = 43,
+        NumericNotInRange = 44,
+        OtherColumnError = 45,
+        OtherIDColumnDuplicate = 46,
+        ProcessingError = 47,
+        SerialColumnDuplicate = 48,
+        SerialRowReused = 49,
+        SerialRowUnused = 50,
+        Serial_Duplicates = 51,
+        SpreadTooManyResponses = 52,
+        SpreadUnknown = 53,
+        Success = None,
+        TestListOverMax = 55,
+        _NULL_ = None
     };
 
     /// <summary>
@@ -1145,8 +1145,8 @@ namespace VeldaTro.Britenix.Portable.Library
         /// E.g. QPSMRtabl.exe where unable to open.
         /// </summary>
         Abort, // =4 // E.g. QPSMRtabl.exe where unable to open.
-        Info,
-        Warn
+        Info = Information,
+        Warn = Warning
     };
 
     /// <summary>
@@ -1315,22 +1315,22 @@ namespace VeldaTro.Britenix.Portable.Library
         /// All the data has loaded okay.
         /// </summary>
         Ready,
-        AllDataRead,
-        CSVDone,
-        Closed,
-        ColumnCheck,
-        Complete,
-        DataScanned,
-        Empty,
-        IsComplete,
-        Loaded,
-        OkayRead,
-        Opening,
-        PreparingDataFile,
-        SetRead,
-        Stopped,
-        Unknown,
-        Unneeded
+        AllDataRead = 9,
+        CSVDone = CSVData,
+        Closed = NoData,
+        ColumnCheck = CSVColumns,
+        Complete = Ready,
+        DataScanned = Ready,
+        Empty = EmptyFile,
+        IsComplete = Ready,
+        Loaded = Ready,
+        OkayRead = Ready,
+        Opening = Preparing,
+        PreparingDataFile = Preparing,
+        SetRead = 21,
+        Stopped = Partial,
+        Unknown = NoData,
+        Unneeded = 24
     }
 
     /// <summary>
@@ -1390,18 +1390,18 @@ namespace VeldaTro.Britenix.Portable.Library
         Empty = 5,
         Partial = 6,
         Available = 7,
-        AllChecksDone = 8,
+        AllChecksDone = Available,
         AllChecksToDo = 9,
-        ClosedDown = 10,
-        Closing = 11,
-        Complete = 12,
+        ClosedDown = Dying,
+        Closing = Dying,
+        Complete = Available,
         DetailsForEnquiries = 13,
-        HasInternalErrors = 14,
-        Loaded = 15,
-        LoadedOK = 16,
-        NoDataAtAll = 17,
-        ReadyToStart = 18,
-        Stopped = 19
+        HasInternalErrors = Partial,
+        Loaded = Available,
+        LoadedOK = Available,
+        NoDataAtAll = Empty,
+        ReadyToStart = New,
+        Stopped = Partial
     }
 
     /// <summary>
@@ -1415,13 +1415,13 @@ namespace VeldaTro.Britenix.Portable.Library
         All = 0,
         ColumnSelectedOnly,
         NotColumnSelectedOnly,
-        AllColumns,
-        AllData,
-        Coded,
-        Complete,
-        DATA_ALL,
-        None,
-        Uncoded
+        AllColumns = All,
+        AllData = All,
+        Coded = ColumnSelectedOnly,
+        Complete = All,
+        DATA_ALL = All,
+        None = All,
+        Uncoded = NotColumnSelectedOnly
     }
 
     /// <summary>
@@ -3260,7 +3260,7 @@ namespace VeldaTro.Britenix.Portable.Library
         /// </summary>
         RawLineUnicode = 101,
         RawLineBinary = 102,
-        RawLine = 103
+        RawLine = RawLineUnicode
     }
 
     /// <summary>
@@ -3307,15 +3307,15 @@ namespace VeldaTro.Britenix.Portable.Library
         /// We have collated all the bits ready for further use.
         /// </summary>
         Ready,
-        AllDataScan,
-        CollateDone,
-        None,
-        Openineg,
-        ReadDone,
-        ReadSet,
-        SortDone,
-        Stopped,
-        TypeCheck
+        AllDataScan = ScanningFile,
+        CollateDone = Collating,
+        None = NoData,
+        Openineg = Preparing,
+        ReadDone = Ready,
+        ReadSet = Preparing,
+        SortDone = SortingLines,
+        Stopped = Partial,
+        TypeCheck = CheckingType
     }
 
     /// <summary>
