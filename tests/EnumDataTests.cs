@@ -88,6 +88,17 @@ namespace VeldaTro.Britenix.Tests
                     Assert.Equal(new[] { "Q1", "2" }, File.ReadAllLines(csv));
             }
 
+            // DataRefresh picks its writer by the output name; the raw writer's kind is one the
+            // refresh and convert steps accept for the project's format.
+            Assert.Equal(new[] { DataFileType.BinaryType, DataFileType.UnicodeType, DataFileType.OpenXMLType },
+                new[] { "o.cba", "o.csv", "o.xlsx" }.Select(n => DataGeneral.GetFileTypeFromName(n, out _)).ToArray());
+            foreach (var raw in new[] { ("o.cba", new[] { RawDataTypes.VELDATRO, RawDataTypes.Quantum, RawDataTypes.IBMOLD }), ("o.asc", new[] { RawDataTypes.Unicode, RawDataTypes.UTF8 }) })
+                using (RawDataDetails rdd = new RawDataDetails(pdp))
+                {
+                    Assert.True(rdd.RawDataOpenWrite(Path.Combine(dir, raw.Item1), new DataLog("Save", raw.Item1, 100L), out RawDataTypes rdt));
+                    Assert.Contains(rdt, raw.Item2);
+                }
+
             // A workbook is read through the Open XML reader, not as delimited text.
             string xlsx = Path.Combine(dir, "book.xlsx");
             using (SpreadsheetDocument doc = SpreadsheetDocument.Create(xlsx, DocumentFormat.OpenXml.SpreadsheetDocumentType.Workbook))
