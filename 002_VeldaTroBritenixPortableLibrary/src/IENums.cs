@@ -1004,7 +1004,7 @@ namespace VeldaTro.Britenix.Portable.Library
         IfNewEntry = Frozen,
         Ignore = 18,
         ManualLocations = Manual,
-        None = Frozen,
+        None = Automatic,
         Off = Automatic,
         Predefined = Frozen,
         ProjectFile = Frozen,
