@@ -1,4 +1,4 @@
-﻿using System.ComponentModel;
+using System.ComponentModel;
 using System.Linq;
 
 namespace VeldaTro.Britenix.Portable.Library
