@@ -1,6 +1,7 @@
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Text;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
 using VeldaTro.Britenix.Library;
@@ -61,6 +62,9 @@ namespace VeldaTro.Britenix.Tests
             // Read and checked data is used at once: Finish in the export window goes ahead.
             DataFileData dfd = new DataFileData("none.asc", DataEditChecks.None) { drb = drb, dcp = DataCheckProgress.Checked };
             Assert.Equal(UseDataAnswer.GoAhead, dfd.UseDataNow(false));
+            // A read the user stopped (as UserControlDataRead marks it) counts as partial.
+            dfd.drs = DataReadStatus.HasInternalErrors;
+            Assert.Equal(UseDataAnswer.ReloadWhole, dfd.UseDataNow(true));
 
             // HandleSpread.SaveDataToCSV with the kind each caller passes.
             string dir = Path.GetDirectoryName(drb.DataName);
@@ -84,6 +88,17 @@ namespace VeldaTro.Britenix.Tests
                     Assert.Equal(new[] { "Q1", "2" }, File.ReadAllLines(csv));
             }
 
+            // DataRefresh picks its writer by the output name; the raw writer's kind is one the
+            // refresh and convert steps accept for the project's format.
+            Assert.Equal(new[] { DataFileType.BinaryType, DataFileType.UnicodeType, DataFileType.OpenXMLType },
+                new[] { "o.cba", "o.csv", "o.xlsx" }.Select(n => DataGeneral.GetFileTypeFromName(n, out _)).ToArray());
+            foreach (var raw in new[] { ("o.cba", new[] { RawDataTypes.VELDATRO, RawDataTypes.Quantum, RawDataTypes.IBMOLD }), ("o.asc", new[] { RawDataTypes.Unicode, RawDataTypes.UTF8 }) })
+                using (RawDataDetails rdd = new RawDataDetails(pdp))
+                {
+                    Assert.True(rdd.RawDataOpenWrite(Path.Combine(dir, raw.Item1), new DataLog("Save", raw.Item1, 100L), out RawDataTypes rdt));
+                    Assert.Contains(rdt, raw.Item2);
+                }
+
             // A workbook is read through the Open XML reader, not as delimited text.
             string xlsx = Path.Combine(dir, "book.xlsx");
             using (SpreadsheetDocument doc = SpreadsheetDocument.Create(xlsx, DocumentFormat.OpenXml.SpreadsheetDocumentType.Workbook))
@@ -97,6 +112,45 @@ namespace VeldaTro.Britenix.Tests
             SpreadDataTools.LoadSpreadFileToDataSet(book);
             Assert.False(book.ElLogSpread.HasContents);
             Assert.Equal("2", book.DsSpread.Tables[0].Rows[0][0].ToString());
+        }
+
+        /// <summary>
+        /// Answer types and location treatments as the forms set them go through the .qdf and come
+        /// back the same, a carry-forward to a multi is accepted and the SPSS export writes the
+        /// character answer.
+        /// </summary>
+        [Fact]
+        public void AnswerTypesGoThroughTheProjectFileAndExport()
+        {
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            ProjectDetailsPortable pdp = ProjectFileTests.SmallProject();
+            // The question form's Character text and Verbatim text, and HandleSample's key column.
+            pdp.Entries.Add(new QuestionEntry { Name = "CH", Text = "Why [Q2]?", AnswerType = AnswerType.Character, DataLocation = 9, DataWidth = 5 });
+            pdp.Entries.Add(new QuestionEntry { Name = "VB", Text = "Comments", AnswerType = AnswerType.Verbatim, DataLocation = 14, DataWidth = 20 });
+            pdp.Entries.Add(new QuestionEntry { Name = "IN", Text = "Key", AnswerType = AnswerType.Input, DataLocation = 34, DataWidth = 6 });
+            // The three settings of the global dialog's locations.
+            foreach (DataLocationTreatments dlt in new[] { DataLocationTreatments.Automatic, DataLocationTreatments.Manual, DataLocationTreatments.ProjectFile })
+            {
+                pdp.DataLocationTreatment = dlt;
+                ProjectFileTests.Save(Path.Combine(dir, "p.qdf"), pdp);
+                EntryLog log = new EntryLog();
+                ProjectDetailsPortable back = ProjectFileTests.Load(Path.Combine(dir, "p.qdf"), log).Pdp;
+                Assert.Empty(log.EntryLogFaults);
+                Assert.Equal(dlt, back.DataLocationTreatment);
+                Assert.Equal(pdp.Entries.Select(e => e.Name + " " + e.AnswerType + " " + e.DataLocation + "L" + ((QueVarEntry)e).DataWidth),
+                             back.Entries.Select(e => e.Name + " " + e.AnswerType + " " + e.DataLocation + "L" + ((QueVarEntry)e).DataWidth));
+            }
+
+            EntryLog check = new EntryLog();
+            CheckEntryClass.CheckBuildAll(false, check, pdp);
+            Assert.DoesNotContain(check.EntryLogFaults, f => f.Problem == AllTexts.ERR_Carry_Reference);
+
+            string sps = Path.Combine(dir, "p.sps");
+            EntryLog spsLog = new EntryLog();
+            HandleExports.SaveToSPSSFile(spsLog, sps, Path.Combine(dir, "p.asc"), pdp, WhyOpeningDataFile.exportSPSS, Encoding.UTF8, false);
+            string[] lines = File.ReadAllLines(sps);
+            Assert.Contains("CH 9-13 (A)", lines);
+            Assert.Contains("IN 34-39 (A)", lines);
         }
     }
 }

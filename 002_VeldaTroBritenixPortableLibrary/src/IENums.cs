@@ -1,4 +1,4 @@
-﻿using System.ComponentModel;
+using System.ComponentModel;
 using System.Linq;
 
 namespace VeldaTro.Britenix.Portable.Library
@@ -109,123 +109,123 @@ namespace VeldaTro.Britenix.Portable.Library
         /// Only text allowed.
         /// </summary>
         None,
-        AlphaNumVerbatim,
-        AmountFromList,
-        AmountInitialList,
-        AnsDate,
-        AnsTime,
-        AsCharacter,
-        AsCurrency,
-        AsFloat,
-        AsInteger,
-        AsMemo,
-        AsMontetary,
-        AsResponseSingle,
-        AsText,
-        AutoNumber,
-        AutoText,
-        CS_multi,
-        CS_open,
-        CategoriesMultiple,
-        CategoriesOrthogonal,
-        CheckBoxes,
-        Choice,
-        CodeInitialList,
-        CompanionDate,
-        CompanionTime,
-        Currency,
-        DMY,
-        DataAlphaNumeric,
-        DataMoney,
-        DataNumeric,
-        DateDDMMYYYY,
-        DateDay,
-        DateMMYYYY,
-        DateTime,
-        DisplayOnly,
-        Double,
-        Empty,
-        EnteredCharacter,
-        EnteredNumber,
-        EnteredText,
-        FIGURE,
-        FloatNumber,
-        FoundListByNumber,
-        FreeText,
-        InformationObject,
-        Input,
-        Int,
-        IntLists,
-        IntTicked,
-        LongText,
-        Memo,
-        MultiCoded,
-        MultiOrInteger,
-        MultiResponse,
-        MultiResponseList,
-        MultiTick,
-        Multichoice,
-        Multiple,
-        NA,
-        NUMBER,
-        NoAnswerNeeded,
-        NoResponse,
-        Number,
-        NumberFloat,
-        NumberInteger,
-        NumberOrText,
-        NumberReal,
-        NumeralAutocode,
-        NumeralDecimal,
-        NumeralInteger,
-        NumeralOnly,
-        Numeric,
-        NumericAbsolute,
-        NumericPicture,
-        NumericRelative,
-        OTHER,
-        OpenDate,
-        OpenDateTime,
-        Other,
-        Periods,
-        Pic,
-        ProcessRecord,
-        PunchList,
-        QShortDate,
-        QShortTime,
-        Q_Numeric,
-        Q_Single,
-        Quantity,
-        QueEC,
-        ReadAfterInterview,
-        ReadBeforeInterview,
-        Scan,
-        SelectOne,
-        Serial,
-        ShortText,
-        SingleHtmlList,
-        SingleLine,
-        Strict,
-        Table,
-        Text,
-        TextAnswer,
-        TextOption,
-        TextResponse,
-        TextSingle,
-        Time4,
-        Time6,
-        Variable,
-        VariableText,
-        VerbatimText,
-        Weights,
-        YN,
-        YearCE,
-        YearMonthCE,
-        YesNo,
-        idDate,
-        idTime,
-        single_CI,
-        single_MCIF,
+        AlphaNumVerbatim = Verbatim,
+        AmountFromList = Single,
+        AmountInitialList = 12,
+        AnsDate = Date,
+        AnsTime = Time,
+        AsCharacter = Character,
+        AsCurrency = 16,
+        AsFloat = Float,
+        AsInteger = Integer,
+        AsMemo = Verbatim,
+        AsMontetary = Float,
+        AsResponseSingle = Single,
+        AsText = Character,
+        AutoNumber = Multi,
+        AutoText = Single,
+        CS_multi = Multi,
+        CS_open = Verbatim,
+        CategoriesMultiple = 27,
+        CategoriesOrthogonal = 28,
+        CheckBoxes = Multi,
+        Choice = Single,
+        CodeInitialList = Single,
+        CompanionDate = Date,
+        CompanionTime = Time,
+        Currency = Character,
+        DMY = Date,
+        DataAlphaNumeric = Character,
+        DataMoney = Float,
+        DataNumeric = Integer,
+        DateDDMMYYYY = Date,
+        DateDay = Date,
+        DateMMYYYY = Time,
+        DateTime = Time,
+        DisplayOnly = None,
+        Double = Float,
+        Empty = None,
+        EnteredCharacter = Character,
+        EnteredNumber = Integer,
+        EnteredText = Character,
+        FIGURE = Float,
+        FloatNumber = Float,
+        FoundListByNumber = Single,
+        FreeText = 52,
+        InformationObject = None,
+        Input = Character,
+        Int = Single,
+        IntLists = Single,
+        IntTicked = Multi,
+        LongText = Verbatim,
+        Memo = Verbatim,
+        MultiCoded = Multi,
+        MultiOrInteger = Multi,
+        MultiResponse = Multi,
+        MultiResponseList = Multi,
+        MultiTick = Multi,
+        Multichoice = Multi,
+        Multiple = Multi,
+        NA = None,
+        NUMBER = Integer,
+        NoAnswerNeeded = None,
+        NoResponse = None,
+        Number = Integer,
+        NumberFloat = Float,
+        NumberInteger = Integer,
+        NumberOrText = Single,
+        NumberReal = Float,
+        NumeralAutocode = 76,
+        NumeralDecimal = Float,
+        NumeralInteger = Integer,
+        NumeralOnly = None,
+        Numeric = Float,
+        NumericAbsolute = Integer,
+        NumericPicture = None,
+        NumericRelative = Float,
+        OTHER = Other,
+        OpenDate = Float,
+        OpenDateTime = Integer,
+        Other = 87,
+        Periods = 88,
+        Pic = None,
+        ProcessRecord = 90,
+        PunchList = Multi,
+        QShortDate = Date,
+        QShortTime = Time,
+        Q_Numeric = Integer,
+        Q_Single = Single,
+        Quantity = Integer,
+        QueEC = Single,
+        ReadAfterInterview = Multi,
+        ReadBeforeInterview = Single,
+        Scan = 100,
+        SelectOne = Single,
+        Serial = Integer,
+        ShortText = Character,
+        SingleHtmlList = Single,
+        SingleLine = Single,
+        Strict = Single,
+        Table = 107,
+        Text = Character,
+        TextAnswer = Character,
+        TextOption = Multi,
+        TextResponse = Character,
+        TextSingle = Single,
+        Time4 = Time,
+        Time6 = 114,
+        Variable = Single,
+        VariableText = Verbatim,
+        VerbatimText = Verbatim,
+        Weights = Multi,
+        YN = Integer,
+        YearCE = 120,
+        YearMonthCE = 121,
+        YesNo = Integer,
+        idDate = Date,
+        idTime = Time,
+        single_CI = Character,
+        single_MCIF = Single,
         // Other names of the types above, as the project file and the exports use them.
         SingleChoice = Single,
         MultiChoice = Multi,
@@ -290,15 +290,15 @@ namespace VeldaTro.Britenix.Portable.Library
         /// The cells have all been read if we need them.
         /// </summary>
         Ready = 4, // All done.
-        CSVLoaded = 5,
-        CSVOpening = 6,
-        DataLoad = 7,
-        DataSet = 8,
-        Loading = 9,
-        SeparatorCheck = 10,
-        Stopped = 11,
-        binaryScan = 12,
-        binaryType = 13
+        CSVLoaded = Ready,
+        CSVOpening = Preparing,
+        DataLoad = LoadFile,
+        DataSet = Ready,
+        Loading = LoadFile,
+        SeparatorCheck = Preparing,
+        Stopped = Partial,
+        binaryScan = LoadFile,
+        binaryType = Preparing
     }
 
     /// <summary>
@@ -456,11 +456,11 @@ namespace VeldaTro.Britenix.Portable.Library
         /// </summary>
         Optional,
         Missing = 3,
-        Normal = 4,
-        OverCard = 5,
+        Normal = Fixed,
+        OverCard = Optional,
         Reminder = 6,
-        SingleCard = 7,
-        Variable = 8
+        SingleCard = Fixed,
+        Variable = Optional
     }
 
     /// <summary>
@@ -566,8 +566,8 @@ namespace VeldaTro.Britenix.Portable.Library
         /// 'Loaded' into a normal Windows DateTime, but copied as a string in ISO 8601 format.
         /// </summary>
         DateTime = 3, // Loaded as DateTime.
-        Number = 4,
-        String = 5
+        Number = Value,
+        String = Text
     }
 
     /// <summary>
@@ -604,17 +604,17 @@ namespace VeldaTro.Britenix.Portable.Library
         /// Everything is now okay.
         /// </summary>
         Ready = 5, // Read everything.
-        AllDataCheck = 6,
-        CheckEmpty = 7,
-        CheckSet = 8,
-        Checked = 9,
-        NoChecks = 10,
-        None = 11,
-        Queued = 12,
-        RunningOverallViolations = 13,
-        Started = 14,
-        Stopped = 15,
-        Unknown = 16,
+        AllDataCheck = Checking,
+        CheckEmpty = Empty,
+        CheckSet = Preparing,
+        Checked = Ready,
+        NoChecks = Empty,
+        None = NoData,
+        Queued = NoData,
+        RunningOverallViolations = Checking,
+        Started = Checking,
+        Stopped = Partial,
+        Unknown = NoData,
         Unneeded = 17
     }
 
@@ -657,9 +657,9 @@ namespace VeldaTro.Britenix.Portable.Library
         /// There are 5 rows that are used for reserved columns.
         /// </summary>
         ReservedDataColumns = 5, // How many entries in this enum.
-        DataSerial = 6,
-        Nothing = 7,
-        Serial = 8
+        DataSerial = ColumnSerial,
+        Nothing = NotUsed,
+        Serial = ColumnSerial
     }
 
     /// <summary>
@@ -936,10 +936,10 @@ namespace VeldaTro.Britenix.Portable.Library
         /// Not used; were using 'mEntries'?
         /// </summary>
         Entry = 4,
-        LocationICardN = 5,
-        LocationIFieldJobI = 6,
-        LocationIFieldSerI = 7,
-        LocationISentry = 8
+        LocationICardN = CardNumber,
+        LocationIFieldJobI = JobNumber,
+        LocationIFieldSerI = SerialNumber,
+        LocationISentry = Entry
     }
 
     /// <summary>
@@ -961,11 +961,11 @@ namespace VeldaTro.Britenix.Portable.Library
         /// Move this entry to the end of all the entries.
         /// </summary>
         End,
-        Any,
-        Begin,
-        Ends,
-        Front,
-        Start
+        Any = Normal,
+        Begin = Beginning,
+        Ends = End,
+        Front = Beginning,
+        Start = Beginning
     }
 
     /// <summary>
@@ -987,35 +987,35 @@ namespace VeldaTro.Britenix.Portable.Library
         /// Preserved the same alignment found for the rows when this set of data locations were loaded.
         /// </summary>
         Frozen,
-        AlwaysTry,
-        Area,
-        Columnar,
-        Continuous,
-        DtPerEntry,
-        DtPerProject,
-        Error,
-        Exclude,
-        Exists,
-        FREE_ALL_LOCATIONS,
-        Fixed,
-        FromColumn,
-        FrozenLocations,
-        Full,
-        IfNewEntry,
-        Ignore,
-        ManualLocations,
-        None,
-        Off,
-        Predefined,
-        ProjectFile,
-        QuestionsKeepDataWidth,
-        SET_LOCATIONS,
-        Specific,
-        Standard,
-        Suppress,
-        Unmodified,
-        WithEntry,
-        WithResponses
+        AlwaysTry = Manual,
+        Area = Frozen,
+        Columnar = Automatic,
+        Continuous = Automatic,
+        DtPerEntry = Frozen,
+        DtPerProject = Manual,
+        Error = 9,
+        Exclude = Frozen,
+        Exists = Frozen,
+        FREE_ALL_LOCATIONS = Automatic,
+        Fixed = Manual,
+        FromColumn = 14,
+        FrozenLocations = Frozen,
+        Full = Manual,
+        IfNewEntry = Frozen,
+        Ignore = 18,
+        ManualLocations = Manual,
+        None = Automatic,
+        Off = Automatic,
+        Predefined = Frozen,
+        ProjectFile = Frozen,
+        QuestionsKeepDataWidth = Frozen,
+        SET_LOCATIONS = Frozen,
+        Specific = Manual,
+        Standard = Automatic,
+        Suppress = 28,
+        Unmodified = Manual,
+        WithEntry = Manual,
+        WithResponses = Frozen
     }
 
     /// <summary>
@@ -1089,31 +1089,31 @@ namespace VeldaTro.Britenix.Portable.Library
         ErrorDuplicateSerial, // = 29, // People will put duplicate serial numbers in.
         ErrorDuplicateMatch, // = 30, // Provide what the duplicated information was.
         AbortProjectChanged, // = 31
-        AttributeOK,
-        Bad,
-        Blank,
-        CorrectValue,
-        DefinitionColumnError,
-        DefinitionEntryNotValid,
-        FaultySet,
-        INVALID,
-        Information,
-        IntegerTooHigh,
-        NoProblem,
-        NotSet,
-        NumericNotInRange,
-        OtherColumnError,
-        OtherIDColumnDuplicate,
-        ProcessingError,
-        SerialColumnDuplicate,
-        SerialRowReused,
-        SerialRowUnused,
-        Serial_Duplicates,
-        SpreadTooManyResponses,
-        SpreadUnknown,
-        Success,
-        TestListOverMax,
-        _NULL_
+        AttributeOK = 32,
+        Bad = 33,
+        Blank = 34,
+        CorrectValue = 35,
+        DefinitionColumnError = 36,
+        DefinitionEntryNotValid = 37,
+        FaultySet = 38,
+        INVALID = 39,
+        Information = 40,
+        IntegerTooHigh = 41,
+        NoProblem = None,
+        NotSet = 43,
+        NumericNotInRange = 44,
+        OtherColumnError = 45,
+        OtherIDColumnDuplicate = 46,
+        ProcessingError = 47,
+        SerialColumnDuplicate = 48,
+        SerialRowReused = 49,
+        SerialRowUnused = 50,
+        Serial_Duplicates = 51,
+        SpreadTooManyResponses = 52,
+        SpreadUnknown = 53,
+        Success = None,
+        TestListOverMax = 55,
+        _NULL_ = None
     };
 
     /// <summary>
@@ -1145,8 +1145,8 @@ namespace VeldaTro.Britenix.Portable.Library
         /// E.g. QPSMRtabl.exe where unable to open.
         /// </summary>
         Abort, // =4 // E.g. QPSMRtabl.exe where unable to open.
-        Info,
-        Warn
+        Info = Information,
+        Warn = Warning
     };
 
     /// <summary>
@@ -1315,22 +1315,22 @@ namespace VeldaTro.Britenix.Portable.Library
         /// All the data has loaded okay.
         /// </summary>
         Ready,
-        AllDataRead,
-        CSVDone,
-        Closed,
-        ColumnCheck,
-        Complete,
-        DataScanned,
-        Empty,
-        IsComplete,
-        Loaded,
-        OkayRead,
-        Opening,
-        PreparingDataFile,
-        SetRead,
-        Stopped,
-        Unknown,
-        Unneeded
+        AllDataRead = 9,
+        CSVDone = CSVData,
+        Closed = NoData,
+        ColumnCheck = CSVColumns,
+        Complete = Ready,
+        DataScanned = Ready,
+        Empty = EmptyFile,
+        IsComplete = Ready,
+        Loaded = Ready,
+        OkayRead = Ready,
+        Opening = Preparing,
+        PreparingDataFile = Preparing,
+        SetRead = 21,
+        Stopped = Partial,
+        Unknown = NoData,
+        Unneeded = 24
     }
 
     /// <summary>
@@ -1390,18 +1390,18 @@ namespace VeldaTro.Britenix.Portable.Library
         Empty = 5,
         Partial = 6,
         Available = 7,
-        AllChecksDone = 8,
+        AllChecksDone = Available,
         AllChecksToDo = 9,
-        ClosedDown = 10,
-        Closing = 11,
-        Complete = 12,
+        ClosedDown = Dying,
+        Closing = Dying,
+        Complete = Available,
         DetailsForEnquiries = 13,
-        HasInternalErrors = 14,
-        Loaded = 15,
-        LoadedOK = 16,
-        NoDataAtAll = 17,
-        ReadyToStart = 18,
-        Stopped = 19
+        HasInternalErrors = Partial,
+        Loaded = Available,
+        LoadedOK = Available,
+        NoDataAtAll = Empty,
+        ReadyToStart = New,
+        Stopped = Partial
     }
 
     /// <summary>
@@ -1415,13 +1415,13 @@ namespace VeldaTro.Britenix.Portable.Library
         All = 0,
         ColumnSelectedOnly,
         NotColumnSelectedOnly,
-        AllColumns,
-        AllData,
-        Coded,
-        Complete,
-        DATA_ALL,
-        None,
-        Uncoded
+        AllColumns = All,
+        AllData = All,
+        Coded = ColumnSelectedOnly,
+        Complete = All,
+        DATA_ALL = All,
+        None = All,
+        Uncoded = NotColumnSelectedOnly
     }
 
     /// <summary>
@@ -3260,7 +3260,7 @@ namespace VeldaTro.Britenix.Portable.Library
         /// </summary>
         RawLineUnicode = 101,
         RawLineBinary = 102,
-        RawLine = 103
+        RawLine = RawLineUnicode
     }
 
     /// <summary>
@@ -3307,15 +3307,15 @@ namespace VeldaTro.Britenix.Portable.Library
         /// We have collated all the bits ready for further use.
         /// </summary>
         Ready,
-        AllDataScan,
-        CollateDone,
-        None,
-        Openineg,
-        ReadDone,
-        ReadSet,
-        SortDone,
-        Stopped,
-        TypeCheck
+        AllDataScan = ScanningFile,
+        CollateDone = Collating,
+        None = NoData,
+        Openineg = Preparing,
+        ReadDone = Ready,
+        ReadSet = Preparing,
+        SortDone = SortingLines,
+        Stopped = Partial,
+        TypeCheck = CheckingType
     }
 
     /// <summary>
