@@ -745,24 +745,153 @@ namespace VeldaTro.Britenix.Program
             }
         }
 
+        /// <summary>
+        /// Writes the quota file: one row for each response of the entries marked for quota, with
+        /// an empty target, saved where the user chooses and kept as the project's quota file.
+        /// </summary>
         private void CATICreateQuota()
         {
+            if (HasNoEntries() || HasNoName())
+                return;
+
+            try
+            {
+                DataTable dtQuota = new DataTable("Quota");
+                dtQuota.Columns.Add("Entry", typeof(string));
+                dtQuota.Columns.Add("Response", typeof(int));
+                dtQuota.Columns.Add("Text", typeof(string));
+                dtQuota.Columns.Add("Target", typeof(int));
+
+                foreach (Entry entry in pdMain.Pdp.Entries)
+                {
+                    QueVarEntry qve = entry as QueVarEntry;
+                    if (qve != null && qve.UseForQuota && qve.HasOnePlusResponses)
+                        foreach (Response rs in qve.ResponseList)
+                            dtQuota.Rows.Add(qve.Name, rs.ResponseNumber, rs.Text, 0);
+                }
+
+                if (dtQuota.Rows.Count == 0)
+                {
+                    MessageBox.Show(AllTexts.ERR_Selected_None, AllTexts.INF_Banner_User, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    return;
+                }
+
+                // The name follows the quota file that the QIF window looks for.
+                saveFileDialogQuota.InitialDirectory = GetProjectDirectory();
+                saveFileDialogQuota.FileName = pdMain.Pdp.NeedsDialler && !string.IsNullOrWhiteSpace(pdMain.Pdp.strStudyName)
+                    ? pdMain.Pdp.strStudyName + "_Quota.csv" : pdMain.Pdp.ProjectName + " Quota.csv";
+                if (saveFileDialogQuota.ShowDialog() != DialogResult.OK)
+                    return;
+
+                SpreadFileDetails sfd = new SpreadFileDetails(false)
+                {
+                    StrFullFileName = saveFileDialogQuota.FileName,
+                    DtInUse = dtQuota
+                };
+                sfd.ElLogSpread = new EntryLog(AllTexts.INF_Log_Save, sfd.StrFullFileName);
+                HandleSpread.SaveDataToCSV(sfd, CSVSaveType.NewFile);
+                if (sfd.ElLogSpread.HasContents)
+                {
+                    FormLog frmLog = new FormLog(this, sfd.ElLogSpread, null);
+                    AddOwnedForm(frmLog);
+                    frmLog.Show();
+                    return;
+                }
+
+                pdMain.Pdp.QuotaFullPath = sfd.StrFullFileName;
+                CompanionTools.ProjectHasBeenChanged(pdMain, this);
+                MessageBox.Show(AllTexts.INF_File_Saved + " " + sfd.StrFullFileName, AllTexts.INF_Banner_Completed, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            }
+            catch (Exception exception)
+            {
+                MessageBox.Show(exception.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
         }
 
+        /// <summary>
+        /// Opens the quota file, by default the project's. Viewing shows it in the spreadsheet
+        /// program; editing reads it into the data window, which saves it back.
+        /// </summary>
         private void CATIViewQuota(bool EditAllowed)
         {
+            try
+            {
+                openFileDialogQuota.InitialDirectory = GetProjectDirectory();
+                openFileDialogQuota.FileName = pdMain.Pdp.QuotaFullPath;
+                if (openFileDialogQuota.ShowDialog() != DialogResult.OK)
+                    return;
+
+                if (!EditAllowed)
+                {
+                    OpenXMLHandling.ViewFileInExcel(psMain, openFileDialogQuota.FileName);
+                    return;
+                }
+
+                SpreadFileDetails sfd = new SpreadFileDetails(false) { StrFullFileName = openFileDialogQuota.FileName };
+                if (!SpreadDataTools.ReadSpreadData(pdMain.Pdp, sfd))
+                {
+                    FormLog frmLog = new FormLog(this, sfd.ElLogSpread, null);
+                    AddOwnedForm(frmLog);
+                    frmLog.Show();
+                    return;
+                }
+                DataRawCSVView(sfd);
+            }
+            catch (Exception exception)
+            {
+                MessageBox.Show(exception.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
         }
 
+        /// <summary>
+        /// Reads the sample source and writes it as a sample (" Sample.asc") with its index.
+        /// </summary>
         private void CATICreateSample()
         {
+            if (HasNoEntries() || NeedsSaving() || NotFitForData())
+                return;
+
+            try
+            {
+                DataRefresh refresh = new DataRefresh();
+                refresh.RefreshOpen(this, pdMain, true, true);
+            }
+            catch (Exception exception)
+            {
+                MessageBox.Show(exception.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
         }
 
+        /// <summary>
+        /// As creating a sample, with the existing sample's name chosen in the save dialog.
+        /// </summary>
         private void CATIAddSample()
         {
+            CATICreateSample();
         }
 
+        /// <summary>
+        /// Reads a sample index (.qsp) and writes its report as a workbook beside it.
+        /// </summary>
         private void CatiSampleReport()
         {
+            if (HasNoEntries())
+                return;
+
+            try
+            {
+                openFileDialogSampleIndex.InitialDirectory = GetProjectDirectory();
+                if (openFileDialogSampleIndex.ShowDialog() != DialogResult.OK)
+                    return;
+
+                SampleIndexDetails sid = HandleSampleIndex.SampleIndexGet(psMain, pdMain.Pdp, openFileDialogSampleIndex.FileName);
+                if (sid != null)
+                    HandleSampleIndex.CreateSampleIndexReport(psMain, sid, sid.dsIndex);
+            }
+            catch (Exception exception)
+            {
+                MessageBox.Show(exception.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
         }
 
         private void CatiCurrentCopy(bool export)
@@ -781,23 +910,154 @@ namespace VeldaTro.Britenix.Program
         {
         }
 
+        /// <summary>
+        /// Asks for a QIF file, from the project's Input folder when there is one, and reads its
+        /// lines into the details; false when none is chosen or it cannot be read.
+        /// </summary>
         private bool CatiOpenQif(out string strFileQIF, out QifDetails dqif)
         {
             strFileQIF = "";
             dqif = null;
-            return false;
+            using (OpenFileDialog ofd = new OpenFileDialog { Title = AllTexts.INF_Open_Input, Filter = "Classic Input QIF file | *.qif", DefaultExt = "qif", CheckFileExists = true })
+            {
+                ofd.InitialDirectory = Directory.Exists(Path.Combine(GetProjectDirectory(), "Input")) ? Path.Combine(GetProjectDirectory(), "Input") : GetProjectDirectory();
+                if (ofd.ShowDialog() != DialogResult.OK)
+                    return false;
+                strFileQIF = ofd.FileName;
+            }
+
+            try
+            {
+                dqif = new QifDetails();
+                foreach (string strLine in File.ReadAllLines(strFileQIF))
+                {
+                    if (strLine.StartsWith(QIFconstants.StrProjectFile)) dqif.strProjectFile = strLine.Substring(QIFconstants.StrProjectFile.Length);
+                    else if (strLine.StartsWith(QIFconstants.StrInputType)) dqif.Type = strLine.Substring(QIFconstants.StrInputType.Length);
+                    else if (strLine.StartsWith(QIFconstants.StrTitle)) dqif.Title = strLine.Substring(QIFconstants.StrTitle.Length);
+                    else if (strLine.StartsWith(QIFconstants.StrMainDataFile)) dqif.DataFile = strLine.Substring(QIFconstants.StrMainDataFile.Length);
+                    else if (strLine.StartsWith(QIFconstants.StrHasSample)) dqif.HasSample = strLine.Substring(QIFconstants.StrHasSample.Length);
+                    else if (strLine.StartsWith(QIFconstants.StrSampleFile)) dqif.SampleFile = strLine.Substring(QIFconstants.StrSampleFile.Length);
+                    else if (strLine.StartsWith(QIFconstants.StrHasQuotas)) dqif.HasQuotas = strLine.Substring(QIFconstants.StrHasQuotas.Length);
+                    else if (strLine.StartsWith(QIFconstants.StrQuotaFile)) dqif.QuotaFile = strLine.Substring(QIFconstants.StrQuotaFile.Length);
+                    else if (strLine.StartsWith(QIFconstants.StrSerialMethod)) dqif.SerialMethod = strLine.Substring(QIFconstants.StrSerialMethod.Length);
+                    else if (strLine.StartsWith(QIFconstants.StrSerialFile)) dqif.SerialFile = strLine.Substring(QIFconstants.StrSerialFile.Length);
+                    else if (strLine.StartsWith(QIFconstants.StrInputLocation)) dqif.InputLoc = strLine.Substring(QIFconstants.StrInputLocation.Length);
+                }
+                return true;
+            }
+            catch (Exception exception)
+            {
+                MessageBox.Show(exception.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                return false;
+            }
         }
 
+        /// <summary>
+        /// Encrypts or decrypts the telephone numbers of a sample spreadsheet. Encrypting sets the
+        /// password (and makes the project key when there is none); decrypting asks for it.
+        /// </summary>
         private void CatiSampleEncrypt(bool Decrypt)
         {
+            if (HasNoEntries())
+                return;
+
+            try
+            {
+                ProjectDetailsPortable pdp = pdMain.Pdp;
+                openFileDialogSampleData.InitialDirectory = GetProjectDirectory();
+                if (openFileDialogSampleData.ShowDialog() != DialogResult.OK)
+                    return;
+
+                SpreadFileDetails sfd = new SpreadFileDetails(false) { StrFullFileName = openFileDialogSampleData.FileName };
+                if (!SpreadDataTools.ReadSpreadData(pdp, sfd))
+                {
+                    FormLog frmLog = new FormLog(this, sfd.ElLogSpread, null);
+                    AddOwnedForm(frmLog);
+                    frmLog.Show();
+                    return;
+                }
+
+                SampleDataColumns sdc = new SampleDataColumns();
+                if (!HandleSample.SampleDataCheckColumns(pdp, sfd, sdc))
+                    return;
+
+                if (Decrypt && sdc.ColKey < 0)
+                {
+                    MessageBox.Show(AllTexts.ERR_Sample_NoRecordKey, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    return;
+                }
+
+                if (!Decrypt && string.IsNullOrWhiteSpace(pdp.StrProjectKey))
+                    pdp.StrProjectKey = HandleRandom.HexToBase64(HandleRandom.GetRandomHex(16));
+
+                HandleSample.CreateSampleStrings(pdp);
+
+                WpfPassword password = new WpfPassword(pdp, psMain, Decrypt);
+                WindowInteropHelper helper = new WindowInteropHelper(password);
+                helper.Owner = this.Handle;
+                if (password.ShowDialog() != true)
+                    return;
+
+                DataTable dtOut = Decrypt ? HandleSample.MakeDecryptedSample(pdp, sfd, sdc) : HandleSample.MakeEncryptedSample(pdp, sfd, sdc);
+                if (!Decrypt)
+                    CompanionTools.ProjectHasBeenChanged(pdMain, this);
+                if (dtOut.Rows.Count == 0)
+                    return;
+
+                saveFileDialogSampleData.InitialDirectory = Path.GetDirectoryName(sfd.StrFullFileName);
+                if (saveFileDialogSampleData.ShowDialog() != DialogResult.OK)
+                    return;
+
+                SpreadFileDetails sfdOut = new SpreadFileDetails(false)
+                {
+                    StrFullFileName = saveFileDialogSampleData.FileName,
+                    DtInUse = dtOut
+                };
+                sfdOut.ElLogSpread = new EntryLog(AllTexts.INF_Log_Save, sfdOut.StrFullFileName);
+                if (string.Compare(Path.GetExtension(sfdOut.StrFullFileName), ".xlsx", true) == 0)
+                    OpenXMLHandling.CreateExcelDocument(dtOut, sfdOut.StrFullFileName);
+                else
+                    HandleSpread.SaveDataToCSV(sfdOut, CSVSaveType.NewFile);
+
+                if (sfdOut.ElLogSpread.HasContents)
+                {
+                    FormLog frmLog = new FormLog(this, sfdOut.ElLogSpread, null);
+                    AddOwnedForm(frmLog);
+                    frmLog.Show();
+                }
+                else
+                    MessageBox.Show(dtOut.Rows.Count + AllTexts.INF_File_RowsWritten + sfdOut.StrFullFileName, AllTexts.INF_Banner_Completed, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            }
+            catch (Exception exception)
+            {
+                MessageBox.Show(exception.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
         }
 
         private void CatiGetKeys()
         {
         }
 
+        /// <summary>
+        /// The QIF window for the project: for telephone interviewing with its sample and quota,
+        /// or for input.
+        /// </summary>
         private void CatiCreateQIF(QifUsage quFor)
         {
+            if (HasNoEntries() || NeedsSaving())
+                return;
+
+            try
+            {
+                WpfMakeQIF makeQIF = new WpfMakeQIF(pdMain.Pdp, psMain, quFor == QifUsage.ForCati);
+                WindowInteropHelper helper = new WindowInteropHelper(makeQIF);
+                helper.Owner = this.Handle;
+                makeQIF.ShowDialog();
+            }
+            catch (Exception exception)
+            {
+                MessageBox.Show(exception.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
         }
 
         private void DataViewSummary()

@@ -115,7 +115,7 @@ namespace VeldaTro.Britenix.Portable.Library
                     ColumnsInData[i] = DataTable.Columns.Count;
                     DataTable.Columns.Add(e.Name, ColumnType(e));
                 }
-                edic.Add(new EntryDataInfo { entry = e, columnInData = ColumnsInData[i] });
+                edic.Add(new EntryDataInfo { entry = e, columnInData = ColumnsInData[i], dataType = ColumnsInData[i] < 0 ? null : ColumnType(e) });
             }
             DtModified = DataTable.Clone();
         }

@@ -196,6 +196,8 @@ namespace VeldaTro.Britenix.Program
                                 break;
                             }
                             drNew[iRow++] = strEncryted;
+                            if (strEncryted.Length > sdocOut.MaxColSize)
+                                sdocOut.MaxColSize = strEncryted.Length;
                         }
                         else
                         {
@@ -428,7 +430,7 @@ namespace VeldaTro.Britenix.Program
                 cs.FlushFinalBlock();
                 ms.Position = 0;
                 BinaryReader br = new BinaryReader(ms, UTF8Encoding.UTF8);
-                byte[] bt = br.ReadBytes(16);
+                byte[] bt = br.ReadBytes((int)ms.Length);
                 if (Decrypt)
                 {
                     strEncrypted = Encoding.UTF8.GetString(bt).TrimEnd('\0');

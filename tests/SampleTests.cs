@@ -1,0 +1,95 @@
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using VeldaTro.Britenix.Portable.Library;
+using VeldaTro.Britenix.Program;
+using Xunit;
+
+namespace VeldaTro.Britenix.Tests
+{
+    /// <summary>
+    /// The CATI samples as the menu joins them: encrypting and decrypting a sample's numbers, and
+    /// a sample written as Create sample writes it, read back by the sample report.
+    /// </summary>
+    public class SampleTests
+    {
+        [Fact]
+        public void EncryptedSampleDecryptsToTheOriginalNumbers()
+        {
+            ProjectDetailsPortable pdp = ProjectFileTests.SmallProject();
+            pdp.StrProjectKey = HandleRandom.HexToBase64(HandleRandom.GetRandomHex(16));
+            HandleSample.CreateSampleStrings(pdp);
+            DataTable dt = new DataTable();
+            dt.Columns.Add("Serial", typeof(string));
+            dt.Columns.Add("Telnum", typeof(string));
+            dt.Columns.Add("Name", typeof(string));
+            dt.Rows.Add("1", "01315551234", "Ann");
+            dt.Rows.Add("2", "00441315551234567890", "Bob");
+
+            SpreadFileDetails sfd = new SpreadFileDetails(false) { DtInUse = dt };
+            SampleDataColumns sdc = new SampleDataColumns();
+            Assert.True(HandleSample.SampleDataCheckColumns(pdp, sfd, sdc));
+            DataTable enc = HandleSample.MakeEncryptedSample(pdp, sfd, sdc);
+            Assert.Equal(new[] { "Serial", "Encrypt_Key", "Telnum", "Name" }, enc.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+            Assert.DoesNotContain("1315551234", (string)enc.Rows[1]["Telnum"]);
+
+            SpreadFileDetails sfdEnc = new SpreadFileDetails(false) { DtInUse = enc };
+            SampleDataColumns sdcEnc = new SampleDataColumns();
+            Assert.True(HandleSample.SampleDataCheckColumns(pdp, sfdEnc, sdcEnc));
+            DataTable dec = HandleSample.MakeDecryptedSample(pdp, sfdEnc, sdcEnc);
+            Assert.Equal(dt.Rows.Cast<DataRow>().Select(r => string.Join("|", r.ItemArray)), dec.Rows.Cast<DataRow>().Select(r => string.Join("|", r.ItemArray)));
+        }
+
+        [Fact]
+        public void SampleMadeAsCreateSampleListsInTheReportWithItsOutcomes()
+        {
+            ProjectDetailsPortable pdp = new ProjectDetailsPortable { LocationSerial = 1, WidthSerial = 4 };
+            pdp.Entries.Add(new QuestionEntry { Name = "Telnum", Text = "Number", AnswerType = AnswerType.Character, DataLocation = 5, DataWidth = 12 });
+            pdp.Entries.Add(Single("Region", 17, 1, "North", "South"));
+            ((QuestionEntry)pdp.Entries[1]).UseForSample = true;
+            pdp.Entries.Add(Single("ZZZSST", 18, 1, "Used", "Failed"));
+            pdp.Entries.Add(Single("ZZZSTR", 19, 1, "One", "Two"));
+            pdp.Entries.Add(Single("ZZZSR0", 20, 2, "Complete", "No answer", "Appointment"));
+            pdp.Entries.Add(Single("ZZZSR1", 22, 2, "Complete", "No answer", "Appointment"));
+            DataRecordBlock drb = DataReadTests.ReadRaw(pdp, "0001" + "0131555123".PadRight(12) + "1",
+                "0002" + "0207946000".PadRight(12) + "211 1 2", "0003" + "01611234567".PadRight(12) + "122 3 2");
+
+            // DataRefresh.DataSaveRaw for a sample: the output named " Sample.asc", then the data
+            string asc = Path.Combine(Path.GetDirectoryName(drb.DataName), "Study Sample.asc");
+            DataLog dl = new DataLog("Save", asc, 10000L);
+            RawDataDetails rddOut = new RawDataDetails(pdp) { BuildingSampleForCATI = true };
+            Assert.True(rddOut.RawDataOpenWrite(asc, dl, out RawDataTypes rdt));
+            // The index ends in its report, whose workbook Mono cannot make (CreateExcelFile names
+            // WPF); the message that says so is closed here.
+            using (Timer answer = new Timer { Interval = 300 })
+            {
+                answer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) f.Close(); };
+                answer.Start();
+                Assert.Equal(3, RawDataTools.OutputRawDataPlus(new ProjectSettings(), drb, DataSelected.None, null, rddOut, dl));
+            }
+            rddOut.Dispose();
+
+            // the sample report, as SampleIndexGet reads it when the list is asked for
+            SampleIndexDetails sid = new SampleIndexDetails { StrFileName = Path.ChangeExtension(asc, "qsp"), IncludeList = true, ShowNumbers = true };
+            DataSet ds = new DataSet();
+            Assert.True(HandleSampleIndex.ReadSampleIndex(sid, pdp, ds, false));
+            Assert.Equal(new[] { "1 0131555123 0 0 0 0 1", "2 0207946000 1 1 1 2 2", "3 01611234567 2 2 3 2 1" },
+                ds.Tables["Records"].Rows.Cast<DataRow>().Select(r => string.Join(" ", r["Serial"], r["Telnum"], r["Status"], r["Tries"], r["Latest"], r["Previous"], r["Region"])));
+            Assert.Equal(new[] { "3 1 1 1 1", "2 0 1 1 1", "1 1 0 0 0" },
+                ds.Tables["Summary"].Rows.Cast<DataRow>().Select(r => string.Join(" ", r.ItemArray.Skip(2).Select(v => v == System.DBNull.Value ? 0 : v))));
+        }
+
+        static QuestionEntry Single(string name, int location, int width, params string[] responses)
+        {
+            QuestionEntry q = new QuestionEntry { Name = name, Text = name, AnswerType = AnswerType.Single, DataLocation = location };
+            q.ResponseListMake();
+            foreach (string r in responses)
+                q.ResponseList.Add(new QuestionResponse { Text = r });
+            q.AllocateResponseNumbers();
+            q.SetDefaultWidth();
+            q.DataWidth = width;
+            return q;
+        }
+    }
+}
