@@ -70,15 +70,21 @@ namespace VeldaTro.Britenix.Tests
             }
             rddOut.Dispose();
 
-            // the sample report, as SampleIndexGet reads it when the list is asked for
-            SampleIndexDetails sid = new SampleIndexDetails { StrFileName = Path.ChangeExtension(asc, "qsp"), IncludeList = true, ShowNumbers = true };
-            DataSet ds = new DataSet();
-            Assert.True(HandleSampleIndex.ReadSampleIndex(sid, pdp, ds, false));
+            // the sample report, read as SampleIndexGet reads it when the list is asked for
+            DataSet ds = HandleSampleIndex.SampleIndexRead(pdp, Path.ChangeExtension(asc, "qsp")).dsIndex;
             Assert.Equal(new[] { "1 0131555123 0 0 0 0 1", "2 0207946000 1 1 1 2 2", "3 01611234567 2 2 3 2 1" },
                 ds.Tables["Records"].Rows.Cast<DataRow>().Select(r => string.Join(" ", r["Serial"], r["Telnum"], r["Status"], r["Tries"], r["Latest"], r["Previous"], r["Region"])));
             Assert.Equal(new[] { "3 1 1 1 1", "2 0 1 1 1", "1 1 0 0 0" },
                 ds.Tables["Summary"].Rows.Cast<DataRow>().Select(r => string.Join(" ", r.ItemArray.Skip(2).Select(v => v == System.DBNull.Value ? 0 : v))));
+
+            // the outcome reports and the appointment list (ZZZSR0 response 3) from the same index
+            Assert.Equal(new[] { "Complete 1", "No answer 0", "Appointment 1" }, Rows(HandleSampleIndex.CreateOutcomeTable(pdp, ds, false)));
+            Assert.Equal(new[] { "Complete 1", "No answer 2", "Appointment 1" }, Rows(HandleSampleIndex.CreateOutcomeTable(pdp, ds, true)));
+            pdp.ResponseAppStart = pdp.ResponseAppEnd = 3;
+            Assert.Equal(new object[] { 3L }, HandleSampleIndex.CreateAppointmentTable(pdp, ds).Rows.Cast<DataRow>().Select(r => r["Serial"]));
         }
+
+        static string[] Rows(DataTable dt) => dt.Rows.Cast<DataRow>().Select(r => string.Join(" ", r.ItemArray)).ToArray();
 
         static QuestionEntry Single(string name, int location, int width, params string[] responses)
         {

@@ -902,12 +902,50 @@ namespace VeldaTro.Britenix.Program
         {
         }
 
+        /// <summary>
+        /// Lists the records of a sample index whose latest outcome is an appointment, in a
+        /// workbook beside the index.
+        /// </summary>
         private void CatiAppointmentList()
         {
+            CatiIndexWorkbook(false, true);
         }
 
+        /// <summary>
+        /// Counts the records of a sample index by their latest outcome, or by all their calls, in
+        /// a workbook beside the index.
+        /// </summary>
         private void CatiOutcomeReports(bool allCalls)
         {
+            CatiIndexWorkbook(allCalls, false);
+        }
+
+        private void CatiIndexWorkbook(bool allCalls, bool appointments)
+        {
+            if (HasNoEntries())
+                return;
+
+            try
+            {
+                openFileDialogSampleIndex.InitialDirectory = GetProjectDirectory();
+                if (openFileDialogSampleIndex.ShowDialog() != DialogResult.OK)
+                    return;
+
+                SampleIndexDetails sid = HandleSampleIndex.SampleIndexRead(pdMain.Pdp, openFileDialogSampleIndex.FileName);
+                if (sid == null)
+                    return;
+
+                DataTable dt = appointments ? HandleSampleIndex.CreateAppointmentTable(pdMain.Pdp, sid.dsIndex)
+                    : HandleSampleIndex.CreateOutcomeTable(pdMain.Pdp, sid.dsIndex, allCalls);
+                string strExcelOutput = Path.Combine(Path.GetDirectoryName(sid.StrFileName),
+                    Path.GetFileNameWithoutExtension(sid.StrFileName) + " " + dt.TableName + ".xlsx");
+                if (OpenXMLHandling.CreateExcelDocument(dt, strExcelOutput) >= 0)
+                    OpenXMLHandling.ViewFileInExcel(psMain, strExcelOutput);
+            }
+            catch (Exception exception)
+            {
+                MessageBox.Show(exception.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
         }
 
         /// <summary>

@@ -5,6 +5,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Text;
 using System.Collections.Generic;
+using System.Linq;
 
 using VeldaTro.Britenix.Portable.Library;
 using VeldaTro.Britenix.Library;
@@ -875,6 +876,70 @@ namespace VeldaTro.Britenix.Program
             xls = null;
 
             OpenXMLHandling.ViewFileInExcel(psMain, strExcelOutput);
+        }
+
+        /// <summary>
+        /// Reads the whole index with its list of records, the numbers shown only when they are
+        /// not encrypted (as SampleIndexGet does); null when it cannot be read.
+        /// </summary>
+        public static SampleIndexDetails SampleIndexRead(ProjectDetailsPortable Pdp, string strSampleIndexFile)
+        {
+            SampleIndexDetails sid = new SampleIndexDetails() { StrFileName = strSampleIndexFile, dsIndex = new DataSet(), IncludeList = true };
+            if (!ReadSampleIndex(sid, Pdp, sid.dsIndex, true))
+                return null;
+            sid.ShowNumbers = sid.Encrypted == 0;
+            if (!ReadSampleIndex(sid, Pdp, sid.dsIndex, false))
+                return null;
+            return sid;
+        }
+
+        /// <summary>
+        /// Counts the records by call outcome, one row for each response of ZZZSR0 in its order:
+        /// the latest outcome of each record, and with AllCalls the previous one too. An outcome
+        /// past the list gets a row of its own value; 0 (not called) is not counted.
+        /// </summary>
+        public static DataTable CreateOutcomeTable(ProjectDetailsPortable Pdp, DataSet ds, bool AllCalls)
+        {
+            DataTable dt = new DataTable("Outcomes");
+            dt.Columns.Add("Outcome", typeof(string));
+            dt.Columns.Add("Total", typeof(int));
+
+            int iZZZSR = Pdp.Entries.EntryFindEntryBase1("ZZZSR0", 0);
+            QueVarEntry qve = iZZZSR > 0 ? Pdp.Entries[iZZZSR - 1] as QueVarEntry : null;
+            if (qve != null && qve.HasOnePlusResponses)
+                foreach (Response rs in qve.ResponseList)
+                    dt.Rows.Add(rs.Text, 0);
+            int iListed = dt.Rows.Count;
+
+            foreach (DataRow dr in ds.Tables["Records"].Rows)
+            {
+                foreach (string strColumn in AllCalls ? new[] { "Latest", "Previous" } : new[] { "Latest" })
+                {
+                    int iValue = GetCell.GetIntFromDR(dr[strColumn]);
+                    if (iValue <= 0)
+                        continue;
+                    DataRow drCount = iValue <= iListed ? dt.Rows[iValue - 1] : dt.Select("Outcome = '" + iValue + "'").FirstOrDefault() ?? dt.Rows.Add(iValue.ToString(), 0);
+                    drCount["Total"] = (int)drCount["Total"] + 1;
+                }
+            }
+            return dt;
+        }
+
+        /// <summary>
+        /// The records whose latest outcome lies in the project's appointment range of ZZZSR0
+        /// responses; none when no range is set.
+        /// </summary>
+        public static DataTable CreateAppointmentTable(ProjectDetailsPortable Pdp, DataSet ds)
+        {
+            DataTable dt = ds.Tables["Records"].Clone();
+            dt.TableName = AllTexts.INF_Range_Appointments;
+            foreach (DataRow dr in ds.Tables["Records"].Rows)
+            {
+                int iLatest = GetCell.GetIntFromDR(dr["Latest"]);
+                if (Pdp.ResponseAppStart > 0 && iLatest >= Pdp.ResponseAppStart && iLatest <= Pdp.ResponseAppEnd)
+                    dt.ImportRow(dr);
+            }
+            return dt;
         }
 
         /// <summary>
