@@ -32,5 +32,47 @@ namespace VeldaTro.Britenix.Tests
             Assert.Equal(new[] { "Q1", "Q2" }, pd.Pdp.Entries.Select(e => e.Name));
             Assert.Equal(3, ds.Tables[0].Rows.Count);
         }
+
+        [Fact]
+        public void ProjectOpenedFromQdfChecksItsFilterAndColumns()
+        {
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            ProjectDetailsPortable pdp = ProjectFileTests.SmallProject();
+            pdp.RecordLength = 20;
+            pdp.Entries.Add(new FilterEntry { Name = "F1", Text = "Women", DefinitionTestSyntax = "Q1/2" });
+            ProjectFileTests.Save(Path.Combine(dir, "small.qdf"), pdp);
+            ProjectDistinct pd = ProjectFileTests.Load(Path.Combine(dir, "small.qdf"), new EntryLog());
+            EntryLog log = new EntryLog();
+            CheckEntryClass.CheckBuildAll(false, log, pd.Pdp);
+            Assert.Empty(log.EntryLogFaults);
+            Assert.Equal(new[] { 1, 2, 3, 4 }, pd.Pdp.DataLocs.Where(d => d.DataLocInfoSpecial == DataLocInfoSpecials.LocationIFieldSerI).Select(d => d.DataLocation));
+
+            ((QueVarEntry)pd.Pdp.Entries[1]).DataLocation = 5;
+            pd.Pdp.EntryLocsGlobalChanged();
+            CheckEntryClass.CheckBuildAll(false, log, pd.Pdp);
+            Assert.Contains(log.EntryLogFaults, f => f.Problem == AllTexts.ERR_Location_Duplicate);
+        }
+
+        [Fact]
+        public void PastedEntriesGoIntoTheClipboardProjectOnly()
+        {
+            ProjectDistinct pdMain = new ProjectDistinct { Pdp = ProjectFileTests.SmallProject() };
+            // As EntryCopy puts it on the clipboard
+            StringWriter sw = new StringWriter();
+            sw.WriteLine(AllTexts.CON_Clipboard_Entries);
+            QDFParsingClass.SaveEntryToQDF(pdMain.Pdp, sw, new FilterEntry { Name = "F1", Text = "Women", DefinitionTestSyntax = "Q1/2" });
+            sw.WriteLine("Z ");
+
+            ProjectDistinct pdClip = pdMain.CloneGlobal();
+            pdClip.Pdp.IsClipboard = true;
+            EntryLog log = new EntryLog();
+            QDFParsingClass.LoadFromProjectFile(log, new StringReader(sw.ToString()), pdClip);
+            CheckEntryClass.CheckBuildAll(true, log, pdClip.Pdp, pdMain.Pdp);
+            Assert.Empty(log.EntryLogFaults);
+            Assert.Equal(new[] { "F1" }, pdClip.Pdp.Entries.Select(e => e.Name));
+            foreach (Entry entryClip in pdClip.Pdp.Entries)
+                pdMain.Pdp.AddEntry(entryClip, true);
+            Assert.Equal(new[] { "Q1", "Q2", "F1" }, pdMain.Pdp.Entries.Select(e => e.Name));
+        }
     }
 }

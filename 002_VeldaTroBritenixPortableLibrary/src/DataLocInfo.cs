@@ -1,10 +1,12 @@
+using System;
+
 namespace VeldaTro.Britenix.Portable.Library
 {
     /// <summary>
     /// One column in use in the raw data: its location, what uses it (an entry's response and
     /// code, or the job, serial or card number) and whether it clashes with another use.
     /// </summary>
-    public class DataLocInfo
+    public class DataLocInfo : IComparable<DataLocInfo>
     {
         public DataLocInfoSpecials DataLocInfoSpecial { get; set; }
 
@@ -32,5 +34,14 @@ namespace VeldaTro.Britenix.Portable.Library
         public bool Duplicate { get; set; }
 
         public bool Faulty { get; set; }
+
+        /// <summary>
+        /// Order by location, then code.
+        /// </summary>
+        public int CompareTo(DataLocInfo other)
+        {
+            int n = DataLocation.CompareTo(other.DataLocation);
+            return n != 0 ? n : DataCodeAsIntBase1.CompareTo(other.DataCodeAsIntBase1);
+        }
     }
 }

@@ -26,6 +26,7 @@ namespace VeldaTro.Britenix.Portable.Library
     public FilterEntry()
     {
       EntryType = EntryTypes.Filter;
+      FilterEntryType = FilterEntryTypes.Filter;
       dtc = new DefTestCollection();
     }
 

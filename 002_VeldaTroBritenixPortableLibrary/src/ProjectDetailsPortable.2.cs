@@ -571,15 +571,20 @@ namespace VeldaTro.Britenix.Portable.Library
         /// </summary>
         public void ClearAll()
         {
-            CopyFieldsFrom(new ProjectDetailsPortable(strUserName));
+            CopyFieldsFrom(new ProjectDetailsPortable(strUserName), nameof(DataLocs));
+            DataLocs.Clear();
         }
 
         /// <summary>
-        /// A copy for changing the global settings, sharing the entries
+        /// A copy for changing the global settings, with its own empty entry list, selection and locations and a copy of the groups
         /// </summary>
         public ProjectDetailsPortable CloneGlobal()
         {
             ProjectDetailsPortable pdpNew = (ProjectDetailsPortable)MemberwiseClone();
+            pdpNew.Entries = new EntryCollection();
+            pdpNew.egc = egc?.Clone();
+            pdpNew.EntryListInfoSelected = new EntryListInfoCollection();
+            pdpNew.DataLocs = new DataLocInfoCollection(pdpNew);
             if (CardNumberCollection != null)
             {
                 pdpNew.CardNumberCollection = new CardNumberCollection();
