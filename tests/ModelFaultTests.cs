@@ -1,6 +1,7 @@
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using System.Xml.Serialization;
 using VeldaTro.Britenix.Library;
 using VeldaTro.Britenix.Program;
@@ -73,6 +74,40 @@ namespace VeldaTro.Britenix.Tests
             foreach (Entry entryClip in pdClip.Pdp.Entries)
                 pdMain.Pdp.AddEntry(entryClip, true);
             Assert.Equal(new[] { "Q1", "Q2", "F1" }, pdMain.Pdp.Entries.Select(e => e.Name));
+        }
+
+        [Fact]
+        public void StoredFilterGetsItsOwnColumnInTripleS()
+        {
+            ProjectDetailsPortable pdp = ProjectFileTests.SmallProject();
+            pdp.ProjectName = "small";
+            pdp.Entries.Add(new FilterEntry { Name = "F1", Text = "Women", DefinitionTestSyntax = "Q1/2", StoreInData = true });
+            DataRecordBlock drb = DataReadTests.ReadRaw(pdp, "0001213 ", "000212  ", "00032   ");
+            string qdf = Path.Combine(Path.GetDirectoryName(drb.DataName), "small Exported.qdf");
+            EntryLog log = new EntryLog();
+            ProjectDetailsPortable use = HandleExports.ReformProject(log, qdf, pdp, drb.UsingVerbatimFile, ExportToType.SXSS);
+            HandleExports.SetDataMaxSizes(log, use, drb.ColumnsInData, drb);
+            use.DataLocationTreatment = DataLocationTreatments.FREE_ALL_LOCATIONS;
+            use.DataLocationsAllocate(0);
+            TripleSDo.SaveToTripleS12File(log, Path.ChangeExtension(qdf, ".xml"), use);
+
+            Assert.Empty(log.EntryLogFaults);
+            Assert.Equal(new[] { "Serial 1", "Q1 5", "Q2 6", "F1 8" }, XDocument.Load(Path.ChangeExtension(qdf, ".xml")).Root.Descendants("variable")
+                .Select(v => (string)v.Element("name") + " " + (string)v.Element("position").Attribute("start")));
+        }
+
+        [Fact]
+        public void DataCheckLogsFaultyCodesSingleOnlyAndOutOfRangeAnswers()
+        {
+            ProjectDetailsPortable pdp = ProjectFileTests.SmallProject();
+            ((QueVarEntry)pdp.Entries[1]).ResponseList[2].SingleOnly = true;
+            DataRecordBlock drb = DataReadTests.ReadRaw(pdp, "000121  ", "0002X13 ", "000329  ");
+            drb.CheckDataPrepare(false, false, DataGeneral.DataEditChecksNormal(false), null);
+            drb.CheckDataBackground();
+
+            Assert.Equal(new[] { "ErrorFaulty Q1 X", "ErrorResponseOutOfRange Q2 9", "ErrorResponseSingleOnly Q2 1 3" },
+                drb.dlLog.DataLogItems.Select(i => i.DataLogItemType + " " + i.EntryAsString + " " + i.ExtraAsString).OrderBy(t => t));
+            Assert.Equal(typeof(int), drb.edic[0].dataType);
         }
     }
 }

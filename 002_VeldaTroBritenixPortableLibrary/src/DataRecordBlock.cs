@@ -115,7 +115,7 @@ namespace VeldaTro.Britenix.Portable.Library
                     ColumnsInData[i] = DataTable.Columns.Count;
                     DataTable.Columns.Add(e.Name, ColumnType(e));
                 }
-                edic.Add(new EntryDataInfo { entry = e, columnInData = ColumnsInData[i] });
+                edic.Add(new EntryDataInfo { entry = e, columnInData = ColumnsInData[i], dataType = ColumnsInData[i] >= 0 ? ColumnType(e) : null });
             }
             DtModified = DataTable.Clone();
         }
@@ -162,11 +162,11 @@ namespace VeldaTro.Britenix.Portable.Library
         }
 
         /// <summary>
-        /// The table columns that hold entries, in entry order.
+        /// The serial column, then the table columns that hold entries, in entry order.
         /// </summary>
         public List<int> ColumnsWithLocations()
         {
-            var cols = new List<int>();
+            var cols = new List<int> { (int)DataConstants.ColumnSerial };
             foreach (int c in ColumnsInData)
                 if (c >= 0)
                     cols.Add(c);
@@ -239,7 +239,7 @@ namespace VeldaTro.Britenix.Portable.Library
                         continue;
                     try
                     {
-                        dr[ColumnsInData[e]] = ReadRawValue(EntryCollection[e], rec, bin);
+                        dr[ColumnsInData[e]] = ReadRawValue(EntryCollection[e], rec, bin, rsd);
                     }
                     catch (Exception ex)
                     {
@@ -251,13 +251,20 @@ namespace VeldaTro.Britenix.Portable.Library
         }
 
         /// <summary>
-        /// The answer of one entry in a raw record, or DBNull when its columns are blank.
+        /// The answer of one entry in a raw record, or DBNull when its columns are blank or faulty
+        /// (a faulty code is logged).
         /// </summary>
-        private static object ReadRawValue(Entry e, string rec, Int16[] bin)
+        private object ReadRawValue(Entry e, string rec, Int16[] bin, RawSerialDetail rsd)
         {
             int loc = e.DataLocation - 1;
+            DataValueTypes Logged(DataValueTypes dvt, int at, int w)
+            {
+                if (dvt == DataValueTypes.Faulty)
+                    dlLog?.AddItem(DataLogItemTypes.ErrorFaulty, rsd, e, rec.Substring(at, Math.Min(w, rec.Length - at)));
+                return dvt;
+            }
             if (e.EntryType == EntryTypes.Filter)
-                return RawDataConvert.GetValueFromString(rec, loc, 1, out long f) == DataValueTypes.Good ? (object)(f == 1) : DBNull.Value;
+                return Logged(RawDataConvert.GetValueFromString(rec, loc, 1, out long f), loc, 1) == DataValueTypes.Good ? (object)(f == 1) : DBNull.Value;
             var qve = (QueVarEntry)e;
             int width = qve.DataWidth;
             switch (qve.AnswerType)
@@ -275,7 +282,7 @@ namespace VeldaTro.Britenix.Portable.Library
                     {
                         int repeats = qve.AnswerType == AnswerType.Multi ? Math.Max(qve.DataRepeats, 1) : 1;
                         for (int k = 0; k < repeats; k++)
-                            if (RawDataConvert.GetValueFromString(rec, loc + k * width, width, out long v) == DataValueTypes.Good && v != 0 && !found.Contains((int)v))
+                            if (Logged(RawDataConvert.GetValueFromString(rec, loc + k * width, width, out long v), loc + k * width, width) == DataValueTypes.Good && v != 0 && !found.Contains((int)v))
                                 found.Add((int)v);
                     }
                     if (found.Count == 0)
@@ -284,12 +291,12 @@ namespace VeldaTro.Britenix.Portable.Library
                         return found[0];
                     return DataConvert.PutMultiToData(found.ToArray());
                 case AnswerType.Integer:
-                    return RawDataConvert.GetValueFromString(rec, loc, width, out long l) == DataValueTypes.Good ? (object)l : DBNull.Value;
+                    return Logged(RawDataConvert.GetValueFromString(rec, loc, width, out long l), loc, width) == DataValueTypes.Good ? (object)l : DBNull.Value;
                 case AnswerType.Float:
-                    return RawDataConvert.GetValueFromString(rec, loc, width, out double d) == DataValueTypes.Good ? (object)d : DBNull.Value;
+                    return Logged(RawDataConvert.GetValueFromString(rec, loc, width, out double d), loc, width) == DataValueTypes.Good ? (object)d : DBNull.Value;
                 case AnswerType.Date:
                 case AnswerType.Time:
-                    if (RawDataConvert.GetValueFromString(rec, loc, width, out long n) != DataValueTypes.Good)
+                    if (Logged(RawDataConvert.GetValueFromString(rec, loc, width, out long n), loc, width) != DataValueTypes.Good)
                         return DBNull.Value;
                     bool ok = qve.AnswerType == AnswerType.Date ? DataConvertDT.YYYYMMDDToDateTime(n, out DateTime dt) : DataConvertDT.HHMMSSToDateTime(n, out dt);
                     return ok ? (object)dt : DBNull.Value;
@@ -319,14 +326,15 @@ namespace VeldaTro.Britenix.Portable.Library
 
         /// <summary>
         /// Checks every record: serial numbers used twice, and (as DataEditChecks asks) single and
-        /// multi answers that are not responses of the entry. What is found goes to dlLog; the
+        /// multi answers that are not responses of the entry or past the last one, single-only
+        /// responses with others and values outside the valid range. What is found goes to dlLog; the
         /// answers are then counted (CountDataResponses).
         /// </summary>
         public void CheckDataBackground()
         {
             HasDuplicateSerials = false;
             var serials = new HashSet<long>();
-            bool checkResponses = (DataEditChecks & DataEditChecks.ResponseInvalid) != 0;
+            bool checkResponses = (DataEditChecks & (DataEditChecks.ResponseInvalid | DataEditChecks.ResponseOutOfRange | DataEditChecks.ResponseSingleOnly | DataEditChecks.ValueOutOfRange)) != 0;
             int row = 0;
             foreach (DataRow dr in DataTable.Rows)
             {
@@ -350,13 +358,23 @@ namespace VeldaTro.Britenix.Portable.Library
                 for (int e = 0; e < EntryCollection.Count; e++)
                 {
                     var qve = EntryCollection[e] as QueVarEntry;
-                    if (ColumnsInData[e] < 0 || qve == null || !qve.HasOnePlusResponses || dr[ColumnsInData[e]] == DBNull.Value || (qve.IsZZZ && !checkZZZ))
+                    if (ColumnsInData[e] < 0 || qve == null || dr[ColumnsInData[e]] == DBNull.Value || (qve.IsZZZ && !checkZZZ))
+                        continue;
+                    DataLogItemTypes dlit = InputRecordBlock.CheckValue(qve, dr[ColumnsInData[e]]);
+                    if ((dlit == DataLogItemTypes.ErrorResponseSingleOnly && (DataEditChecks & DataEditChecks.ResponseSingleOnly) != 0)
+                        || ((dlit == DataLogItemTypes.ErrorValueOutOfRange || dlit == DataLogItemTypes.ErrorTooManyCharacters) && (DataEditChecks & DataEditChecks.ValueOutOfRange) != 0))
+                        dlLog?.AddItem(dlit, rsd, qve, Convert.ToString(dr[ColumnsInData[e]], CultureInfo.CurrentCulture));
+                    if (!qve.HasOnePlusResponses)
                         continue;
                     int[] resps = qve.AnswerType == AnswerType.Single ? new[] { (int)dr[ColumnsInData[e]] }
                         : DataConvert.GetMultiIntFromDataQuick(dr[ColumnsInData[e]].ToString());
                     foreach (int r in resps)
                         if (!qve.ResponseList.Exists(resp => resp.ResponseNumber == r))
-                            dlLog?.AddItem(DataLogItemTypes.ErrorResponseInvalid, rsd, qve, r.ToString());
+                        {
+                            bool pastLast = (DataEditChecks & DataEditChecks.ResponseOutOfRange) != 0 && (r < 1 || r > qve.ResponseList.HighestResponseNumber);
+                            if (pastLast || (DataEditChecks & DataEditChecks.ResponseInvalid) != 0)
+                                dlLog?.AddItem(pastLast ? DataLogItemTypes.ErrorResponseOutOfRange : DataLogItemTypes.ErrorResponseInvalid, rsd, qve, r.ToString());
+                        }
                 }
             }
             CountDataResponses(DataCountType.ResponsesOnly);

@@ -407,10 +407,10 @@ namespace VeldaTro.Britenix.Portable.Library
             if (LocationSerial > 0 && WidthSerial > 0) yield return Tuple.Create(LocationSerial, LocationSerialEnd);
             if (LocationCard > 0 && WidthCard > 0) yield return Tuple.Create(LocationCard, LocationCardEnd);
             if (LocationJob > 0 && General.TextLength(JobName) > 0) yield return Tuple.Create(LocationJob, LocationJobEnd);
-            foreach (QueVarEntry qve in Entries.OfType<QueVarEntry>())
+            foreach (Entry e in Entries)
             {
-                if (qve.DataLocation > 0 && qve.HasAnswerInData)
-                    yield return Tuple.Create(qve.DataLocation, qve.DataLocationEnd);
+                if (e.DataLocation > 0 && e.HasAnswerInData)
+                    yield return Tuple.Create(e.DataLocation, (e as QueVarEntry)?.DataLocationEnd ?? e.DataLocation);
             }
         }
 
@@ -470,14 +470,16 @@ namespace VeldaTro.Britenix.Portable.Library
         /// </summary>
         public void DataLocationsAllocate(int locationAfter)
         {
-            List<QueVarEntry> qves = Entries.OfType<QueVarEntry>().Where(q => q.HasAnswerInData).ToList();
-            qves.ForEach(q => q.DataLocation = 0);
+            List<Entry> withData = Entries.Where(e => e.HasAnswerInData).ToList();
+            withData.ForEach(e => e.DataLocation = 0);
             int location = locationAfter + 1;
-            foreach (QueVarEntry qve in qves)
+            foreach (Entry e in withData)
             {
-                int width = qve.DataWidth * (qve.DataRepeats > 1 ? qve.DataRepeats : 1);
+                // A filter stored in the data takes one column
+                QueVarEntry qve = e as QueVarEntry;
+                int width = qve == null ? 1 : qve.DataWidth * (qve.DataRepeats > 1 ? qve.DataRepeats : 1);
                 NextFreeDataLocation(width, ref location);
-                qve.DataLocation = location;
+                e.DataLocation = location;
                 location += width;
             }
             HasChanged = true;
