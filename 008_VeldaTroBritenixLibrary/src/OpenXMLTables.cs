@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.Specialized;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
@@ -163,6 +164,10 @@ namespace VeldaTro.Britenix.Library
 			Xti.StrExtraTitle = "";
 			Xti.RowsToFreeze = 0;
 			Xti.Cbc = new CellBorderCollection();
+			Xti.RightBorders = new List<int>();
+			Xti.RightMostBorder = 0;
+			Xti.ColumnsInTable = 0;
+			Xti.ColumnsTotal = 0;
 		}
 
 		/// <summary>
