@@ -109,5 +109,15 @@ namespace VeldaTro.Britenix.Tests
                 drb.dlLog.DataLogItems.Select(i => i.DataLogItemType + " " + i.EntryAsString + " " + i.ExtraAsString).OrderBy(t => t));
             Assert.Equal(typeof(int), drb.edic[0].dataType);
         }
+
+        [Fact]
+        public void HoleCountCountsEachCodeOfEachColumn()
+        {
+            RawHoleCount[] rhc = RawHoleCount.CountColumns(new[] { "0001-1", "00023", "0003A&" });
+            Assert.Equal(6, rhc.Length);
+            Assert.Equal(new[] { 3, 0, 1, 1, 1, 1 }, new[] { rhc[2].Code0, rhc[3].Code0, rhc[3].Code1, rhc[3].Code2, rhc[3].Code3, rhc[3].AnyDigit / 3 });
+            Assert.Equal(new[] { 1, 1, 1, 1, 1, 0 }, new[] { rhc[4].CodeX, rhc[4].CodeV, rhc[4].Code1, rhc[4].Code3, rhc[4].AnyLetter, rhc[4].Blank });
+            Assert.Equal(new[] { 1, 1, 2, 1, 1 }, new[] { rhc[4].Multi, rhc[4].AnyOther, rhc[5].AnyContents, rhc[5].CodeV, rhc[5].Blank });
+        }
     }
 }

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+
 namespace VeldaTro.Britenix.Portable.Library
 {
     /// <summary>
@@ -8,5 +11,58 @@ namespace VeldaTro.Britenix.Portable.Library
     {
         public int Blank, AnyContents, AnyDigit, AnyLetter, AnyOther, Multi;
         public int CodeV, CodeX, Code0, Code1, Code2, Code3, Code4, Code5, Code6, Code7, Code8, Code9;
+
+        /// <summary>
+        /// The counts of each column (index 0 is column 1) of the raw records given, as FormRawHolecount shows them;
+        /// a record shorter than the longest is blank in the columns it lacks.
+        /// </summary>
+        public static RawHoleCount[] CountColumns(IEnumerable<string> records)
+        {
+            List<RawHoleCount> counts = new List<RawHoleCount>();
+            int total = 0;
+            foreach (string rec in records)
+            {
+                total++;
+                while (counts.Count < rec.Length)
+                    counts.Add(new RawHoleCount());
+                for (int i = 0; i < rec.Length; i++)
+                    counts[i].Add(rec[i]);
+            }
+            foreach (RawHoleCount rhc in counts)
+                rhc.Blank = total - rhc.AnyContents;
+            return counts.ToArray();
+        }
+
+        /// <summary>
+        /// Count one column of one record: its kind of character and its punches ('-' is X, '&amp;' is V, a letter a zone and a digit)
+        /// </summary>
+        private void Add(char c)
+        {
+            if (c == ' ')
+                return;
+            AnyContents++;
+            if (char.IsDigit(c))
+                AnyDigit++;
+            else if (char.IsLetter(c))
+                AnyLetter++;
+            else
+                AnyOther++;
+            Int16 punches = RawDataConvert.CharToBinaryColumn(c);
+            int[] codes = new int[10];
+            int found = 0;
+            for (int d = 0; d < 10; d++)
+            {
+                codes[d] = (punches >> d) & 1;
+                found += codes[d];
+            }
+            Code0 += codes[0]; Code1 += codes[1]; Code2 += codes[2]; Code3 += codes[3]; Code4 += codes[4];
+            Code5 += codes[5]; Code6 += codes[6]; Code7 += codes[7]; Code8 += codes[8]; Code9 += codes[9];
+            if ((punches & RawDataConvert.CharToBinaryColumn('-')) != 0)
+            { CodeX++; found++; }
+            if ((punches & RawDataConvert.CharToBinaryColumn('&')) != 0)
+            { CodeV++; found++; }
+            if (found > 1)
+                Multi++;
+        }
     }
 }
