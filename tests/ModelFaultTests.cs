@@ -119,5 +119,19 @@ namespace VeldaTro.Britenix.Tests
             Assert.Equal(new[] { 1, 1, 1, 1, 1, 0 }, new[] { rhc[4].CodeX, rhc[4].CodeV, rhc[4].Code1, rhc[4].Code3, rhc[4].AnyLetter, rhc[4].Blank });
             Assert.Equal(new[] { 1, 1, 2, 1, 1 }, new[] { rhc[4].Multi, rhc[4].AnyOther, rhc[5].AnyContents, rhc[5].CodeV, rhc[5].Blank });
         }
+
+        [Fact]
+        public void UngroupedQuestionCanBePutIntoAGroup()
+        {
+            ProjectDetailsPortable pdp = ProjectFileTests.SmallProject();
+            Entry q = pdp.Entries[0];
+            // As FormGroupEntries adds the selected entries to a group
+            Assert.True(q.HasEntryGroups);
+            q.EntryGroupCollection = new EntryGroupCollection { pdp.GetEntryGroup("G1", true) };
+            pdp.MakeEntryGroupList();
+            pdp.egc[0].HideGroup = true;
+            Assert.Equal(1, pdp.egc.Single().NumberOfEntries);
+            Assert.Equal(new[] { true, false }, pdp.Entries.Select(e => pdp.IsEntryHidden(e)));
+        }
     }
 }

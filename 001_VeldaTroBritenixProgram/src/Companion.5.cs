@@ -906,6 +906,9 @@ namespace VeldaTro.Britenix.Program {
                 using (StreamReader srQDF = new StreamReader(sFullPath, true)) {
                     QDFParsingClass.LoadFromProjectFile(elLog, srQDF, pd);
                 }
+                // Build the definitions, so that rename and remove find the references at once
+                pd.Pdp.Entries.AddAllToDict();
+                CheckDefinitionsClass.CheckBuildDefsAll(elLog, pd.Pdp);
                 pd.Pdp.ProjectIsReflect = bIsReflect;
                 pd.Pdp.DtLastChangedQDF = File.GetLastWriteTimeUtc(sFullPath);
                 pd.Pdp.HasChanged = false;

@@ -74,7 +74,10 @@ namespace VeldaTro.Britenix.Portable.Library
     [XmlIgnore]
     public List<UpdateDetails> RedoList = new List<UpdateDetails>();
 
-    public bool HasEntryGroups { get { return EntryGroupCollection != null && EntryGroupCollection.Count > 0; } }
+    /// <summary>
+    /// Whether the entry can be put into groups: questions, variables and filters, the entries whose groups the project file holds.
+    /// </summary>
+    public bool HasEntryGroups { get { return IsQuestionOrVariable || EntryType == EntryTypes.Filter; } }
 
     public bool IsQuestionOrVariable { get { return EntryType == EntryTypes.Question || EntryType == EntryTypes.Variable; } }
 

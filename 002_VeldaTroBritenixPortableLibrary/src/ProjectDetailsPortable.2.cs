@@ -345,7 +345,7 @@ namespace VeldaTro.Britenix.Portable.Library
         {
             EntryGroupCollection egcOld = egc ?? new EntryGroupCollection();
             egc = new EntryGroupCollection();
-            foreach (Entry entry in Entries.Where(e => e.HasEntryGroups))
+            foreach (Entry entry in Entries.Where(e => e.HasEntryGroups && e.EntryGroupCollection != null))
             {
                 foreach (EntryGroup eg in entry.EntryGroupCollection)
                 {
@@ -392,7 +392,7 @@ namespace VeldaTro.Britenix.Portable.Library
         /// </summary>
         public bool IsEntryHidden(Entry entry, EntryGroupCollection egcHere)
         {
-            if (egcHere == null || !entry.HasEntryGroups)
+            if (egcHere == null || !entry.HasEntryGroups || entry.EntryGroupCollection == null)
                 return false;
             return entry.EntryGroupCollection.Any(eg => egcHere.Any(h => h.HideGroup && string.Compare(h.strGroupName, eg.strGroupName, true) == 0));
         }
