@@ -375,9 +375,57 @@ namespace VeldaTro.Britenix.Program {
 
             bwConvertCSV.RunWorkerAsync();
         }
+        /// <summary>
+        /// Runs a chosen script through the pre-processor only, without running it, and shows the
+        /// log of what it found.
+        /// </summary>
         private void CLCheckSTP() {
+            openFileDialogCL.InitialDirectory = GetProjectDirectory();
+
+            if (openFileDialogCL.ShowDialog() != DialogResult.OK)
+                return;
+
+            string sFileName = openFileDialogCL.FileName;
+            if (string.IsNullOrWhiteSpace(sFileName))
+                return;
+
+            CLDetails cldTest;
+            if (!CLRunInternalPP(sFileName, out cldTest))
+                MessageBox.Show(AllTexts.ERR_Check_Fail, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            CLShowLog(cldTest.StrLogFullName);
         }
+
+        /// <summary>
+        /// Shows the errors log "&lt;script&gt; Log.txt" that the last run of a chosen script left.
+        /// </summary>
         private void CLViewErrors() {
+            openFileDialogCL.InitialDirectory = GetProjectDirectory();
+
+            if (openFileDialogCL.ShowDialog() != DialogResult.OK)
+                return;
+
+            string sFileName = openFileDialogCL.FileName;
+            if (string.IsNullOrWhiteSpace(sFileName))
+                return;
+
+            CLShowLog(Path.ChangeExtension(sFileName, null) + " Log.txt");
+        }
+
+        /// <summary>
+        /// Opens a CL log with the program the system has for it.
+        /// </summary>
+        private void CLShowLog(string strLog) {
+            if (!File.Exists(strLog)) {
+                MessageBox.Show(AllTexts.ERR_File_NotFound + " " + strLog, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
+            try {
+                // Quoted so a path with spaces is opened as one file.
+                System.Diagnostics.Process.Start("\"" + strLog + "\"");
+            }
+            catch (Exception ex) {
+                MessageBox.Show(ex.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
         /// <summary>
         /// ask worker to convert CSV file
@@ -489,7 +537,19 @@ namespace VeldaTro.Britenix.Program {
             }
         }
 
+        /// <summary>
+        /// Shows the licences the program holds (none read yet is an empty list), to check or delete.
+        /// </summary>
         internal void ToolsViewLicences() {
+            try {
+                if (ldc == null)
+                    ldc = new LicenceDetailsCollection();
+                FormLicenceCheck flc = new FormLicenceCheck(this, ldc);
+                flc.ShowDialog();
+            }
+            catch (Exception ex) {
+                MessageBox.Show(ex.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
         private void ToolsOptions(bool setClassic) {
             try {
@@ -499,8 +559,11 @@ namespace VeldaTro.Britenix.Program {
                 bool? result = wdo.ShowDialog();
 
                 if (result == true) {
-                    //  options have changed
-                    psMain = WpfHandleProjectSettings.LoadSettings();
+                    //  options have changed; the folder and scale are not saved, so they are kept
+                    ProjectSettings psRead = WpfHandleProjectSettings.LoadSettings();
+                    psRead.ProgramExecutingFolder = psMain.ProgramExecutingFolder;
+                    psRead.DpiScale = psMain.DpiScale;
+                    psMain = psRead;
                     HandleProjectSettings.SetMainWindowWidths(this.listViewEntries, psMain.MainWindowColumnWidths);
                     SetMainFonts();
                     EntryList();
@@ -953,11 +1016,13 @@ namespace VeldaTro.Britenix.Program {
             CompanionTools.CloseTheQDF(pdMain);
             pdMain.Pdp.EhEntryChanged -= new EventHandlerEntryChanged(pdMain_ehEntryChanged);
             pdMain.Pdp.EhReloadRequested -= new ProjectDetailsPortable.EventHandlerReloadRequested(pdMain_ehReloadRequested);
+            pdMain.Pdp.EhProjectChanged -= new EventHandler(pdMain_ehProjectChanged);
             pdMain.Pdp.EhHelpCall -= new ProjectDetailsPortable.EventHandlerHelpCall(pdp_ehHelpCall);
             pdMain = pdLoaded;
             pdMain.Pdp.DtLastChangedQDF = File.GetLastWriteTimeUtc(sProjectToOpen);
             pdMain.Pdp.EhEntryChanged += new EventHandlerEntryChanged(pdMain_ehEntryChanged);
             pdMain.Pdp.EhReloadRequested += new ProjectDetailsPortable.EventHandlerReloadRequested(pdMain_ehReloadRequested);
+            pdMain.Pdp.EhProjectChanged += new EventHandler(pdMain_ehProjectChanged);
             pdMain.Pdp.EhHelpCall += new ProjectDetailsPortable.EventHandlerHelpCall(pdp_ehHelpCall);
             return true;
         }
@@ -1007,10 +1072,16 @@ namespace VeldaTro.Britenix.Program {
         }
 
         /// <summary>
-        /// Start request /export: the export dialog for the opened project.
+        /// Start request /export: with an export file named, that export is run on the opened
+        /// project and the program closes; without one, the export dialog opens.
         /// </summary>
         private void DoExport() {
-            DataExportOnly();
+            if (strExtraFileStart == null) {
+                DataExportOnly();
+                return;
+            }
+            CodeRunDataExport.DoExportNow(true, pdMain, strExtraFileStart);
+            Close();
         }
 
         /// <summary>
