@@ -40,6 +40,7 @@ namespace VeldaTro.Britenix.Tests
             string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
             ProjectDetailsPortable pdp = ProjectFileTests.SmallProject();
             pdp.RecordLength = 20;
+            pdp.DataLocationTreatment = DataLocationTreatments.Manual;
             pdp.Entries.Add(new FilterEntry { Name = "F1", Text = "Women", DefinitionTestSyntax = "Q1/2" });
             ProjectFileTests.Save(Path.Combine(dir, "small.qdf"), pdp);
             ProjectDistinct pd = ProjectFileTests.Load(Path.Combine(dir, "small.qdf"), new EntryLog());
