@@ -12,7 +12,7 @@ namespace VeldaTro.Britenix.Tests
 {
     /// <summary>
     /// Chains of the model code that stopped jobs: the project keys, locations, filters, data check,
-    /// tables to Excel, paste and groups.
+    /// hole count, paste and groups.
     /// </summary>
     public class ModelFaultTests
     {
