@@ -1,3 +1,6 @@
+using System.IO;
+using System.Linq;
+using VeldaTro.Britenix.Library;
 using VeldaTro.Britenix.Portable.Library;
 using Xunit;
 
@@ -47,6 +50,66 @@ namespace VeldaTro.Britenix.Tests
             // The drill counts the responses of a single question as TableFigures reads them.
             QuestionEntry q = new QuestionEntry { Name = "Q1", AnswerType = AnswerType.Single };
             Assert.Equal(DataInfoListType.ResponseNumbers, new EntryDataFigures(q, 0).Dilt);
+        }
+        /// <summary>
+        /// The update window's checks leave a typed filter and arithmetic at the statuses its
+        /// controls accept and store; select-choose, block filters and rename act on the names the
+        /// forms pass; randomize markers, hold filters, routing and grid definitions are written.
+        /// </summary>
+        [Fact]
+        public void EntryEditingMeetsItsChecksAndWriter()
+        {
+            ProjectDetailsPortable pdp = ModelTests.SmallQuestionnaire(out QuestionEntry q, out VariableEntry v, out FilterEntry f);
+            int at = pdp.Entries.Count + 1;
+            DefTestCollection dtc = new DefTestCollection("Q1/1 + V1/E");
+            EntryLog log = new EntryLog();
+            CheckFilterClass.CheckBuildFilterSyntax(log, pdp, "", at, dtc);
+            CheckFilterClass.CheckBuildFilterRefs(log, pdp, "", at, dtc, pdp);
+            CheckFilterClass.CheckBuildFilterOrder(log, pdp, "", at, false, dtc);
+            CheckFilterClass.CheckBuildFilterTidy(log, pdp, "", at, dtc);
+            Assert.Equal(DefStatus.Complete, dtc.DefinitionStatus);
+            Assert.Equal(DefStatus.DTC_Valid, dtc.DefinitionStatus);
+            Assert.Equal(FilterWhatChanged.WhatTokens, FilterWhatChanged.ChangeDescription | FilterWhatChanged.ChangeLogic);
+
+            VariableEntry v2 = new VariableEntry { Name = "V2", AnswerType = AnswerType.Integer, dac = new DefArithCollection("V1 * 2") };
+            pdp.Entries.Add(v2);
+            CheckArithmeticClass.CheckBuildArithSyntax(log, pdp, "", pdp.Entries.Count, v2.dac);
+            CheckArithmeticClass.CheckBuildArithRefs(log, pdp, "", pdp.Entries.Count, v2.dac, pdp);
+            CheckArithmeticClass.CheckBuildArithOrder(log, pdp, "", pdp.Entries.Count, false, v2.dac);
+            v2.dac.TidyUpDefinition();
+            Assert.Equal(DefStatus.Fixup, v2.dac.DefinitionStatus);
+            Assert.Empty(log.EntryLogFaults);
+
+            pdp.EntryListInfoSelected = null;
+            new EntrySelectionCriteria { esa = EntrySelectActions.ALL_BUT, stName = SearchTypes.SIMPLE, sName = "Q1" }.ChangeSelectedList(pdp);
+            Assert.Equal(new[] { "V1", "F1", "V2" }, pdp.EntryListInfoSelected.Select(eli => eli.EntryGet.Name));
+
+            q.FiltersApplied = new FiltersAppliedBlock();
+            q.FiltersApplied.AddBase(new BaseFilter(FilterTypes.Filter, "F1"));
+            v.FiltersApplied = new FiltersAppliedBlock();
+            v.FiltersApplied.AddBase(new BaseFilter(FilterTypes.NotRestrictor, "Q1"));
+
+            q.RoutingAfter = new RoutingAfterBlock(RoutingTypes.ToQuestion, "V1");
+            ChangeInfoCollection cic = new ChangeInfoCollection { new ChangeInfo(v, ChangeInfoTypes.Rename) { NewName = "V5" } };
+            Assert.True(CheckEntryClass.EntryDoRename(null, log, pdp, cic, pdp, null));
+            Assert.Equal("V5", q.RoutingAfter.RoutingText);
+            Assert.Equal("V5*2", v2.dac.DefinitionArithSyntax);
+
+            f.FilterEntryType = FilterEntryTypes.FtHold;
+            pdp.Entries.Insert(0, new ProgramEntry { Name = "R1", ProgramEntryType = ProgramEntryTypes.NamedRandomStart });
+            pdp.Entries.Add(new ProgramEntry { Name = "R1", ProgramEntryType = ProgramEntryTypes.NamedRandomEnd });
+            VariableEntry grid = new VariableEntry { Name = "VGRIDE_A", AnswerType = AnswerType.Multi };
+            grid.ResponseListMake();
+            grid.ResponseList.Add(new VariableResponse { Text = "a", dtc = new DefTestCollection(new DefTestEntry("Q1", true, DefTestTypes.AnswerIsThisOption)) { DefinitionStatus = DefStatus.Active } });
+            ((VariableResponse)grid.ResponseList[0]).dtc.ReplaceSyntax();
+            grid.AllocateResponseNumbers();
+            pdp.Entries.Add(grid);
+            string text = ProjectFileTests.Save(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".qdf"), pdp);
+            Assert.Contains("T H", text);
+            Assert.Contains("P R B [R1]", text);
+            Assert.Contains("P R E [R1]", text);
+            Assert.Contains("X Q [V5]", text);
+            Assert.Contains("!Q1/E", text);
         }
     }
 }

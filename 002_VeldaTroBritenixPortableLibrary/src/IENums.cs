@@ -1545,13 +1545,13 @@ namespace VeldaTro.Britenix.Portable.Library
         FunctionScore,
         FunctionMin,
         FunctionMax,
-        Add,
-        DivideEntry,
-        Multiply,
-        MultiplyEntry,
-        Subtract,
-        ValueAddto,
         // Other names that callers use for the members above.
+        Add = ValueEntry,
+        DivideEntry = ValueEntry,
+        Multiply = ValueEntry,
+        MultiplyEntry = ValueEntry,
+        Subtract = ValueEntry,
+        ValueAddto = ValueEntry,
         Close = ControlClose,
         ConstantValue = ValueConstant,
         Count = FunctionCount,
@@ -1655,18 +1655,18 @@ namespace VeldaTro.Britenix.Portable.Library
         CompareEqualTo, // Only ControlTypes[ctTYPE_CONTROL_EQUAL]
         CompareGreaterThan, // Only ControlTypes[ctTYPE_CONTROL_GREATER]
         CompareLessThan, // Only ControlTypes[ctTYPE_CONTROL_LESS]
-        AnswerIsThisOption,
-        AnswerIsThisValue,
-        AnyAnswer,
-        AsCurrency,
-        Multiple,
-        OB,
-        Otherwise,
         RespTotals,
-        SpecialPUSH,
         ValueTotals,
-        not,
         // Other names that callers use for the members above.
+        AnswerIsThisOption = Empty,
+        AnswerIsThisValue = Empty,
+        AsCurrency = Empty,
+        Multiple = MultiCoded,
+        AnyAnswer = ControlSpecialTrue,
+        Otherwise = ControlSpecialTrue,
+        not = ControlSpecialFalse,
+        SpecialPUSH = ControlSpecialReject,
+        OB = ControlOr,
         And = ControlAnd,
         Close = ControlClose,
         DefAnd = ControlAnd,
@@ -1990,11 +1990,12 @@ namespace VeldaTro.Britenix.Portable.Library
         NeededForIndirect, // IN_INDIRECT
         RefersToDirect, // OUT_DIRECT or OUT_ONLY_HERE
         RefersToIndirect, // OUT_INDIRECT
-        NEED_DIRECT,
-        NEED_INDIRECT,
-        NONE,
-        REF_DIRECT,
-        REF_INDIRECT
+        // Other names that callers use for the members above.
+        NEED_DIRECT = NeededForDirect,
+        NEED_INDIRECT = NeededForIndirect,
+        NONE = None,
+        REF_DIRECT = RefersToDirect,
+        REF_INDIRECT = RefersToIndirect
     }
     public enum EntrySelectActions
     {
@@ -2005,10 +2006,11 @@ namespace VeldaTro.Britenix.Portable.Library
         Add,      // From searching, add a synonym.
         Deselect, // After only, so search for exclusions.    
         AllBut, // All attributes but the selected (must have an already selection).
-        ADD,
-        ALL_BUT,
-        DESELECT,
-        ONLY
+        // Other names that callers use for the members above.
+        ADD = Add,
+        ALL_BUT = AllBut,
+        DESELECT = Deselect,
+        ONLY = Only
     }
 
     /// <summary>
@@ -2081,43 +2083,44 @@ namespace VeldaTro.Britenix.Portable.Library
         All = 8,
         Category = 9,
         Compute = 10,
-        EntryFilter = 11,
         EntryOperator = 12,
-        EntryQuestion = 13,
         EntryRoute = 14,
-        EtFilterOnly = 15,
-        EtGridStarter = 16,
-        EtQuestion = 17,
-        FILTERS = 18,
-        FilterDefined = 19,
-        FilterType = 20,
-        Grid = GridIn,
-        GridEntry = 22,
         HelpText = 23,
         Infor = 24,
-        Level = 25,
-        Logic = 26,
-        None = 27,
         OriginalNumber = 28,
         PageBlank = 29,
-        Paragraph = 30,
-        QUESTION = 31,
         QuestionOrVariable = 32,
-        QuestionType = 33,
         Questioning = 34,
         Questionnaire = 35,
         Remark = 36,
         Response = 37,
-        ResponseType = 38,
         Select = 39,
         Special = 40,
-        VARIABLE = 41,
-        VariableChange = 42,
-        VariableE = 43,
-        VariableType = 44,
         Verify = 45,
-        WorkVariable = 46,
-        idFilter = 47
+        // Other names that callers use for the members above.
+        None = Unknown,
+        QUESTION = Question,
+        EtQuestion = Question,
+        EntryQuestion = Question,
+        QuestionType = Question,
+        ResponseType = Question,
+        VARIABLE = Variable,
+        VariableType = Variable,
+        VariableE = Variable,
+        WorkVariable = Variable,
+        VariableChange = Variable,
+        EntryFilter = Filter,
+        EtFilterOnly = Filter,
+        FILTERS = Filter,
+        idFilter = Filter,
+        FilterType = Filter,
+        FilterDefined = Filter,
+        Logic = Filter,
+        Level = Filter,
+        Paragraph = Program,
+        Grid = GridIn,
+        EtGridStarter = GridIn,
+        GridEntry = GridIn
     }
 
     /// <summary>
@@ -2231,13 +2234,14 @@ namespace VeldaTro.Britenix.Portable.Library
         /// </summary>
         Hold = 2,
         Basic = 3,
-        CaseFilter = 4,
-        FilterHold = 5,
-        FtHold = 6,
-        FtPass = 7,
-        IncludeRecordHL = 8,
         Notification = 9,
-        Sort = 10
+        Sort = 10,
+        // Other names that callers use for the members above.
+        CaseFilter = Hold,
+        FilterHold = Hold,
+        FtHold = Hold,
+        IncludeRecordHL = Hold,
+        FtPass = Filter
     }
 
     /// <summary>
@@ -2298,38 +2302,39 @@ namespace VeldaTro.Britenix.Portable.Library
         /// The definition is for any of the responses to qualify.
         /// </summary>
         OneResponse,
-        AQuestion,
-        BaseFilter,
-        BaseIgnored,
-        BaseQuestion,
-        BaseResponses,
-        BaseSelected,
-        ExcludeBase,
-        ExcludeResponse,
-        Filter,
-        IncludeBase,
-        IncludeResponse,
-        NotAQuestion,
-        NotBaseQuestion,
-        NotBaseResponses,
-        NotFilter,
-        NotQuestion,
-        NotResponse,
-        NotRestrictor,
-        Question,
-        QuestionFlip,
-        Quota,
-        ReportFilter,
-        Response,
-        ResponseFilter,
-        ResponseFlip,
-        ResponseOnly,
-        ResponseUnique,
-        Restrictor,
-        Select,
-        User,
-        WordListRepeat,
-        ehBLANK
+        // Other names that callers use for the members above.
+        Filter = WholeEntry,
+        Question = WholeEntry,
+        AQuestion = WholeEntry,
+        BaseQuestion = WholeEntry,
+        IncludeBase = WholeEntry,
+        BaseSelected = WholeEntry,
+        ReportFilter = WholeEntry,
+        NotFilter = NotWholeEntry,
+        NotQuestion = NotWholeEntry,
+        QuestionFlip = NotWholeEntry,
+        NotAQuestion = NotWholeEntry,
+        NotBaseQuestion = NotWholeEntry,
+        ExcludeBase = NotWholeEntry,
+        BaseIgnored = NotWholeEntry,
+        Restrictor = Responses,
+        Response = Responses,
+        BaseResponses = Responses,
+        IncludeResponse = Responses,
+        Select = Responses,
+        Quota = Responses,
+        NotRestrictor = NotResponses,
+        ResponseFlip = NotResponses,
+        NotResponse = NotResponses,
+        NotBaseResponses = NotResponses,
+        ExcludeResponse = NotResponses,
+        ResponseOnly = OneResponse,
+        BaseFilter = OneResponse,
+        ResponseFilter = OneResponse,
+        ResponseUnique = OneResponse,
+        WordListRepeat = OneResponse,
+        User = OneResponse,
+        ehBLANK = Unknown
     }
 
     /// <summary>
@@ -2356,16 +2361,18 @@ namespace VeldaTro.Britenix.Portable.Library
         /// Filter doesn't use this property; delegate to its entry.
         /// </summary>
         SyntaxAndText,
-        All,
-        ChangeDescription,
-        ChangeLogic,
-        FilterIndex,
-        Syntax,
-        TextAndDefinition,
-        UserClear,
-        WhatLogicText,
-        WhatTokens,
-        WhatValue
+        // Other names that callers use for the members above (a definition change, a text
+        // change, or both as Definition | Text).
+        ChangeLogic = Definition,
+        Syntax = Definition,
+        WhatLogicText = Definition,
+        ChangeDescription = Text,
+        FilterIndex = Text,
+        UserClear = Text,
+        WhatValue = Text,
+        All = SyntaxAndText,
+        TextAndDefinition = SyntaxAndText,
+        WhatTokens = SyntaxAndText
     }
 
     /// <summary>
@@ -3179,13 +3186,14 @@ namespace VeldaTro.Britenix.Portable.Library
         Unknown = 0,
         RandomBegin = 1,
         RandomEnd = 2,
-        BeginRandom = 3,
-        EndRandom = 4,
         FileExe = 5,
         FileProject = 6,
-        NamedRandomEnd = 7,
-        NamedRandomStart = 8,
-        Randomization = 9
+        // Other names that callers use for the members above.
+        BeginRandom = RandomBegin,
+        NamedRandomStart = RandomBegin,
+        Randomization = RandomBegin,
+        EndRandom = RandomEnd,
+        NamedRandomEnd = RandomEnd
     }
 
     /// <summary>
@@ -3490,27 +3498,28 @@ namespace VeldaTro.Britenix.Portable.Library
         /// For #ROUTE Routing_Text
         /// </summary>
         Text,
-        AllSkip,
-        BackToQuestion,
-        CloseCaseEnd,
-        Closing,
-        Display,
-        Entry,
-        EntryNumber,
-        ForceEndEarly,
-        ForceEndSurvey,
-        GoTo,
-        Logic,
-        NamedBranch,
-        NamedQuestion,
-        NextQuestion,
-        NextSeq,
-        NoRouting,
-        Postcode,
-        Response,
-        ResponseText,
-        ToQuestion,
-        ToText
+        // Other names that callers use for the members above.
+        GoTo = Question,
+        Entry = Question,
+        EntryNumber = Question,
+        NamedQuestion = Question,
+        ToQuestion = Question,
+        NextQuestion = Question,
+        BackToQuestion = Question,
+        NamedBranch = Question,
+        Response = Question,
+        Logic = Text,
+        ToText = Text,
+        Display = Text,
+        ResponseText = Text,
+        AllSkip = Text,
+        Closing = Text,
+        Postcode = Close,
+        CloseCaseEnd = Close,
+        ForceEndSurvey = Close,
+        ForceEndEarly = Ineligible,
+        NextSeq = Ineligible,
+        NoRouting = None
     }
 
     /// <summary>
@@ -3558,9 +3567,10 @@ namespace VeldaTro.Britenix.Portable.Library
         None = 0,
         Simple,
         Regular,
-        ANY,
-        REGEX,
-        SIMPLE
+        // Other names that callers use for the members above.
+        ANY = None,
+        REGEX = Regular,
+        SIMPLE = Simple
     }
 
     public enum SelectRangeType

@@ -657,7 +657,7 @@ namespace VeldaTro.Britenix.Library
                             }
                             Entry entryMatch = pdpCheck.Entries[bf.LastBase1 - 1];
                             if (bf.FilterType == FilterTypes.ehBLANK || bf.FilterType == FilterTypes.Filter)
-                                if (entryMatch.EntryType != EntryTypes.Filter)
+                                if (entryMatch.EntryType != EntryTypes.Filter && !entryMatch.IsQuestionOrVariable)
                                 {
                                     elLog.AddFault(indexEntryBase1, strWhatToCheck, bf.BaseName, AllTexts.ERR_Entry_Base);
                                     continue;
