@@ -1,0 +1,102 @@
+using System.Data;
+using System.IO;
+using System.Linq;
+using DocumentFormat.OpenXml.Packaging;
+using DocumentFormat.OpenXml.Spreadsheet;
+using VeldaTro.Britenix.Library;
+using VeldaTro.Britenix.Portable.Library;
+using VeldaTro.Britenix.Program;
+using Xunit;
+
+namespace VeldaTro.Britenix.Tests
+{
+    /// <summary>
+    /// The data enum names that one side sets and the other tests meet as one member.
+    /// </summary>
+    public class EnumDataTests
+    {
+        /// <summary>
+        /// Data open and save kinds: the first open is free, each handler's reason reaches its
+        /// continue step, each read request a branch of UserControlDataRead.DataReadStart, the
+        /// multi export kinds reshape the multis in HandleExports, each save kind writes its file,
+        /// an .xlsx is read as a workbook and read data is used at once.
+        /// </summary>
+        [Fact]
+        public void DataOpenAndSaveKindsReachTheirBranches()
+        {
+            // Companion.wodfInProgress starts at default and is reset to these; OpenDataFileGeneral is free only at none.
+            foreach (WhyOpeningDataFile reset in new[] { default(WhyOpeningDataFile), WhyOpeningDataFile.None, WhyOpeningDataFile.BLANK, WhyOpeningDataFile.DoNotOpen })
+                Assert.Equal(WhyOpeningDataFile.none, reset);
+            // What the handlers set against what formDO_DataOpenFinished tests.
+            Assert.Equal(new[] { WhyOpeningDataFile.analysisFile, WhyOpeningDataFile.dataViewCombinations, WhyOpeningDataFile.dataTextToVariables,
+                WhyOpeningDataFile.multiCombinations, WhyOpeningDataFile.dataExportCodeFile, WhyOpeningDataFile.dataToAnother },
+                new[] { WhyOpeningDataFile.MakingAnalysis, WhyOpeningDataFile.ReportCrossTabTxt, WhyOpeningDataFile.ReadThenWriteDataDirectEdit,
+                WhyOpeningDataFile.ReportTableCombinations, WhyOpeningDataFile.ExportedCodingSelected, WhyOpeningDataFile.ExportedData_Data });
+            // Companion_Runtime: Save SPSS and Save Triple-S (no data load) write their syntax.
+            Assert.Equal(WhyOpeningDataFile.DATA_EXPORTSINGLE, WhyOpeningDataFile.exportSPSS);
+            Assert.Equal(WhyOpeningDataFile.DATA_EXPORT3SIG, WhyOpeningDataFile.exportTripleS);
+            Assert.Equal(WhyOpeningDataFile.ReflectIntegration_SSS, WhyOpeningDataFile.exportTripleS);
+
+            // The read requests that callers pass reach a branch of DataReadStart, not its throw.
+            DataReadRequest[] branches = { DataReadRequest.PrepareFile, DataReadRequest.ChooseFileToRead, DataReadRequest.StartLoadingThese,
+                DataReadRequest.MakeResultsFiles, DataReadRequest.OneFileFromOnline, DataReadRequest.OfficeMoving, DataReadRequest.VerbatimCheck };
+            foreach (DataReadRequest drr in new[] { DataReadRequest.normal, DataReadRequest.Open, DataReadRequest.NotUsed, DataReadRequest.FlexibleSingle,
+                DataReadRequest.ReloadSingle, DataReadRequest.Reload, DataReadRequest.Existing, DataReadRequest.Selected, DataReadRequest.Summary,
+                DataReadRequest.Append, DataReadRequest.ReloadForOutput, DataReadRequest.ReadFileWholeForce, DataReadRequest.LoadData, DataReadRequest.FilePartOpenAll })
+                Assert.Contains(drr, branches);
+            Assert.Equal(DataReadRequest.NamedFileToLoad, DataReadRequest.ReadToCombine);
+
+            // Export to singles and SPSS with grids, as ExportWithDataContinue passes them on.
+            ProjectDetailsPortable pdp = ProjectFileTests.SmallProject();
+            DataRecordBlock drb = DataReadTests.ReadRaw(pdp, "0001213 ", "000212  ", "00032   ");
+            drb.CountDataResponses(DataCountType.APPLY);
+            foreach (var kind in new[] { (WhyOpeningDataFile.exportSinglesNative, "Q1 Q2_1 Q2_2 Q2_3 Q2"), (WhyOpeningDataFile.exportSPSSWithGrids, "Q1 Q2_1 Q2_2 Q2") })
+            {
+                ProjectDetailsPortable pdpOut = null;
+                DataRecordBlock drbOut = null;
+                HandleExports.ReformProjectMultis(new EntryLog(), "x.qdf", pdp, kind.Item1, drb, ref pdpOut, ref drbOut);
+                Assert.Equal(kind.Item2, string.Join(" ", pdpOut.Entries.Select(e => e.Name)));
+            }
+
+            // Read and checked data is used at once: Finish in the export window goes ahead.
+            DataFileData dfd = new DataFileData("none.asc", DataEditChecks.None) { drb = drb, dcp = DataCheckProgress.Checked };
+            Assert.Equal(UseDataAnswer.GoAhead, dfd.UseDataNow(false));
+
+            // HandleSpread.SaveDataToCSV with the kind each caller passes.
+            string dir = Path.GetDirectoryName(drb.DataName);
+            DataTable dt = new DataTable("d");
+            dt.Columns.Add("Q1");
+            dt.Rows.Add("2");
+            foreach (CSVSaveType cst in new[] { CSVSaveType.RawData, CSVSaveType.RawDataConvert, CSVSaveType.AsCSV, CSVSaveType.directNew, CSVSaveType.CSV_SN_NV,
+                CSVSaveType.RESPSONSE, CSVSaveType.ZZZSetQuotes, CSVSaveType.CombineFilesVerbatim, CSVSaveType.UseForSpreadData, CSVSaveType.ExportTable,
+                CSVSaveType.Weighting, CSVSaveType.With_VeldaTro_ProjectName, CSVSaveType.tempNew, CSVSaveType.compressN, CSVSaveType.SeparatedValueForm })
+            {
+                string csv = Path.Combine(dir, cst + ".csv");
+                File.WriteAllText(csv, "old");
+                SpreadFileDetails sfd = new SpreadFileDetails(false) { StrFullFileName = csv, DtInUse = dt, ElLogSpread = new EntryLog() };
+                if (cst == CSVSaveType.tempNew)
+                    sfd.FsSpread = new FileStream(csv, FileMode.Open, FileAccess.ReadWrite, FileShare.Read);
+                Assert.Equal(1L, HandleSpread.SaveDataToCSV(sfd, cst));
+                sfd.CloseAll();
+                if (sfd.MsSpread != null)
+                    Assert.NotEqual(0L, sfd.MsSpread.Length);
+                else
+                    Assert.Equal(new[] { "Q1", "2" }, File.ReadAllLines(csv));
+            }
+
+            // A workbook is read through the Open XML reader, not as delimited text.
+            string xlsx = Path.Combine(dir, "book.xlsx");
+            using (SpreadsheetDocument doc = SpreadsheetDocument.Create(xlsx, DocumentFormat.OpenXml.SpreadsheetDocumentType.Workbook))
+            {
+                doc.AddWorkbookPart().Workbook = new Workbook(new Sheets());
+                doc.WorkbookPart.AddNewPart<WorkbookStylesPart>().Stylesheet = new Stylesheet(new CellFormats(new CellFormat()));
+                OpenXMLHandling.WriteExcelFile(doc, new DataTableOptions { Dtos = DataTableOutputScope.AllCol }, new DataSet { Tables = { dt.Copy() } });
+            }
+            Assert.Equal(DataFileType.excel, DataGeneral.GetFileTypeFromName(xlsx, out _));
+            SpreadFileDetails book = new SpreadFileDetails(false) { StrFullFileName = xlsx, ElLogSpread = new EntryLog(), CftSpread = HandleSpread.GetSpreadFileType(xlsx) };
+            SpreadDataTools.LoadSpreadFileToDataSet(book);
+            Assert.False(book.ElLogSpread.HasContents);
+            Assert.Equal("2", book.DsSpread.Tables[0].Rows[0][0].ToString());
+        }
+    }
+}
