@@ -28,6 +28,11 @@ namespace VeldaTro.Britenix.Tests
             Assert.Equal(DefStatus.High, fsl.FormatStatus);
             Assert.Equal(DefStatus.DefinitionOk, fsl.FormatStatus);
 
+            // The tables window checks an overlay's formats as an overlay table's.
+            FormatSettingList overlay = new FormatSettingList("RLW40");
+            CheckTablesClass.CheckFormats(new EntryLog(), pdp, "T2", TableWhereFormat.Overlay, 0, overlay);
+            Assert.Equal(DefStatus.Faulty, overlay.FormatStatus);
+
             FormatInfo[] fi = HandleFormats.NewArrayUpdateFromList(pdp.FiArray, fsl);
             Assert.Equal(40, HandleFormats.GetFormatValueNumeric(fi, FormatID.RowLabelWidth));
             Assert.Equal(12, HandleFormats.GetFormatValueNumeric(fi, FormatID.ColumnLabelWidth));

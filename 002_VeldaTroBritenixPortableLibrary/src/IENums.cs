@@ -1752,12 +1752,13 @@ namespace VeldaTro.Britenix.Portable.Library
         Response,
         MeanScore,
         MeanValue,
-        DifferenceInMeanScores,
-        DifferenceInMeanValues,
-        DifferenceInResponseRates,
-        HitMiss,
-        Mean,
-        Value
+        // Other names that callers use for the members above.
+        DifferenceInResponseRates = Response,
+        HitMiss = Response,
+        DifferenceInMeanScores = MeanScore,
+        Mean = MeanScore,
+        DifferenceInMeanValues = MeanValue,
+        Value = MeanValue
     }
 
     public enum DraggingType
@@ -2207,11 +2208,12 @@ namespace VeldaTro.Britenix.Portable.Library
         Unknown = 0,
         UsingQTF,
         DummyQTF,
-        CL,
-        Loaded,
-        Original,
-        QuickTables,
-        TOPLINE
+        // Other names that callers use for the members above.
+        CL = DummyQTF,
+        Loaded = UsingQTF,
+        Original = UsingQTF,
+        QuickTables = UsingQTF,
+        TOPLINE = UsingQTF
     }
 
     /// <summary>
@@ -2258,14 +2260,15 @@ namespace VeldaTro.Britenix.Portable.Library
         /// </summary>
         SampleA, // 'A'
         SampleB, // 'B'
-        DISTINCTION,
-        DISTINCTION_A,
-        DistinctionA,
-        DistinctionB,
-        DistinctionListA,
-        DistinctionListB,
-        FILTER,
-        Filter
+        // Other names that callers use for the members above.
+        FILTER = Overall,
+        Filter = Overall,
+        DISTINCTION = SampleA,
+        DistinctionA = SampleA,
+        DistinctionListA = SampleA,
+        DISTINCTION_A = SampleB,
+        DistinctionB = SampleB,
+        DistinctionListB = SampleB
     }
 
     /// <summary>
@@ -3725,7 +3728,8 @@ namespace VeldaTro.Britenix.Portable.Library
         /// Value 6, the last of the implicit values.
         /// </summary>
         ValueTable,
-        Addition
+        // Other names that callers use for the members above.
+        Addition = ControlPlus
     }
 
     /// <summary>
@@ -3762,18 +3766,19 @@ namespace VeldaTro.Britenix.Portable.Library
         /// </summary>
         HorizontalPercent,
         Marker,
-        ColumnPercentage,
-        Counts,
-        HorizontalPercentages,
-        IntMarkers,
-        Markers,
-        RowPercentage,
         Square,
         ToSigNotAllHidden,
-        VerticalPercentages,
-        marker,
         responseFirst,
-        responseMiddle
+        responseMiddle,
+        // Other names that callers use for the members above.
+        Counts = Figure,
+        ColumnPercentage = VerticalPercent,
+        VerticalPercentages = VerticalPercent,
+        RowPercentage = HorizontalPercent,
+        HorizontalPercentages = HorizontalPercent,
+        IntMarkers = Marker,
+        Markers = Marker,
+        marker = Marker
     }
 
     public enum TableClassicExportType
@@ -3813,11 +3818,12 @@ namespace VeldaTro.Britenix.Portable.Library
         /// Without any data.
         /// </summary>
         AlwaysShow = 2,
-        Off = 3,
-        Show = 4,
-        ShowHide = 5,
-        Use = 6,
-        UseFilter = 7
+        // Other names that callers use for the members above.
+        Off = NotUsed,
+        Use = Used,
+        UseFilter = Used,
+        Show = AlwaysShow,
+        ShowHide = AlwaysShow
     }
 
     /// <summary>
@@ -3944,35 +3950,36 @@ namespace VeldaTro.Britenix.Portable.Library
         StatsStandardDeviation,
         Aggregate,
         Combination,
-        CountColumn,
-        EffectiveSampleSize,
         GrandTotalColumn,
         HorizontalPercentages,
-        MissingColumn,
-        QueVar,
         QuestionCommentMean,
         RowHeading,
-        TotalColumn,
         TotalColumn2,
         TotalColumnFrequency,
-        Totals,
-        TrColPercent,
-        TrCount,
-        TrMean,
-        TrMissing,
-        TrNormal,
-        TrStdDev,
-        TrTotal,
-        TrUnweighted,
-        Unweighted,
-        counts,
-        effective,
-        missing,
-        response,
-        statsMean,
-        statsSDV,
-        totals,
-        unweighted
+        // Other names that callers use for the members above.
+        TrNormal = Normal,
+        response = Normal,
+        QueVar = Normal,
+        Totals = TotalNormal,
+        totals = TotalNormal,
+        TrTotal = TotalNormal,
+        TotalColumn = TotalNormal,
+        TrColPercent = TotalNormal,
+        TrUnweighted = TotalUnweighted,
+        unweighted = TotalUnweighted,
+        Unweighted = TotalUnweighted,
+        effective = TotalESS,
+        EffectiveSampleSize = TotalESS,
+        TrMissing = Missing,
+        missing = Missing,
+        MissingColumn = Missing,
+        TrCount = Count,
+        counts = Count,
+        CountColumn = Count,
+        TrMean = StatsMean,
+        statsMean = StatsMean,
+        TrStdDev = StatsStandardDeviation,
+        statsSDV = StatsStandardDeviation
     }
 
     /// <summary>
@@ -3988,19 +3995,20 @@ namespace VeldaTro.Britenix.Portable.Library
         OverlayTable,
         FromSTP,
         FromDrillDown,
-        Banner,
-        Cells,
-        Global,
-        GlobalForProject,
-        OVERLAY,
-        Overlay,
-        STP,
-        Standard,
-        TABLE,
-        TET_TableCell,
-        TOL_TableOverlay,
-        TOP,
-        TableAll
+        // Other names that callers use for the members above.
+        Global = TablesGlobal,
+        GlobalForProject = TablesGlobal,
+        TableAll = TablesGlobal,
+        TOP = TablesGlobal,
+        TABLE = NormalTable,
+        Standard = NormalTable,
+        TET_TableCell = NormalTable,
+        Cells = NormalTable,
+        OVERLAY = OverlayTable,
+        Overlay = OverlayTable,
+        TOL_TableOverlay = OverlayTable,
+        STP = FromSTP,
+        Banner = FromDrillDown
     }
 
     /// <summary>
