@@ -75,6 +75,8 @@ namespace VeldaTro.Britenix.Tests
             Assert.Equal(DefStatus.Complete, dtc.DefinitionStatus);
             Assert.Equal(DefStatus.DTC_Valid, dtc.DefinitionStatus);
             Assert.Equal(FilterWhatChanged.WhatTokens, FilterWhatChanged.ChangeDescription | FilterWhatChanged.ChangeLogic);
+            // A response's text edit keeps that response for undo (UserControlQuestion.ChangeResponse).
+            Assert.True(Entry.EntryPartIsResponseOne(EntryParts.QuestionResponseText));
 
             VariableEntry v2 = new VariableEntry { Name = "V2", AnswerType = AnswerType.Integer, dac = new DefArithCollection("V1 * 2") };
             pdp.Entries.Add(v2);
