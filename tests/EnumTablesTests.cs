@@ -54,7 +54,12 @@ namespace VeldaTro.Britenix.Tests
                 Assert.InRange((int)smfc, 0, 6);
             // The drill counts the responses of a single question as TableFigures reads them.
             QuestionEntry q = new QuestionEntry { Name = "Q1", AnswerType = AnswerType.Single };
-            Assert.Equal(DataInfoListType.ResponseNumbers, new EntryDataFigures(q, 0).Dilt);
+            EntryDataFigures edf = new EntryDataFigures(q, 0);
+            edf.EdfriList = new System.Collections.Generic.List<EntryDataFiguresResponseInfo> { new EntryDataFiguresResponseInfo(), new EntryDataFiguresResponseInfo() };
+            TableFigures tf = new TableFigures(new TableOptionsSettings());
+            tf.TrdCols.Edf = edf;
+            tf.MakeTableArray(0, 0);
+            Assert.Equal(2, tf.TrdCols.NumNormal);
         }
         /// <summary>
         /// The update window's checks leave a typed filter and arithmetic at the statuses its
