@@ -2082,7 +2082,6 @@ namespace VeldaTro.Britenix.Portable.Library
         Syntax = 5, // STX
         Table = 6, // TAB
         Variable = 7, // VAR
-        All = 8,
         Category = 9,
         Compute = 10,
         EntryOperator = 12,
@@ -2090,14 +2089,11 @@ namespace VeldaTro.Britenix.Portable.Library
         HelpText = 23,
         Infor = 24,
         OriginalNumber = 28,
-        PageBlank = 29,
         QuestionOrVariable = 32,
-        Questioning = 34,
         Questionnaire = 35,
         Remark = 36,
         Response = 37,
         Select = 39,
-        Special = 40,
         Verify = 45,
         // Other names that callers use for the members above.
         None = Unknown,
@@ -2122,7 +2118,11 @@ namespace VeldaTro.Britenix.Portable.Library
         Paragraph = Program,
         Grid = GridIn,
         EtGridStarter = GridIn,
-        GridEntry = GridIn
+        GridEntry = GridIn,
+        All = Program,
+        PageBlank = Program,
+        Questioning = Question,
+        Special = Filter
     }
 
     /// <summary>
