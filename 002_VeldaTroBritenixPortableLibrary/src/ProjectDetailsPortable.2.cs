@@ -345,7 +345,7 @@ namespace VeldaTro.Britenix.Portable.Library
         {
             EntryGroupCollection egcOld = egc ?? new EntryGroupCollection();
             egc = new EntryGroupCollection();
-            foreach (Entry entry in Entries.Where(e => e.HasEntryGroups))
+            foreach (Entry entry in Entries.Where(e => e.HasEntryGroups && e.EntryGroupCollection != null))
             {
                 foreach (EntryGroup eg in entry.EntryGroupCollection)
                 {
@@ -392,7 +392,7 @@ namespace VeldaTro.Britenix.Portable.Library
         /// </summary>
         public bool IsEntryHidden(Entry entry, EntryGroupCollection egcHere)
         {
-            if (egcHere == null || !entry.HasEntryGroups)
+            if (egcHere == null || !entry.HasEntryGroups || entry.EntryGroupCollection == null)
                 return false;
             return entry.EntryGroupCollection.Any(eg => egcHere.Any(h => h.HideGroup && string.Compare(h.strGroupName, eg.strGroupName, true) == 0));
         }
@@ -407,10 +407,10 @@ namespace VeldaTro.Britenix.Portable.Library
             if (LocationSerial > 0 && WidthSerial > 0) yield return Tuple.Create(LocationSerial, LocationSerialEnd);
             if (LocationCard > 0 && WidthCard > 0) yield return Tuple.Create(LocationCard, LocationCardEnd);
             if (LocationJob > 0 && General.TextLength(JobName) > 0) yield return Tuple.Create(LocationJob, LocationJobEnd);
-            foreach (QueVarEntry qve in Entries.OfType<QueVarEntry>())
+            foreach (Entry e in Entries)
             {
-                if (qve.DataLocation > 0 && qve.HasAnswerInData)
-                    yield return Tuple.Create(qve.DataLocation, qve.DataLocationEnd);
+                if (e.DataLocation > 0 && e.HasAnswerInData)
+                    yield return Tuple.Create(e.DataLocation, (e as QueVarEntry)?.DataLocationEnd ?? e.DataLocation);
             }
         }
 
@@ -470,14 +470,16 @@ namespace VeldaTro.Britenix.Portable.Library
         /// </summary>
         public void DataLocationsAllocate(int locationAfter)
         {
-            List<QueVarEntry> qves = Entries.OfType<QueVarEntry>().Where(q => q.HasAnswerInData).ToList();
-            qves.ForEach(q => q.DataLocation = 0);
+            List<Entry> withData = Entries.Where(e => e.HasAnswerInData).ToList();
+            withData.ForEach(e => e.DataLocation = 0);
             int location = locationAfter + 1;
-            foreach (QueVarEntry qve in qves)
+            foreach (Entry e in withData)
             {
-                int width = qve.DataWidth * (qve.DataRepeats > 1 ? qve.DataRepeats : 1);
+                // A filter stored in the data takes one column
+                QueVarEntry qve = e as QueVarEntry;
+                int width = qve == null ? 1 : qve.DataWidth * (qve.DataRepeats > 1 ? qve.DataRepeats : 1);
                 NextFreeDataLocation(width, ref location);
-                qve.DataLocation = location;
+                e.DataLocation = location;
                 location += width;
             }
             HasChanged = true;
@@ -571,15 +573,20 @@ namespace VeldaTro.Britenix.Portable.Library
         /// </summary>
         public void ClearAll()
         {
-            CopyFieldsFrom(new ProjectDetailsPortable(strUserName));
+            CopyFieldsFrom(new ProjectDetailsPortable(strUserName), nameof(DataLocs));
+            DataLocs.Clear();
         }
 
         /// <summary>
-        /// A copy for changing the global settings, sharing the entries
+        /// A copy for changing the global settings, with its own empty entry list, selection and locations and a copy of the groups
         /// </summary>
         public ProjectDetailsPortable CloneGlobal()
         {
             ProjectDetailsPortable pdpNew = (ProjectDetailsPortable)MemberwiseClone();
+            pdpNew.Entries = new EntryCollection();
+            pdpNew.egc = egc?.Clone();
+            pdpNew.EntryListInfoSelected = new EntryListInfoCollection();
+            pdpNew.DataLocs = new DataLocInfoCollection(pdpNew);
             if (CardNumberCollection != null)
             {
                 pdpNew.CardNumberCollection = new CardNumberCollection();
