@@ -336,7 +336,7 @@ namespace VeldaTro.Britenix.Program
                         &&
                         en.EntryType != EntryTypes.Questionnaire)
                     {
-                        dr[2] = en.AnswerType.ToString();
+                        dr[2] = EnumNames.FirstName(en.AnswerType);
                     }
                     // Responses is left empty for entries without a response list rather than
                     // written as 0.
@@ -438,7 +438,7 @@ namespace VeldaTro.Britenix.Program
                         {
                             // for a question, show the parameters followed by the responses
                             writer.WriteLine(en.NameAndText);
-                            writer.WriteLine(qe.EntryType.ToString() + " (" + qe.AnswerType.ToString() + ")");
+                            writer.WriteLine(qe.EntryType.ToString() + " (" + EnumNames.FirstName(qe.AnswerType) + ")");
                             if (!string.IsNullOrWhiteSpace(settings))
                             {
                                 writer.WriteLine("{" + settings + "}");
@@ -489,7 +489,7 @@ namespace VeldaTro.Britenix.Program
                             if (ve != null)
                             {
                                 // for a variable, first display it's type, and settings, then each response
-                                writer.WriteLine(ve.EntryType.ToString() + " (" + ve.AnswerType.ToString() + ")");
+                                writer.WriteLine(ve.EntryType.ToString() + " (" + EnumNames.FirstName(ve.AnswerType) + ")");
                                 if (!string.IsNullOrWhiteSpace(settings))
                                 {
                                     writer.WriteLine("{" + settings + "}");

@@ -61,7 +61,7 @@ namespace VeldaTro.Britenix.Program
             // add usage
             if (entry.EntryType == Portable.Library.EntryTypes.Variable || entry.EntryType == Portable.Library.EntryTypes.Question)
             {
-                lviEntry.SubItems.Add(entry.AnswerType.ToString());
+                lviEntry.SubItems.Add(Portable.Library.EnumNames.FirstName(entry.AnswerType));
             }
             else if (entry.EntryType == Portable.Library.EntryTypes.Filter)
             {

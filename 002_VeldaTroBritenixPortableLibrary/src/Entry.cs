@@ -138,7 +138,7 @@ namespace VeldaTro.Britenix.Portable.Library
 
     public string ToStringType()
     {
-      return EntryType.ToString() + " (" + AnswerType.ToString() + ")";
+      return EntryType.ToString() + " (" + EnumNames.FirstName(AnswerType) + ")";
     }
 
     /// <summary>
