@@ -3807,6 +3807,7 @@ namespace VeldaTro.Britenix.Library
                             // 03/03/17 added for scan
                             case AnswerType.Scan:
                                 twQDF.WriteLine("T V");
+                                twQDF.WriteLine("L " + qv.DataLocation.ToString() + "L" + qv.DataWidth.ToString());
                                 break;
                         }
                         if (qv.HasResponseFromList && qv.ResponseList != null)
