@@ -1,6 +1,7 @@
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using System.Xml.Serialization;
 using VeldaTro.Britenix.Library;
 using VeldaTro.Britenix.Program;
@@ -11,7 +12,7 @@ namespace VeldaTro.Britenix.Tests
 {
     /// <summary>
     /// Chains of the model code that stopped jobs: the project keys, locations, filters, data check,
-    /// tables to Excel, paste and groups.
+    /// hole count, paste and groups.
     /// </summary>
     public class ModelFaultTests
     {
@@ -31,6 +32,107 @@ namespace VeldaTro.Britenix.Tests
             Assert.NotNull(afo);
             Assert.Equal(new[] { "Q1", "Q2" }, pd.Pdp.Entries.Select(e => e.Name));
             Assert.Equal(3, ds.Tables[0].Rows.Count);
+        }
+
+        [Fact]
+        public void ProjectOpenedFromQdfChecksItsFilterAndColumns()
+        {
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            ProjectDetailsPortable pdp = ProjectFileTests.SmallProject();
+            pdp.RecordLength = 20;
+            pdp.DataLocationTreatment = DataLocationTreatments.Manual;
+            pdp.Entries.Add(new FilterEntry { Name = "F1", Text = "Women", DefinitionTestSyntax = "Q1/2" });
+            ProjectFileTests.Save(Path.Combine(dir, "small.qdf"), pdp);
+            ProjectDistinct pd = ProjectFileTests.Load(Path.Combine(dir, "small.qdf"), new EntryLog());
+            EntryLog log = new EntryLog();
+            CheckEntryClass.CheckBuildAll(false, log, pd.Pdp);
+            Assert.Empty(log.EntryLogFaults);
+            Assert.Equal(new[] { 1, 2, 3, 4 }, pd.Pdp.DataLocs.Where(d => d.DataLocInfoSpecial == DataLocInfoSpecials.LocationIFieldSerI).Select(d => d.DataLocation));
+
+            ((QueVarEntry)pd.Pdp.Entries[1]).DataLocation = 5;
+            pd.Pdp.EntryLocsGlobalChanged();
+            CheckEntryClass.CheckBuildAll(false, log, pd.Pdp);
+            Assert.Contains(log.EntryLogFaults, f => f.Problem == AllTexts.ERR_Location_Duplicate);
+        }
+
+        [Fact]
+        public void PastedEntriesGoIntoTheClipboardProjectOnly()
+        {
+            ProjectDistinct pdMain = new ProjectDistinct { Pdp = ProjectFileTests.SmallProject() };
+            // As EntryCopy puts it on the clipboard
+            StringWriter sw = new StringWriter();
+            sw.WriteLine(AllTexts.CON_Clipboard_Entries);
+            QDFParsingClass.SaveEntryToQDF(pdMain.Pdp, sw, new FilterEntry { Name = "F1", Text = "Women", DefinitionTestSyntax = "Q1/2" });
+            sw.WriteLine("Z ");
+
+            ProjectDistinct pdClip = pdMain.CloneGlobal();
+            pdClip.Pdp.IsClipboard = true;
+            EntryLog log = new EntryLog();
+            QDFParsingClass.LoadFromProjectFile(log, new StringReader(sw.ToString()), pdClip);
+            CheckEntryClass.CheckBuildAll(true, log, pdClip.Pdp, pdMain.Pdp);
+            Assert.Empty(log.EntryLogFaults);
+            Assert.Equal(new[] { "F1" }, pdClip.Pdp.Entries.Select(e => e.Name));
+            foreach (Entry entryClip in pdClip.Pdp.Entries)
+                pdMain.Pdp.AddEntry(entryClip, true);
+            Assert.Equal(new[] { "Q1", "Q2", "F1" }, pdMain.Pdp.Entries.Select(e => e.Name));
+        }
+
+        [Fact]
+        public void StoredFilterGetsItsOwnColumnInTripleS()
+        {
+            ProjectDetailsPortable pdp = ProjectFileTests.SmallProject();
+            pdp.ProjectName = "small";
+            pdp.Entries.Add(new FilterEntry { Name = "F1", Text = "Women", DefinitionTestSyntax = "Q1/2", StoreInData = true });
+            DataRecordBlock drb = DataReadTests.ReadRaw(pdp, "0001213 ", "000212  ", "00032   ");
+            string qdf = Path.Combine(Path.GetDirectoryName(drb.DataName), "small Exported.qdf");
+            EntryLog log = new EntryLog();
+            ProjectDetailsPortable use = HandleExports.ReformProject(log, qdf, pdp, drb.UsingVerbatimFile, ExportToType.SXSS);
+            HandleExports.SetDataMaxSizes(log, use, drb.ColumnsInData, drb);
+            use.DataLocationTreatment = DataLocationTreatments.FREE_ALL_LOCATIONS;
+            use.DataLocationsAllocate(0);
+            TripleSDo.SaveToTripleS12File(log, Path.ChangeExtension(qdf, ".xml"), use);
+
+            Assert.Empty(log.EntryLogFaults);
+            Assert.Equal(new[] { "Serial 1", "Q1 5", "Q2 6", "F1 8" }, XDocument.Load(Path.ChangeExtension(qdf, ".xml")).Root.Descendants("variable")
+                .Select(v => (string)v.Element("name") + " " + (string)v.Element("position").Attribute("start")));
+        }
+
+        [Fact]
+        public void DataCheckLogsFaultyCodesSingleOnlyAndOutOfRangeAnswers()
+        {
+            ProjectDetailsPortable pdp = ProjectFileTests.SmallProject();
+            ((QueVarEntry)pdp.Entries[1]).ResponseList[2].SingleOnly = true;
+            DataRecordBlock drb = DataReadTests.ReadRaw(pdp, "000121  ", "0002X13 ", "000329  ");
+            drb.CheckDataPrepare(false, false, DataGeneral.DataEditChecksNormal(false), null);
+            drb.CheckDataBackground();
+
+            Assert.Equal(new[] { "ErrorFaulty Q1 X", "ErrorResponseOutOfRange Q2 9", "ErrorResponseSingleOnly Q2 1 3" },
+                drb.dlLog.DataLogItems.Select(i => i.DataLogItemType + " " + i.EntryAsString + " " + i.ExtraAsString).OrderBy(t => t));
+            Assert.Equal(typeof(int), drb.edic[0].dataType);
+        }
+
+        [Fact]
+        public void HoleCountCountsEachCodeOfEachColumn()
+        {
+            RawHoleCount[] rhc = RawHoleCount.CountColumns(new[] { "0001-1", "00023", "0003A&" });
+            Assert.Equal(6, rhc.Length);
+            Assert.Equal(new[] { 3, 0, 1, 1, 1, 1 }, new[] { rhc[2].Code0, rhc[3].Code0, rhc[3].Code1, rhc[3].Code2, rhc[3].Code3, rhc[3].AnyDigit / 3 });
+            Assert.Equal(new[] { 1, 1, 1, 1, 1, 0 }, new[] { rhc[4].CodeX, rhc[4].CodeV, rhc[4].Code1, rhc[4].Code3, rhc[4].AnyLetter, rhc[4].Blank });
+            Assert.Equal(new[] { 1, 1, 2, 1, 1 }, new[] { rhc[4].Multi, rhc[4].AnyOther, rhc[5].AnyContents, rhc[5].CodeV, rhc[5].Blank });
+        }
+
+        [Fact]
+        public void UngroupedQuestionCanBePutIntoAGroup()
+        {
+            ProjectDetailsPortable pdp = ProjectFileTests.SmallProject();
+            Entry q = pdp.Entries[0];
+            // As FormGroupEntries adds the selected entries to a group
+            Assert.True(q.HasEntryGroups);
+            q.EntryGroupCollection = new EntryGroupCollection { pdp.GetEntryGroup("G1", true) };
+            pdp.MakeEntryGroupList();
+            pdp.egc[0].HideGroup = true;
+            Assert.Equal(1, pdp.egc.Single().NumberOfEntries);
+            Assert.Equal(new[] { true, false }, pdp.Entries.Select(e => pdp.IsEntryHidden(e)));
         }
     }
 }
