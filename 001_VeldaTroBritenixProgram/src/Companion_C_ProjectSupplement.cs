@@ -404,7 +404,7 @@ namespace VeldaTro.Britenix.Program
                 {
                     // Program entries print only their type, subtype and name; settings are not
                     // written for them.
-                    writer.WriteLine(en.EntryType.ToString() + " (" + pe.ProgramEntryType.ToString() + ") " + pe.Name);
+                    writer.WriteLine(EnumNames.FirstName(en.EntryType) + " (" + EnumNames.FirstName(pe.ProgramEntryType) + ") " + pe.Name);
                 }
                 else
                 {
@@ -438,7 +438,7 @@ namespace VeldaTro.Britenix.Program
                         {
                             // for a question, show the parameters followed by the responses
                             writer.WriteLine(en.NameAndText);
-                            writer.WriteLine(qe.EntryType.ToString() + " (" + EnumNames.FirstName(qe.AnswerType) + ")");
+                            writer.WriteLine(EnumNames.FirstName(qe.EntryType) + " (" + EnumNames.FirstName(qe.AnswerType) + ")");
                             if (!string.IsNullOrWhiteSpace(settings))
                             {
                                 writer.WriteLine("{" + settings + "}");

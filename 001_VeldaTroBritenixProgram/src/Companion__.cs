@@ -65,11 +65,11 @@ namespace VeldaTro.Britenix.Program
             }
             else if (entry.EntryType == Portable.Library.EntryTypes.Filter)
             {
-                lviEntry.SubItems.Add(((Portable.Library.FilterEntry)entry).FilterEntryType.ToString());
+                lviEntry.SubItems.Add(Portable.Library.EnumNames.FirstName(((Portable.Library.FilterEntry)entry).FilterEntryType));
             }
             else
             {
-                lviEntry.SubItems.Add(entry.EntryType.ToString());
+                lviEntry.SubItems.Add(Portable.Library.EnumNames.FirstName(entry.EntryType));
             }
 
             // add categories

@@ -141,7 +141,7 @@ namespace VeldaTro.Britenix.Portable.Library
 
     public string ToStringType()
     {
-      return EntryType.ToString() + " (" + EnumNames.FirstName(AnswerType) + ")";
+      return EnumNames.FirstName(EntryType) + " (" + EnumNames.FirstName(AnswerType) + ")";
     }
 
     /// <summary>
