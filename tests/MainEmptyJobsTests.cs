@@ -33,5 +33,22 @@ namespace VeldaTro.Britenix.Tests
                 Assert.Equal(q.ResponseList.Select(r => r.ResponseNumber + r.Text), b.ResponseList.Select(r => r.ResponseNumber + r.Text));
             }
         }
+
+        /// <summary>
+        /// Data › Check as DataCheckDataContinue runs it on the records read: a new log and the
+        /// project's normal checks. A single-only response given with another is reported.
+        /// </summary>
+        [Fact]
+        public void DataCheckReportsTheFaultyRecord()
+        {
+            ProjectDetailsPortable pdp = ProjectFileTests.SmallProject();
+            ((QueVarEntry)pdp.Entries[1]).ResponseList[2].SingleOnly = true;
+            DataRecordBlock drb = DataReadTests.ReadRaw(pdp, "00011   ", "0002113 ", "00032   ");
+            drb.dlLog = new DataLog("Scan", drb.DataName, 10000L);
+            drb.CheckDataPrepare(false, false, DataGeneral.DataEditChecksNormal(pdp.RejectUnallocated), null);
+            drb.CheckDataBackground();
+
+            Assert.Equal(new[] { "2 Q2" }, drb.dlLog.DataLogItems.Select(i => i.SerialAsString.TrimStart('0') + " " + i.EntryAsString));
+        }
     }
 }

@@ -240,12 +240,6 @@ namespace VeldaTro.Britenix.Program
             }
         }
 
-        /// <summary>
-        /// The checks the Data › Check job makes on every record against the project's entries.
-        /// </summary>
-        private const DataEditChecks DataCheckChecks = DataEditChecks.ResponseInvalid | DataEditChecks.ResponseSingleOnly |
-            DataEditChecks.ResponseOutOfRange | DataEditChecks.ValueOutOfRange;
-
         private void DataCheckData()
         {
             if (!(this.HasNoEntries() || (this.NeedsSaving() || this.NotFitForData())))
@@ -266,7 +260,7 @@ namespace VeldaTro.Britenix.Program
         private void DataCheckDataContinue(DataRecordBlock drb)
         {
             drb.dlLog = new DataLog(AllTexts.INF_Log_Scan, drb.DataName, 0x2710L);
-            drb.CheckDataPrepare(false, false, DataCheckChecks, null);
+            drb.CheckDataPrepare(false, false, DataGeneral.DataEditChecksNormal(this.pdMain.Pdp.RejectUnallocated), null);
             drb.CheckDataBackground();
             if (drb.dlLog.HasContents)
             {
