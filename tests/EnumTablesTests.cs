@@ -38,6 +38,10 @@ namespace VeldaTro.Britenix.Tests
             Assert.Equal(12, HandleFormats.GetFormatValueNumeric(fi, FormatID.ColumnLabelWidth));
             Assert.Equal(3, HandleFormats.GetFormatValueNumeric(fi, FormatID.StandardDeviationsDecPlaces));
             Assert.Equal(90, HandleFormats.GetSigValueAsDouble(pdp.FiArray, FormatID.SigLowerA, fsl));
+
+            // The tables window's auto-transpose setting goes into the formats under its code.
+            HandleFormats.AddFormatValueBoolean(FormatID.AutoTransposeEnable, true, fsl);
+            Assert.Equal("PHT", fsl.Find(fs => fs.WhichFormat == (int)FormatID.PHT).StrFormat);
             Assert.Equal(11, HandleFormats.GetFormatValueNumeric(pdp.FiArray, FormatID.FiTableDrillColStats, null));
             Assert.True(fi[(int)FormatID.FormatShowHiddenBases] is FormatInfoBoolean);
 

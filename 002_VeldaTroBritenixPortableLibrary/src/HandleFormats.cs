@@ -617,7 +617,7 @@ namespace VeldaTro.Britenix.Portable.Library
                 }
 
                 // not in list, add it
-                fsl.Add(new FormatSettingBoolean((int)fid, fid.ToString(), valueBool));
+                fsl.Add(new FormatSettingBoolean((int)fid, EnumNames.FirstName(fid), valueBool));
             }
             return;
         }
