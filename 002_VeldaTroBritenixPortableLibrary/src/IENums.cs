@@ -2118,7 +2118,7 @@ namespace VeldaTro.Britenix.Portable.Library
         Paragraph = Program,
         Grid = GridIn,
         EtGridStarter = GridIn,
-        GridEntry = GridIn,
+        GridEntry = Question,
         All = Program,
         PageBlank = Program,
         Questioning = Question,
