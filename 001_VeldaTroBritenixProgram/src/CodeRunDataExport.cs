@@ -75,7 +75,7 @@ namespace VeldaTro.Britenix.Program
                 // write it out
                 if (ded.eo == ExportOverall.PortableOpenXML || ded.eo == ExportOverall.Excel)
                     {
-                    string strFileToWrite = ded.StrDataFile + " " + AllTexts.INF_Data_ExportedAuto + ".xlsx";
+                    string strFileToWrite = strFullDataFileName + " " + AllTexts.INF_Data_ExportedAuto + ".xlsx";
                     Console.WriteLine("    Writing exorted file: " + strFileToWrite);
                     // Every output column is written, in order. With StringsToNumbers set, text
                     // cells that look like numbers are written as numeric cells.
@@ -89,7 +89,7 @@ namespace VeldaTro.Britenix.Program
                     }
                 else
                     {
-                    string strFileToWrite = ded.StrDataFile + " " + AllTexts.INF_Data_ExportedAuto + ".csv";
+                    string strFileToWrite = strFullDataFileName + " " + AllTexts.INF_Data_ExportedAuto + ".csv";
                     Console.WriteLine("    Writing exported file: " + strFileToWrite);
                     sfdOutput.StrFullFileName = strFileToWrite;
                     // The CSV saver works from DtInUse, so it is pointed back at the worksheet

@@ -9,7 +9,7 @@ namespace VeldaTro.Britenix.Portable.Library
   /// </summary>
   [DataContract()]
   [XmlSerializerFormat()]
-  public class CardNumber
+  public class CardNumber : System.IComparable<CardNumber>
   {
     [XmlAttribute(AttributeName = "CNumber")]
     public short CardNumberValue;
@@ -25,6 +25,14 @@ namespace VeldaTro.Britenix.Portable.Library
     {
       CardNumberValue = numberNew;
       CardType = typeNew;
+    }
+
+    /// <summary>
+    /// Cards sort by number, as the card list and the .qdf reader sort them.
+    /// </summary>
+    public int CompareTo(CardNumber other)
+    {
+      return CardNumberValue.CompareTo(other.CardNumberValue);
     }
   }
 }

@@ -2156,9 +2156,9 @@ namespace VeldaTro.Britenix.Portable.Library
                 foreach (RawSerialDetail rsd in rsdc)
                 {
                     rsd.Sequence = 0;
-                    if (rsdPrevious != null)
+                    // the first record has no previous one: it counts for the lowest and highest
                     {
-                        if (rsd.Serial == rsdPrevious.Serial)
+                        if (rsdPrevious != null && rsd.Serial == rsdPrevious.Serial)
                         {
                             if (hMinDuplicatedMinus == 0)
                             {

@@ -138,22 +138,24 @@ namespace VeldaTro.Britenix.CL
                         }
                     }
                 }
-                /* At end, close Output stream and log file only */
+                /* At end, close Output stream, and the log file once its last line is written */
                 clDetails.PPDetails.StreamPPOutput.Close();
-                clDetails.StreamLog.Close();
                 // Errors don't stop the loop directly. They set ClpProgress, and PP_GetChunk then
                 // reports that it has finished.
                 if (clDetails.ClpProgress == CLProgress.Failed)
                 {
                     CLGeneral.CLineToLog(clDetails, "Pre-process not completed successfully");
+                    clDetails.StreamLog.Close();
                     return false;
                 }
                 if (clDetails.ClpProgress == CLProgress.Aborted)
                 {
                     CLGeneral.CLineToLog(clDetails, "Pre-process aborted before completion");
+                    clDetails.StreamLog.Close();
                     return false;
                 }
                 CLGeneral.CLineToLog(clDetails, "Pre-process finished");
+                clDetails.StreamLog.Close();
                 return true;
             }
             catch (Exception e)

@@ -3819,11 +3819,11 @@ namespace VeldaTro.Britenix.Library
                     //
                     // findout whats startv and end values
                     //
-                    strStart = SPSS_NameOut(qve.Name + "_1", listNamesUsed);
+                    strStart = SPSS_NameOut(qve.Name + "^^1", listNamesUsed);
                     //
                     if (qve.DataRepeats > 1)
                     {
-                        strEnd = SPSS_NameOut(qve.Name + "_" + qve.DataRepeats.ToString(), listNamesUsed);
+                        strEnd = SPSS_NameOut(qve.Name + "^^" + qve.DataRepeats.ToString(), listNamesUsed);
                     }
                     //
                     sb.Append("/MCGROUP NAME=$MULTI_");
@@ -3909,7 +3909,7 @@ namespace VeldaTro.Britenix.Library
                     // only do the first one of a pair
                     sb.Append(" ");
                 }
-                else if (cThis != Environment.NewLine[1])
+                else if (cThis != Environment.NewLine[Environment.NewLine.Length - 1])
                 {
                     sb.Append(cThis);
                 }

@@ -3190,6 +3190,17 @@ namespace VeldaTro.Britenix.Library
                     }
                     twQDF.WriteLine(strCnop);
                 }
+                if (!string.IsNullOrEmpty(Pdp.DataCodeOrder))
+                {
+                    twQDF.WriteLine("C O " + Pdp.DataCodeOrder);
+                }
+                if (Pdp.CardNumberCollection != null)
+                {
+                    foreach (CardNumber cn in Pdp.CardNumberCollection)
+                    {
+                        twQDF.WriteLine("C R " + cn.CardNumberValue.ToString() + (cn.CardType == CardTypes.OverCard ? " O" : ""));
+                    }
+                }
                 // A "C S" line is always written unless the layout is continuous, even with a
                 // width of 0. This matches the serial default set during global parsing.
                 if (Pdp.WidthSerial > 0 || Pdp.DataLocationTreatment != DataLocationTreatments.Continuous)
