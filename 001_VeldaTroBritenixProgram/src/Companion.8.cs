@@ -142,7 +142,7 @@ namespace VeldaTro.Britenix.Program {
             // Column letters a..z are only added when there are 26 or fewer entries, because
             // GetExcelColumnName would go on to two-letter names after that.
             Boolean hasLetters = ( ec.Count <= 26 );
-            VariableEntry ve = new VariableEntry() { Name = gridName, Text = "..." };
+            VariableEntry ve = new VariableEntry() { Name = gridName, Text = "...", AnswerType = AnswerType.Multi };
             ve.ResponseList = new ResponseCollection();
 
             // Get the text for each entry: crosstab needed for syntax
