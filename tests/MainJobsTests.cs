@@ -21,6 +21,28 @@ namespace VeldaTro.Britenix.Tests
         static string NewDir() => Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
 
         [Fact]
+        public void ExportStartWritesTheExportBesideTheDataFile()
+        {
+            ProjectDetailsPortable pdp = ProjectFileTests.SmallProject();
+            string data = DataReadTests.ReadRaw(pdp, "0001213 ", "000212  ").DataName;
+            string dir = Path.GetDirectoryName(data);
+            GeneralProject.SetProjectFullPath(pdp, Path.Combine(dir, "small.qdf"));
+            ProjectDistinct pd = new ProjectDistinct { Pdp = pdp };
+            // as FormDataExport saves a definition: the data file relative to the project
+            EntryDataInfoCollection edic = new EntryDataInfoCollection(pdp);
+            DataExportDetails ded = new DataExportDetails { eo = ExportOverall.ReadableCSV, StrDataFile = "data.asc", elec = new EntryListExportCollection() };
+            ded.elec.Add(new EntryListExport(DataConstants.Nothing, pdp.Entries[0], edic[0].columnInData, new ExportTypeHowInfo(ded.eo)));
+            string def = Path.Combine(dir, "small.xml");
+            using (StreamWriter sw = new StreamWriter(def))
+                new XmlSerializer(typeof(DataExportDetails)).Serialize(sw, ded);
+
+            MethodInfo run = typeof(DataExportDetails).Assembly.GetType("VeldaTro.Britenix.Program.CodeRunDataExport").GetMethod("DoExportNow");
+            Assert.True((bool)run.Invoke(null, new object[] { true, pd, def }));
+            string[] lines = File.ReadAllLines(data + " " + AllTexts.INF_Data_ExportedAuto + ".csv");
+            Assert.Equal(new[] { "Q1", "Female", "Male" }, lines.Select(l => l.Trim('"')));
+        }
+
+        [Fact]
         public void ProjectFileKeepsCodeOrderAndCards()
         {
             ProjectDetailsPortable pdp = ProjectFileTests.SmallProject();
@@ -33,7 +55,8 @@ namespace VeldaTro.Britenix.Tests
 
             Assert.Empty(log.EntryLogFaults);
             Assert.Equal("&-0987654321", back.DataCodeOrder);
-            Assert.Equal(new[] { "1 SingleCard", "2 OverCard" }, back.CardNumberCollection.Select(c => c.CardNumberValue + " " + c.CardType));
+            Assert.Equal(new short[] { 1, 2 }, back.CardNumberCollection.Select(c => c.CardNumberValue));
+            Assert.Equal(new[] { (int)CardTypes.SingleCard, (int)CardTypes.OverCard }, back.CardNumberCollection.Select(c => (int)c.CardType));
         }
 
         [Fact]

@@ -22,6 +22,7 @@ namespace VeldaTro.Britenix.Program
         private MenuStrip menuStripRaw;
         private ToolStripMenuItem fileToolStripMenuItem, fileSaveToolStripMenuItem, fileExitToolStripMenuItem;
         private ToolStripMenuItem editToolStripMenuItem, editFindToolStripMenuItem, editReplaceToolStripMenuItem;
+        private ToolStripMenuItem rawToolStripMenuItem, rawTypeToolStripMenuItem, rawTidyToolStripMenuItem, rawHolecountToolStripMenuItem;
         private BackgroundWorker backgroundWorkerRaw;
 
         /// <summary>
@@ -57,10 +58,15 @@ namespace VeldaTro.Britenix.Program
             editReplaceToolStripMenuItem = new ToolStripMenuItem(null, null, (s, e) => ShowFind(true)) { Name = "editReplaceToolStripMenuItem" };
             fileToolStripMenuItem = new ToolStripMenuItem(null, null, fileSaveToolStripMenuItem, fileExitToolStripMenuItem) { Name = "fileToolStripMenuItem" };
             editToolStripMenuItem = new ToolStripMenuItem(null, null, editFindToolStripMenuItem, editReplaceToolStripMenuItem) { Name = "editToolStripMenuItem" };
+            rawTypeToolStripMenuItem = new ToolStripMenuItem(null, null, (s, e) => ShowRawDialog(false)) { Name = "rawTypeToolStripMenuItem" };
+            rawTidyToolStripMenuItem = new ToolStripMenuItem(null, null, (s, e) => ShowRawDialog(true)) { Name = "rawTidyToolStripMenuItem" };
+            rawHolecountToolStripMenuItem = new ToolStripMenuItem(null, null, (s, e) => ShowHolecount()) { Name = "rawHolecountToolStripMenuItem" };
+            rawToolStripMenuItem = new ToolStripMenuItem(null, null, rawTypeToolStripMenuItem, rawTidyToolStripMenuItem, rawHolecountToolStripMenuItem) { Name = "rawToolStripMenuItem" };
             menuStripRaw = new MenuStrip { Name = "menuStripRaw" };
-            menuStripRaw.Items.AddRange(new ToolStripItem[] { fileToolStripMenuItem, editToolStripMenuItem });
+            menuStripRaw.Items.AddRange(new ToolStripItem[] { fileToolStripMenuItem, editToolStripMenuItem, rawToolStripMenuItem });
             backgroundWorkerRaw = new BackgroundWorker();
-            foreach (ToolStripMenuItem tsmi in new[] { fileToolStripMenuItem, fileSaveToolStripMenuItem, fileExitToolStripMenuItem, editToolStripMenuItem, editFindToolStripMenuItem, editReplaceToolStripMenuItem })
+            foreach (ToolStripMenuItem tsmi in new[] { fileToolStripMenuItem, fileSaveToolStripMenuItem, fileExitToolStripMenuItem, editToolStripMenuItem, editFindToolStripMenuItem, editReplaceToolStripMenuItem,
+                rawToolStripMenuItem, rawTypeToolStripMenuItem, rawTidyToolStripMenuItem, rawHolecountToolStripMenuItem })
                 resources.ApplyResources(tsmi, tsmi.Name);
             Controls.Add(textBoxRaw);
             Controls.Add(menuStripRaw);
@@ -88,6 +94,40 @@ namespace VeldaTro.Britenix.Program
             FormToolFindRaw formFind = new FormToolFindRaw(mainClass, this, replace);
             AddOwnedForm(formFind);
             formFind.Show();
+        }
+
+        /// <summary>
+        /// Opens the raw type (or, with tidy, the raw tidy) dialog on the raw details of the file
+        /// shown, scanned and collated as the data read does it; the file is closed again after.
+        /// </summary>
+        private void ShowRawDialog(bool tidy)
+        {
+            if (IsRawBusy()) { return; }
+            try
+            {
+                using (RawDataDetails rdd = new RawDataDetails(pdMain.Pdp))
+                {
+                    RawFileDetails rfd = new RawFileDetails(strFileName);
+                    if (!RawDataTools.OpenRawData(pdMain, rfd, false)) { return; }
+                    rdd.DataLogCurrent = new DataLog(AllTexts.INF_Log_Scan, strFileName, 10000L);
+                    if (!rdd.RawDataOpenReadPrepare(true, rfd, true, true, null)) { return; }
+                    rdd.RawDataBackground();
+                    using (Form f = tidy ? (Form)new FormRawTidy(mainClass, pdMain, rdd) : new FormRawType(mainClass, pdMain, rdd))
+                        f.ShowDialog(this);
+                }
+            }
+            catch (Exception ex) { MessageBox.Show(ex.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Error); }
+        }
+
+        /// <summary>
+        /// Shows how often each code appears in each column of the lines shown.
+        /// </summary>
+        private void ShowHolecount()
+        {
+            if (IsRawBusy()) { return; }
+            FormRawHolecount f = new FormRawHolecount(mainClass, RawHoleCount.CountColumns(textBoxRaw.Lines), false, strFileName);
+            AddOwnedForm(f);
+            f.Show();
         }
 
         private void RawSave()
