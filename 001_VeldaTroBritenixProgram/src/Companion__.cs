@@ -61,15 +61,15 @@ namespace VeldaTro.Britenix.Program
             // add usage
             if (entry.EntryType == Portable.Library.EntryTypes.Variable || entry.EntryType == Portable.Library.EntryTypes.Question)
             {
-                lviEntry.SubItems.Add(entry.AnswerType.ToString());
+                lviEntry.SubItems.Add(Portable.Library.EnumNames.FirstName(entry.AnswerType));
             }
             else if (entry.EntryType == Portable.Library.EntryTypes.Filter)
             {
-                lviEntry.SubItems.Add(((Portable.Library.FilterEntry)entry).FilterEntryType.ToString());
+                lviEntry.SubItems.Add(Portable.Library.EnumNames.FirstName(((Portable.Library.FilterEntry)entry).FilterEntryType));
             }
             else
             {
-                lviEntry.SubItems.Add(entry.EntryType.ToString());
+                lviEntry.SubItems.Add(Portable.Library.EnumNames.FirstName(entry.EntryType));
             }
 
             // add categories
