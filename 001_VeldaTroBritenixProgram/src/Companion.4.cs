@@ -856,12 +856,8 @@ namespace VeldaTro.Britenix.Program
             }
         }
 
-        /// <summary>
-        /// As creating a sample, with the existing sample's name chosen in the save dialog.
-        /// </summary>
         private void CATIAddSample()
         {
-            CATICreateSample();
         }
 
         /// <summary>
@@ -1066,8 +1062,35 @@ namespace VeldaTro.Britenix.Program
             }
         }
 
+        /// <summary>
+        /// Gets the project its keys for encrypted samples: the project key, made when there is
+        /// none, and the password key with its identifier, set in the password window. They are
+        /// saved with the project.
+        /// </summary>
         private void CatiGetKeys()
         {
+            if (HasNoEntries())
+                return;
+
+            try
+            {
+                ProjectDetailsPortable pdp = pdMain.Pdp;
+                bool keyMade = HandleSample.MakeProjectKey(pdp);
+                WpfPassword password = new WpfPassword(pdp, psMain, false);
+                WindowInteropHelper helper = new WindowInteropHelper(password);
+                helper.Owner = this.Handle;
+                if (password.ShowDialog() != true)
+                {
+                    if (keyMade)
+                        pdp.StrProjectKey = null;
+                    return;
+                }
+                CompanionTools.ProjectHasBeenChanged(pdMain, this);
+            }
+            catch (Exception exception)
+            {
+                MessageBox.Show(exception.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
         }
 
         /// <summary>

@@ -42,6 +42,20 @@ namespace VeldaTro.Britenix.Program
             }
         }
 
+        /// <summary>
+        /// Makes the project key (16 random bytes, as base64) when the project has none, and the
+        /// sample strings the keys work with. A key already there is kept, so the samples encrypted
+        /// with it still decrypt. True when a key was made.
+        /// </summary>
+        public static bool MakeProjectKey(PDP Pdp)
+        {
+            bool made = String.IsNullOrWhiteSpace(Pdp.StrProjectKey);
+            if (made)
+                Pdp.StrProjectKey = HR.HexToBase64(HR.GetRandomHex(16));
+            CreateSampleStrings(Pdp);
+            return made;
+        }
+
         public static string GetPasswordString(PDP Pdp, string strPass)
         {
             string strRtn = null;
