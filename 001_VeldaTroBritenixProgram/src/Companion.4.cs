@@ -1015,10 +1015,10 @@ namespace VeldaTro.Britenix.Program
                     return;
                 }
 
-                if (!Decrypt && string.IsNullOrWhiteSpace(pdp.StrProjectKey))
-                    pdp.StrProjectKey = HandleRandom.HexToBase64(HandleRandom.GetRandomHex(16));
-
-                HandleSample.CreateSampleStrings(pdp);
+                if (Decrypt)
+                    HandleSample.CreateSampleStrings(pdp);
+                else
+                    HandleSample.MakeProjectKey(pdp);
 
                 WpfPassword password = new WpfPassword(pdp, psMain, Decrypt);
                 WindowInteropHelper helper = new WindowInteropHelper(password);
