@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Windows.Forms;
@@ -98,7 +99,9 @@ namespace VeldaTro.Britenix.Program
 
         /// <summary>
         /// Opens the raw type (or, with tidy, the raw tidy) dialog on the raw details of the file
-        /// shown, scanned and collated as the data read does it; the file is closed again after.
+        /// shown, scanned and collated as the data read does it; on OK the file is read again with
+        /// the type settings chosen (or its records tidied as chosen) and the records then held are
+        /// shown, to be saved with File › Save. The file is closed again after.
         /// </summary>
         private void ShowRawDialog(bool tidy)
         {
@@ -113,10 +116,61 @@ namespace VeldaTro.Britenix.Program
                     if (!rdd.RawDataOpenReadPrepare(true, rfd, true, true, null)) { return; }
                     rdd.RawDataBackground();
                     using (Form f = tidy ? (Form)new FormRawTidy(mainClass, pdMain, rdd) : new FormRawType(mainClass, pdMain, rdd))
-                        f.ShowDialog(this);
+                    {
+                        if (f.ShowDialog(this) != DialogResult.OK) { return; }
+                        if (!(tidy ? RawTidy((FormRawTidy)f, rdd) : RawType((FormRawType)f, rdd))) { return; }
+                    }
+                    List<string> records = new List<string>();
+                    foreach (RawSerialDetail rsd in rdd.RawSerialDetailCollection)
+                        foreach (RawLinePosition rlp in rsd.RawLinePositionCollection)
+                            if (rdd.RawDataGetLine(DataNeeded.StringOnly, rlp, out string record, out Int16[] binary)) { records.Add(record); }
+                    textBoxRaw.Lines = records.ToArray();
                 }
             }
             catch (Exception ex) { MessageBox.Show(ex.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Error); }
+        }
+
+        /// <summary>
+        /// Reads the file again with the type settings chosen in formType.
+        /// </summary>
+        private static bool RawType(FormRawType formType, RawDataDetails rdd)
+        {
+            if (!rdd.RawDataTreatmentPrepare(true, null, formType.rawDataTypeChosen, int.Parse(formType.textBoxRawLength.Text), int.Parse(formType.textBoxRawPad.Text),
+                formType.checkBoxRawBlank.Checked, formType.checkBoxRawFixed.Checked, formType.checkBoxRawCombine.Checked, formType.checkBoxRawSplit.Checked,
+                int.Parse(formType.textBoxRawNewLength.Text))) { return false; }
+            rdd.RawDataBackground();
+            return true;
+        }
+
+        /// <summary>
+        /// Tidies the collated records as chosen in formTidy, group by group, then checks them again;
+        /// false when a number is faulty or the user does not accept the renumbering log's faults.
+        /// </summary>
+        private bool RawTidy(FormRawTidy formTidy, RawDataDetails rdd)
+        {
+            ProjectSettings ps = mainClass.psMain;
+            long faultyStart = 0, duplicateStart = 0, newStart = 0, newAdd = 0;
+            int column1 = 0, width1 = 0, column2 = 0, width2 = 0;
+            if (formTidy.radioButtonFaultyAllocate.Checked && !CompanionTools.ValueFromTextBox(ps, formTidy.textBoxFaultyStart, false, out faultyStart, true)) { return false; }
+            if (formTidy.radioButtonDuplicateAllocate.Checked && !CompanionTools.ValueFromTextBox(ps, formTidy.textBoxDuplicateStart, false, out duplicateStart, true)) { return false; }
+            if (formTidy.radioButtonNewAllocate.Checked && !CompanionTools.ValueFromTextBox(ps, formTidy.textBoxNewStart, false, out newStart, true)) { return false; }
+            if (formTidy.radioButtonNewAdd.Checked && !CompanionTools.ValueFromTextBox(ps, formTidy.textBoxNewAdd, false, out newAdd, true)) { return false; }
+            if (formTidy.radioButtonNewCombine.Checked && !(CompanionTools.ValueFromTextBox(ps, formTidy.textBoxNewColumn1, false, out column1, true) &&
+                CompanionTools.ValueFromTextBox(ps, formTidy.textBoxNewWidth1, false, out width1, true) && CompanionTools.ValueFromTextBox(ps, formTidy.textBoxNewColumn2, true, out column2, true) &&
+                CompanionTools.ValueFromTextBox(ps, formTidy.textBoxNewWidth2, true, out width2, true))) { return false; }
+
+            if (formTidy.radioButtonFaultyDiscard.Checked) { rdd.RawTidyDiscardFaulty(); }
+            else if (formTidy.radioButtonFaultyAllocate.Checked) { rdd.RawTidyAllocateFaulty(faultyStart); }
+            if (formTidy.radioButtonMissingDiscard.Checked) { rdd.RawTidyDiscardMissing(); }
+            else if (formTidy.radioButtonMissingAdd.Checked) { rdd.RawTidyAddMissing(); }
+            if (formTidy.radioButtonDuplicateDiscard.Checked) { rdd.RawTidyDiscardDuplicates(); }
+            else if (formTidy.radioButtonDuplicateAllocate.Checked) { rdd.RawTidyAllocateDuplicates(duplicateStart); }
+            EntryLog elLog = new EntryLog(AllTexts.INF_Log_Update, strFileName);
+            if (formTidy.radioButtonNewAllocate.Checked) { rdd.RawTidyAllocateNew(newStart, elLog); }
+            else if (formTidy.radioButtonNewAdd.Checked) { rdd.RawTidyAddNew(newAdd, elLog); }
+            else if (formTidy.radioButtonNewCombine.Checked) { rdd.RawTidyCombineNew(column1, width1, column2, width2, elLog); }
+            rdd.RawCollateCheck(false, rdd.DataLogCurrent);
+            return !elLog.HasWarningsOrErrors || new FormLog(mainClass, elLog, AllTexts.QUE_Ask_Proceed).ShowDialog(this) == DialogResult.OK;
         }
 
         /// <summary>

@@ -51,6 +51,11 @@ namespace VeldaTro.Britenix.Program
 
 		public CheckBox checkBoxRawCombine;
 
+		/// <summary>
+		/// The raw data type chosen in comboBoxRawType.
+		/// </summary>
+		public RawDataTypes rawDataTypeChosen = RawDataTypes.DataStream;
+
 		private System.ComponentModel.Container components = null;
 
 		public FormRawType(Companion mainClassIn, ProjectDistinct pdMainIn, RawDataDetails rddIn)
@@ -388,6 +393,7 @@ namespace VeldaTro.Britenix.Program
 					}
 				}
 			}
+			this.rawDataTypeChosen = rdt;
 			if (rdt == RawDataTypes.LineDelimitedOpenExcelText)
 			{
 				this.textBoxRawLength.Enabled = true;
