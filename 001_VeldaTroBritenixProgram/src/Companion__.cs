@@ -846,10 +846,12 @@ namespace VeldaTro.Britenix.Program
 
                     pdMain.Pdp.EhEntryChanged -= new Portable.Library.EventHandlerEntryChanged(this.pdMain_ehEntryChanged);
                     pdMain.Pdp.EhReloadRequested -= new Portable.Library.ProjectDetailsPortable.EventHandlerReloadRequested(this.pdMain_ehReloadRequested);
+                    pdMain.Pdp.EhProjectChanged -= new EventHandler(this.pdMain_ehProjectChanged);
                     pdMain.Pdp.EhHelpCall -= new Portable.Library.ProjectDetailsPortable.EventHandlerHelpCall(this.pdp_ehHelpCall);
                     pdMain = pdTemp;
                     pdMain.Pdp.EhEntryChanged += new Portable.Library.EventHandlerEntryChanged(this.pdMain_ehEntryChanged);
                     pdMain.Pdp.EhReloadRequested += new Portable.Library.ProjectDetailsPortable.EventHandlerReloadRequested(this.pdMain_ehReloadRequested);
+                    pdMain.Pdp.EhProjectChanged += new EventHandler(this.pdMain_ehProjectChanged);
                     pdMain.Pdp.EhHelpCall += new Portable.Library.ProjectDetailsPortable.EventHandlerHelpCall(this.pdp_ehHelpCall);
                     blOpenOK = true;
                 }
