@@ -128,6 +128,13 @@ namespace VeldaTro.Britenix.Tests
             pdp.Entries.Add(new QuestionEntry { Name = "CH", Text = "Why [Q2]?", AnswerType = AnswerType.Character, DataLocation = 9, DataWidth = 5 });
             pdp.Entries.Add(new QuestionEntry { Name = "VB", Text = "Comments", AnswerType = AnswerType.Verbatim, DataLocation = 14, DataWidth = 20 });
             pdp.Entries.Add(new QuestionEntry { Name = "IN", Text = "Key", AnswerType = AnswerType.Input, DataLocation = 34, DataWidth = 6 });
+            // Edit › Paste combined: one variable with an option for each response copied.
+            VariableEntry combined = new VariableEntry { Name = "VCombined1", Text = "VCombined1", AnswerType = AnswerType.AsText };
+            combined.ResponseListMake();
+            foreach (Response r in ((QueVarEntry)pdp.Entries[0]).ResponseList)
+                combined.ResponseList.Add(pdp.MakeVariableResponseFrom(pdp.Entries[0], r));
+            combined.AllocateResponseNumbers();
+            pdp.Entries.Add(combined);
             // The three settings of the global dialog's locations.
             foreach (DataLocationTreatments dlt in new[] { DataLocationTreatments.Automatic, DataLocationTreatments.Manual, DataLocationTreatments.ProjectFile })
             {
@@ -139,6 +146,7 @@ namespace VeldaTro.Britenix.Tests
                 Assert.Equal(dlt, back.DataLocationTreatment);
                 Assert.Equal(pdp.Entries.Select(e => e.Name + " " + e.AnswerType + " " + e.DataLocation + "L" + ((QueVarEntry)e).DataWidth),
                              back.Entries.Select(e => e.Name + " " + e.AnswerType + " " + e.DataLocation + "L" + ((QueVarEntry)e).DataWidth));
+                Assert.Equal(new[] { "Male", "Female" }, ((QueVarEntry)back.Entries.Last()).ResponseList?.Select(r => r.Text));
             }
 
             EntryLog check = new EntryLog();

@@ -121,7 +121,7 @@ namespace VeldaTro.Britenix.Portable.Library
         AsMemo = Verbatim,
         AsMontetary = Float,
         AsResponseSingle = Single,
-        AsText = Character,
+        AsText = Multi,
         AutoNumber = Multi,
         AutoText = Single,
         CS_multi = Multi,
