@@ -133,6 +133,9 @@ namespace VeldaTro.Britenix.Tests
             combined.ResponseListMake();
             foreach (Response r in ((QueVarEntry)pdp.Entries[0]).ResponseList)
                 combined.ResponseList.Add(pdp.MakeVariableResponseFrom(pdp.Entries[0], r));
+            // A text answer gives one option, "answered" (as EntryPasteCombine adds it).
+            foreach (Entry e in pdp.Entries.Where(e => e.AnswerType == AnswerType.AsCurrency))
+                combined.ResponseList.Add(new VariableResponse { Text = e.Text, dtc = new DefTestCollection(new DefTestEntry(e.Name, true, DefTestTypes.AsCurrency)) });
             combined.AllocateResponseNumbers();
             pdp.Entries.Add(combined);
             // The three settings of the global dialog's locations.
@@ -146,7 +149,7 @@ namespace VeldaTro.Britenix.Tests
                 Assert.Equal(dlt, back.DataLocationTreatment);
                 Assert.Equal(pdp.Entries.Select(e => e.Name + " " + e.AnswerType + " " + e.DataLocation + "L" + ((QueVarEntry)e).DataWidth),
                              back.Entries.Select(e => e.Name + " " + e.AnswerType + " " + e.DataLocation + "L" + ((QueVarEntry)e).DataWidth));
-                Assert.Equal(new[] { "Male", "Female" }, ((QueVarEntry)back.Entries.Last()).ResponseList?.Select(r => r.Text));
+                Assert.Equal(new[] { "Male", "Female", "Why [Q2]?", "Key" }, ((QueVarEntry)back.Entries.Last()).ResponseList?.Select(r => r.Text));
             }
 
             EntryLog check = new EntryLog();

@@ -115,7 +115,7 @@ namespace VeldaTro.Britenix.Portable.Library
         AnsDate = Date,
         AnsTime = Time,
         AsCharacter = Character,
-        AsCurrency = 16,
+        AsCurrency = Character,
         AsFloat = Float,
         AsInteger = Integer,
         AsMemo = Verbatim,
