@@ -597,6 +597,7 @@ namespace VeldaTro.Britenix.Portable.Library
             EntryListInfoSelected = new EntryListInfoCollection();
             DataLocs = new DataLocInfoCollection(this);
             EntryNameMax = 30;
+            DataCodeOrder = EntryConstants.StrDataCodeOrderDefault;
             DigitsForCard = 2;
             HandleFormats.MakeFormatInfoArray(this);
             HandleFormats.MakeFormatDictionary(this);
