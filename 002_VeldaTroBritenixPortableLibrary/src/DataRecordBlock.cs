@@ -90,6 +90,7 @@ namespace VeldaTro.Britenix.Portable.Library
         {
             PdpForData = pdpIn;
             pdpMain = pdpIn;
+            edic = new EntryDataInfoCollection(pdpIn);
         }
 
         /// <summary>
@@ -100,7 +101,7 @@ namespace VeldaTro.Britenix.Portable.Library
             DataSet = new DataSet();
             DataTable = DataSet.Tables.Add();
             DataTable.Columns.Add(DataConstants.ColumnFile.ToString(), typeof(int));
-            DataTable.Columns.Add(DataConstants.ColumnSerial.ToString(), typeof(long));
+            DataTable.Columns.Add(AllTexts.CON_Serial_Show, typeof(long));
             DataTable.Columns.Add(DataConstants.ColumnSequence.ToString(), typeof(int));
             DataTable.Columns.Add(DataConstants.ColumnSelected.ToString(), typeof(int));
             DataTable.Columns.Add(DataConstants.ColumnInput.ToString(), typeof(string));
