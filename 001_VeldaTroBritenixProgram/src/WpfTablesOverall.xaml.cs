@@ -515,7 +515,7 @@ namespace VeldaTro.Britenix.Program
                 CheckFilterClass.CheckBuildFilterRefs(elFilter, Pdp, "", Pdp.Entries.Count + 1, tdcg.DtcGlobalFilter, Pdp);
                 CheckFilterClass.CheckBuildFilterOrder(elFilter, Pdp, "", Pdp.Entries.Count + 1, false, tdcg.DtcGlobalFilter);
                 CheckFilterClass.CheckBuildFilterTidy(elFilter, Pdp, "", Pdp.Entries.Count + 1, tdcg.DtcGlobalFilter);
-                if (tdcg.DtcGlobalFilter.DefinitionStatus == DefStatus.DefinitionOk)
+                if (tdcg.DtcGlobalFilter.DefinitionStatus == DefStatus.RefsOK)
                 {
                     ButtonFilterDefImage.Source = (BitmapImage)FindResource("ImageDefinitionOK");
                     return true;
