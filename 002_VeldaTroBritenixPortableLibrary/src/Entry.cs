@@ -108,13 +108,15 @@ namespace VeldaTro.Britenix.Portable.Library
     public string NameAndText { get { return name + AllTexts.INF_Separator_NumberText + text; } }
 
     /// <summary>
-    /// The text with a leading copy of the name (as "NAME text") removed.
+    /// The text with a leading copy of the name (as "NAME text") removed, where the name stands
+    /// as a word of its own.
     /// </summary>
     public string TextWithoutName
     {
       get
       {
-        if (text != null && name != null && text.StartsWith(name, StringComparison.OrdinalIgnoreCase))
+        if (text != null && name != null && text.StartsWith(name, StringComparison.OrdinalIgnoreCase)
+          && (text.Length == name.Length || char.IsWhiteSpace(text[name.Length])))
           return text.Substring(name.Length).Trim();
         return text;
       }
