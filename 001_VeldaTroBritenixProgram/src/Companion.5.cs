@@ -116,6 +116,9 @@ namespace VeldaTro.Britenix.Program {
                 if (!CodeSaveQTF.NowSaveQTF(this, psMain, pdMain.Pdp, PurposeOfSTP.Review, tdcForm))
                     return;
             }
+            // The same global check as the tables window's Run all, which sets the CSV data flag.
+            if (!TablesFile.CheckGlobalBeforeRun(pdMain.Pdp, tdcForm.Tdcg))
+                return;
 
             EntryLog elSTP = new EntryLog(AllTexts.INF_Log_Save, strSetup);
             Cursor cOld = this.Cursor;
