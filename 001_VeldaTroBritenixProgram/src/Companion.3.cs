@@ -277,7 +277,7 @@ namespace VeldaTro.Britenix.Program
 
 			private void menuReportDrill_Click(object sender, EventArgs e)
 				{
-				DataDrill(null);
+				DataDrill(pdMain.Pdp.AnalysisOnly ? drbAnalysis : null);
 				}
 
 		private void menuAnalysisMake_Click(object sender, EventArgs e)
@@ -472,7 +472,7 @@ namespace VeldaTro.Britenix.Program
 																										DataExportOnly();
 																									else
 																										if (ReferenceEquals(e.Button, toolBarDDD))
-																											DataDrill(null);
+																											DataDrill(pdMain.Pdp.AnalysisOnly ? drbAnalysis : null);
 																										else
 																											if (ReferenceEquals(e.Button, toolBarMakeAnalysis))
 																												OpenDataFileGeneral(WhyOpeningDataFile.MakingAnalysis);
