@@ -863,10 +863,47 @@ namespace VeldaTro.Britenix.Program
 
         private void FilterTestsUp()
         {
+            FilterTestsMove(-1);
         }
 
         private void FilterTestsDown()
         {
+            FilterTestsMove(1);
+        }
+
+        /// <summary>
+        /// Moves the selected tests one place up (step -1) or down (step 1) in euib.Dtc and
+        /// redraws; nothing moves when the first (or last) test is among them.
+        /// </summary>
+        private void FilterTestsMove(int step)
+        {
+            if (euib.InEntryShow || dtcSelected == null || dtcSelected.Count == 0)
+            {
+                return;
+            }
+
+            try
+            {
+                List<DefTest> moving = step < 0 ? dtcSelected : Enumerable.Reverse(dtcSelected).ToList();
+                int end = euib.Dtc.IndexOf(moving[0]) + step;
+                if (end < 0 || end >= euib.Dtc.Count)
+                {
+                    return;
+                }
+                // The test nearest the end moved towards goes first, so each swaps with a test
+                // that is not selected.
+                foreach (DefTest dt in moving)
+                {
+                    int j = euib.Dtc.IndexOf(dt);
+                    euib.Dtc[j] = euib.Dtc[j + step];
+                    euib.Dtc[j + step] = dt;
+                }
+                EntryUpdateFilter(EntryParts.PartAll, false);
+            }
+            catch (Exception Ex)
+            {
+                _ = MessageBox.Show(Ex.Message, AllTexts.INF_Banner_Request + AllTexts.INF_Separator_Text + AllTexts.INF_Entry_Filter, MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
 
         private void FilterTestsHigher()

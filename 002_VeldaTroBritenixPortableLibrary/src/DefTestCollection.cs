@@ -5,8 +5,8 @@ namespace VeldaTro.Britenix.Portable.Library
 {
   /// <summary>
   /// A test definition: its syntax text and, once CheckFilterClass has read the syntax, its parts
-  /// in order. The parts stand for the definition while there are any and it is not faulty;
-  /// otherwise the syntax text does.
+  /// in order. The parts stand for the definition once read (or while there are any) and it is not
+  /// faulty, so a read definition whose parts are all removed is empty; otherwise the syntax text does.
   /// </summary>
   public class DefTestCollection : List<DefTest>
   {
@@ -36,7 +36,7 @@ namespace VeldaTro.Britenix.Portable.Library
       DefinitionTestSyntax = ToStringQDF();
     }
 
-    private bool PartsValid { get { return Count > 0 && DefinitionStatus != DefStatus.Faulty; } }
+    private bool PartsValid { get { return (Count > 0 || DefinitionStatus >= DefStatus.SyntaxOK) && DefinitionStatus != DefStatus.Faulty; } }
 
     public DefTestCollection Clone()
     {
@@ -56,7 +56,7 @@ namespace VeldaTro.Britenix.Portable.Library
         if (sb.Length > 0) sb.Append(separator);
         sb.Append(dt.ToStringQDF());
       }
-      return sb.ToString();
+      return sb.Length > 0 ? sb.ToString() : null;
     }
 
     public string ToStringQDF() { return Join(""); }

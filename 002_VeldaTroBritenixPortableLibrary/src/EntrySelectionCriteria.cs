@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Text.RegularExpressions;
 
 namespace VeldaTro.Britenix.Portable.Library
@@ -62,11 +63,12 @@ namespace VeldaTro.Britenix.Portable.Library
     {
       EntryListInfoCollection elicOld = pdp.EntryListInfoSelected ?? new EntryListInfoCollection();
       EntryListInfoCollection elicNew = new EntryListInfoCollection();
+      List<Entry> related = Related(pdp);
       for (int i = 0; i < pdp.Entries.Count; i++)
       {
         Entry e = pdp.Entries[i];
         bool wasSelected = elicOld.Exists(eli => eli.EntryGet == e);
-        bool matches = Matches(pdp, e);
+        bool matches = Matches(e, related);
         bool select;
         switch (esa)
         {
@@ -80,20 +82,33 @@ namespace VeldaTro.Britenix.Portable.Library
       pdp.EntryListInfoSelected = elicNew;
     }
 
-    private bool Matches(ProjectDetailsPortable pdp, Entry e)
+    private bool Matches(Entry e, List<Entry> related)
     {
       if (!EntryTypesAll && !TypeMatches(e)) return false;
       if (!ResponseTypesAll && !AnswerMatches(e.AnswerType)) return false;
       if (!string.IsNullOrEmpty(sName) && !Found(stName, sName, regexName, e.Name)) return false;
       if (!string.IsNullOrEmpty(sText) && !TextMatches(e)) return false;
-      if (ertRefName != EntryReferenceTypes.None && !string.IsNullOrEmpty(sRefName))
-      {
-        bool refersTo = ertRefName == EntryReferenceTypes.RefersToDirect || ertRefName == EntryReferenceTypes.RefersToIndirect;
-        Entry other = pdp.Entries.GetEntry(sRefName);
-        if (other == null) return false;
-        if (!(refersTo ? pdp.Entries.DoesEntryReferToName(sRefName, e) : pdp.Entries.DoesEntryReferToName(e.Name, other))) return false;
-      }
-      return true;
+      return related == null || related.IndexOf(e) > 0;
+    }
+
+    /// <summary>
+    /// With a reference criterion: the entry named sRefName, then the entries that refer to it (or
+    /// that it refers to); the indirect kinds follow references through the entries found until
+    /// nothing new is added. Null without a reference criterion.
+    /// </summary>
+    private List<Entry> Related(ProjectDetailsPortable pdp)
+    {
+      if (ertRefName == EntryReferenceTypes.None || string.IsNullOrEmpty(sRefName)) return null;
+      bool refersTo = ertRefName == EntryReferenceTypes.RefersToDirect || ertRefName == EntryReferenceTypes.RefersToIndirect;
+      bool indirect = ertRefName == EntryReferenceTypes.RefersToIndirect || ertRefName == EntryReferenceTypes.NeededForIndirect;
+      List<Entry> found = new List<Entry>();
+      Entry other = pdp.Entries.GetEntry(sRefName);
+      if (other != null) found.Add(other);
+      for (int i = 0; i < found.Count && (i == 0 || indirect); i++)
+        foreach (Entry e in pdp.Entries)
+          if (!found.Contains(e) && (refersTo ? pdp.Entries.DoesEntryReferToName(found[i].Name, e) : pdp.Entries.DoesEntryReferToName(e.Name, found[i])))
+            found.Add(e);
+      return found;
     }
 
     private bool TypeMatches(Entry e)
