@@ -210,10 +210,10 @@ namespace VeldaTro.Britenix.Program
                                     // tidied, logged and the entry marked as changed.
                                     if (pdMain.Pdp.EntryListInfoSelected.TestDefinitionDeleteReferences(se.dtc))
                                     {
-                                        // Syntax is regenerated even when tidying changed nothing,
-                                        // so a definition left without parts is saved empty.
-                                        se.dtc.TidyUpDefinition();
-                                        se.dtc.ReplaceSyntax();
+                                        // Syntax is regenerated only when tidying actually changed
+                                        // the definition.
+                                        if (se.dtc.TidyUpDefinition())
+                                            se.dtc.ReplaceSyntax();
                                         // Log positions are shown one-based, hence entryIndex0 +
                                         // 1.
                                         entryLog.AddInformation(entryIndex0 + 1, errorLocation, se.dtc.ToStringSpaced(), AllTexts.INF_Logic_Changed);
@@ -299,8 +299,8 @@ namespace VeldaTro.Britenix.Program
                                         {
                                             if (pdMain.Pdp.EntryListInfoSelected.TestDefinitionDeleteReferences(vr.dtc))
                                             {
-                                                vr.dtc.TidyUpDefinition();
-                                                vr.dtc.ReplaceSyntax();
+                                                if (vr.dtc.TidyUpDefinition())
+                                                    vr.dtc.ReplaceSyntax();
                                                 entryLog.AddInformation(entryIndex0 + 1, errorLocation, vr.dtc.ToStringSpaced(), AllTexts.INF_Logic_Changed);
                                                 changed = true;
                                             }

@@ -103,7 +103,8 @@ namespace VeldaTro.Britenix.Portable.Library
     /// <summary>
     /// Repairs the order of parts until nothing changes: doubled operators keep the first, an
     /// operator at the start, end or next to a bracket's inside goes, empty brackets go, and two
-    /// tests side by side are joined with "or". Returns whether anything changed.
+    /// tests side by side are joined with "or". Returns whether anything changed, or whether the parts
+    /// are all gone while a syntax text is left.
     /// </summary>
     public bool TidyUpDefinition()
     {
@@ -134,7 +135,7 @@ namespace VeldaTro.Britenix.Portable.Library
         }
         hasChanged |= again;
       }
-      return hasChanged;
+      return hasChanged || (Count == 0 && DefinitionTestSyntax != null);
     }
 
     /// <summary>
