@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace VeldaTro.Britenix.Portable.Library
 {
@@ -28,9 +29,14 @@ namespace VeldaTro.Britenix.Portable.Library
         public void DataLocsChanged()
         {
             Clear();
-            AddField(DataLocInfoSpecials.LocationIFieldJobI, pdp.LocationJob, pdp.LocationJobEnd);
-            AddField(DataLocInfoSpecials.LocationIFieldSerI, pdp.LocationSerial, pdp.LocationSerialEnd);
-            AddField(DataLocInfoSpecials.LocationICardN, pdp.LocationCard, pdp.LocationCardEnd);
+            // In card format these columns stand on every card of the project, at the card's position
+            IEnumerable<int> cards = pdp.CardDataFormat ? (pdp.CardNumberCollection ?? new CardNumberCollection()).Select(cn => cn.CardNumberValue * pdp.DigitsForCardDivisor) : new[] { 0 };
+            foreach (int card in cards)
+            {
+                AddField(DataLocInfoSpecials.LocationIFieldJobI, pdp.LocationJob, pdp.LocationJobEnd, card);
+                AddField(DataLocInfoSpecials.LocationIFieldSerI, pdp.LocationSerial, pdp.LocationSerialEnd, card);
+                AddField(DataLocInfoSpecials.LocationICardN, pdp.LocationCard, pdp.LocationCardEnd, card);
+            }
             foreach (Entry e in pdp.Entries)
             {
                 if (!e.HasAnswerInData || e.DataLocation <= 0)
@@ -69,9 +75,9 @@ namespace VeldaTro.Britenix.Portable.Library
             EhDataLocsChanged?.Invoke(this, EventArgs.Empty);
         }
 
-        private void AddField(DataLocInfoSpecials dlis, int start, int end)
+        private void AddField(DataLocInfoSpecials dlis, int start, int end, int card)
         {
-            for (int loc = start; start > 0 && loc <= end; loc++)
+            for (int loc = card + start; start > 0 && loc <= card + end; loc++)
                 Add(new DataLocInfo { DataLocInfoSpecial = dlis, DataLocation = loc, DataLocationDisplay = loc.ToString() });
         }
 

@@ -400,13 +400,15 @@ namespace VeldaTro.Britenix.Portable.Library
         // Locations -------------
 
         /// <summary>
-        /// Data columns (first, last) taken by the serial number, card, job name and entries with data
+        /// Data columns (first, last) taken by the serial number, card, job name (in card format, those on the card
+        /// of the location given) and entries with data
         /// </summary>
-        private IEnumerable<Tuple<int, int>> LocationsUsed()
+        private IEnumerable<Tuple<int, int>> LocationsUsed(int location = 0)
         {
-            if (LocationSerial > 0 && WidthSerial > 0) yield return Tuple.Create(LocationSerial, LocationSerialEnd);
-            if (LocationCard > 0 && WidthCard > 0) yield return Tuple.Create(LocationCard, LocationCardEnd);
-            if (LocationJob > 0 && General.TextLength(JobName) > 0) yield return Tuple.Create(LocationJob, LocationJobEnd);
+            int card = CardDataFormat ? location - location % DigitsForCardDivisor : 0;
+            if (LocationSerial > 0 && WidthSerial > 0) yield return Tuple.Create(card + LocationSerial, card + LocationSerialEnd);
+            if (LocationCard > 0 && WidthCard > 0) yield return Tuple.Create(card + LocationCard, card + LocationCardEnd);
+            if (LocationJob > 0 && General.TextLength(JobName) > 0) yield return Tuple.Create(card + LocationJob, card + LocationJobEnd);
             foreach (Entry e in Entries)
             {
                 if (e.DataLocation > 0 && e.HasAnswerInData)
@@ -427,14 +429,13 @@ namespace VeldaTro.Britenix.Portable.Library
         /// </summary>
         public void NextFreeDataLocation(int width, ref int location)
         {
-            List<Tuple<int, int>> used = LocationsUsed().ToList();
             if (location < 1)
                 location = 1;
             bool moved = true;
             while (moved)
             {
                 moved = false;
-                foreach (Tuple<int, int> t in used)
+                foreach (Tuple<int, int> t in LocationsUsed(location).ToList())
                 {
                     if (t.Item1 <= location + width - 1 && t.Item2 >= location)
                     {
@@ -442,7 +443,26 @@ namespace VeldaTro.Britenix.Portable.Library
                         moved = true;
                     }
                 }
+                int onCard = LocationOnCard(width, location);
+                moved |= onCard != location;
+                location = onCard;
             }
+        }
+
+        /// <summary>
+        /// In card format, the location given when the width given fits there within the record length on a card of
+        /// the project (or after the last card), else the first column of the next card
+        /// </summary>
+        private int LocationOnCard(int width, int location)
+        {
+            if (!CardDataFormat)
+                return location;
+            int div = DigitsForCardDivisor, card = location / div, column = location % div;
+            List<int> cards = (CardNumberCollection ?? new CardNumberCollection()).Select(cn => (int)cn.CardNumberValue).ToList();
+            bool fits = column > 0 && column + width - 1 <= RecordLength;
+            if ((fits && (cards.Contains(card) || cards.All(c => c < card))) || card >= div - 1)
+                return location;
+            return cards.Where(c => c * div + 1 > location).DefaultIfEmpty(card + 1).Min() * div + 1;
         }
 
         /// <summary>

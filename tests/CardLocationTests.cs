@@ -1,0 +1,77 @@
+using System.IO;
+using System.Linq;
+using VeldaTro.Britenix.Library;
+using VeldaTro.Britenix.Portable.Library;
+using Xunit;
+
+namespace VeldaTro.Britenix.Tests
+{
+    /// <summary>
+    /// Card-format projects (cards 1 and 2 of 10 columns, serial 1-4 and card 9-10 on each): the
+    /// scan and Data Locations window, and automatic locations written to and read from raw data.
+    /// </summary>
+    public class CardLocationTests
+    {
+        static readonly string[] Records = { "0001112301", "00011   02", "0002213 01", "00022   02" };
+
+        /// <summary>
+        /// Q1 in card 1 column 5, Q2 in card 1 columns 6-8, V1 in card 2 column 5.
+        /// </summary>
+        static ProjectDetailsPortable CardProject(DataLocationTreatments dlt)
+        {
+            ProjectDetailsPortable pdp = ProjectFileTests.SmallProject();
+            pdp.Entries.Add(new VariableEntry { Name = "V1", Text = "Visits", AnswerType = AnswerType.Integer, DataLocation = 205, DataWidth = 1, StoreInData = true });
+            ((QueVarEntry)pdp.Entries[0]).DataLocation = 105;
+            ((QueVarEntry)pdp.Entries[1]).DataLocation = 106;
+            pdp.CardDataFormat = true;
+            pdp.RecordLength = 10;
+            pdp.LocationCard = 9;
+            pdp.WidthCard = 2;
+            pdp.CardNumberCollection = new CardNumberCollection { new CardNumber(1, CardTypes.Fixed), new CardNumber(2, CardTypes.Fixed) };
+            pdp.DataLocationTreatment = dlt;
+            return pdp;
+        }
+
+        static string[] Answers(DataRecordBlock drb)
+        {
+            return drb.DataTable.Rows.Cast<System.Data.DataRow>().Select(r => string.Join("|", drb.ColumnsInData.Where(c => c > 0).Select(c => r[c]))).ToArray();
+        }
+
+        [Fact]
+        public void CardProjectWithFrozenLocationsScansCleanAndAsksForNoCard()
+        {
+            string qdf = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName, "cards.qdf");
+            ProjectFileTests.Save(qdf, CardProject(DataLocationTreatments.Frozen));
+            ProjectDetailsPortable pdp = ProjectFileTests.Load(qdf, new EntryLog()).Pdp;
+            EntryLog log = new EntryLog();
+            CheckEntryClass.CheckBuildAll(false, log, pdp);
+            CardNumberCollection cncSuggested = new CardNumberCollection();
+            CheckEntryClass.CheckDataLocationsExtend(log, pdp, cncSuggested, out int lastLoc);
+
+            Assert.Empty(log.EntryLogFaults);
+            Assert.Empty(cncSuggested);
+            Assert.DoesNotContain(pdp.DataLocs, d => d.Faulty || d.Duplicate);
+            Assert.Equal(new[] { 201, 202, 203, 204, 209, 210 }, pdp.DataLocs.Where(d => d.DataLocation > 200 && d.Entry == null).Select(d => d.DataLocation));
+        }
+
+        [Fact]
+        public void AutomaticLocationsPlaceEveryEntryOnACardAndItsAnswersAreWrittenAndReadBack()
+        {
+            ProjectDetailsPortable pdp = CardProject(DataLocationTreatments.Automatic);
+            pdp.DataLocationsAllocate(0);
+            Assert.Equal(new[] { 105, 106, 205 }, pdp.Entries.Select(e => e.DataLocation));
+
+            DataRecordBlock drb = DataReadTests.ReadRaw(pdp, Records);
+            string asc = Path.Combine(Path.GetDirectoryName(drb.DataName), "out.asc");
+            DataLog dl = new DataLog("Save", asc, 10000L);
+            using (RawDataDetails rdd = new RawDataDetails(pdp))
+            {
+                Assert.True(rdd.RawDataOpenWrite(asc, dl, out RawDataTypes rdt));
+                OutputRaw.OutputRawData(drb.DataTable, drb.ColumnsInData, DataSelected.DATA_ALL, rdd, dl);
+            }
+            Assert.False(dl.HasContents);
+            Assert.Equal(Answers(drb), Answers(DataReadTests.ReadRaw(pdp, File.ReadAllLines(asc))));
+            Assert.Equal(new[] { "1|1 2 3|1", "2|1 3|2" }, Answers(drb));
+        }
+    }
+}
