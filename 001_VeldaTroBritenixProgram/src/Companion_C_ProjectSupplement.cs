@@ -414,10 +414,10 @@ namespace VeldaTro.Britenix.Program
                         writer.WriteLine(en.NameAndText);
                         // Only sort filters show their filter subtype alongside the entry type.
                         if (fe.FilterEntryType == FilterEntryTypes.Sort)
-                            writer.WriteLine(en.EntryType.ToString()
-                                           + " (" + fe.FilterEntryType.ToString() + ")");
+                            writer.WriteLine(EnumNames.FirstName(en.EntryType)
+                                           + " (" + EnumNames.FirstName(fe.FilterEntryType) + ")");
                         else
-                            writer.WriteLine(en.EntryType.ToString());
+                            writer.WriteLine(EnumNames.FirstName(en.EntryType));
    
                         if (!string.IsNullOrWhiteSpace(settings))
                         {
@@ -489,7 +489,7 @@ namespace VeldaTro.Britenix.Program
                             if (ve != null)
                             {
                                 // for a variable, first display it's type, and settings, then each response
-                                writer.WriteLine(ve.EntryType.ToString() + " (" + EnumNames.FirstName(ve.AnswerType) + ")");
+                                writer.WriteLine(EnumNames.FirstName(ve.EntryType) + " (" + EnumNames.FirstName(ve.AnswerType) + ")");
                                 if (!string.IsNullOrWhiteSpace(settings))
                                 {
                                     writer.WriteLine("{" + settings + "}");

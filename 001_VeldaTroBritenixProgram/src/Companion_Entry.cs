@@ -134,7 +134,7 @@ namespace VeldaTro.Britenix.Program
             {
                 if (HasNoEntries()) { return; }
                 SetSelectedList(true);
-                ProjectViewSelected();
+                if (pdMain.Pdp.EntryListInfoSelected?.Count > 0) ProjectViewSelected();
             }
             catch (Exception ex)
             {
