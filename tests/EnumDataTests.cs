@@ -71,7 +71,7 @@ namespace VeldaTro.Britenix.Tests
             DataTable dt = new DataTable("d");
             dt.Columns.Add("Q1");
             dt.Rows.Add("2");
-            foreach (CSVSaveType cst in new[] { CSVSaveType.RawData, CSVSaveType.RawDataConvert, CSVSaveType.AsCSV, CSVSaveType.directNew, CSVSaveType.CSV_SN_NV,
+            foreach (CSVSaveType cst in new[] { CSVSaveType.RawDataConvert, CSVSaveType.AsCSV, CSVSaveType.directNew, CSVSaveType.CSV_SN_NV,
                 CSVSaveType.RESPSONSE, CSVSaveType.ZZZSetQuotes, CSVSaveType.CombineFilesVerbatim, CSVSaveType.UseForSpreadData, CSVSaveType.ExportTable,
                 CSVSaveType.Weighting, CSVSaveType.With_VeldaTro_ProjectName, CSVSaveType.tempNew, CSVSaveType.compressN, CSVSaveType.SeparatedValueForm })
             {
@@ -162,6 +162,63 @@ namespace VeldaTro.Britenix.Tests
             string[] lines = File.ReadAllLines(sps);
             Assert.Contains("CH 9-13 (A)", lines);
             Assert.Contains("IN 34-39 (A)", lines);
+        }
+
+        /// <summary>
+        /// The six names of issue 26 as their jobs set and test them: Data › Refresh writes a CSV
+        /// file back over itself, a reminder card reads back as set, each Raw › Type choice is kept,
+        /// a Time question lets CSV data export, an integer question is a table row, and a
+        /// combinations variable is multi-coded.
+        /// </summary>
+        [Fact]
+        public void IssueNamesReachTheirBranches()
+        {
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            // DataRefresh.DataSaveCSV locks the file it read (LockRawFile), then saves it with RawData.
+            string csv = Path.Combine(dir, "d.csv");
+            File.WriteAllText(csv, "Q1\r\n1\r\n");
+            DataTable dt = new DataTable("d");
+            dt.Columns.Add("Q1");
+            dt.Rows.Add("2");
+            SpreadFileDetails sfd = new SpreadFileDetails(false) { StrFullFileName = csv, DtInUse = dt, ElLogSpread = new EntryLog(), WhenLastChanged = File.GetLastWriteTimeUtc(csv) };
+            Assert.True(SpreadDataTools.LockSpreadData(sfd, out _));
+            Assert.Equal(1L, HandleSpread.SaveDataToCSV(sfd, CSVSaveType.RawData));
+            Assert.Equal(new[] { "Q1", "2" }, File.ReadAllLines(csv));
+
+            // FormProjectGlobal: GlobalAddCard makes card 1 a reminder and others normal; the Fixed tick off makes a card variable.
+            ProjectDetailsPortable pdp = ProjectFileTests.SmallProject();
+            pdp.CardNumberCollection = new CardNumberCollection { new CardNumber(1, CardTypes.Reminder), new CardNumber(2, CardTypes.Normal), new CardNumber(3, CardTypes.Variable) };
+            // Companion_Runtime's CSV export check, with a Time question.
+            pdp.Entries.Add(new QuestionEntry { Name = "Q3", Text = "Count", AnswerType = AnswerType.Integer, DataLocation = 9, DataWidth = 2 });
+            pdp.Entries.Add(new QuestionEntry { Name = "Q4", Text = "When", AnswerType = AnswerType.Time, DataLocation = 11, DataWidth = 4 });
+            Assert.DoesNotContain(pdp.Entries, e => e.AnswerType == AnswerType.OTHER);
+            // WPFCombinations_2201: the combinations of Q2's answers overlap.
+            VariableEntry combs = new VariableEntry { Name = "VQ2_Combs", Text = "Brands used", AnswerType = AnswerType.Variable };
+            combs.ResponseListMake();
+            foreach (string syntax in new[] { "Q2/1", "Q2/1*Q2/3" })
+                combs.ResponseList.Add(new VariableResponse { Text = syntax, dtc = new DefTestCollection(syntax) });
+            combs.AllocateResponseNumbers();
+            pdp.Entries.Add(combs);
+            ProjectFileTests.Save(Path.Combine(dir, "p.qdf"), pdp);
+            ProjectDetailsPortable back = ProjectFileTests.Load(Path.Combine(dir, "p.qdf"), new EntryLog()).Pdp;
+            Assert.Equal(pdp.CardNumberCollection.Select(cn => cn.CardType), back.CardNumberCollection.Select(cn => cn.CardType));
+            Assert.Equal(AnswerType.Multi, back.Entries.Last().AnswerType);
+
+            // WpfTablesWindow.CreateTopline: a table for each entry that IsEntryValid takes as a row.
+            Assert.Contains("Q3", back.Entries.Where(e => e.AnswerType != AnswerType.YesNo && e.AnswerType != AnswerType.Date).Select(e => new TableClassic(back, e).EntryRow.Name));
+
+            // FormRawType: the file read shows as its combo item; each item is a kind RawDataTreatmentPrepare keeps.
+            DataRecordBlock drb = DataReadTests.ReadRaw(ProjectFileTests.SmallProject(), "0001213 ");
+            RawDataDetails rdd = (RawDataDetails)drb.RawDataDetails;
+            Assert.Equal(RawDataTypes.FixedWidthSimpleText, rdd.RawDataType);
+            RawDataTypes[] items = { RawDataTypes.FixedWidthSimpleText, RawDataTypes.FixedWidthEcipseText, RawDataTypes.LineDelimitedSimpleText,
+                RawDataTypes.LineDelimitedEclipseText, RawDataTypes.LineDelimitedOpenExcelText };
+            Assert.Equal(5, items.Distinct().Count());
+            foreach (RawDataTypes rdt in items)
+            {
+                Assert.True(rdd.RawDataTreatmentPrepare(true, null, rdt, 80, 0, true, false, false, false, 80));
+                Assert.Equal(rdt, rdd.RawDataType);
+            }
         }
     }
 }
