@@ -504,6 +504,11 @@ namespace VeldaTro.Britenix.Program
             if ((base1 < 0) || (base1 > pdMain.Pdp.Entries.Count))
                 base1 = 0;
 
+            // Under automatic locations the pasted entries follow the last location in use, as
+            // paste special places them.
+            if (pdMain.Pdp.DataLocationTreatment == DataLocationTreatments.None)
+                pdClip.Pdp.DataLocationsAllocate(pdMain.Pdp.LocationLastUsed());
+
             foreach (Entry entryClip in pdClip.Pdp.Entries)
             {
                 if (duplicateCount > 0)
