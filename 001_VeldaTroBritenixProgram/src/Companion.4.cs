@@ -49,15 +49,16 @@ namespace VeldaTro.Britenix.Program
                     int added = 0;
                     int updated = 0;
                     EntryLog log = new EntryLog(AllTexts.INF_Log_Update, this.pdMain.Pdp.FullPath);
-                    // Entries are indexed by the data project's list, while insertions happen in
-                    // pdMain's list; the two are treated as separate lists here.
-                    for (int i = 0; i < drbFile.PdpForData.Entries.Count; i++)
+                    // The data's entries are indexed from a copy of their list, since it is
+                    // pdMain's list that the new variables are inserted into.
+                    List<Entry> dataEntries = new List<Entry>(drbFile.PdpForData.Entries);
+                    for (int i = 0; i < dataEntries.Count; i++)
                     {
                         // Entries with no columns in the data are skipped, as are character
                         // questions with no valid answer.
                         if (drbFile.ColumnsInData[i] > 0)
                         {
-                            Entry dataEntry = drbFile.PdpForData.Entries[i];
+                            Entry dataEntry = dataEntries[i];
                             question = dataEntry as QuestionEntry;
                             if (((question != null) && (question.AnswerType == AnswerType.Character)) && ((drbFile.dracArray[i] != null) && (drbFile.dracArray[i].AnyValidValue > 0L)))
                             {
@@ -323,13 +324,23 @@ namespace VeldaTro.Britenix.Program
             }
             long recordsWritten = 0L;
             DataLog log = new DataLog(AllTexts.INF_Log_Save, drb.DataName, 0x2710L);
-            RawDataDetails details = new RawDataDetails(drb.PdpForData);
-            RawDataTypes types;
-            if (details.RawDataOpenWrite(drb.DataName, log, out types))
+            // Each kind of data file is written back over itself as Data > Refresh writes it.
+            DataFileType kind = DataGeneral.GetFileTypeFromName(drb.DataName, out _);
+            new HistoryFileLine(drb.DataName, AllTexts.CON_Data_Save).HistoryFileAdd();
+            if (kind == DataFileType.UnicodeType)
             {
-                new HistoryFileLine(drb.DataName, AllTexts.CON_Data_Save).HistoryFileAdd();
+                drb.OutputCSVData(DataSelected.None, false, drb.sfd);
+                recordsWritten = HandleSpread.SaveDataToCSV(drb.sfd, CSVSaveType.RawData);
+            }
+            else if (kind == DataFileType.OpenXMLType)
+            {
+                recordsWritten = OpenXMLHandling.CreateExcelDocument(new DataTableOptions { Dtos = DataTableOutputScope.WithLocationsAndTotals, ColumnsOut = drb.ColumnsWithLocations() }, drb.DataSet, drb.DataName);
+            }
+            else if (RawDataTools.LockRawFile(drb, kind, out _, out _))
+            {
+                RawDataDetails details = (RawDataDetails)drb.RawDataDetails;
+                details.RawDataWritePreamble(details.FirstRawFile(), log);
                 recordsWritten = RawDataTools.OutputRawDataPlus(this.psMain, drb, DataSelected.All, null, details, log);
-                details.Dispose();
             }
             if (log.HasContents)
             {
@@ -363,6 +374,7 @@ namespace VeldaTro.Britenix.Program
                 {
                     MessageBox.Show(exception.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
+                CompanionTools.StopUsingFile(this.dfdc[dfdl[0]], dfo.WillUpdate);
             };
             formDO.Show();
         }
@@ -929,7 +941,8 @@ namespace VeldaTro.Britenix.Program
                     : HandleSampleIndex.CreateOutcomeTable(pdMain.Pdp, sid.dsIndex, allCalls);
                 string strExcelOutput = Path.Combine(Path.GetDirectoryName(sid.StrFileName),
                     Path.GetFileNameWithoutExtension(sid.StrFileName) + " " + dt.TableName + ".xlsx");
-                if (OpenXMLHandling.CreateExcelDocument(dt, strExcelOutput) >= 0)
+                // The options keep texts as texts, so telephone numbers keep their leading zeros.
+                if (OpenXMLHandling.CreateExcelDocument(new DataTableOptions { Dtos = DataTableOutputScope.AllCol }, dt, strExcelOutput) >= 0)
                     OpenXMLHandling.ViewFileInExcel(psMain, strExcelOutput);
             }
             catch (Exception exception)
@@ -1043,7 +1056,7 @@ namespace VeldaTro.Britenix.Program
                 };
                 sfdOut.ElLogSpread = new EntryLog(AllTexts.INF_Log_Save, sfdOut.StrFullFileName);
                 if (string.Compare(Path.GetExtension(sfdOut.StrFullFileName), ".xlsx", true) == 0)
-                    OpenXMLHandling.CreateExcelDocument(dtOut, sfdOut.StrFullFileName);
+                    OpenXMLHandling.CreateExcelDocument(new DataTableOptions { Dtos = DataTableOutputScope.AllCol }, dtOut, sfdOut.StrFullFileName);
                 else
                     HandleSpread.SaveDataToCSV(sfdOut, CSVSaveType.NewFile);
 

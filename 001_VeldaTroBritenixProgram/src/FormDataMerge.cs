@@ -571,7 +571,7 @@ namespace VeldaTro.Britenix.Program
               foundEntry = true;
 
               // allow for either var/opints types
-              if ((entry.EntryType == PT.EntryTypes.QuestionOrVariable)
+              if (entry.IsQuestionOrVariable
                 && (entry.AnswerType != PT.AnswerType.TextResponse))
               {
                 addedEntry = true;
@@ -848,7 +848,7 @@ namespace VeldaTro.Britenix.Program
             }
 
             // ignore text or compute stuff
-            if ((entryUsed.EntryType != PT.EntryTypes.QuestionOrVariable) ||
+            if (!entryUsed.IsQuestionOrVariable ||
               (entryUsed.AnswerType == PT.AnswerType.TextResponse))
             {
               usedRowList[numRow] = RowUsed.FaultyMatch;
@@ -1768,7 +1768,7 @@ namespace VeldaTro.Britenix.Program
 
       // write out the foundation
       if (sfdNow.CftSpread == PT.CSVFileType.OpenXML)
-        PT.HandleCSV.DataSaveOpenXML(pdMain.Pdp, drb, PT.DataSelected.AllData, strAct);
+        PT.HandleCSV.DataSaveOpenXML(pdMain.Pdp, drb, PT.DataSelected.AllData, strAct, true);
       else
         PT.HandleCSV.DataSaveCSV(mainClass, drb, PT.DataSelected.AllData, true, sfdNow);
 

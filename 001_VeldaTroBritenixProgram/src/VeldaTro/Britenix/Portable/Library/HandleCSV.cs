@@ -100,9 +100,9 @@ namespace VeldaTro.Britenix.Portable.Library
 
 		/// <summary>
 		/// Writes the rows chosen by dsSelected to an xlsx file, copying them into a fresh data set
-		/// when not saving everything.
+		/// when not saving everything; with UseModified it writes all rows of DtModified.
 		/// </summary>
-		public static void DataSaveOpenXML(ProjectDetailsPortable Pdp, DataRecordBlock drb, DataSelected dsSelected, string strFileFullOut)
+		public static void DataSaveOpenXML(ProjectDetailsPortable Pdp, DataRecordBlock drb, DataSelected dsSelected, string strFileFullOut, bool UseModified = false)
 		{
 			long lngCount = 0;
 			System.Windows.Input.Mouse.OverrideCursor = Cursors.Wait;
@@ -116,7 +116,11 @@ namespace VeldaTro.Britenix.Portable.Library
 					ColumnsOut = drb.ColumnsWithLocations()			// no row filter - actually set on the dataset level
 				};
 
-				if (dsSelected == DataSelected.All)
+				if (UseModified)
+				{
+					lngCount = OpenXMLHandling.CreateExcelDocument(dtoFile, drb.DtModified, strFileFullOut);
+				}
+				else if (dsSelected == DataSelected.All)
 				{
 					lngCount = OpenXMLHandling.CreateExcelDocument(dtoFile, drb.DataSet, strFileFullOut);
 				}
