@@ -45,6 +45,7 @@ namespace VeldaTro.Britenix.Tests
                 drb.DataTable.Rows[1][drb.ColumnsInData[0]] = q1;
                 // DataViewDataContinue for a .csv, then DataOpenThen's release.
                 Assert.Equal(DataFileType.UnicodeType, DataGeneral.GetFileTypeFromName(drb.DataName, out _));
+                Assert.True(RawDataTools.LockRawFile(drb, DataFileType.UnicodeType, out _, out _));
                 drb.OutputCSVData(DataSelected.None, false, drb.sfd);
                 Assert.Equal(2L, HandleSpread.SaveDataToCSV(drb.sfd, CSVSaveType.RawData));
                 CompanionTools.StopUsingFile(dfd, true);

@@ -327,20 +327,23 @@ namespace VeldaTro.Britenix.Program
             // Each kind of data file is written back over itself as Data > Refresh writes it.
             DataFileType kind = DataGeneral.GetFileTypeFromName(drb.DataName, out _);
             new HistoryFileLine(drb.DataName, AllTexts.CON_Data_Save).HistoryFileAdd();
-            if (kind == DataFileType.UnicodeType)
-            {
-                drb.OutputCSVData(DataSelected.None, false, drb.sfd);
-                recordsWritten = HandleSpread.SaveDataToCSV(drb.sfd, CSVSaveType.RawData);
-            }
-            else if (kind == DataFileType.OpenXMLType)
+            if (kind == DataFileType.OpenXMLType)
             {
                 recordsWritten = OpenXMLHandling.CreateExcelDocument(new DataTableOptions { Dtos = DataTableOutputScope.WithLocationsAndTotals, ColumnsOut = drb.ColumnsWithLocations() }, drb.DataSet, drb.DataName);
             }
             else if (RawDataTools.LockRawFile(drb, kind, out _, out _))
             {
-                RawDataDetails details = (RawDataDetails)drb.RawDataDetails;
-                details.RawDataWritePreamble(details.FirstRawFile(), log);
-                recordsWritten = RawDataTools.OutputRawDataPlus(this.psMain, drb, DataSelected.All, null, details, log);
+                if (kind == DataFileType.UnicodeType)
+                {
+                    drb.OutputCSVData(DataSelected.None, false, drb.sfd);
+                    recordsWritten = HandleSpread.SaveDataToCSV(drb.sfd, CSVSaveType.RawData);
+                }
+                else
+                {
+                    RawDataDetails details = (RawDataDetails)drb.RawDataDetails;
+                    details.RawDataWritePreamble(details.FirstRawFile(), log);
+                    recordsWritten = RawDataTools.OutputRawDataPlus(this.psMain, drb, DataSelected.All, null, details, log);
+                }
             }
             if (log.HasContents)
             {
