@@ -232,6 +232,7 @@ namespace VeldaTro.Britenix.Program
             else if (irf != null)
             {
                 drb.DataTable.Rows.Add(dr);
+                drb.SetSessionZZZ();
                 irf.AddRecord(dr);
                 recordsWritten++;
                 serialNext++;
@@ -279,6 +280,7 @@ namespace VeldaTro.Britenix.Program
                 if (dim == DataInputMode.Update && drb.DataTable.Rows.Count > 0)
                 {
                     irf = new InputRecordFile(drb, strDataFile, false);
+                    drb.SetSessionZZZ();
                     foreach (DataRow dr in drb.DataTable.Rows)
                         irf.AddRecord(dr);
                     recordsWritten = irf.Records;

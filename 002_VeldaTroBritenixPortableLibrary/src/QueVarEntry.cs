@@ -267,11 +267,14 @@ namespace VeldaTro.Britenix.Portable.Library
     }
 
     /// <summary>
-    /// Checks a typed value against the number format and the valid range of a question.
+    /// Checks a typed value against the number format and the valid range of a question; a text
+    /// answer (Character or Verbatim) takes any text.
     /// </summary>
     public DataLogItemTypes IsValidValue(string value)
     {
       double d;
+      if (HasResponseAsText)
+        return DataLogItemTypes.CorrectValue;
       if (!double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out d))
         return DataLogItemTypes.ErrorEntryNotValid;
       QuestionEntry qe = this as QuestionEntry;
