@@ -42,6 +42,51 @@ namespace VeldaTro.Britenix.Tests
         }
 
         [Fact]
+        public void EncryptedSampleReadAsDataAndWrittenAsAscDecryptsBackToTheNumbers()
+        {
+            ProjectDetailsPortable pdp = new ProjectDetailsPortable { LocationSerial = 1, WidthSerial = 4, StrProjectKey = HandleRandom.HexToBase64(HandleRandom.GetRandomHex(16)) };
+            pdp.Entries.Add(new QuestionEntry { Name = "Telnum", Text = "Number", AnswerType = AnswerType.Character, DataLocation = 5, DataWidth = 12 });
+            pdp.Entries.Add(Single("Region", 17, 1, "North", "South"));
+            HandleSample.CreateSampleStrings(pdp);
+            DataTable dt = new DataTable();
+            dt.Columns.Add("Serial", typeof(string));
+            dt.Columns.Add("Telnum", typeof(string));
+            dt.Rows.Add("1", "01314960000");
+            dt.Rows.Add("2", "02079460000");
+            SampleDataColumns sdc = new SampleDataColumns();
+            Assert.True(HandleSample.SampleDataCheckColumns(pdp, new SpreadFileDetails(false) { DtInUse = dt }, sdc));
+            DataTable enc = HandleSample.MakeEncryptedSample(pdp, new SpreadFileDetails(false) { DtInUse = dt }, sdc);
+
+            // the encrypted sample saved as the handler saves it, read as the project's data and saved as .asc
+            string csv = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName, "enc.csv");
+            HandleSpread.SaveDataToCSV(new SpreadFileDetails(false) { StrFullFileName = csv, DtInUse = enc, ElLogSpread = new EntryLog() }, CSVSaveType.NewFile);
+            DataRecordBlock drb = new DataRecordBlock(pdp);
+            drb.MakeDataSet();
+            drb.sfd = new SpreadFileDetails(false) { StrFullFileName = csv };
+            Assert.True(SpreadDataTools.ReadSpreadData(pdp, drb.sfd));
+            drb.CSVCheckColumns(false);
+            drb.CSVGetData();
+            string asc = Path.ChangeExtension(csv, "asc");
+            DataLog dl = new DataLog("Save", asc, 10000L);
+            RawDataDetails rddOut = new RawDataDetails(pdp);
+            Assert.True(rddOut.RawDataOpenWrite(asc, dl, out RawDataTypes rdt));
+            Assert.Equal(2, RawDataTools.OutputRawDataPlus(new ProjectSettings(), drb, DataSelected.None, null, rddOut, dl));
+            rddOut.Dispose();
+
+            DataRecordBlock back = DataReadTests.ReadRaw(pdp, File.ReadAllLines(asc));
+            DataTable fromAsc = new DataTable();
+            fromAsc.Columns.Add("Encrypt_Key", typeof(string));
+            fromAsc.Columns.Add("Telnum", typeof(string));
+            foreach (DataRow r in back.DataTable.Rows)
+                fromAsc.Rows.Add(r[back.ColumnsInData[0]], r[back.ColumnsInData[1]]);
+            Assert.Equal(enc.Rows.Cast<DataRow>().Select(r => r["Telnum"]), fromAsc.Rows.Cast<DataRow>().Select(r => r["Telnum"]));
+            SpreadFileDetails sfdAsc = new SpreadFileDetails(false) { DtInUse = fromAsc };
+            SampleDataColumns sdcAsc = new SampleDataColumns();
+            Assert.True(HandleSample.SampleDataCheckColumns(pdp, sfdAsc, sdcAsc));
+            Assert.Equal(new[] { "01314960000", "02079460000" }, HandleSample.MakeDecryptedSample(pdp, sfdAsc, sdcAsc).Rows.Cast<DataRow>().Select(r => r["Telnum"]));
+        }
+
+        [Fact]
         public void SampleMadeAsCreateSampleListsInTheReportWithItsOutcomes()
         {
             ProjectDetailsPortable pdp = new ProjectDetailsPortable { LocationSerial = 1, WidthSerial = 4 };

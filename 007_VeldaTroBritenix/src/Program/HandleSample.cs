@@ -299,6 +299,15 @@ namespace VeldaTro.Britenix.Program
                                 }
                             }
                         }
+                        else if (Pdp.Entries[Pdp.Entries.EntryFindEntryBase1(strEntryName) - 1] is QE qeOld && qeOld.DataWidth < sdocOut.MaxColSize)
+                        {
+                            // An existing entry is widened to its column, moved on where the wider width is not free
+                            int iDataPos = qeOld.DataLocation;
+                            qeOld.DataLocation = 0;
+                            Pdp.NextFreeDataLocation(sdocOut.MaxColSize, ref iDataPos);
+                            qeOld.DataLocation = iDataPos;
+                            qeOld.DataWidth = sdocOut.MaxColSize;
+                        }
                     }
                 }
             }
