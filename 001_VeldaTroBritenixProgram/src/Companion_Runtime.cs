@@ -260,7 +260,9 @@ namespace VeldaTro.Britenix.Program
                 {
                     ProjectDetailsPortable pdpMulti = null;
                     DataRecordBlock drbMulti = null;
-                    HandleExports.ReformProjectMultis(elSave, strQDF, pdpUse, Wodf, drbUse, ref pdpMulti, ref drbMulti);
+                    // Save SPSS with data splits each multi into singles, as SPSS singles does.
+                    HandleExports.ReformProjectMultis(elSave, strQDF, pdpUse, Wodf == WhyOpeningDataFile.DATA_EXPORTSINGLE ?
+                        WhyOpeningDataFile.DATA_EXPORTTRIO : Wodf, drbUse, ref pdpMulti, ref drbMulti);
                     pdpUse = pdpMulti;
                     drbUse = drbMulti;
                 }

@@ -255,7 +255,7 @@ namespace VeldaTro.Britenix.Portable.Library
 
         /// <summary>
         /// Move the location and data code (base 1) given on to the next code not used by a response of the entry,
-        /// going to the next location after the last code of DataCodeOrder
+        /// going to the next location after the last code of DataCodeOrder; a multi in text data takes a location a response
         /// </summary>
         public void NextFreeDataCode(QueVarEntry qve, ref int location, ref int dataCode)
         {
@@ -271,7 +271,7 @@ namespace VeldaTro.Britenix.Portable.Library
                     code = 0;
                 }
                 code++;
-                if (code > codes)
+                if (code > codes || (code > 1 && !BinaryDataFormat && qve.AnswerType == AnswerType.Multi))
                 {
                     code = 1;
                     loc++;

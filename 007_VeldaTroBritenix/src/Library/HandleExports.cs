@@ -3819,11 +3819,14 @@ namespace VeldaTro.Britenix.Library
                     //
                     // findout whats startv and end values
                     //
-                    strStart = SPSS_NameOut(qve.Name + "^^1", listNamesUsed);
+                    // The repeats of a multi are registered as "^^" keys; the spread export's
+                    // columns are entries of their own, registered as "_" names.
+                    strStart = SPSS_NameOut(qve.Name + "^^1", listNamesUsed) ?? SPSS_NameOut(qve.Name + "_1", listNamesUsed);
                     //
                     if (qve.DataRepeats > 1)
                     {
-                        strEnd = SPSS_NameOut(qve.Name + "^^" + qve.DataRepeats.ToString(), listNamesUsed);
+                        strEnd = SPSS_NameOut(qve.Name + "^^" + qve.DataRepeats.ToString(), listNamesUsed) ??
+                            SPSS_NameOut(qve.Name + "_" + qve.DataRepeats.ToString(), listNamesUsed);
                     }
                     //
                     sb.Append("/MCGROUP NAME=$MULTI_");

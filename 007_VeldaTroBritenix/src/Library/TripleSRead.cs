@@ -16,8 +16,8 @@ namespace HandleTripleS
         /// Adds one entry for each variable of strFullPath to Pdp, with its position, size, label and
         /// values; the serial variable sets the project's serial columns instead. Singles and multis
         /// become questions (a multi with a spread as repeated code fields, one without as one column
-        /// a code), quantities integer or real questions, characters text questions and logicals
-        /// filters stored in the data. With ZeroIsReject a value coded 0 is a reject. Faults of
+        /// a code, a single in one column as its code characters), quantities integer or real
+        /// questions, characters text questions and logicals filters stored in the data. With ZeroIsReject a value coded 0 is a reject. Faults of
         /// single variables go to elLog. Gives the number of entries added.
         /// </summary>
         public static int LoadFromTripleS12File(EntryLog elLog, string strFullPath, ProjectDetailsPortable Pdp, bool ZeroIsReject)
@@ -67,7 +67,9 @@ namespace HandleTripleS
             if (type == TripleSNames.TypeSingle || type == TripleSNames.TypeMultiple)
             {
                 qe.AnswerType = type == TripleSNames.TypeSingle ? AnswerType.Single : AnswerType.Multi;
-                qe.IndividualLocations = qe.AnswerType == AnswerType.Multi && spread == null;
+                // A multi without a spread is one column a code, a single in one column a code
+                // character there; a wider field holds the code as the response's number.
+                qe.IndividualLocations = spread == null && (qe.AnswerType == AnswerType.Multi || finish == start);
                 if (spread != null)
                 {
                     qe.DataRepeats = (int)spread.Attribute(TripleSNames.AttSubfields);
@@ -79,11 +81,15 @@ namespace HandleTripleS
                 foreach (XElement xc in xv.Descendants(TripleSNames.Value))
                 {
                     int code = (int)xc.Attribute(TripleSNames.AttCode);
-                    QuestionResponse qr = new QuestionResponse { ResponseNumber = code, Text = xc.Value };
+                    // The .qdf numbers responses by their place: codes not used are empty responses.
+                    while (!qe.IndividualLocations && qe.ResponseList.Count + 1 < code)
+                        qe.ResponseList.Add(new QuestionResponse { ResponseNumber = qe.ResponseList.Count + 1 });
+                    QuestionResponse qr = new QuestionResponse { ResponseNumber = qe.IndividualLocations ? qe.ResponseList.Count + 1 : code, Text = xc.Value };
                     if (qe.IndividualLocations)
                     {
-                        qr.DataLocationSet(start, start + code - 1);
-                        qr.DataCodeAsCharUser = '1';
+                        bool multi = qe.AnswerType == AnswerType.Multi;
+                        qr.DataLocationSet(start, multi ? start + code - 1 : start);
+                        qr.DataCodeAsCharUser = multi ? '1' : (char)('0' + code);
                     }
                     qr.RejectEmbedded = ZeroIsReject && code == 0;
                     qe.ResponseList.Add(qr);
