@@ -17,8 +17,9 @@ namespace VeldaTro.Britenix.Program
         /// <summary>
         /// Runs one saved export from start to finish and reports progress on the console. It
         /// returns false when the export definition cannot be read, when the filter has errors,
-        /// when no data file is set or found, or when any step throws. The output file takes its name from
-        /// the data file name plus a fixed suffix, so a new run overwrites the previous output.
+        /// when no data file is set or found, or when any step throws. The output file takes its
+        /// name from the data file name plus a fixed suffix, so a new run overwrites the previous
+        /// output.
         /// </summary>
         public static bool DoExportNow(bool noStop, ProjectDistinct pdMain, string strFileName)
             {
@@ -55,7 +56,7 @@ namespace VeldaTro.Britenix.Program
                 string strFullDataFileName = GeneralProject.SetRelativeToProject(pdMain.Pdp, ded.StrDataFile);
                 EntryLog elDataFile = new EntryLog(AllTexts.INF_Log_Load, strFullDataFileName);
                 DataFileData dfd;
-                // A missing file would be made empty by the raw reader, which then stops on a message box.
+                // A missing file would be made empty by the raw reader, which stops on a message box.
                 if (!System.IO.File.Exists(strFullDataFileName) ||
                     !CodeReadData.ReadDataFile(false, true, pdMain, strFullDataFileName, ded.UsingVerbatimFile, elDataFile, out dfd))
                     {

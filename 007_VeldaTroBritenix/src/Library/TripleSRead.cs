@@ -81,9 +81,10 @@ namespace HandleTripleS
                 foreach (XElement xc in xv.Descendants(TripleSNames.Value))
                 {
                     int code = (int)xc.Attribute(TripleSNames.AttCode);
-                    // The .qdf numbers responses by their place: codes not used are empty responses.
+                    // The .qdf numbers responses by their place: codes not used are empty responses,
+                    // zero suppressed as the .qdf reads them.
                     while (!qe.IndividualLocations && qe.ResponseList.Count + 1 < code)
-                        qe.ResponseList.Add(new QuestionResponse { ResponseNumber = qe.ResponseList.Count + 1 });
+                        qe.ResponseList.Add(new QuestionResponse { ResponseNumber = qe.ResponseList.Count + 1, ZeroSuppress = true });
                     QuestionResponse qr = new QuestionResponse { ResponseNumber = qe.IndividualLocations ? qe.ResponseList.Count + 1 : code, Text = xc.Value };
                     if (qe.IndividualLocations)
                     {
