@@ -30,13 +30,13 @@ namespace VeldaTro.Britenix.Portable.Library
     }
 
     /// <summary>
-    /// Blank text is stored as null; trailing white space is removed.
+    /// Trailing white space is removed; an empty text stays empty.
     /// </summary>
     [XmlElement("EText")]
     public string Text
     {
       get { return text; }
-      set { text = string.IsNullOrWhiteSpace(value) ? null : value.TrimEnd(); }
+      set { text = value?.TrimEnd(); }
     }
 
     [XmlIgnore]
