@@ -8,7 +8,8 @@ namespace VeldaTro.Britenix.Tests
 {
     /// <summary>
     /// Card-format projects (cards 1 and 2 of 10 columns, serial 1-4 and card 9-10 on each): the
-    /// scan and Data Locations window, and automatic locations written to and read from raw data.
+    /// scan and Data Locations window, and automatic locations written to and read from raw data (an
+    /// entry past the last card adds card 3).
     /// </summary>
     public class CardLocationTests
     {
@@ -58,10 +59,13 @@ namespace VeldaTro.Britenix.Tests
         public void AutomaticLocationsPlaceEveryEntryOnACardAndItsAnswersAreWrittenAndReadBack()
         {
             ProjectDetailsPortable pdp = CardProject(DataLocationTreatments.Automatic);
+            pdp.Entries.Add(new VariableEntry { Name = "V2", Text = "Visitors", AnswerType = AnswerType.Integer, DataWidth = 4, StoreInData = true });
             pdp.DataLocationsAllocate(0);
-            Assert.Equal(new[] { 105, 106, 205 }, pdp.Entries.Select(e => e.DataLocation));
+            Assert.Equal(new[] { 105, 106, 205, 305 }, pdp.Entries.Select(e => e.DataLocation));
+            Assert.Equal(new short[] { 1, 2, 3 }, pdp.CardNumberCollection.Select(cn => cn.CardNumberValue));
 
             DataRecordBlock drb = DataReadTests.ReadRaw(pdp, Records);
+            drb.DataTable.Rows[1][drb.ColumnsInData[3]] = 1234;
             string asc = Path.Combine(Path.GetDirectoryName(drb.DataName), "out.asc");
             DataLog dl = new DataLog("Save", asc, 10000L);
             using (RawDataDetails rdd = new RawDataDetails(pdp))
@@ -71,7 +75,7 @@ namespace VeldaTro.Britenix.Tests
             }
             Assert.False(dl.HasContents);
             Assert.Equal(Answers(drb), Answers(DataReadTests.ReadRaw(pdp, File.ReadAllLines(asc))));
-            Assert.Equal(new[] { "1|1 2 3|1", "2|1 3|2" }, Answers(drb));
+            Assert.Equal(new[] { "1|1 2 3|1|", "2|1 3|2|1234" }, Answers(drb));
         }
     }
 }

@@ -425,7 +425,8 @@ namespace VeldaTro.Britenix.Portable.Library
         }
 
         /// <summary>
-        /// Move the location given on to the first place where the width given is free
+        /// Move the location given on to the first place where the width given is free (in card format, a card
+        /// after the project's last card is added to the project)
         /// </summary>
         public void NextFreeDataLocation(int width, ref int location)
         {
@@ -447,6 +448,9 @@ namespace VeldaTro.Britenix.Portable.Library
                 moved |= onCard != location;
                 location = onCard;
             }
+            int cardAt = CardDataFormat ? location / DigitsForCardDivisor : 0;
+            if (CardNumberCollection?.Count > 0 && CardNumberCollection.All(cn => cn.CardNumberValue < cardAt))
+                CardNumberCollection.Add(new CardNumber((short)cardAt, CardTypes.Fixed));
         }
 
         /// <summary>
