@@ -425,8 +425,7 @@ namespace VeldaTro.Britenix.Portable.Library
         }
 
         /// <summary>
-        /// Move the location given on to the first place where the width given is free (in card format, a card
-        /// after the project's last card is added to the project)
+        /// Move the location given on to the first place where the width given is free
         /// </summary>
         public void NextFreeDataLocation(int width, ref int location)
         {
@@ -448,9 +447,6 @@ namespace VeldaTro.Britenix.Portable.Library
                 moved |= onCard != location;
                 location = onCard;
             }
-            int cardAt = CardDataFormat ? location / DigitsForCardDivisor : 0;
-            if (CardNumberCollection?.Count > 0 && CardNumberCollection.All(cn => cn.CardNumberValue < cardAt))
-                CardNumberCollection.Add(new CardNumber((short)cardAt, CardTypes.Fixed));
         }
 
         /// <summary>
@@ -503,6 +499,10 @@ namespace VeldaTro.Britenix.Portable.Library
                 QueVarEntry qve = e as QueVarEntry;
                 int width = qve == null ? 1 : qve.DataWidth * (qve.DataRepeats > 1 ? qve.DataRepeats : 1);
                 NextFreeDataLocation(width, ref location);
+                // In card format an entry placed after the project's last card adds that card
+                int cardAt = CardDataFormat ? location / DigitsForCardDivisor : 0;
+                if (CardNumberCollection?.Count > 0 && CardNumberCollection.All(cn => cn.CardNumberValue < cardAt))
+                    CardNumberCollection.Add(new CardNumber((short)cardAt, CardTypes.Fixed));
                 e.DataLocation = location;
                 location += width;
             }
