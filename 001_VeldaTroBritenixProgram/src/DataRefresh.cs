@@ -201,7 +201,7 @@ namespace VeldaTro.Britenix.Program
 					{
 						SaveFileDialog saveFileDialog = new SaveFileDialog
 						{
-							Filter = "Comma separated value UTF8|*.csv|Comma separated value Classic|*.csv|Excel / OpenXML|*.xlsx|VeldaTro binary CBA|*.cba|Quantum binary CBE|*.cbe|IBM binary CSI|*.csii",
+							Filter = "Comma separated value UTF8|*.csv|Comma separated value Classic|*.csv|Excel / OpenXML|*.xlsx|VeldaTro binary CBA|*.cba|Quantum binary CBE|*.cbe|IBM binary CSI|*.csi",
 							RestoreDirectory = true,
 							InitialDirectory = mainClass.GetProjectDirectory(),
 							FileName = strOutputName,
