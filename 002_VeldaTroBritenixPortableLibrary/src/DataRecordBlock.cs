@@ -116,6 +116,8 @@ namespace VeldaTro.Britenix.Portable.Library
                     ColumnsInData[i] = DataTable.Columns.Count;
                     DataTable.Columns.Add(e.Name, ColumnType(e));
                 }
+                else if (e is VariableEntry && e.AnswerType == AnswerType.Multi)
+                    DataTable.Columns.Add(e.Name, typeof(string));  // an unstored multi's place, left empty (as HandleExports.ReformProjectMultis lays out its rows)
                 edic.Add(new EntryDataInfo { entry = e, columnInData = ColumnsInData[i], dataType = ColumnsInData[i] >= 0 ? ColumnType(e) : null });
             }
             DtModified = DataTable.Clone();
@@ -432,17 +434,18 @@ namespace VeldaTro.Britenix.Portable.Library
         }
 
         /// <summary>
-        /// The answer in dr of the entry at base-1 position b (0 for the serial number); a filter
-        /// with no data column gives the result of its definition on the record.
+        /// The answer in dr of the entry of pdp at base-1 position b (0 for the serial number), its
+        /// column given by columnsInData; a filter with no data column gives the result of its
+        /// definition on the record.
         /// </summary>
-        private object ValueInRow(DataRow dr, int b)
+        internal static object ValueInRow(ProjectDetailsPortable pdp, int[] columnsInData, DataRow dr, int b)
         {
-            int col = b == 0 ? (int)DataConstants.ColumnSerial : ColumnsInData[b - 1];
+            int col = b == 0 ? (int)DataConstants.ColumnSerial : columnsInData[b - 1];
             if (col >= 0)
                 return dr[col];
-            var fe = EntryCollection[b - 1] as FilterEntry;
+            var fe = pdp.Entries[b - 1] as FilterEntry;
             bool isReject = false;
-            return fe == null ? null : (object)InputRecordBlock.DefinitionIsTrue(fe.dtc, PdpForData, n => ValueInRow(dr, n), ref isReject);
+            return fe == null ? null : (object)InputRecordBlock.DefinitionIsTrue(fe.dtc, pdp, n => ValueInRow(pdp, columnsInData, dr, n), ref isReject);
         }
 
         /// <summary>
@@ -458,7 +461,7 @@ namespace VeldaTro.Britenix.Portable.Library
                         dlit = DataLogItemTypes.ErrorEntryNotFound;
                         drqc.DataLog?.AddItem(dlit, drqc.RawSerialDetail, drqc.Entry, strWhat + " " + dte.EntryName);
                     }
-            return InputRecordBlock.DefinitionIsTrue(dtc, PdpForData, b => ValueInRow(drqc.DataRow, b), ref isReject);
+            return InputRecordBlock.DefinitionIsTrue(dtc, PdpForData, b => ValueInRow(PdpForData, ColumnsInData, drqc.DataRow, b), ref isReject);
         }
 
         /// <summary>
@@ -482,7 +485,7 @@ namespace VeldaTro.Britenix.Portable.Library
                     drqc.DataLog?.AddItem(dlit, drqc.RawSerialDetail, qve, bf.BaseName);
                     continue;
                 }
-                object v = ValueInRow(drqc.DataRow, b);
+                object v = ValueInRow(PdpForData, ColumnsInData, drqc.DataRow, b);
                 bool holds = v is bool ok ? ok : v != null && v != DBNull.Value && Convert.ToString(v, CultureInfo.CurrentCulture).Trim().Length > 0;
                 if (holds == (bf.FilterType == FilterTypes.WholeEntry))
                     continue;
@@ -713,15 +716,15 @@ namespace VeldaTro.Britenix.Portable.Library
         }
 
         /// <summary>
-        /// The base-1 positions of the verbatim entries, of those named in listNames only when it
-        /// is not null.
+        /// The base-1 positions of the verbatim entries, or, when listNames is not null, of the
+        /// text entries (Character or Verbatim) named in it.
         /// </summary>
         private List<int> VerbatimBase1(List<string> listNames)
         {
             var list = new List<int>();
             for (int i = 0; i < EntryCollection.Count; i++)
-                if (EntryCollection[i].AnswerType == AnswerType.AlphaNumVerbatim
-                    && (listNames == null || listNames.Exists(n => string.Compare(n, EntryCollection[i].Name, true) == 0)))
+                if (listNames == null ? EntryCollection[i].AnswerType == AnswerType.AlphaNumVerbatim
+                    : EntryCollection[i].HasResponseAsText && listNames.Exists(n => string.Compare(n, EntryCollection[i].Name, true) == 0))
                     list.Add(i + 1);
             return list;
         }
@@ -762,7 +765,7 @@ namespace VeldaTro.Britenix.Portable.Library
 
         /// <summary>
         /// Makes sfdOut.DtInUse the verbatim table of the selected records: one row for each
-        /// non-blank verbatim answer (of the entries in listNames when not null).
+        /// non-blank verbatim answer (each text answer of the entries in listNames when not null).
         /// </summary>
         public void VerbatimMakeData(DataSelected dsSelected, List<string> listNames, SpreadFileDetails sfdOut)
         {

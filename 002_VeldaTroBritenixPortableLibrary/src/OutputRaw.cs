@@ -12,7 +12,8 @@ namespace VeldaTro.Britenix.Portable.Library
     {
         /// <summary>
         /// ColumnsInData maps each entry index in rddOut.Pdp.Entries to a table column, and a
-        /// negative value skips that entry. Returns the number of rows written, after the selection
+        /// negative value skips that entry; a stored filter with no column (as the exports store
+        /// every filter) gets its definition's result on the record in text output. Returns the number of rows written, after the selection
         /// filter in column 3 is applied.
         /// </summary>
         public static long OutputRawData(DataTable dt, int[] ColumnsInData, 
@@ -201,7 +202,7 @@ namespace VeldaTro.Britenix.Portable.Library
                     for (int i = 0; i < rddOut.Pdp.Entries.Count; i++)
                     {
                         int ColumnSource = ColumnsInData[i];
-                        if (ColumnSource < 0) continue;
+                        if (ColumnSource < 0 && rddOut.Pdp.Entries[i].EntryType != EntryTypes.Filter) continue;
 
                         Entry entry = rddOut.Pdp.Entries[i];
                         switch (entry.EntryType)
@@ -211,7 +212,7 @@ namespace VeldaTro.Britenix.Portable.Library
                                 if (FilterEntryCurrent.StoreInData == false) continue;
 
                                 {
-                                    OutputRawFilter(rddOut, FilterEntryCurrent, datarow[ColumnSource], sbRecord);
+                                    OutputRawFilter(rddOut, FilterEntryCurrent, DataRecordBlock.ValueInRow(rddOut.Pdp, ColumnsInData, datarow, i + 1), sbRecord);
                                 }
                                 break;
 
