@@ -1812,6 +1812,7 @@ namespace VeldaTro.Britenix.Program
                     // then form the primary key for lookups later.
                     dfd.drb.DataTable.DefaultView.Sort = AllTexts.CON_Serial_Show + " ASC";     // restore expected order
                     dfd.drb.DataTable = dfd.drb.DataTable.DefaultView.ToTable();
+                    dfd.drb.DataSet.Tables.Clear(); dfd.drb.DataSet.Tables.Add(dfd.drb.DataTable);     // the data set the writers save holds the sorted table
                     dfd.drb.DataTable.PrimaryKey = new DataColumn[]{ dfd.drb.DataTable.Columns[0], 
                         dfd.drb.DataTable.Columns[1], dfd.drb.DataTable.Columns[2] };
                 }
