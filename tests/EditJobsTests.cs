@@ -47,11 +47,8 @@ namespace VeldaTro.Britenix.Tests
             // As EditRemoveReferences does for each filter and variable response
             foreach (DefTestCollection dtc in pdp.Entries.OfType<FilterEntry>().Select(f => f.dtc)
                 .Concat(pdp.Entries.OfType<VariableEntry>().SelectMany(v => v.ResponseList.Cast<VariableResponse>().Select(r => r.dtc))))
-                if (pdp.EntryListInfoSelected.TestDefinitionDeleteReferences(dtc))
-                {
-                    dtc.TidyUpDefinition();
+                if (pdp.EntryListInfoSelected.TestDefinitionDeleteReferences(dtc) && dtc.TidyUpDefinition())
                     dtc.ReplaceSyntax();
-                }
             // Then Edit › Delete of Q1 and Q5
             pdp.RemoveEntryBase1(3);
             pdp.RemoveEntryBase1(1);

@@ -872,8 +872,9 @@ namespace VeldaTro.Britenix.Program
         }
 
         /// <summary>
-        /// Moves the selected tests one place up (step -1) or down (step 1) in euib.Dtc and
-        /// redraws; nothing moves when the first (or last) test is among them.
+        /// Moves the selected tests one test up (step -1) or down (step 1) in euib.Dtc, the
+        /// operators and brackets staying in place, and redraws; nothing moves when the first (or
+        /// last) test is among them.
         /// </summary>
         private void FilterTestsMove(int step)
         {
@@ -884,8 +885,10 @@ namespace VeldaTro.Britenix.Program
 
             try
             {
-                List<DefTest> moving = step < 0 ? dtcSelected : Enumerable.Reverse(dtcSelected).ToList();
-                int end = euib.Dtc.IndexOf(moving[0]) + step;
+                Func<DefTest, bool> isTest = dt => !dt.TestIsOperator && !dt.TestIsOpen && !dt.TestIsClose;
+                Func<int, int> next = j => { do { j += step; } while (j >= 0 && j < euib.Dtc.Count && !isTest(euib.Dtc[j])); return j; };
+                List<DefTest> moving = (step < 0 ? dtcSelected : Enumerable.Reverse(dtcSelected)).Where(isTest).ToList();
+                int end = moving.Count == 0 ? -1 : next(euib.Dtc.IndexOf(moving[0]));
                 if (end < 0 || end >= euib.Dtc.Count)
                 {
                     return;
@@ -894,9 +897,9 @@ namespace VeldaTro.Britenix.Program
                 // that is not selected.
                 foreach (DefTest dt in moving)
                 {
-                    int j = euib.Dtc.IndexOf(dt);
-                    euib.Dtc[j] = euib.Dtc[j + step];
-                    euib.Dtc[j + step] = dt;
+                    int j = euib.Dtc.IndexOf(dt), k = next(j);
+                    euib.Dtc[j] = euib.Dtc[k];
+                    euib.Dtc[k] = dt;
                 }
                 EntryUpdateFilter(EntryParts.PartAll, false);
             }
