@@ -51,7 +51,7 @@ namespace VeldaTro.Britenix.Tests
                 CompanionTools.StopUsingFile(dfd, true);
                 Assert.Equal(0, dfd.HowManyUpdating);
             }
-            Assert.Equal("Serial number,Q1,Q2", File.ReadAllLines(csv)[0]);
+            Assert.Equal("Serial,Q1,Q2", File.ReadAllLines(csv)[0]);
             DataRecordBlock back = ReadCsv(pd, csv).drb;
             Assert.Equal(5L, back.DataTable.Rows[1][(int)DataConstants.ColumnSerial]);
             Assert.Equal(2L, System.Convert.ToInt64(back.DataTable.Rows[1][back.ColumnsInData[0]]));
