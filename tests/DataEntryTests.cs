@@ -18,8 +18,9 @@ namespace VeldaTro.Britenix.Tests
             ProjectDetailsPortable pdp = new ProjectDetailsPortable { LocationSerial = 1, WidthSerial = 4 };
             QuestionEntry q = new QuestionEntry { Name = "Q1", Text = "Name", AnswerType = AnswerType.Character, DataLocation = 5, DataWidth = 8 };
             pdp.Entries.Add(q);
-            pdp.Entries.Add(new QuestionEntry { Name = "ZZZDTS", AnswerType = AnswerType.Integer, DataLocation = 13, DataWidth = 8 });
-            pdp.Entries.Add(new QuestionEntry { Name = "ZZZUNS", AnswerType = AnswerType.Character, DataLocation = 21, DataWidth = 40 });
+            pdp.Entries.Add(new QuestionEntry { Name = "ZZZSEQ", AnswerType = AnswerType.Integer, DataLocation = 13, DataWidth = 4 });
+            pdp.Entries.Add(new QuestionEntry { Name = "ZZZDTS", AnswerType = AnswerType.Integer, DataLocation = 17, DataWidth = 8 });
+            pdp.Entries.Add(new QuestionEntry { Name = "ZZZUNS", AnswerType = AnswerType.Character, DataLocation = 25, DataWidth = 40 });
             DataRecordBlock drb = new DataRecordBlock(pdp);
             drb.MakeDataSet();
             string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".csv");
@@ -37,7 +38,7 @@ namespace VeldaTro.Britenix.Tests
             drb.SetSessionZZZ();
             irf.AddRecord(dr);
             irf.Close();
-            Assert.Equal("1,Zeta," + DateTime.Now.ToString("yyyyMMdd") + "," + Environment.UserName, File.ReadAllLines(file)[1]);
+            Assert.Equal("1,Zeta,1," + DateTime.Now.ToString("yyyyMMdd") + "," + Environment.UserName, File.ReadAllLines(file)[1]);
         }
     }
 }

@@ -52,6 +52,12 @@ namespace VeldaTro.Britenix.Portable.Library
         /// </summary>
         public void AddRecord(DataRow dr)
         {
+            // An empty ZZZSEQ gets the record's place in the index, so Combine can tell records
+            // of one session apart.
+            int seq = new EntryPositionsZZZ(drb.PdpForData).Base1ZZZSEQ;
+            int colSeq = seq > 0 ? drb.ColumnsInData[seq - 1] : -1;
+            if (colSeq >= 0 && dr[colSeq] == DBNull.Value)
+                dr[colSeq] = ToData(drb.DataTable.Columns[colSeq].DataType, sdif.Slots + 1);
             DataRow drOut = sfd.DtInUse.NewRow();
             drOut[0] = dr[(int)DataConstants.ColumnSerial];
             int c = 1;
