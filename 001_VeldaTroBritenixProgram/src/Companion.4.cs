@@ -378,6 +378,10 @@ namespace VeldaTro.Britenix.Program
                     MessageBox.Show(exception.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
                 CompanionTools.StopUsingFile(this.dfdc[dfdl[0]], dfo.WillUpdate);
+                // A file written back is read from scratch when next opened, as the from-raw
+                // choice has it, since the records held no longer date from its last read.
+                if (dfo.WillUpdate)
+                    this.dfdc[dfdl[0]].drs = DataReadStatus.DetailsForEnquiries;
             };
             formDO.Show();
         }
