@@ -1182,9 +1182,9 @@ namespace VeldaTro.Britenix.Program
         if (String.IsNullOrWhiteSpace(strTest))
           return new NewMergeValue(NewValueMergeType.EmptyValue);
 
-        if (mcd.entry.AnswerType == PT.AnswerType.Numeric)
+        if (mcd.entry.AnswerType == PT.AnswerType.Single)
         {
-          // Numeric entries are read through the response list, so a code can be given as a number
+          // Single entries are read through the response list, so a code can be given as a number
           // or as its response text.
           if ((strTest == "B") || (strTest == "U") || (strTest == "b") || (strTest == "u"))
             return new NewMergeValue(NewValueMergeType.ClearValue);
