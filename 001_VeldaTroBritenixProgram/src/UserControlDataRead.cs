@@ -557,7 +557,7 @@ namespace VeldaTro.Britenix.Program
                         if (drr == DataReadRequest.PrepareFile) dfdOne.drs = DataReadStatus.AllChecksToDo;
                         // These statuses mean the data must be read again from scratch. The loop
                         // is left and a new entry is made below.
-                        if (dfdOne.drs == DataReadStatus.DetailsForEnquiries || dfdOne.drs == DataReadStatus.AllChecksToDo) break;
+                        if (dfdOne.drs == DataReadStatus.DetailsForEnquiries || dfdOne.drs == DataReadStatus.AllChecksToDo || dfdOne.drs == DataReadStatus.Dead) break;
                         // When the user asks for the raw file, a new entry is built. The existing
                         // one is marked as needing its details again.
                         if (checkBoxFromRaw.Checked)
@@ -1131,11 +1131,10 @@ namespace VeldaTro.Britenix.Program
                 }
                 else if (udaWhat == UseDataAnswer.ReadRawAgain) // read the raw data file again as the write options have changed
                 {
-                    // The first stage not yet done is resumed, in order: raw read, then data load,
-                    // then check.
-                    if (dfd.rdp != RawDataProgress.ReadDone) FileToReadGetRaw();
-                    else if (dfd.drp != DataReadProgress.OkayRead) ReadAgainLoad();
-                    else if (dfd.dcp != DataCheckProgress.Checked) FileToReadCheck();
+                    // The file changed since it was read: it is read again from the start, a
+                    // spreadsheet file as a spreadsheet.
+                    if (dfd.drft == DataFileType.spreadsheet || dfd.drft == DataFileType.excel) FileToReadCSVGet();
+                    else FileToReadGetRaw();
                     return;
                 }
                 else if (udaWhat == UseDataAnswer.UseFiledataList)
