@@ -1131,10 +1131,17 @@ namespace VeldaTro.Britenix.Program
                 }
                 else if (udaWhat == UseDataAnswer.ReadRawAgain) // read the raw data file again as the write options have changed
                 {
-                    // The file changed since it was read: it is read again from the start, a
-                    // spreadsheet file as a spreadsheet.
-                    if (dfd.drft == DataFileType.spreadsheet || dfd.drft == DataFileType.excel) FileToReadCSVGet();
-                    else FileToReadGetRaw();
+                    // A spreadsheet file is read again from the start as a spreadsheet.
+                    if (dfd.drft == DataFileType.spreadsheet || dfd.drft == DataFileType.excel)
+                    {
+                        FileToReadCSVGet();
+                        return;
+                    }
+                    // The first stage not yet done is resumed, in order: raw read, then data load,
+                    // then check.
+                    if (dfd.rdp != RawDataProgress.ReadDone) FileToReadGetRaw();
+                    else if (dfd.drp != DataReadProgress.OkayRead) ReadAgainLoad();
+                    else if (dfd.dcp != DataCheckProgress.Checked) FileToReadCheck();
                     return;
                 }
                 else if (udaWhat == UseDataAnswer.UseFiledataList)

@@ -131,7 +131,7 @@ namespace VeldaTro.Britenix.Portable.Library
       foreach (BaseFilter bf in fab.BaseList)
       {
         Entry e = GetEntry(bf.BaseName);
-        if (e != null && e.Text != null) texts.Add(e.Text);
+        if (e != null && !string.IsNullOrEmpty(e.Text)) texts.Add(e.Text);
       }
       return string.Join(AllTexts.INF_Separator_Text, texts);
     }
