@@ -151,9 +151,13 @@ namespace VeldaTro.Britenix.Portable.Library
             return record;
         }
 
+        /// <summary>
+        /// A CSI record: two bytes a column, padded with blank columns to whole 80-column blocks, as the
+        /// reader takes each block for a line (CSI records have no line end).
+        /// </summary>
         public static byte[] BinarytoCSI(Int16[] BinaryRecord)
         {
-            var bytes = new byte[BinaryRecord.Length * 2];
+            var bytes = new byte[(BinaryRecord.Length + 79) / 80 * 80 * 2];
             for (int i = 0; i < BinaryRecord.Length; i++)
                 BitConverter.GetBytes(BinaryRecord[i]).CopyTo(bytes, i * 2);
             return bytes;
