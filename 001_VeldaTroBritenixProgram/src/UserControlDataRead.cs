@@ -557,7 +557,9 @@ namespace VeldaTro.Britenix.Program
                         if (drr == DataReadRequest.PrepareFile) dfdOne.drs = DataReadStatus.AllChecksToDo;
                         // These statuses mean the data must be read again from scratch. The loop
                         // is left and a new entry is made below.
-                        if (dfdOne.drs == DataReadStatus.DetailsForEnquiries || dfdOne.drs == DataReadStatus.AllChecksToDo || dfdOne.drs == DataReadStatus.Dead) break;
+                        if (dfdOne.drs == DataReadStatus.DetailsForEnquiries || dfdOne.drs == DataReadStatus.AllChecksToDo) break;
+                        // A file whose records were freed (as Refresh leaves the file it wrote) is read anew too.
+                        if (dfdOne.drs == DataReadStatus.Dead) break;
                         // When the user asks for the raw file, a new entry is built. The existing
                         // one is marked as needing its details again.
                         if (checkBoxFromRaw.Checked)
