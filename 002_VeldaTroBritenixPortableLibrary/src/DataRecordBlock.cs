@@ -604,12 +604,16 @@ namespace VeldaTro.Britenix.Portable.Library
 
         /// <summary>
         /// Makes sfdOut.DtInUse the CSV form of the selected records (of DtModified when
-        /// UseModified): serial number and the answer of each entry held in data.
+        /// UseModified): serial number and the answer of each entry held in data, a filter as
+        /// 0/1 and a date or time as YYYYMMDD or HHMMSS, as OutputRaw writes them.
         /// </summary>
         public void OutputCSVData(DataSelected dsSelected, bool UseModified, SpreadFileDetails sfdOut)
         {
             sfdOut.DtInUse = new DataTable(DataName);
             OutputCSVHeader(sfdOut);
+            foreach (DataColumn dc in sfdOut.DtInUse.Columns)
+                if (dc.DataType == typeof(bool) || dc.DataType == typeof(DateTime))
+                    dc.DataType = typeof(long);
             foreach (DataRow dr in (UseModified ? DtModified : DataTable).Rows)
             {
                 if (dr.RowState == DataRowState.Deleted || !IsSelected(dr, dsSelected))
@@ -617,9 +621,10 @@ namespace VeldaTro.Britenix.Portable.Library
                 DataRow drOut = sfdOut.DtInUse.NewRow();
                 drOut[0] = dr[(int)DataConstants.ColumnSerial];
                 int c = 1;
-                foreach (int col in ColumnsInData)
-                    if (col >= 0)
-                        drOut[c++] = dr[col];
+                for (int i = 0; i < ColumnsInData.Length; i++)
+                    if (ColumnsInData[i] >= 0)
+                        drOut[c++] = dr[ColumnsInData[i]] is bool b ? (b ? 1 : 0) : !(dr[ColumnsInData[i]] is DateTime d) ? dr[ColumnsInData[i]]
+                            : EntryCollection[i].AnswerType == AnswerType.Date ? DataConvertDT.DateTimeToYYYYMMDD(d) : DataConvertDT.DateTimeToHHMMSS(d);
                 sfdOut.DtInUse.Rows.Add(drOut);
             }
         }
@@ -703,6 +708,9 @@ namespace VeldaTro.Britenix.Portable.Library
                                 || string.Equals(text, AllTexts.INF_Logic_True, StringComparison.CurrentCultureIgnoreCase);
                         else if (e.AnswerType == AnswerType.Multi)
                             dr[ColumnsInData[b - 1]] = DataConvert.PutMultiToData(DataConvert.GetMultiIntFromDataQuick(text));
+                        else if (t == typeof(DateTime) && long.TryParse(text, out long n)
+                            && (e.AnswerType == AnswerType.Date ? DataConvertDT.YYYYMMDDToDateTime(n, out DateTime dt) : DataConvertDT.HHMMSSToDateTime(n, out dt)))
+                            dr[ColumnsInData[b - 1]] = dt;
                         else
                             dr[ColumnsInData[b - 1]] = Convert.ChangeType(text, t, CultureInfo.CurrentCulture);
                     }

@@ -2185,11 +2185,12 @@ namespace VeldaTro.Britenix.Library
                             break;
 
                         //
-                        // filters are stored - not just stored...
+                        // a filter has a column only when stored, as a variable...
                         //
                         case EntryTypes.Filter:
-                            FilterNameToSPSS(elLog, Pdp,
-                                (FilterEntry)entry, sw, listNamesUsed, isCSV);
+                            if (((FilterEntry)entry).StoreInData)
+                                FilterNameToSPSS(elLog, Pdp,
+                                    (FilterEntry)entry, sw, listNamesUsed, isCSV);
                             break;
 
                         //
