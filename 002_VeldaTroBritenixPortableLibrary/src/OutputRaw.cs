@@ -12,8 +12,9 @@ namespace VeldaTro.Britenix.Portable.Library
     {
         /// <summary>
         /// ColumnsInData maps each entry index in rddOut.Pdp.Entries to a table column, and a
-        /// negative value skips that entry; a stored filter with no column (as the exports store
-        /// every filter) gets its definition's result on the record in text output. Returns the number of rows written, after the selection
+        /// negative value skips that entry; a stored filter or variable with no column (as the
+        /// exports store every filter and variable) gets its definition's result on the record in
+        /// text output. Returns the number of rows written, after the selection
         /// filter in column 3 is applied.
         /// </summary>
         public static long OutputRawData(DataTable dt, int[] ColumnsInData, 
@@ -202,7 +203,7 @@ namespace VeldaTro.Britenix.Portable.Library
                     for (int i = 0; i < rddOut.Pdp.Entries.Count; i++)
                     {
                         int ColumnSource = ColumnsInData[i];
-                        if (ColumnSource < 0 && rddOut.Pdp.Entries[i].EntryType != EntryTypes.Filter) continue;
+                        if (ColumnSource < 0 && rddOut.Pdp.Entries[i].EntryType != EntryTypes.Filter && rddOut.Pdp.Entries[i].EntryType != EntryTypes.Variable) continue;
 
                         Entry entry = rddOut.Pdp.Entries[i];
                         switch (entry.EntryType)
@@ -245,9 +246,10 @@ namespace VeldaTro.Britenix.Portable.Library
                                 {
                                     if (VariableEntryCurrent.StoreInData == false) continue;
 
-                                    if (datarow[ColumnSource] != DBNull.Value)
+                                    object VariableValue = ColumnSource >= 0 ? datarow[ColumnSource] : VariableValueInRow(rddOut.Pdp, VariableEntryCurrent, ColumnsInData, datarow);
+                                    if (VariableValue != DBNull.Value)
                                     {
-                                        OutputRawVariable(rddOut, (VariableEntry)entry, datarow[ColumnSource], sbRecord);
+                                        OutputRawVariable(rddOut, (VariableEntry)entry, VariableValue, sbRecord);
                                     }
                                     else if (VariableEntryCurrent.FromMultiSingle > 0 &&
                                         VariableEntryCurrent.AnswerType == AnswerType.Single &&
@@ -515,6 +517,20 @@ namespace VeldaTro.Britenix.Portable.Library
             {
                 rddOut.DataLogCurrent.AddItem(DataLogItemTypes.ErrorRawWrite, null, null, ex);
             }
+        }
+
+        /// <summary>
+        /// The value of a stored variable that has no column in the data (as the exports store
+        /// every variable): the number of its first response whose definition holds on the record,
+        /// or DBNull when none holds.
+        /// </summary>
+        private static object VariableValueInRow(ProjectDetailsPortable pdp, VariableEntry ve, int[] ColumnsInData, DataRow datarow)
+        {
+            bool isReject = false;
+            foreach (Response r in ve.ResponseList)
+                if (r is VariableResponse vr && InputRecordBlock.DefinitionIsTrue(vr.dtc, pdp, n => DataRecordBlock.ValueInRow(pdp, ColumnsInData, datarow, n), ref isReject))
+                    return vr.ResponseNumber;
+            return DBNull.Value;
         }
 
         private static void OutputRawVariable(RawDataDetails rddOut,VariableEntry ve, object variableValue,

@@ -1,0 +1,50 @@
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using VeldaTro.Britenix.Library;
+using VeldaTro.Britenix.Portable.Library;
+using Xunit;
+
+namespace VeldaTro.Britenix.Tests
+{
+    /// <summary>
+    /// Triple-S edges: an unstored variable in the export, code 0 in a field wider than one column.
+    /// </summary>
+    public class TripleSEdgeTests
+    {
+        [Fact]
+        public void TripleSExportWritesUnstoredVariableInItsColumn()
+        {
+            ProjectDetailsPortable pdp = ProjectFileTests.SmallProject();
+            pdp.ProjectName = "small";
+            VariableEntry v2 = new VariableEntry { Name = "V2", Text = "Men or Women", AnswerType = AnswerType.Single };
+            v2.ResponseListMake();
+            v2.ResponseList.Add(new VariableResponse { Text = "Men", DefinitionTestSyntaxSpaced = "Q1/1" });
+            v2.ResponseList.Add(new VariableResponse { Text = "Women", DefinitionTestSyntaxSpaced = "Q1/2" });
+            v2.AllocateResponseNumbers();
+            pdp.Entries.Add(v2);
+            DataRecordBlock drb = DataReadTests.ReadRaw(pdp, "0001213 ", "000212  ", "00032   ");
+            string qdf = Path.Combine(Path.GetDirectoryName(drb.DataName), "small Exported.qdf");
+            EntryLog log = new EntryLog();
+            // As ExportWithDataContinue does for the Triple-S export
+            ProjectDetailsPortable use = HandleExports.ReformProject(log, qdf, pdp, drb.UsingVerbatimFile, ExportToType.SXSS);
+            HandleExports.SetDataMaxSizes(log, use, drb.ColumnsInData, drb);
+            use.DataLocationTreatment = DataLocationTreatments.FREE_ALL_LOCATIONS;
+            use.DataLocationsAllocate(0);
+            use.DataLocationTreatment = DataLocationTreatments.SET_LOCATIONS;
+            use.DataFullPath = Path.ChangeExtension(qdf, ".uni");
+            DataLog dl = new DataLog("Save", use.DataFullPath, 10000L);
+            using (RawDataDetails rdd = new RawDataDetails(use))
+            {
+                Assert.True(rdd.RawDataOpenWrite(use.DataFullPath, dl, out RawDataTypes rdt));
+                OutputRaw.OutputRawData(drb.DataTable, drb.ColumnsInData, DataSelected.DATA_ALL, rdd, dl);
+            }
+            TripleSDo.SaveToTripleS12File(log, Path.ChangeExtension(qdf, ".xml"), use);
+
+            XElement v = XDocument.Load(Path.ChangeExtension(qdf, ".xml")).Root.Descendants("variable").Last();
+            Assert.Equal("V2 8", (string)v.Element("name") + " " + (string)v.Element("position").Attribute("start"));
+            Assert.False(dl.HasContents);
+            Assert.Equal(new[] { "2", "1", "2" }, File.ReadAllLines(Path.ChangeExtension(qdf, ".asc")).Select(l => l.PadRight(8).Substring(7).Trim()));
+        }
+    }
+}
