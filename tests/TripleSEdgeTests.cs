@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
+using HandleTripleS;
 using VeldaTro.Britenix.Library;
 using VeldaTro.Britenix.Portable.Library;
 using Xunit;
@@ -45,6 +46,28 @@ namespace VeldaTro.Britenix.Tests
             Assert.Equal("V2 8", (string)v.Element("name") + " " + (string)v.Element("position").Attribute("start"));
             Assert.False(dl.HasContents);
             Assert.Equal(new[] { "2", "1", "2" }, File.ReadAllLines(Path.ChangeExtension(qdf, ".asc")).Select(l => l.PadRight(8).Substring(7).Trim()));
+        }
+
+        [Fact]
+        public void TripleSCodeZeroInTwoColumnsSavesAndReopensWithTheSameCodes()
+        {
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            string xml = Path.Combine(dir, "survey.xml"), qdf = Path.Combine(dir, "survey.qdf");
+            File.WriteAllText(xml, "<sss version=\"1.2\"><survey><record ident=\"A\">" +
+                "<variable ident=\"1\" type=\"quantity\" use=\"serial\"><name>Serial</name><position start=\"1\" finish=\"4\"/></variable>" +
+                "<variable ident=\"2\" type=\"single\"><name>S2</name><label>Size</label><position start=\"5\" finish=\"6\"/><values>" +
+                "<value code=\"0\">Zero</value><value code=\"1\">One</value><value code=\"2\">Two</value></values></variable>" +
+                "</record></survey></sss>");
+            ProjectDetailsPortable pdp = new ProjectDetailsPortable();
+            EntryLog log = new EntryLog();
+            Assert.Equal(1, TripleSRead.LoadFromTripleS12File(log, xml, pdp, false));
+            ProjectFileTests.Save(qdf, pdp);
+            ProjectDetailsPortable back = ProjectFileTests.Load(qdf, log).Pdp;
+
+            Assert.Empty(log.EntryLogFaults);
+            foreach (ProjectDetailsPortable p in new[] { pdp, back })
+                Assert.Equal(new[] { "One", "Two" }, new[] { "0001 1", "0002 2" }.Select(record => ((QueVarEntry)p.Entries[0]).ResponseList
+                    .GetResponseNumber((int)DataReadTests.ReadRaw(p, record).DataTable.Rows[0][5])?.Text));
         }
     }
 }

@@ -17,7 +17,7 @@ namespace HandleTripleS
         /// values; the serial variable sets the project's serial columns instead. Singles and multis
         /// become questions (a multi with a spread as repeated code fields, one without as one column
         /// a code, a single in one column as its code characters), quantities integer or real
-        /// questions, characters text questions and logicals filters stored in the data. With ZeroIsReject a value coded 0 is a reject. Faults of
+        /// questions, characters text questions and logicals filters stored in the data. With ZeroIsReject a value coded 0 in one column is a reject; a wider field gives code 0 no response. Faults of
         /// single variables go to elLog. Gives the number of entries added.
         /// </summary>
         public static int LoadFromTripleS12File(EntryLog elLog, string strFullPath, ProjectDetailsPortable Pdp, bool ZeroIsReject)
@@ -81,6 +81,9 @@ namespace HandleTripleS
                 foreach (XElement xc in xv.Descendants(TripleSNames.Value))
                 {
                     int code = (int)xc.Attribute(TripleSNames.AttCode);
+                    // A wider field gives code 0 no place: the .qdf numbers responses from 1.
+                    if (!qe.IndividualLocations && code == 0)
+                        continue;
                     // The .qdf numbers responses by their place: codes not used are empty responses,
                     // zero suppressed as the .qdf reads them.
                     while (!qe.IndividualLocations && qe.ResponseList.Count + 1 < code)
