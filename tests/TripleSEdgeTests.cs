@@ -1,9 +1,12 @@
 using System.IO;
+using System.Reflection;
 using System.Linq;
 using System.Xml.Linq;
+using System.Xml.Serialization;
 using HandleTripleS;
 using VeldaTro.Britenix.Library;
 using VeldaTro.Britenix.Portable.Library;
+using VeldaTro.Britenix.Program;
 using Xunit;
 
 namespace VeldaTro.Britenix.Tests
@@ -68,6 +71,22 @@ namespace VeldaTro.Britenix.Tests
             foreach (ProjectDetailsPortable p in new[] { pdp, back })
                 Assert.Equal(new[] { "One", "Two" }, new[] { "0001 1", "0002 2" }.Select(record => ((QueVarEntry)p.Entries[0]).ResponseList
                     .GetResponseNumber((int)DataReadTests.ReadRaw(p, record).DataTable.Rows[0][5])?.Text));
+        }
+
+        [Fact]
+        public void ExportRunReadsTheDataFileNamedWithoutItsExtension()
+        {
+            ProjectDetailsPortable pdp = ProjectFileTests.SmallProject();
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName, def = Path.Combine(dir, "small.xml");
+            GeneralProject.SetProjectFullPath(pdp, Path.Combine(dir, "small.qdf"));
+            File.WriteAllLines(Path.Combine(dir, "survey.asc"), new[] { "0001213 ", "000212  ", "00032   " });
+            using (StreamWriter sw = new StreamWriter(def))
+                new XmlSerializer(typeof(DataExportDetails)).Serialize(sw, new DataExportDetails { eo = ExportOverall.ReadableCSV, StrDataFile = "survey", elec = new EntryListExportCollection() });
+            MethodInfo run = typeof(DataExportDetails).Assembly.GetType("VeldaTro.Britenix.Program.CodeRunDataExport").GetMethod("DoExportNow");
+
+            Assert.True((bool)run.Invoke(null, new object[] { true, new ProjectDistinct { Pdp = pdp }, def }));
+            string csv = Directory.GetFiles(dir, "survey.asc *.csv").Single();
+            Assert.Equal(4, File.ReadAllLines(csv).Length);
         }
     }
 }

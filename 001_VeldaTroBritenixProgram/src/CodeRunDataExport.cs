@@ -54,11 +54,14 @@ namespace VeldaTro.Britenix.Program
                 // The data file path in the definition may be relative. It is resolved against the
                 // project before reading.
                 string strFullDataFileName = GeneralProject.SetRelativeToProject(pdMain.Pdp, ded.StrDataFile);
+                // A name without its extension takes the data extension, as OpenRawData gives it.
+                if (!System.IO.File.Exists(strFullDataFileName) && System.IO.Path.GetExtension(strFullDataFileName).Length < 3)
+                    strFullDataFileName = System.IO.Path.ChangeExtension(strFullDataFileName, pdMain.Pdp.BinaryDataFormat ? ".cba" : ".asc");
                 EntryLog elDataFile = new EntryLog(AllTexts.INF_Log_Load, strFullDataFileName);
                 DataFileData dfd;
                 // A missing file would be made empty by the raw reader, which stops on a message box.
                 if (!System.IO.File.Exists(strFullDataFileName) ||
-                    !CodeReadData.ReadDataFile(false, true, pdMain, strFullDataFileName, ded.UsingVerbatimFile, elDataFile, out dfd))
+                    !CodeReadData.ReadDataFile(false, true, pdMain, strFullDataFileName, ded.UsingVerbatimFile, elDataFile, out dfd) || dfd.drp != DataReadProgress.Loaded)
                     {
                     Console.WriteLine(">> " + AllTexts.ERR_File_NotFound + " " + strFullDataFileName);
                     return false;
