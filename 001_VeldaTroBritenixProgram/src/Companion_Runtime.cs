@@ -134,6 +134,8 @@ namespace VeldaTro.Britenix.Program
             {
                 bSpread = false;
             }
+            else if (Path.GetExtension(strData).ToLower() == ".csv" && Wodf == WhyOpeningDataFile.DATA_EXPORT3SIG)
+                bSpread = false;    // the Triple-S 1.2 schema gives fixed columns, which CSV data has not
             else if (Path.GetExtension(strData).ToLower() == ".csv")
             {
                 foreach (Entry ct in pdMain.Pdp.Entries)
