@@ -526,7 +526,8 @@ namespace VeldaTro.Britenix.Portable.Library
 
         /// <summary>
         /// Fills the session entries ZZZDTS (date), ZZZTMS (time), ZZZUNS (user) and ZZZCNS
-        /// (computer) of the records that have no session date yet, before the data is saved.
+        /// (computer) of the records that have no session date yet, and an empty ZZZSEQ with the
+        /// record's place (as data entry gives it), before the data is saved.
         /// </summary>
         public void SetSessionZZZ()
         {
@@ -537,8 +538,10 @@ namespace VeldaTro.Britenix.Portable.Library
             if (dts < 0)
                 return;
             DateTime now = DateTime.Now;
+            int place = 0;
             foreach (DataRow dr in DataTable.Rows)
             {
+                SetSessionCell(dr, SessionColumn(ep.Base1ZZZSEQ), ++place, false);
                 if (dr[dts] != DBNull.Value)
                     continue;
                 SetSessionCell(dr, dts, now, false);
@@ -673,6 +676,7 @@ namespace VeldaTro.Britenix.Portable.Library
                 MakeDataSet();
             int serialCol = Array.IndexOf(sfd.EntriesBase1, 0);
             int row = 0;
+            var lastOfSerial = new Dictionary<long, DataRow>();
             foreach (DataRow drIn in sfd.DtInUse.Rows)
             {
                 row++;
@@ -685,7 +689,12 @@ namespace VeldaTro.Britenix.Portable.Library
                     bwData.ReportProgress(row * 100 / sfd.DtInUse.Rows.Count);
                 long serial = serialCol >= 0 ? GetCell.GetLongFromDR(drIn[serialCol]) : row;
                 var rsd = new RawSerialDetail(serial);
-                DataRow dr = MakeDataRow(new object[] { fileIndex, serial, 0, 0 }, dlLog);
+                // The rows of one serial get sequence 1, 2, 3... as the raw reader numbers them; a serial used once keeps 0.
+                const int seq = (int)DataConstants.ColumnSequence;
+                if (lastOfSerial.TryGetValue(serial, out DataRow drLast) && (int)drLast[seq] == 0)
+                    drLast[seq] = 1;
+                DataRow dr = MakeDataRow(new object[] { fileIndex, serial, drLast == null ? 0 : (int)drLast[seq] + 1, 0 }, dlLog);
+                lastOfSerial[serial] = dr;
                 for (int i = 0; i < sfd.EntriesBase1.Length; i++)
                 {
                     int b = sfd.EntriesBase1[i];

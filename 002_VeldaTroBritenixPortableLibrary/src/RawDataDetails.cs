@@ -324,6 +324,8 @@ namespace VeldaTro.Britenix.Portable.Library
                     rfd.RawDataType = RawDataTypes.Unknown;
                     break;
             }
+            // RawSetType takes the kind from here, so the kind chosen stands for the read.
+            rfd.RawDataTypeExtension = rfd.RawDataType;
 
             return true;
         }

@@ -1,0 +1,140 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using DocumentFormat.OpenXml;
+using DocumentFormat.OpenXml.Packaging;
+using DocumentFormat.OpenXml.Spreadsheet;
+using VeldaTro.Britenix.Library;
+using VeldaTro.Britenix.Program;
+using VeldaTro.Britenix.Portable.Library;
+using Xunit;
+
+namespace VeldaTro.Britenix.Tests
+{
+    /// <summary>
+    /// Data open of a spreadsheet file whose serial repeats, and Input › Combine of CSV files
+    /// written by Convert, followed through the library calls their handlers make.
+    /// </summary>
+    public class CsvSerialCombineTests
+    {
+        /// <summary>
+        /// UserControlDataRead from FileToReadCSVGet to the data check (as DataOpenTests.Open).
+        /// </summary>
+        static DataRecordBlock Open(ProjectDistinct pd, string path)
+        {
+            DataFileData dfd = new DataFileData(path, DataEditChecks.None) { drb = new DataRecordBlock(pd.Pdp) };
+            dfd.GetFileTypeFromSuffix();
+            SpreadFileDetails sfd = new SpreadFileDetails(false) { StrFullFileName = path, ElLogSpread = new EntryLog(), CftSpread = HandleSpread.GetSpreadFileType(path) };
+            dfd.drb.sfd = sfd;
+            if (sfd.CftSpread == CSVFileType.CSV)
+                Assert.True(SpreadDataTools.OpenSpreadData(pd.Pdp, sfd));
+            SpreadDataTools.LoadSpreadFileToDataSet(sfd);
+            dfd.drb.dlLog = new DataLog("Load", path, 1000L);
+            dfd.drb.CSVCheckColumns(false);
+            Assert.True((bool)typeof(DataExportDetails).Assembly.GetType("VeldaTro.Britenix.Program.CodeReadData").GetMethod("CheckCSVContent")
+                .Invoke(null, new object[] { false, pd, new EntryLog(), dfd, true, true, false }));
+            dfd.drb.MakeDataSet();
+            dfd.drb.CSVGetData();
+            dfd.drb.DataTable.DefaultView.Sort = AllTexts.CON_Serial_Show + " ASC";
+            dfd.drb.DataTable = dfd.drb.DataTable.DefaultView.ToTable();
+            dfd.drb.DataSet.Tables.Clear();
+            dfd.drb.DataSet.Tables.Add(dfd.drb.DataTable);
+            dfd.drb.DataTable.PrimaryKey = new[] { dfd.drb.DataTable.Columns[0], dfd.drb.DataTable.Columns[1], dfd.drb.DataTable.Columns[2] };
+            dfd.drb.CheckDataPrepare(false, false, DataEditChecks.ResponseInvalid, null);
+            dfd.drb.CheckDataBackground();
+            return dfd.drb;
+        }
+
+        /// <summary>
+        /// A CSV file and a workbook with serials 1,2,3,3,4 open with five records, and Check
+        /// logs serial 3 as repeated.
+        /// </summary>
+        [Fact]
+        public void RepeatedSerialOpensAndCheckReportsIt()
+        {
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            ProjectDistinct pd = new ProjectDistinct { Pdp = ProjectFileTests.SmallProject() };
+            File.WriteAllLines(Path.Combine(dir, "wave.csv"), new[] { "Serial,Q1", "1,1", "2,2", "3,1", "3,2", "4,1" });
+            DataRecordBlock drb = Open(pd, Path.Combine(dir, "wave.csv"));
+            // DataRefresh.DataSaveOpenXML: CreateExcelDocument, without its WPF message box
+            using (SpreadsheetDocument doc = SpreadsheetDocument.Create(Path.Combine(dir, "wave.xlsx"), SpreadsheetDocumentType.Workbook))
+            {
+                doc.AddWorkbookPart().Workbook = new Workbook(new Sheets());
+                doc.WorkbookPart.AddNewPart<WorkbookStylesPart>().Stylesheet = new Stylesheet(new CellFormats(new CellFormat()));
+                OpenXMLHandling.WriteExcelFile(doc, new DataTableOptions { Dtos = DataTableOutputScope.WithLocationsAndTotals, ColumnsOut = drb.ColumnsWithLocations() }, drb.DataSet);
+            }
+            foreach (DataRecordBlock read in new[] { drb, Open(pd, Path.Combine(dir, "wave.xlsx")) })
+            {
+                Assert.Equal(5, read.DataTable.Rows.Count);
+                Assert.True(read.HasDuplicateSerials);
+                Assert.Equal("3", Assert.Single(read.dlLog.DataLogItems, i => i.DataLogItemType == DataLogItemTypes.ErrorDuplicateSerial).SerialAsString);
+            }
+        }
+
+        /// <summary>
+        /// Data › Convert (DataRefresh) and Combine's save as CSV: the session entries set, then the
+        /// records written.
+        /// </summary>
+        static string Save(DataRecordBlock drb, string path, CSVSaveType how)
+        {
+            drb.SetSessionZZZ();
+            SpreadFileDetails sfdOut = new SpreadFileDetails(false) { StrFullFileName = path, ElLogSpread = new EntryLog(), DlLogSpread = new DataLog("Save", path, 100L) };
+            drb.OutputCSVData(DataSelected.AllColumns, false, sfdOut);
+            HandleSpread.SaveDataToCSV(sfdOut, how);
+            sfdOut.CloseAll();
+            return path;
+        }
+
+        /// <summary>
+        /// FormInputCombine.ScanFiles, with its casts of the session entries, and MakeNewDataFile:
+        /// each record (by session and ZZZSEQ) once.
+        /// </summary>
+        static DataRecordBlock Combine(ProjectDistinct pd, params string[] files)
+        {
+            var ep = new EntryPositionsZZZ(pd.Pdp);
+            var records = new HashSet<string>();
+            DataRecordBlock drbCombined = new DataRecordBlock(pd.Pdp);
+            drbCombined.MakeDataSet();
+            Func<int, int> col = b => drbCombined.ColumnsInData[b - 1];
+            foreach (string file in files)
+                foreach (DataRow dr in Open(pd, file).DataTable.Rows)
+                {
+                    object[] objs = dr.ItemArray;
+                    long serialRead = (long)objs[1];
+                    if (records.Add(string.Join("|", (DateTime)objs[col(ep.Base1ZZZTMS)], (DateTime)objs[col(ep.Base1ZZZDTS)], (string)objs[col(ep.Base1ZZZUNS)],
+                        (string)objs[col(ep.Base1ZZZCNS)], (int)(long)objs[col(ep.Base1ZZZSEQ)])))
+                    {
+                        objs[0] = objs[2] = objs[4] = 0;
+                        objs[3] = 1;
+                        drbCombined.DataTable.Rows.Add(objs);
+                    }
+                }
+            return drbCombined;
+        }
+
+        /// <summary>
+        /// Two CSV files written by Convert combine into their three records, and the combined
+        /// file combines again with one of them, each record kept once.
+        /// </summary>
+        [Fact]
+        public void CsvFilesFromConvertCombineAndTheCombinedFileCombinesAgain()
+        {
+            ProjectDistinct pd = new ProjectDistinct { Pdp = ProjectFileTests.SmallProject() };
+            int location = 9;
+            foreach (string name in new[] { "ZZZUNS", "ZZZCNS", "ZZZSEQ", "ZZZDTS", "ZZZTMS" })
+                pd.Pdp.Entries.Add(new QuestionEntry { Name = name, DataLocation = (location += 8) - 8, DataWidth = 8,
+                    AnswerType = name == "ZZZSEQ" ? AnswerType.Integer : name == "ZZZDTS" ? AnswerType.Date : name == "ZZZTMS" ? AnswerType.Time : AnswerType.Character });
+            // the first file's records name their user, so its session differs from the second's
+            DataRecordBlock first = DataReadTests.ReadRaw(pd.Pdp, "00011   ann", "00022   ann"), second = DataReadTests.ReadRaw(pd.Pdp, "00031");
+            string csv1 = Save(first, Path.ChangeExtension(first.DataName, ".csv"), CSVSaveType.RawDataConvert);
+            string csv2 = Save(second, Path.ChangeExtension(second.DataName, ".csv"), CSVSaveType.RawDataConvert);
+
+            DataRecordBlock combined = Combine(pd, csv1, csv2);
+            Assert.Equal(3, combined.DataTable.Rows.Count);
+            string again = Save(combined, Path.Combine(Path.GetDirectoryName(csv1), "combined.csv"), CSVSaveType.ZZZSetQuotes);
+            Assert.Equal(new object[] { 1L, 2L, 3L }, Combine(pd, again, csv2).DataTable.Rows.Cast<DataRow>().Select(r => r[1]));
+        }
+    }
+}
