@@ -66,6 +66,41 @@ namespace VeldaTro.Britenix.Tests
 
             DataRecordBlock drb = DataReadTests.ReadRaw(pdp, Records);
             drb.DataTable.Rows[1][drb.ColumnsInData[3]] = 1234;
+            AssertWrittenAndReadBack(pdp, drb);
+            Assert.Equal(new[] { "1|1 2 3|1|", "2|1 3|2|1234" }, Answers(drb));
+        }
+
+        /// <summary>
+        /// Cards 1-3 of 80 columns, job name at 75-76, card number at 79-80: an entry of width 71 (70 columns free
+        /// on a card) fits on no card and takes the first free column of card 4, the card after the last; only card
+        /// 4 is added.
+        /// </summary>
+        [Fact]
+        public void AutomaticLocationsPutAnEntryThatFitsOnNoCardOnTheCardAfterTheLast()
+        {
+            ProjectDetailsPortable pdp = CardProject(DataLocationTreatments.Automatic);
+            pdp.RecordLength = 80;
+            pdp.LocationCard = 79;
+            pdp.LocationJob = 75;
+            pdp.JobName = "AB";
+            pdp.CardNumberCollection.Add(new CardNumber(3, CardTypes.Fixed));
+            QuestionEntry q3 = new QuestionEntry { Name = "Q3", Text = "Shops", AnswerType = AnswerType.Multi, DataRepeats = 71 };
+            q3.ResponseListMake();
+            q3.ResponseList.AddRange(new[] { new QuestionResponse { Text = "North" }, new QuestionResponse { Text = "South" } });
+            q3.AllocateResponseNumbers();
+            q3.SetDefaultWidth();
+            pdp.Entries.Add(q3);
+            pdp.DataLocationsAllocate(0);
+            Assert.Equal(new[] { 105, 106, 109, 405 }, pdp.Entries.Select(e => e.DataLocation));
+            Assert.Equal(new short[] { 1, 2, 3, 4 }, pdp.CardNumberCollection.Select(cn => cn.CardNumberValue));
+
+            DataRecordBlock drb = DataReadTests.ReadRaw(pdp, Records.Select(r => r.Substring(0, 8).PadRight(74) + "AB  " + r.Substring(8)).ToArray());
+            drb.DataTable.Rows[1][drb.ColumnsInData[3]] = "1 2";
+            AssertWrittenAndReadBack(pdp, drb);
+        }
+
+        static void AssertWrittenAndReadBack(ProjectDetailsPortable pdp, DataRecordBlock drb)
+        {
             string asc = Path.Combine(Path.GetDirectoryName(drb.DataName), "out.asc");
             DataLog dl = new DataLog("Save", asc, 10000L);
             using (RawDataDetails rdd = new RawDataDetails(pdp))
@@ -75,7 +110,6 @@ namespace VeldaTro.Britenix.Tests
             }
             Assert.False(dl.HasContents);
             Assert.Equal(Answers(drb), Answers(DataReadTests.ReadRaw(pdp, File.ReadAllLines(asc))));
-            Assert.Equal(new[] { "1|1 2 3|1|", "2|1 3|2|1234" }, Answers(drb));
         }
     }
 }

@@ -561,6 +561,7 @@ namespace VeldaTro.Britenix.Program
             {
                 EntryLog el = new EntryLog(AllTexts.INF_Log_Classic, pdMain.Pdp.FullPath);
                 CheckEntryClass.PrepareClassicAll(el, pdMain.Pdp);
+                pdMain.Pdp.EntryLocsGlobalChanged();
 
                 if (el.HasContents)
                 {

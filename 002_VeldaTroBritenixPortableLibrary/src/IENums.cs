@@ -455,7 +455,7 @@ namespace VeldaTro.Britenix.Portable.Library
         /// Maybe more records, maybe not.
         /// </summary>
         Optional,
-        Missing = 3,
+        Missing = Fixed,
         Normal = Fixed,
         OverCard = Optional,
         Reminder = Optional,

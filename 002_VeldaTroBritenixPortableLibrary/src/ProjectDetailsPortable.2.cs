@@ -443,7 +443,7 @@ namespace VeldaTro.Britenix.Portable.Library
                         moved = true;
                     }
                 }
-                int onCard = LocationOnCard(width, location);
+                int onCard = LocationOnCard(ref width, location);
                 moved |= onCard != location;
                 location = onCard;
             }
@@ -451,17 +451,24 @@ namespace VeldaTro.Britenix.Portable.Library
 
         /// <summary>
         /// In card format, the location given when the width given fits there within the record length on a card of
-        /// the project (or after the last card), else the first column of the next card
+        /// the project (or after the last card, from card 1), else the first column of the next card; a width that
+        /// does not fit on a card after the last one fits on no card: it takes that card's first free column
         /// </summary>
-        private int LocationOnCard(int width, int location)
+        private int LocationOnCard(ref int width, int location)
         {
             if (!CardDataFormat)
                 return location;
             int div = DigitsForCardDivisor, card = location / div, column = location % div;
             List<int> cards = (CardNumberCollection ?? new CardNumberCollection()).Select(cn => (int)cn.CardNumberValue).ToList();
+            int last = cards.DefaultIfEmpty(0).Max();
             bool fits = column > 0 && column + width - 1 <= RecordLength;
-            if ((fits && (cards.Contains(card) || cards.All(c => c < card))) || card >= div - 1)
+            if (fits && (cards.Contains(card) || card > last))
                 return location;
+            if (card > last && width > 1)
+            {
+                width = 1;
+                return card * div + 1;
+            }
             return cards.Where(c => c * div + 1 > location).DefaultIfEmpty(card + 1).Min() * div + 1;
         }
 
@@ -501,7 +508,7 @@ namespace VeldaTro.Britenix.Portable.Library
                 NextFreeDataLocation(width, ref location);
                 // In card format an entry placed after the project's last card adds that card
                 int cardAt = CardDataFormat ? location / DigitsForCardDivisor : 0;
-                if (CardNumberCollection?.Count > 0 && CardNumberCollection.All(cn => cn.CardNumberValue < cardAt))
+                if (cardAt > 0 && CardNumberCollection?.All(cn => cn.CardNumberValue < cardAt) == true)
                     CardNumberCollection.Add(new CardNumber((short)cardAt, CardTypes.Fixed));
                 e.DataLocation = location;
                 location += width;
