@@ -528,7 +528,10 @@ namespace VeldaTro.Britenix.Program
                         if (pdMainIndex > 0)
                         {
                             // A duplicate is removed and the clipboard entry goes into its old
-                            // position, so a replaced entry keeps its place in the list.
+                            // position, so a replaced entry keeps its place in the list, and under
+                            // automatic locations its data location.
+                            if (pdMain.Pdp.DataLocationTreatment == DataLocationTreatments.None && pdMain.Pdp.Entries[pdMainIndex - 1].DataLocation > 0)
+                                entryClip.DataLocation = pdMain.Pdp.Entries[pdMainIndex - 1].DataLocation;
                             pdMain.Pdp.RemoveEntryBase1(pdMainIndex);
                             base1 = pdMainIndex;
                         }
