@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.Serialization;
 using System.ServiceModel;
 using System.Xml.Serialization;
@@ -108,16 +109,16 @@ namespace VeldaTro.Britenix.Portable.Library
     public string NameAndText { get { return name + AllTexts.INF_Separator_NumberText + text; } }
 
     /// <summary>
-    /// The text with a leading copy of the name (as "NAME text") removed, where the name stands
-    /// as a word of its own.
+    /// The text with a leading copy of the name (as "NAME text" or "NAME. text") removed with the
+    /// punctuation and spaces after it, where no letter, digit or underscore follows the name.
     /// </summary>
     public string TextWithoutName
     {
       get
       {
         if (text != null && name != null && text.StartsWith(name, StringComparison.OrdinalIgnoreCase)
-          && (text.Length == name.Length || char.IsWhiteSpace(text[name.Length])))
-          return text.Substring(name.Length).Trim();
+          && (text.Length == name.Length || !(char.IsLetterOrDigit(text[name.Length]) || text[name.Length] == '_')))
+          return new string(text.Skip(name.Length).SkipWhile(c => char.IsPunctuation(c) || char.IsWhiteSpace(c)).ToArray()).Trim();
         return text;
       }
     }
