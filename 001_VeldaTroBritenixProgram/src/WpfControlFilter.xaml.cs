@@ -863,50 +863,10 @@ namespace VeldaTro.Britenix.Program
 
         private void FilterTestsUp()
         {
-            FilterTestsMove(-1);
         }
 
         private void FilterTestsDown()
         {
-            FilterTestsMove(1);
-        }
-
-        /// <summary>
-        /// Moves the selected tests one test up (step -1) or down (step 1) in euib.Dtc, the
-        /// operators and brackets staying in place, and redraws; nothing moves when the first (or
-        /// last) test is among them.
-        /// </summary>
-        private void FilterTestsMove(int step)
-        {
-            if (euib.InEntryShow || dtcSelected == null || dtcSelected.Count == 0)
-            {
-                return;
-            }
-
-            try
-            {
-                Func<DefTest, bool> isTest = dt => !dt.TestIsOperator && !dt.TestIsOpen && !dt.TestIsClose;
-                Func<int, int> next = j => { do { j += step; } while (j >= 0 && j < euib.Dtc.Count && !isTest(euib.Dtc[j])); return j; };
-                List<DefTest> moving = (step < 0 ? dtcSelected : Enumerable.Reverse(dtcSelected)).Where(isTest).ToList();
-                int end = moving.Count == 0 ? -1 : next(euib.Dtc.IndexOf(moving[0]));
-                if (end < 0 || end >= euib.Dtc.Count)
-                {
-                    return;
-                }
-                // The test nearest the end moved towards goes first, so each swaps with a test
-                // that is not selected.
-                foreach (DefTest dt in moving)
-                {
-                    int j = euib.Dtc.IndexOf(dt), k = next(j);
-                    euib.Dtc[j] = euib.Dtc[k];
-                    euib.Dtc[k] = dt;
-                }
-                EntryUpdateFilter(EntryParts.PartAll, false);
-            }
-            catch (Exception Ex)
-            {
-                _ = MessageBox.Show(Ex.Message, AllTexts.INF_Banner_Request + AllTexts.INF_Separator_Text + AllTexts.INF_Entry_Filter, MessageBoxButton.OK, MessageBoxImage.Error);
-            }
         }
 
         private void FilterTestsHigher()
