@@ -26,10 +26,10 @@ namespace VeldaTro.Britenix.Portable.Library
     public static readonly Regex regexGetFormats = new Regex(@"\s*(?<format>[^/\s]+/?)\s*");
 
     /// <summary>
-    /// Table arithmetic (white space removed): operator, constant, or table name (plain, 'quoted'
-    /// or [bracketed]).
+    /// Table arithmetic (white space removed): operator, constant, or table name (plain, 'quoted',
+    /// [bracketed], or #name as the arithmetic dialog and the tables file write it).
     /// </summary>
-    public static readonly Regex regexTableArith = new Regex(@"(?<control>[-+*/])|(?<constant>\d+(\.\d*)?|\.\d+)|(?<table>'[^']*'|\[[^\]]*\]|[A-Za-z_][^-+*/]*)");
+    public static readonly Regex regexTableArith = new Regex(@"(?<control>[-+*/])|(?<constant>\d+(\.\d*)?|\.\d+)|(?<table>'[^']*'|\[[^\]]*\]|[A-Za-z_][^-+*/]*)|#(?<table>[^-+*/]+)");
 
     /// <summary>
     /// Test definition parts (white space removed): "!(", "(", ")", "+", "*", t/f/r, a comparison
