@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text;
 using VeldaTro.Britenix.Library;
 using VeldaTro.Britenix.Portable.Library;
 using Xunit;
@@ -54,6 +55,55 @@ namespace VeldaTro.Britenix.Tests
             Assert.True(CheckTablesClass.CheckTableArithSyntax(log, pdp, "", 0, tac));
             Assert.Equal("#1+#2*2", string.Join("", tac.Select(t => t.ToString())));
             Assert.Contains("arith T4 'T4'," + Environment.NewLine + "sum (#T1+#T3),", script);
+        }
+
+        /// <summary>
+        /// Global › To Reflect on a project with raw data, a stored variable and the tables file's
+        /// global formats: the handler puts the formats into the project, ExportReflect saves it
+        /// through Companion.SaveAnotherQDF as "&lt;data&gt;.qrfx" in Reflect mode with every entry
+        /// up to the last one; the file then opens as Companion.LoadQDF opens a Reflect project.
+        /// </summary>
+        [Fact]
+        public void ToReflectWritesTheReflectProjectBesideTheData()
+        {
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            ProjectDetailsPortable pdp = ProjectFileTests.SmallProject();
+            pdp.Entries.Add(new VariableEntry { Name = "V1", Text = "Heavy", AnswerType = AnswerType.Integer, DataLocation = 9, DataWidth = 2, StoreInData = true, DefinitionArithSyntax = "1" });
+            GeneralProject.SetProjectFullPath(pdp, Path.Combine(dir, "small.qdf"));
+            pdp.DataFullPath = Path.Combine(dir, "small.dat");
+            TablesDetailsClassic tdc = new TablesDetailsClassic();
+            tdc.Tdcg.FsListGlobal = new FormatSettingList("SIG5/DPS1");
+            EntryLog log = new EntryLog();
+            CheckTablesClass.CheckBuildTablesGlobal(log, pdp, tdc);
+            pdp.StrGlobalFormats = tdc.Tdcg.FsListGlobal.ToString();
+            // ExportReflect, with SaveAnotherQDF's body
+            string qrfx = Path.ChangeExtension(pdp.DataFullPath, ".qrfx");
+            pdp.IsMakingReflect = true;
+            pdp.ProjectName = Path.GetFileNameWithoutExtension(qrfx);
+            using (StreamWriter sw = new StreamWriter(qrfx, false, new UTF8Encoding(true, false)))
+                QDFParsingClass.SaveToProjectFile(sw, pdp, pdp.Entries.Count - 1);
+            pdp.IsMakingReflect = false;
+
+            // LoadQDF of a .qrfx file (bIsReflect true)
+            ProjectDistinct pd = new ProjectDistinct();
+            pd.ClearAll();
+            GeneralProject.SetProjectFullPath(pd.Pdp, qrfx);
+            pd.Pdp.ProjectName = Path.GetFileNameWithoutExtension(qrfx);
+            pd.Pdp.ProjectIsReflect = true;
+            using (StreamReader sr = new StreamReader(qrfx, true))
+                QDFParsingClass.LoadFromProjectFile(log, sr, pd);
+            pd.Pdp.Entries.AddAllToDict();
+            CheckDefinitionsClass.CheckBuildDefsAll(log, pd.Pdp);
+
+            string text = File.ReadAllText(qrfx);
+            Assert.Contains("C D small.dat", text);
+            Assert.Contains("C F small.dat", text);
+            Assert.Contains("C X F D " + pdp.StrGlobalFormats, text);
+            Assert.Empty(log.EntryLogFaults);
+            Assert.Equal(pdp.DataFullPath, pd.Pdp.DataFullPath);
+            Assert.Equal(pdp.StrGlobalFormats, pd.Pdp.StrGlobalFormats);
+            Assert.Equal(new[] { "Q1", "Q2", "V1" }, pd.Pdp.Entries.Select(e => e.Name).Skip(1));
+            Assert.All(pd.Pdp.Entries, e => Assert.IsType<QuestionEntry>(e));
         }
     }
 }

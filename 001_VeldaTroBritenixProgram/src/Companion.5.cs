@@ -969,13 +969,14 @@ namespace VeldaTro.Britenix.Program {
                 pd.ClearAll();
                 GeneralProject.SetProjectFullPath(pd.Pdp, sFullPath);
                 pd.Pdp.ProjectName = Path.GetFileNameWithoutExtension(sFullPath);
+                // Set before reading: a Reflect project takes its data from "C F" and its Reflect mark
+                pd.Pdp.ProjectIsReflect = bIsReflect;
                 using (StreamReader srQDF = new StreamReader(sFullPath, true)) {
                     QDFParsingClass.LoadFromProjectFile(elLog, srQDF, pd);
                 }
                 // Build the definitions, so that rename and remove find the references at once
                 pd.Pdp.Entries.AddAllToDict();
                 CheckDefinitionsClass.CheckBuildDefsAll(elLog, pd.Pdp);
-                pd.Pdp.ProjectIsReflect = bIsReflect;
                 pd.Pdp.DtLastChangedQDF = File.GetLastWriteTimeUtc(sFullPath);
                 pd.Pdp.HasChanged = false;
             }

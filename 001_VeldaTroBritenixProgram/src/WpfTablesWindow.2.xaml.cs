@@ -580,8 +580,23 @@ namespace VeldaTro.Britenix.Program {
             this.ShowTableDetails();
             this.RefreshTablesList(true);
         }
+        /// <summary>
+        /// Saves the project as the Reflect project "data.qrfx" beside the data, the file
+        /// SetDefaultData looks for: the writer's Reflect mode, set only for this save, names the
+        /// data file and writes the serial and every entry, up to the last, as questions. The
+        /// project keeps its own name; faults of the save are shown in a log.
+        /// </summary>
         private void ExportReflect() {
-
+            string strReflect = System.IO.Path.ChangeExtension(Pdp.DataFullPath, ".qrfx");
+            VeldaTro.Britenix.Portable.Library.EntryLog elReflect = new VeldaTro.Britenix.Portable.Library.EntryLog(VeldaTro.Britenix.Portable.Library.AllTexts.INF_Log_Save, strReflect);
+            string strName = Pdp.ProjectName;
+            Pdp.IsMakingReflect = true;
+            this.mainClass.SaveAnotherQDF(strReflect, Pdp, Pdp.Entries.Count - 1, elReflect);
+            Pdp.IsMakingReflect = false;
+            Pdp.ProjectName = strName;
+            if (elReflect.HasContents) {
+                new VeldaTro.Britenix.Library.WpfLog(Pdp, psMain, elReflect, null) { Owner = this }.ShowDialog();
+            }
         }
         /// <summary>
         /// Beeps instead of opening the dialog when egcKeep is null. The entry list is rebuilt only
