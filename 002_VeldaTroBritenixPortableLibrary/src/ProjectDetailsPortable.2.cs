@@ -493,9 +493,10 @@ namespace VeldaTro.Britenix.Portable.Library
         }
 
         /// <summary>
-        /// Give the entries with data new locations, in order, after the location given
+        /// Give the entries with data new locations, in order, after the location given; an entry that fits on no card
+        /// goes into the log given
         /// </summary>
-        public void DataLocationsAllocate(int locationAfter)
+        public void DataLocationsAllocate(int locationAfter, EntryLog log = null)
         {
             List<Entry> withData = Entries.Where(e => e.HasAnswerInData).ToList();
             withData.ForEach(e => e.DataLocation = 0);
@@ -510,6 +511,9 @@ namespace VeldaTro.Britenix.Portable.Library
                 int cardAt = CardDataFormat ? location / DigitsForCardDivisor : 0;
                 if (cardAt > 0 && CardNumberCollection?.All(cn => cn.CardNumberValue < cardAt) == true)
                     CardNumberCollection.Add(new CardNumber((short)cardAt, CardTypes.Fixed));
+                if (cardAt > 0 && (location % DigitsForCardDivisor + width - 1 > RecordLength ||
+                    LocationsUsed(location).Any(t => t.Item1 <= location + width - 1 && t.Item2 >= location)))
+                    log?.AddFault(Entries.IndexOf(e) + 1, e.Name, width.ToString(), AllTexts.ERR_Entry_WidthBig);
                 e.DataLocation = location;
                 location += width;
             }
