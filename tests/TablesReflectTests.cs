@@ -49,7 +49,7 @@ namespace VeldaTro.Britenix.Tests
             CreateSTP.SaveScriptAsString(log, Path.ChangeExtension(qtf, ".stp"), pdp, PurposeOfSTP.Tables, tdc, out string script);
 
             // The global lines' reader names WPF's TextAlignment, which Mono lacks: that one fault is left out.
-            Assert.Empty(log.EntryLogFaults.Where(f => f.Problem != AllTexts.ERR_Global_Parse));
+            Assert.DoesNotContain(log.EntryLogFaults, f => f.Problem != AllTexts.ERR_Global_Parse);
             Assert.Contains("K A #T1+#T3", File.ReadAllText(qtf));
             TableArithCollection tac = new TableArithCollection("#1+#2*2");
             Assert.True(CheckTablesClass.CheckTableArithSyntax(log, pdp, "", 0, tac));
