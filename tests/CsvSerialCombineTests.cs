@@ -136,5 +136,33 @@ namespace VeldaTro.Britenix.Tests
             string again = Save(combined, Path.Combine(Path.GetDirectoryName(csv1), "combined.csv"), CSVSaveType.ZZZSetQuotes);
             Assert.Equal(new object[] { 1L, 2L, 3L }, Combine(pd, again, csv2).DataTable.Rows.Cast<DataRow>().Select(r => r[1]));
         }
+
+        /// <summary>
+        /// Input › Use adding to an existing data file (WpfDataInput.EndRecord): each record's ZZZSEQ is
+        /// its place in the file, after the records already there.
+        /// </summary>
+        [Fact]
+        public void DataEntryIntoAnExistingFileNumbersZZZSEQAfterItsRecords()
+        {
+            ProjectDetailsPortable pdp = new ProjectDetailsPortable { LocationSerial = 1, WidthSerial = 4 };
+            foreach (string name in new[] { "ZZZSEQ", "ZZZDTS" })
+                pdp.Entries.Add(new QuestionEntry { Name = name, AnswerType = AnswerType.Integer, DataLocation = name == "ZZZSEQ" ? 5 : 9, DataWidth = 4 });
+            string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".csv");
+            for (int session = 0; session < 2; session++)
+            {
+                DataRecordBlock drb = new DataRecordBlock(pdp);
+                drb.MakeDataSet();
+                InputRecordFile irf = new InputRecordFile(drb, file, true);
+                for (int i = 0; i < 2; i++)
+                {
+                    DataRow dr = drb.MakeDataRow(new object[] { 0, 1L + irf.Records, 0, 0 }, null);
+                    drb.DataTable.Rows.Add(dr);
+                    drb.SetSessionZZZ(irf.Records + 1 - drb.DataTable.Rows.Count);
+                    irf.AddRecord(dr);
+                }
+                irf.Close();
+            }
+            Assert.Equal(new[] { "1", "2", "3", "4" }, File.ReadAllLines(file).Skip(1).Select(l => l.Split(',')[1]));
+        }
     }
 }

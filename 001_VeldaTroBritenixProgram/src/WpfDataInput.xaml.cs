@@ -232,7 +232,8 @@ namespace VeldaTro.Britenix.Program
             else if (irf != null)
             {
                 drb.DataTable.Rows.Add(dr);
-                drb.SetSessionZZZ();
+                // the table holds this session's records only: the new one's place is after those in the file
+                drb.SetSessionZZZ(irf.Records + 1 - drb.DataTable.Rows.Count);
                 irf.AddRecord(dr);
                 recordsWritten++;
                 serialNext++;

@@ -527,9 +527,9 @@ namespace VeldaTro.Britenix.Portable.Library
         /// <summary>
         /// Fills the session entries ZZZDTS (date), ZZZTMS (time), ZZZUNS (user) and ZZZCNS
         /// (computer) of the records that have no session date yet, and an empty ZZZSEQ with the
-        /// record's place (as data entry gives it), before the data is saved.
+        /// record's place (as data entry gives it), counted after placeBefore, before the data is saved.
         /// </summary>
-        public void SetSessionZZZ()
+        public void SetSessionZZZ(int placeBefore = 0)
         {
             if (DataTable == null)
                 return;
@@ -538,7 +538,7 @@ namespace VeldaTro.Britenix.Portable.Library
             if (dts < 0)
                 return;
             DateTime now = DateTime.Now;
-            int place = 0;
+            int place = placeBefore;
             foreach (DataRow dr in DataTable.Rows)
             {
                 SetSessionCell(dr, SessionColumn(ep.Base1ZZZSEQ), ++place, false);
