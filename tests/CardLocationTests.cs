@@ -90,9 +90,9 @@ namespace VeldaTro.Britenix.Tests
             q3.AllocateResponseNumbers();
             q3.SetDefaultWidth();
             pdp.Entries.Add(q3);
-            EntryLog elSave = new EntryLog("Save", "card.qdf");
-            pdp.DataLocationsAllocate(0, elSave);
-            Assert.Equal(1, elSave.ErrorsCount);
+            EntryLog elLocations = new EntryLog("Locations", "card.qdf");
+            pdp.DataLocationsAllocate(0, elLocations);
+            Assert.Equal(1, elLocations.ErrorsCount);
             Assert.Equal(new[] { 105, 106, 109, 405 }, pdp.Entries.Select(e => e.DataLocation));
             Assert.Equal(new short[] { 1, 2, 3, 4 }, pdp.CardNumberCollection.Select(cn => cn.CardNumberValue));
 

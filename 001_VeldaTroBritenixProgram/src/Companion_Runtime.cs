@@ -289,7 +289,7 @@ namespace VeldaTro.Britenix.Program
                 // these new positions.
                 HandleExports.SetDataMaxSizes(elSave, pdpUse, drbUse.ColumnsInData, drbUse);
                 pdpUse.DataLocationTreatment = DataLocationTreatments.FREE_ALL_LOCATIONS;
-                pdpUse.DataLocationsAllocate(0, elSave);
+                pdpUse.DataLocationsAllocate(0);
                 pdpUse.DataLocationTreatment = DataLocationTreatments.SET_LOCATIONS;
                 // This points the saved definition file at the data file written next to it, with
                 // the same base name.

@@ -109,7 +109,10 @@ namespace VeldaTro.Britenix.Program
                 {
                     // In automatic mode the data locations are rebuilt from scratch straight after
                     // the new settings are applied.
-                    this.pdMain.Pdp.DataLocationsAllocate(0);
+                    EntryLog elLocations = new EntryLog(AllTexts.INF_Log_Locations, this.pdMain.Pdp.FullPath);
+                    this.pdMain.Pdp.DataLocationsAllocate(0, elLocations);
+                    if (elLocations.HasContents)
+                        new FormLog(this.mainClass, elLocations).Show();
                 }
 
                 this.pdMain.Pdp.ResponseKeysSet();
