@@ -27,7 +27,13 @@ namespace VeldaTro.Britenix.Tests
             v2.ResponseList.Add(new VariableResponse { Text = "Women", DefinitionTestSyntaxSpaced = "Q1/2" });
             v2.AllocateResponseNumbers();
             pdp.Entries.Add(v2);
-            DataRecordBlock drb = DataReadTests.ReadRaw(pdp, "0001213 ", "000212  ", "00032   ");
+            VariableEntry v3 = new VariableEntry { Name = "V3", Text = "Men, Alpha users", AnswerType = AnswerType.Multi };
+            v3.ResponseListMake();
+            foreach (string d in new[] { "Q1/1", "Q2/1" })
+                v3.ResponseList.Add(new VariableResponse { Text = d, DefinitionTestSyntaxSpaced = d });
+            v3.AllocateResponseNumbers();
+            pdp.Entries.Add(v3);
+            DataRecordBlock drb = DataReadTests.ReadRaw(pdp, "0001213 ", "000211  ", "00032   ");
             string qdf = Path.Combine(Path.GetDirectoryName(drb.DataName), "small Exported.qdf");
             EntryLog log = new EntryLog();
             // As ExportWithDataContinue does for the Triple-S export
@@ -45,10 +51,10 @@ namespace VeldaTro.Britenix.Tests
             }
             TripleSDo.SaveToTripleS12File(log, Path.ChangeExtension(qdf, ".xml"), use);
 
-            XElement v = XDocument.Load(Path.ChangeExtension(qdf, ".xml")).Root.Descendants("variable").Last();
-            Assert.Equal("V2 8", (string)v.Element("name") + " " + (string)v.Element("position").Attribute("start"));
+            Assert.Equal(new[] { "V2 8-8", "V3 9-10" }, XDocument.Load(Path.ChangeExtension(qdf, ".xml")).Root.Descendants("variable").Skip(3)
+                .Select(v => (string)v.Element("name") + " " + (string)v.Element("position").Attribute("start") + "-" + (string)v.Element("position").Attribute("finish")));
             Assert.False(dl.HasContents);
-            Assert.Equal(new[] { "2", "1", "2" }, File.ReadAllLines(Path.ChangeExtension(qdf, ".asc")).Select(l => l.PadRight(8).Substring(7).Trim()));
+            Assert.Equal(new[] { "22", "112", "2" }, File.ReadAllLines(Path.ChangeExtension(qdf, ".asc")).Select(l => l.PadRight(10).Substring(7).TrimEnd()));
         }
 
         [Fact]

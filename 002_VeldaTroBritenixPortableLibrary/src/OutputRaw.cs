@@ -521,16 +521,18 @@ namespace VeldaTro.Britenix.Portable.Library
 
         /// <summary>
         /// The value of a stored variable that has no column in the data (as the exports store
-        /// every variable): the number of its first response whose definition holds on the record,
-        /// or DBNull when none holds.
+        /// every variable): the number of its first response whose definition holds on the record
+        /// (of a multi, the numbers of all that hold), or DBNull when none holds or it has no responses.
         /// </summary>
-        private static object VariableValueInRow(ProjectDetailsPortable pdp, VariableEntry ve, int[] ColumnsInData, DataRow datarow)
+        public static object VariableValueInRow(ProjectDetailsPortable pdp, VariableEntry ve, int[] ColumnsInData, DataRow datarow)
         {
             bool isReject = false;
-            foreach (Response r in ve.ResponseList)
-                if (r is VariableResponse vr && InputRecordBlock.DefinitionIsTrue(vr.dtc, pdp, n => DataRecordBlock.ValueInRow(pdp, ColumnsInData, datarow, n), ref isReject))
-                    return vr.ResponseNumber;
-            return DBNull.Value;
+            System.Collections.Generic.List<int> held = new System.Collections.Generic.List<int>();
+            if (ve.HasOnePlusResponses)
+                foreach (Response r in ve.ResponseList)
+                    if (r is VariableResponse vr && InputRecordBlock.DefinitionIsTrue(vr.dtc, pdp, n => DataRecordBlock.ValueInRow(pdp, ColumnsInData, datarow, n), ref isReject))
+                        held.Add(vr.ResponseNumber);
+            return held.Count == 0 ? DBNull.Value : ve.AnswerType == AnswerType.Multi ? DataConvert.PutMultiToData(held.ToArray()) : (object)held[0];
         }
 
         private static void OutputRawVariable(RawDataDetails rddOut,VariableEntry ve, object variableValue,

@@ -917,11 +917,13 @@ namespace VeldaTro.Britenix.Library
                     // PdpToChange.Entries.
                     int iIndex = ColumnsInData[jj];
                     Entry entry = PdpToChange.Entries[jj];
+                    // A variable with no column (as the exports store every one) is measured by its value on the record.
+                    object cell = iIndex >= 0 ? dr[iIndex] : entry is VariableEntry ve ? OutputRaw.VariableValueInRow(PdpToChange, ve, ColumnsInData, dr) : DBNull.Value;
                     //
                     if (ColsMultiWidth.Contains(entry.Name))
                     {
                         int[] ia = DataConvert.GetMultiIntFromDataQuick(
-                            GetCell.GetStringFromDR(dr[iIndex]));
+                            GetCell.GetStringFromDR(cell));
                         if (ia != null)
                         {
                             QueVarEntry qveChange = (QueVarEntry)entry;
@@ -933,7 +935,7 @@ namespace VeldaTro.Britenix.Library
                     }
                     else if (ColsIntWidth.Contains(entry.Name))
                     {
-                        long liThis =  GetCell.GetLongFromDR(dr[iIndex]);
+                        long liThis =  GetCell.GetLongFromDR(cell);
                         // A zero is skipped, so a column holding only zeros keeps width 1.
                         if (liThis != 0)
                         {
@@ -947,7 +949,7 @@ namespace VeldaTro.Britenix.Library
                     }
                     else if (ColsRealWidth.Contains(entry.Name))
                     {
-                        Double lrThis = GetCell.GetDoubleFromDR(dr[iIndex]);
+                        Double lrThis = GetCell.GetDoubleFromDR(cell);
                         if (lrThis != 0)
                         {
                             // the spacing may well be as in script due to the way we are reading the
@@ -965,7 +967,7 @@ namespace VeldaTro.Britenix.Library
                     else if (ColsTextLength.Contains(entry.Name))
                     {
                         {
-                            string lstring = GetCell.GetStringFromDR(dr[iIndex]);
+                            string lstring = GetCell.GetStringFromDR(cell);
                             if (!string.IsNullOrEmpty(lstring))
                             {
                                 int liLength = lstring.Length;
