@@ -727,8 +727,11 @@ namespace VeldaTro.Britenix.Program
                         return;
                     }
                 }
-                // elog is dropped here so the next stage starts a fresh log.
+                // elog is dropped here so the next stage starts a fresh log; a card the automatic
+                // locations add is the project's.
                 elog = null;
+                if (pdMain.Pdp.DataLocationTreatment == DataLocationTreatments.None)
+                    pdMain.Pdp.CardNumberCollection = pdClip.Pdp.CardNumberCollection;
                 // Change the pasted onto here
                 pdMain.Pdp.EntryListInfoSelected = new EntryListInfoCollection();
                 // pasteWhereBase1 is the row highlighted when the dialog loaded. Pasting after it

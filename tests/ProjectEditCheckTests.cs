@@ -1,0 +1,54 @@
+using System.IO;
+using System.Linq;
+using VeldaTro.Britenix.Library;
+using VeldaTro.Britenix.Portable.Library;
+using Xunit;
+
+namespace VeldaTro.Britenix.Tests
+{
+    /// <summary>
+    /// Project and Edit jobs of the main window through the library calls their handlers make.
+    /// </summary>
+    public class ProjectEditCheckTests
+    {
+        /// <summary>
+        /// Edit › Paste under automatic locations on a card project (cards 1 and 2 of 10 columns): an entry
+        /// placed past the last card adds that card to the project, so its answers are written and read back.
+        /// </summary>
+        [Fact]
+        public void PastingPastTheLastCardAddsTheCardToTheProject()
+        {
+            ProjectDetailsPortable pdp = ProjectFileTests.SmallProject();
+            ((QueVarEntry)pdp.Entries[1]).DataLocation = 106;
+            ((QueVarEntry)pdp.Entries[0]).DataLocation = 205;
+            pdp.CardDataFormat = true;
+            pdp.RecordLength = 10;
+            pdp.LocationCard = 9;
+            pdp.WidthCard = 2;
+            pdp.CardNumberCollection = new CardNumberCollection { new CardNumber(1, CardTypes.Fixed), new CardNumber(2, CardTypes.Fixed) };
+            ProjectDistinct pdMain = new ProjectDistinct { Pdp = pdp };
+            // As EntryCopy puts V2 on the clipboard, and EntryPasteGetClip reads it
+            StringWriter sw = new StringWriter();
+            sw.WriteLine(AllTexts.CON_Clipboard_Entries);
+            QDFParsingClass.SaveEntryToQDF(pdp, sw, new VariableEntry { Name = "V2", Text = "Visitors", AnswerType = AnswerType.Integer, DataLocation = 7, DataWidth = 4, StoreInData = true });
+            sw.WriteLine("Z ");
+            ProjectDistinct pdClip = pdMain.CloneGlobal();
+            pdClip.Pdp.EntryListInfoSelected = null;
+            pdClip.Pdp.IsClipboard = true;
+            EntryLog log = new EntryLog();
+            QDFParsingClass.LoadFromProjectFile(log, new StringReader(sw.ToString()), pdClip);
+            CheckEntryClass.CheckBuildAll(true, log, pdClip.Pdp, pdMain.Pdp);
+            // EntryPaste at the end, automatic locations
+            pdMain.Pdp.EntryListInfoSelected = new EntryListInfoCollection();
+            pdClip.Pdp.DataLocationsAllocate(pdMain.Pdp.LocationLastUsed());
+            pdMain.Pdp.CardNumberCollection = pdClip.Pdp.CardNumberCollection;
+            pdMain.Pdp.AddEntry(pdClip.Pdp.Entries[0], true);
+            pdMain.Pdp.DataLocs.DataLocsChanged();
+
+            Assert.Equal(new[] { 205, 106, 305 }, pdp.Entries.Select(e => e.DataLocation));
+            Assert.Equal(new short[] { 1, 2, 3 }, pdp.CardNumberCollection.Select(cn => cn.CardNumberValue));
+            DataRecordBlock drb = DataReadTests.ReadRaw(pdp, "0001  1 01", "00011   02", "000111  03");
+            Assert.Equal("11", drb.DataTable.Rows[0][drb.ColumnsInData[2]].ToString());
+        }
+    }
+}
