@@ -50,5 +50,19 @@ namespace VeldaTro.Britenix.Tests
             DataRecordBlock drb = DataReadTests.ReadRaw(pdp, "0001  1 01", "00011   02", "000111  03");
             Assert.Equal("11", drb.DataTable.Rows[0][drb.ColumnsInData[2]].ToString());
         }
+
+        /// <summary>
+        /// Project › Global settings: unticking Fixed on card 2 and then Cancel leaves the project's card 2 fixed.
+        /// </summary>
+        [Fact]
+        public void GlobalSettingsCancelledLeavesTheCardTypes()
+        {
+            ProjectDistinct pdMain = new ProjectDistinct { Pdp = ProjectFileTests.SmallProject() };
+            pdMain.Pdp.CardNumberCollection = new CardNumberCollection { new CardNumber(1, CardTypes.Fixed), new CardNumber(2, CardTypes.Fixed) };
+            // As FormProjectGlobal's constructor and checkBoxFixed_CheckedChanged do
+            ProjectDistinct pdNewGlobal = pdMain.CloneGlobal();
+            pdNewGlobal.Pdp.CardNumberCollection[1].CardType = CardTypes.Variable;
+            Assert.Equal(CardTypes.Fixed, pdMain.Pdp.CardNumberCollection[1].CardType);
+        }
     }
 }

@@ -625,7 +625,7 @@ namespace VeldaTro.Britenix.Portable.Library
             if (CardNumberCollection != null)
             {
                 pdpNew.CardNumberCollection = new CardNumberCollection();
-                pdpNew.CardNumberCollection.AddRange(CardNumberCollection);
+                pdpNew.CardNumberCollection.AddRange(CardNumberCollection.Select(cn => new CardNumber(cn.CardNumberValue, cn.CardType)));
             }
             pdpNew.ReservedSerials = ReservedSerials?.ToList();
             return pdpNew;
