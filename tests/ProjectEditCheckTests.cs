@@ -64,5 +64,18 @@ namespace VeldaTro.Britenix.Tests
             pdNewGlobal.Pdp.CardNumberCollection[1].CardType = CardTypes.Variable;
             Assert.Equal(CardTypes.Fixed, pdMain.Pdp.CardNumberCollection[1].CardType);
         }
+
+        /// <summary>
+        /// Edit › Paste special, locations "Add" 100 (FormPasteSpecial buttonPaste_Click): a filter stored in the data
+        /// moves with the questions.
+        /// </summary>
+        [Fact]
+        public void PasteSpecialAddMovesAStoredFilterToo()
+        {
+            ProjectDetailsPortable pdClip = ProjectFileTests.SmallProject();
+            pdClip.Entries.Add(new FilterEntry { Name = "F1", Text = "Women", DefinitionTestSyntax = "Q1/2", StoreInData = true, DataLocation = 9 });
+            pdClip.DataLocationsMove(100);
+            Assert.Equal(new[] { 105, 106, 109 }, pdClip.Entries.Select(e => e.DataLocation));
+        }
     }
 }

@@ -534,7 +534,7 @@ namespace VeldaTro.Britenix.Portable.Library
         /// </summary>
         public void DataLocationsMove(int moveBy)
         {
-            foreach (QueVarEntry qve in Entries.OfType<QueVarEntry>().Where(q => q.DataLocation > 0))
+            foreach (Entry qve in Entries.Where(q => q.DataLocation > 0))
             {
                 qve.DataLocation += moveBy;
             }
