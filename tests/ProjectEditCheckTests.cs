@@ -77,5 +77,30 @@ namespace VeldaTro.Britenix.Tests
             pdClip.DataLocationsMove(100);
             Assert.Equal(new[] { 105, 106, 109 }, pdClip.Entries.Select(e => e.DataLocation));
         }
+
+        /// <summary>
+        /// Edit › Delete of Q2 (columns 6-8) on a card project (EntryDelete): Data Locations then shows no column
+        /// of Q2 and asks for no card.
+        /// </summary>
+        [Fact]
+        public void DeletedEntryLeavesNoDataLocations()
+        {
+            ProjectDetailsPortable pdp = ProjectFileTests.SmallProject();
+            ((QueVarEntry)pdp.Entries[0]).DataLocation = 105;
+            ((QueVarEntry)pdp.Entries[1]).DataLocation = 306;
+            pdp.CardDataFormat = true;
+            pdp.RecordLength = 10;
+            pdp.CardNumberCollection = new CardNumberCollection { new CardNumber(1, CardTypes.Fixed) };
+            pdp.EntryLocsGlobalChanged();
+            // As EntryDelete does
+            pdp.RemoveEntryBase1(2);
+            pdp.EntryListInfoSelected = null;
+            pdp.DataLocs.DataLocsChanged();
+            // As Data Locations does
+            CardNumberCollection cncSuggested = new CardNumberCollection();
+            CheckEntryClass.CheckDataLocationsExtend(new EntryLog(), pdp, cncSuggested, out _);
+            Assert.Empty(cncSuggested);
+            Assert.DoesNotContain(pdp.DataLocs, d => d.DataLocation > 300);
+        }
     }
 }

@@ -439,8 +439,10 @@ namespace VeldaTro.Britenix.Program
                 }
             }
 
-            // The selection is cleared because its stored positions no longer match the list.
+            // The selection is cleared because its stored positions no longer match the list, and
+            // the data locations are worked out again without the removed entries.
             pdMain.Pdp.EntryListInfoSelected = null;
+            pdMain.Pdp.DataLocs.DataLocsChanged();
             SelectedHasChanged(false); // because of renumbering as well
 
             int lastKnown = pdMain.Pdp.EntryFindEntryBase1(after);
