@@ -40,8 +40,8 @@ namespace VeldaTro.Britenix.Tests
             CheckEntryClass.CheckBuildAll(true, log, pdClip.Pdp, pdMain.Pdp);
             // EntryPaste at the end, automatic locations
             pdMain.Pdp.EntryListInfoSelected = new EntryListInfoCollection();
+            pdClip.Pdp.CardNumberCollection = pdMain.Pdp.CardNumberCollection;
             pdClip.Pdp.DataLocationsAllocate(pdMain.Pdp.LocationLastUsed());
-            pdMain.Pdp.CardNumberCollection = pdClip.Pdp.CardNumberCollection;
             pdMain.Pdp.AddEntry(pdClip.Pdp.Entries[0], true);
             pdMain.Pdp.DataLocs.DataLocsChanged();
 

@@ -507,10 +507,10 @@ namespace VeldaTro.Britenix.Program
                 base1 = 0;
 
             // Under automatic locations the pasted entries follow the last location in use, as
-            // paste special places them; a card they add is the project's.
+            // paste special places them; a card they add goes into the project's cards.
+            pdClip.Pdp.CardNumberCollection = pdMain.Pdp.CardNumberCollection;
             if (pdMain.Pdp.DataLocationTreatment == DataLocationTreatments.None)
                 pdClip.Pdp.DataLocationsAllocate(pdMain.Pdp.LocationLastUsed());
-            pdMain.Pdp.CardNumberCollection = pdClip.Pdp.CardNumberCollection;
 
             foreach (Entry entryClip in pdClip.Pdp.Entries)
             {

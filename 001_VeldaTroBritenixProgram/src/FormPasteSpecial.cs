@@ -686,6 +686,8 @@ namespace VeldaTro.Britenix.Program
                 // when the checkbox is ticked.
                 if (pdMain.Pdp.DataLocationTreatment == DataLocationTreatments.None)
                 {
+                    // A card the pasted entries are placed on goes into the project's cards.
+                    pdClip.Pdp.CardNumberCollection = pdMain.Pdp.CardNumberCollection;
                     int dataLocLast = pdMain.Pdp.LocationLastUsed();
                     pdClip.Pdp.DataLocationsAllocate(dataLocLast);
                 }
@@ -727,11 +729,8 @@ namespace VeldaTro.Britenix.Program
                         return;
                     }
                 }
-                // elog is dropped here so the next stage starts a fresh log; a card the automatic
-                // locations add is the project's.
+                // elog is dropped here so the next stage starts a fresh log.
                 elog = null;
-                if (pdMain.Pdp.DataLocationTreatment == DataLocationTreatments.None)
-                    pdMain.Pdp.CardNumberCollection = pdClip.Pdp.CardNumberCollection;
                 // Change the pasted onto here
                 pdMain.Pdp.EntryListInfoSelected = new EntryListInfoCollection();
                 // pasteWhereBase1 is the row highlighted when the dialog loaded. Pasting after it
