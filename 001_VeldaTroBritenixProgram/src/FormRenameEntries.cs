@@ -502,6 +502,7 @@ namespace VeldaTro.Britenix.Program
             if (CheckEntryClass.EntryDoRename( this, el, pdMain.Pdp, cic, null, elicKeep ))
             {
                 CompanionTools.ProjectHasBeenChanged( pdMain, this );
+                pdMain.Pdp.EntryLocsGlobalChanged();  // the location list names the entries
             }
             mainClass.EntryList();
             if (el.HasContents)
