@@ -7,7 +7,7 @@ namespace VeldaTro.Britenix.Program {
         /// </summary>
         private void MenuGlobalDefaultFormats_Click(object sender, System.Windows.RoutedEventArgs e) {
             string formatsOriginal = Pdp.StrGlobalFormats;
-            VeldaTro.Britenix.Portable.Library.FormatSettingList FslTemp = tdc.Tdcg.FsListGlobal.Clone();
+            VeldaTro.Britenix.Portable.Library.FormatSettingList FslTemp = tdc.Tdcg.FsListGlobal?.Clone() ?? new VeldaTro.Britenix.Portable.Library.FormatSettingList();
             // The tables-side format array is set before the dialog opens so that it starts from
             // the project formats.
             Pdp.FiArrayTables = Pdp.FiArray;
