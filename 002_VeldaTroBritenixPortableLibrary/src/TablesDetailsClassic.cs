@@ -75,26 +75,29 @@ namespace VeldaTro.Britenix.Portable.Library
         }
 
         /// <summary>
-        /// Give overlays the name of the table they overlay (the last first overlay before them)
+        /// Marks the overlays, tables named (in any case) as the table before them, syntax and
+        /// special tables passed over, and the first overlays they follow; an overlay is given the
+        /// name of the table it overlays
         /// </summary>
         /// <returns>highest table number used</returns>
         public int TablesSetOverlays()
         {
             int lastNumber = 0;
-            string strLastOverlay = null;
+            TableClassic tcBefore = null;
             foreach (TableClassic tc in TcList)
             {
                 if (tc.IsSyntaxOrSpecial)
                     continue;
+                tc.IsOverlay = tcBefore != null && !string.IsNullOrEmpty(tc.StrName) && string.Compare(tc.StrName, tcBefore.StrName, true) == 0;
+                tc.IsFirstOverlay = false;
                 if (tc.IsOverlay)
                 {
-                    if (strLastOverlay != null)
-                        tc.StrName = strLastOverlay;
+                    tc.StrName = tcBefore.StrName;
+                    tcBefore.IsFirstOverlay = true;
                     continue;
                 }
-                if (tc.IsFirstOverlay)
-                    strLastOverlay = tc.StrName;
                 lastNumber = Math.Max(lastNumber, tc.GetTableNumberPart());
+                tcBefore = tc;
             }
             return lastNumber;
         }
