@@ -693,6 +693,10 @@ namespace VeldaTro.Britenix.Program {
                 tcNew.CreateFormatListForTable();
                 VeldaTro.Britenix.Portable.Library.HandleFormats.AddFormatValueBoolean(VeldaTro.Britenix.Portable.Library.FormatID.DTH, false, tcNew.FsList);
             }
+            // The checks parse the list again from its syntax, so the syntax is set from what was added.
+            if (tcNew.FsList != null) {
+                tcNew.FsList.StrFormatSyntax = tcNew.FsList.ToString();
+            }
         }
     }
 }
