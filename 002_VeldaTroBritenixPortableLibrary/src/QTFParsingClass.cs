@@ -967,7 +967,8 @@ namespace VeldaTro.Britenix.Portable.Library
                         sb.Append(" N");
                     if (tdcParse.Tdcg.OutputRoundFigures)
                         sb.Append(" R");
-                    twQTF.WriteLine("C A X X" + sb.ToString());
+                    // The space after "C A X X" is what the loader looks for, with no letters too.
+                    twQTF.WriteLine("C A X X " + sb.ToString());
                 }
 
                 if (!string.IsNullOrWhiteSpace(tdcParse.StrCreatorProject))
