@@ -7,7 +7,7 @@ namespace VeldaTro.Britenix.Program {
         /// </summary>
         private void MenuGlobalDefaultFormats_Click(object sender, System.Windows.RoutedEventArgs e) {
             string formatsOriginal = Pdp.StrGlobalFormats;
-            VeldaTro.Britenix.Portable.Library.FormatSettingList FslTemp = tdc.Tdcg.FsListGlobal.Clone();
+            VeldaTro.Britenix.Portable.Library.FormatSettingList FslTemp = tdc.Tdcg.FsListGlobal?.Clone() ?? new VeldaTro.Britenix.Portable.Library.FormatSettingList();
             // The tables-side format array is set before the dialog opens so that it starts from
             // the project formats.
             Pdp.FiArrayTables = Pdp.FiArray;
@@ -692,6 +692,10 @@ namespace VeldaTro.Britenix.Program {
             if (VeldaTro.Britenix.Portable.Library.HandleFormats.GetFormatValueBoolean(FiArrayTemp, VeldaTro.Britenix.Portable.Library.FormatID.DTH) == true) {
                 tcNew.CreateFormatListForTable();
                 VeldaTro.Britenix.Portable.Library.HandleFormats.AddFormatValueBoolean(VeldaTro.Britenix.Portable.Library.FormatID.DTH, false, tcNew.FsList);
+            }
+            // The checks parse the list again from its syntax, so the syntax is set from what was added.
+            if (tcNew.FsList != null) {
+                tcNew.FsList.StrFormatSyntax = tcNew.FsList.ToString();
             }
         }
     }
