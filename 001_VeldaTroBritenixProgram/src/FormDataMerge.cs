@@ -1764,7 +1764,7 @@ namespace VeldaTro.Britenix.Program
       CompanionTools.FixForCSVData(pdMain, this);
 
       // pre-fix for serial and id numbers
-      drb.SetSessionZZZ();
+      drb.SetSessionZZZ(0, drb.DtModified);
 
       // write out the foundation
       if (sfdNow.CftSpread == PT.CSVFileType.OpenXML)
@@ -1867,7 +1867,7 @@ namespace VeldaTro.Britenix.Program
       CompanionTools.FixDataLocations(pdMain, this);
 
       // pre-fix for serial and id numbers
-      drb.SetSessionZZZ();
+      drb.SetSessionZZZ(0, drb.DtModified);
 
       // start up the wait
       PT.DataLog dlUse = new PT.DataLog(PT.AllTexts.INF_Log_Save, rdd.FullFileName, 10000);

@@ -527,9 +527,10 @@ namespace VeldaTro.Britenix.Portable.Library
         /// <summary>
         /// Fills the session entries ZZZDTS (date), ZZZTMS (time), ZZZUNS (user) and ZZZCNS
         /// (computer) of the records that have no session date yet, and an empty ZZZSEQ with the
-        /// record's place (as data entry gives it), counted after placeBefore, before the data is saved.
+        /// record's place (as data entry gives it), counted after placeBefore, before the data is saved;
+        /// the records of dt when given (Merge saves DtModified), else of the block's table.
         /// </summary>
-        public void SetSessionZZZ(int placeBefore = 0)
+        public void SetSessionZZZ(int placeBefore = 0, DataTable dt = null)
         {
             if (DataTable == null)
                 return;
@@ -539,7 +540,7 @@ namespace VeldaTro.Britenix.Portable.Library
                 return;
             DateTime now = DateTime.Now;
             int place = placeBefore;
-            foreach (DataRow dr in DataTable.Rows)
+            foreach (DataRow dr in (dt ?? DataTable).Rows)
             {
                 SetSessionCell(dr, SessionColumn(ep.Base1ZZZSEQ), ++place, false);
                 if (dr[dts] != DBNull.Value)
