@@ -101,7 +101,8 @@ namespace VeldaTro.Britenix.Program
         /// Opens the raw type (or, with tidy, the raw tidy) dialog on the raw details of the file
         /// shown, scanned and collated as the data read does it; on OK the file is read again with
         /// the type settings chosen (or its records tidied as chosen) and the records then held are
-        /// shown, to be saved with File › Save. The file is closed again after.
+        /// shown as the file holds them (a CBA or CBE record in its coded form), to be saved with
+        /// File › Save. The file is closed again after.
         /// </summary>
         private void ShowRawDialog(bool tidy)
         {
@@ -123,7 +124,9 @@ namespace VeldaTro.Britenix.Program
                     List<string> records = new List<string>();
                     foreach (RawSerialDetail rsd in rdd.RawSerialDetailCollection)
                         foreach (RawLinePosition rlp in rsd.RawLinePositionCollection)
-                            if (rdd.RawDataGetLine(DataNeeded.StringOnly, rlp, out string record, out Int16[] binary)) { records.Add(record); }
+                            if (rdd.RawDataGetLine(DataNeeded.Both, rlp, out string record, out Int16[] binary))
+                                records.Add(rdd.RawDataType == RawDataTypes.CBA ? System.Text.Encoding.ASCII.GetString(RawDataConvert.BinarytoCBA(binary))
+                                    : rdd.RawDataType == RawDataTypes.CBE ? System.Text.Encoding.ASCII.GetString(RawDataConvert.BinarytoCBE(binary)) : record);
                     textBoxRaw.Lines = records.ToArray();
                 }
             }
