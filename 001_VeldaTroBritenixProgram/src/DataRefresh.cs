@@ -560,9 +560,9 @@ namespace VeldaTro.Britenix.Program
 					csvst = CSVSaveType.RawDataConvert;
 				}
 
-				// Save verbatim file
+				// Save verbatim file (true back means it found an error)
 
-				if (!SpreadDataTools.SaveVerbatimFile(mainClass, dfd.drb, DataSelected.None, null,
+				if (SpreadDataTools.SaveVerbatimFile(mainClass, dfd.drb, DataSelected.None, null,
 					sfdVerbatimOut, csvst))
 				{
 					boolFail = true;
