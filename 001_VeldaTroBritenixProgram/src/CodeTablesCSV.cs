@@ -1636,7 +1636,7 @@ namespace VeldaTro.Britenix.Program
         }
         public static void GetFormatsForCSV(Companion mainClass, ProjectSettings ps, ProjectDetailsPortable Pdp, PurposeOfSTP Pos, TablesDetailsClassic tdc)
         {
-            if (Pos == PurposeOfSTP.CommentaryListing)
+            if (Pos == PurposeOfSTP.CsvTC)
             {
                 WpfSpreadOptions wpto = new WpfSpreadOptions(ps, Pdp, PurposeOfSTP.CsvTC, tdc.Tdcg);
                 new System.Windows.Interop.WindowInteropHelper(wpto).Owner = mainClass.Handle;

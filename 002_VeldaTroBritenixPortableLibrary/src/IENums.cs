@@ -1398,7 +1398,7 @@ namespace VeldaTro.Britenix.Portable.Library
         DetailsForEnquiries = 13,
         HasInternalErrors = Partial,
         Loaded = Available,
-        LoadedOK = Available,
+        LoadedOK = Prepared,
         NoDataAtAll = Empty,
         ReadyToStart = New,
         Stopped = Partial
@@ -3248,7 +3248,6 @@ namespace VeldaTro.Britenix.Portable.Library
         ChangeView,
         CommentaryListing,
         CreateListing,
-        CsvTC,
         PROJECTORBACKUP,
         Review,
         STPRun,
@@ -3257,7 +3256,8 @@ namespace VeldaTro.Britenix.Portable.Library
         TabletImport,
         TabletReset,
         TemplateCreator,
-        ToRun
+        ToRun,
+        CsvTC = CommentaryListing
     }
 
     /// <summary>
