@@ -397,7 +397,7 @@ namespace VeldaTro.Britenix.Program
                     Wodf == WhyOpeningDataFile.DATA_EXPORTMULTI)            // save SPSS syntax
                     HandleExports.SaveToSPSSFile(elSave, StrSyntax, StrData, PdpUse, Wodf, ecData, bEcDataBom);
                 if (Wodf == WhyOpeningDataFile.DATA_EXPORT3SIG)
-                    TripleSDo.SaveToTripleS12File(elSave, StrSyntax, PdpUse);
+                    TripleSDo.SaveToTripleS12File(elSave, StrSyntax, PdpUse, StrData);
 
                 MessageBox.Show(AllTexts.INF_File_Saved + StrSyntax, AllTexts.INF_Banner_Completed, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 MessageBox.Show(AllTexts.INF_File_DataReferred + StrData, AllTexts.INF_Banner_Completed, MessageBoxButtons.OK, MessageBoxIcon.Information);

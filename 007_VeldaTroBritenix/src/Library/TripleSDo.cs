@@ -17,11 +17,11 @@ namespace VeldaTro.Britenix.Library
         /// <summary>
         /// Writes the Triple-S XML of Pdp to strFullPath: the serial, then every question, stored
         /// variable and stored filter that is not hidden, at the data positions the project holds.
-        /// The records of the project's fixed-column data file (Pdp.DataFullPath, e.g. the exported
+        /// The records of the fixed-column data file strData (when null the project's, Pdp.DataFullPath, e.g. the exported
         /// .uni) are written to the same name as strFullPath with the .asc extension, in the encoding
         /// the program uses for .asc files. Faults of single entries go to elLog.
         /// </summary>
-        public static void SaveToTripleS12File(EntryLog elLog, string strFullPath, ProjectDetailsPortable Pdp)
+        public static void SaveToTripleS12File(EntryLog elLog, string strFullPath, ProjectDetailsPortable Pdp, string strData = null)
         {
             XmlWriterSettings xws = new XmlWriterSettings { Indent = true, Encoding = new UTF8Encoding(false) };
             using (XmlWriter xw = XmlWriter.Create(strFullPath, xws))
@@ -70,10 +70,11 @@ namespace VeldaTro.Britenix.Library
                 xw.WriteEndDocument();
             }
             string strAsc = Path.ChangeExtension(strFullPath, TripleSNames.DataExtension);
-            if (!String.IsNullOrEmpty(Pdp.DataFullPath) && File.Exists(Pdp.DataFullPath) &&
-                String.Compare(Path.GetExtension(Pdp.DataFullPath), ".csv", true) != 0 &&
-                String.Compare(Path.GetFullPath(Pdp.DataFullPath), Path.GetFullPath(strAsc), true) != 0)
-                File.WriteAllLines(strAsc, File.ReadAllLines(Pdp.DataFullPath), Encoding.Default);
+            strData = strData ?? Pdp.DataFullPath;
+            if (!String.IsNullOrEmpty(strData) && File.Exists(strData) &&
+                String.Compare(Path.GetExtension(strData), ".csv", true) != 0 &&
+                String.Compare(Path.GetFullPath(strData), Path.GetFullPath(strAsc), true) != 0)
+                File.WriteAllLines(strAsc, File.ReadAllLines(strData), Encoding.Default);
         }
 
         /// <summary>
