@@ -364,7 +364,7 @@ namespace VeldaTro.Britenix.Program
         /// <param name="listNames">Which Columns</param>
         /// <param name="sfdOut">Spread File Details</param>
         /// <param name="cst">Type of FIle</param>
-        /// <returns>Success</returns>
+        /// <returns>Whether an error was found</returns>
         public static bool SaveVerbatimFile(Form formOwner, DataRecordBlock drb, DataSelected dsSelected, System.Collections.Generic.List<string> listNames, SpreadFileDetails sfdOut, CSVSaveType cst)
         {
             long Number = 0;
