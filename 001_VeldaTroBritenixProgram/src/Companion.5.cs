@@ -144,20 +144,13 @@ namespace VeldaTro.Britenix.Program {
                 lvlForm.Show();
                 return;
             }
-            // Syntax tables may hold pre-processor commands, so the script runs as the
-            // pre-processor leaves it (.stpn), as Run CL and the tables window's Run all run theirs.
-            CLDetails cldSetup;
-            if (!CLRunInternalPP(strSetup, out cldSetup)) {
-                CLShowLog(cldSetup.StrLogFullName);
-                return;
-            }
 
             cOld = this.Cursor;
             this.Cursor = Cursors.WaitCursor;
             try {
                 CodeRunCL crclForm = new CodeRunCL();
 
-                crclForm.NowRunCL(this, psMain, null, pdMain.Pdp, PurposeOfSTP.Review, cldSetup.StrPPOutFullName, tdcForm);
+                crclForm.NowRunCL(this, psMain, null, pdMain.Pdp, PurposeOfSTP.Review, strSetup, tdcForm);
             }
             catch (Exception ex) {
                 MessageBox.Show(ex.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Error);
