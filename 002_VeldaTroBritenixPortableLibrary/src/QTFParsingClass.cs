@@ -150,10 +150,9 @@ namespace VeldaTro.Britenix.Portable.Library
                     }
                     else
                     {
-                        // Gathers the lines of one block. A header block is always a single line,
-                        // and the loop stops right after that line is written; syntax, manip and
-                        // footer blocks go on up to the next block, as their text may hold
-                        // several lines.
+                        // Gathers the lines of one block. Syntax, manip, header and footer blocks
+                        // are always a single line, and the loop stops right after that line is
+                        // written.
                         do
                         {
                             twTableStage.WriteLine(curLine);
@@ -163,14 +162,14 @@ namespace VeldaTro.Britenix.Portable.Library
 
                             linesReadTable++;
 
-                            if (tctThis == TableClassicType.SpecialHeader)
+                            if (tctThis == TableClassicType.SyntaxTables || tctThis == TableClassicType.SyntaxManip || tctThis == TableClassicType.SpecialHeader || tctThis == TableClassicType.SpecialFooter)
                                 break;
 
                             // For a standard table the "K E E" closing line is written into the
                             // block. The next line is then read so the outer loop starts on fresh
                             // input. Lines after a close that start no block are reported as
                             // unknown in the outer loop.
-                            if (endTable != null && curLine.StartsWith(endTable))
+                            if (curLine.StartsWith(endTable))
                             {
                                 twTableStage.WriteLine(curLine);
                                 curLine = trQTF.ReadLine();
@@ -786,9 +785,9 @@ namespace VeldaTro.Britenix.Portable.Library
                             continue;
                         }
                         tcParse.Tct = TableClassicType.SyntaxManip;
-                        tcParse.StrSyntax = (entry.Remove(0, 4) + Environment.NewLine + trTableAsQTF.ReadToEnd()).Trim();
-                        // Syntax and special blocks end the parse once stored; the syntax and the
-                        // footer take the later lines of their block as lines of their text.
+                        tcParse.StrSyntax = entry.Remove(0, 4).Trim();
+                        // Syntax and special blocks are a single line, so parsing stops once the
+                        // line is stored. Any later lines in the block are not read or reported.
                         break;
                     }
                     else if (entry.StartsWith("M T "))
@@ -799,7 +798,7 @@ namespace VeldaTro.Britenix.Portable.Library
                             continue;
                         }
                         tcParse.Tct = TableClassicType.SyntaxTables;
-                        tcParse.StrSyntax = (entry.Remove(0, 4) + Environment.NewLine + trTableAsQTF.ReadToEnd()).Trim();
+                        tcParse.StrSyntax = entry.Remove(0, 4).Trim();
                         break;
                     }
                     else if (entry.StartsWith("M H"))
@@ -827,7 +826,7 @@ namespace VeldaTro.Britenix.Portable.Library
                             // The footer text is stored as trimmed raw text and not run through
                             // TextFromQDF. The saver writes it back unchanged, without TextToQTF,
                             // so the two sides agree.
-                            tcParse.StrSpecial = (entry.Remove(0, 4) + Environment.NewLine + trTableAsQTF.ReadToEnd()).Trim();
+                            tcParse.StrSpecial = entry.Remove(0, 4).Trim();
                             break;
                         }
                         curError = AllTexts.ERR_Line_Unwanted;
