@@ -886,6 +886,9 @@ namespace VeldaTro.Britenix.Program
 							tc.CreateFormatListForTable();
 							HandleFormats.AddFormatValueBoolean(FormatID.AutoTransposedColumnPercentageOnSubTotal, percentBelow, tc.FsList);
 						}
+						// The checks parse the list again from its syntax, so the syntax is set from the list.
+						if (tc.FsList != null)
+							tc.FsList.StrFormatSyntax = tc.FsList.ToString();
 					}
 				}
 

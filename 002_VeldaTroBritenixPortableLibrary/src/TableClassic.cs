@@ -536,6 +536,7 @@ namespace VeldaTro.Britenix.Portable.Library
               CreateFormatListForTable(); // create
               // add format for answer as value
               HandleFormats.AddFormatValueBoolean(FormatID.RNA, true, FsList);
+              FsList.StrFormatSyntax = FsList.ToString(); // the checks parse the list again from its syntax
             }
             else if (EntryRow.AnswerType == AnswerType.Character)
             {
