@@ -40,9 +40,9 @@ namespace VeldaTro.Britenix.Tests
             CheckEntryClass.CheckBuildAll(true, log, pdClip.Pdp, pdMain.Pdp);
             // EntryPaste at the end, automatic locations
             pdMain.Pdp.EntryListInfoSelected = new EntryListInfoCollection();
-            pdClip.Pdp.CardNumberCollection = pdMain.Pdp.CardNumberCollection;
             pdClip.Pdp.DataLocationsAllocate(pdMain.Pdp.LocationLastUsed());
             pdMain.Pdp.AddEntry(pdClip.Pdp.Entries[0], true);
+            pdMain.Pdp.CardsAddUsed(pdClip.Pdp);
             pdMain.Pdp.DataLocs.DataLocsChanged();
 
             Assert.Equal(new[] { 205, 106, 305 }, pdp.Entries.Select(e => e.DataLocation));

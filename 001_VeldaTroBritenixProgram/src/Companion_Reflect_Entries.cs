@@ -507,8 +507,7 @@ namespace VeldaTro.Britenix.Program
                 base1 = 0;
 
             // Under automatic locations the pasted entries follow the last location in use, as
-            // paste special places them; a card they add goes into the project's cards.
-            pdClip.Pdp.CardNumberCollection = pdMain.Pdp.CardNumberCollection;
+            // paste special places them.
             if (pdMain.Pdp.DataLocationTreatment == DataLocationTreatments.None)
                 pdClip.Pdp.DataLocationsAllocate(pdMain.Pdp.LocationLastUsed());
 
@@ -557,6 +556,9 @@ namespace VeldaTro.Britenix.Program
                 }
             }
 
+            // A card the pasted entries are placed on goes into the project's cards.
+            if (pdMain.Pdp.DataLocationTreatment == DataLocationTreatments.None)
+                pdMain.Pdp.CardsAddUsed(pdClip.Pdp);
             // Data locations are recalculated because the inserted entries change the layout.
             pdMain.Pdp.DataLocs.DataLocsChanged();
             SelectedHasChanged(false);

@@ -686,8 +686,6 @@ namespace VeldaTro.Britenix.Program
                 // when the checkbox is ticked.
                 if (pdMain.Pdp.DataLocationTreatment == DataLocationTreatments.None)
                 {
-                    // A card the pasted entries are placed on goes into the project's cards.
-                    pdClip.Pdp.CardNumberCollection = pdMain.Pdp.CardNumberCollection;
                     int dataLocLast = pdMain.Pdp.LocationLastUsed();
                     pdClip.Pdp.DataLocationsAllocate(dataLocLast);
                 }
@@ -731,6 +729,9 @@ namespace VeldaTro.Britenix.Program
                 }
                 // elog is dropped here so the next stage starts a fresh log.
                 elog = null;
+                // A card the pasted entries are placed on goes into the project's cards.
+                if (pdMain.Pdp.DataLocationTreatment == DataLocationTreatments.None)
+                    pdMain.Pdp.CardsAddUsed(pdClip.Pdp);
                 // Change the pasted onto here
                 pdMain.Pdp.EntryListInfoSelected = new EntryListInfoCollection();
                 // pasteWhereBase1 is the row highlighted when the dialog loaded. Pasting after it

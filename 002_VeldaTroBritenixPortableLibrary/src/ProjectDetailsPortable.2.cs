@@ -530,6 +530,16 @@ namespace VeldaTro.Britenix.Portable.Library
         }
 
         /// <summary>
+        /// In card format, add the cards of the copy given that its entries with data are placed on and this project lacks
+        /// </summary>
+        public void CardsAddUsed(ProjectDetailsPortable pdpFrom)
+        {
+            if (CardDataFormat && CardNumberCollection != null && pdpFrom.CardNumberCollection != null)
+                CardNumberCollection.AddRange(pdpFrom.CardNumberCollection.Where(cn => !CardNumberCollection.IsThisCardValid(cn.CardNumberValue) &&
+                    pdpFrom.Entries.Any(e => e.HasAnswerInData && e.DataLocation / DigitsForCardDivisor == cn.CardNumberValue)).ToList());
+        }
+
+        /// <summary>
         /// Move the locations of all entries with data by the amount given
         /// </summary>
         public void DataLocationsMove(int moveBy)
