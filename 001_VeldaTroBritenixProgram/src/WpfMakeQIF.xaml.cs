@@ -51,7 +51,7 @@ namespace VeldaTro.Britenix.Program
 							{if (r.EndsWith(".asc")||r.EndsWith(".cba"))
 									{QIFMain.Text = r;}}}
 
-				QIFQuota.Text = Pdp.QuotaFullPath;
+				QIFQuota.Text = Path.GetFileName(Pdp.QuotaFullPath);
 				QIFSerial.Text = Path.GetFileNameWithoutExtension(Pdp.FullPath) + ".qsn";
 				QIFTitle.Text = Pdp.ProjectTitle;QIFPath.Content = "";QIFName.Content = ""; isDrawing = false;
 				Closing += Closing_Click; }
