@@ -3129,7 +3129,7 @@ namespace VeldaTro.Britenix.Library
                 }
                 if (Pdp.NamesUpper || Pdp.NoExportUnallocated || Pdp.NoExportEmpty || Pdp.NoScanBeforeSave || Pdp.IndividualForNew
                     || Pdp.PasteAsMulti || Pdp.ZeroFillResponses || Pdp.MultiFixedResponses || Pdp.ClassicInput
-                    || Pdp.AllowEmptyTexts || Pdp.IgnoreCarryForward || Pdp.IgnoreAmbiguous || Pdp.OldStyleLabelsSTP)
+                    || Pdp.AllowEmptyTexts || Pdp.IgnoreCarryForward || Pdp.IgnoreAmbiguous || Pdp.OldStyleLabelsSTP || Pdp.UniText)
                 {
                     string strCnop = "C N";
                     if (Pdp.AllowEmptyTexts)
