@@ -1444,7 +1444,7 @@ namespace VeldaTro.Britenix.Program
             {
                 fsHere = new FileStream(strFullName, FileMode.Open, FileAccess.Read);
                 gzsHere = new GZipStream(fsHere, CompressionMode.Decompress);
-                xrHere = XmlReader.Create(gzsHere);
+                xrHere = XmlReader.Create(gzsHere, new XmlReaderSettings { CloseInput = true }); // closing the reader closes the file
 
                 XmlSerializer prSerial = new XmlSerializer(typeof(ProjectDetailsPortable), General.GetExtraTypes());
                 pdCheck.Pdp = (ProjectDetailsPortable)prSerial.Deserialize(xrHere);
