@@ -431,7 +431,7 @@ namespace VeldaTro.Britenix.Portable.Library
         SeparatedValueForm = Clipboard,
         UseForSpreadData = NewFile,
         Weighting = NewFile,
-        With_VeldaTro_ProjectName = NewFile,
+        With_VeldaTro_ProjectName = OriginalFile,
         ZZZSetQuotes = NewFile,
         compressN = Clipboard,
         directNew = NewFile,
