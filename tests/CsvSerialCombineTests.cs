@@ -20,34 +20,6 @@ namespace VeldaTro.Britenix.Tests
     public class CsvSerialCombineTests
     {
         /// <summary>
-        /// UserControlDataRead from FileToReadCSVGet to the data check (as DataOpenTests.Open).
-        /// </summary>
-        static DataRecordBlock Open(ProjectDistinct pd, string path)
-        {
-            DataFileData dfd = new DataFileData(path, DataEditChecks.None) { drb = new DataRecordBlock(pd.Pdp) };
-            dfd.GetFileTypeFromSuffix();
-            SpreadFileDetails sfd = new SpreadFileDetails(false) { StrFullFileName = path, ElLogSpread = new EntryLog(), CftSpread = HandleSpread.GetSpreadFileType(path) };
-            dfd.drb.sfd = sfd;
-            if (sfd.CftSpread == CSVFileType.CSV)
-                Assert.True(SpreadDataTools.OpenSpreadData(pd.Pdp, sfd));
-            SpreadDataTools.LoadSpreadFileToDataSet(sfd);
-            dfd.drb.dlLog = new DataLog("Load", path, 1000L);
-            dfd.drb.CSVCheckColumns(false);
-            Assert.True((bool)typeof(DataExportDetails).Assembly.GetType("VeldaTro.Britenix.Program.CodeReadData").GetMethod("CheckCSVContent")
-                .Invoke(null, new object[] { false, pd, new EntryLog(), dfd, true, true, false }));
-            dfd.drb.MakeDataSet();
-            dfd.drb.CSVGetData();
-            dfd.drb.DataTable.DefaultView.Sort = AllTexts.CON_Serial_Show + " ASC";
-            dfd.drb.DataTable = dfd.drb.DataTable.DefaultView.ToTable();
-            dfd.drb.DataSet.Tables.Clear();
-            dfd.drb.DataSet.Tables.Add(dfd.drb.DataTable);
-            dfd.drb.DataTable.PrimaryKey = new[] { dfd.drb.DataTable.Columns[0], dfd.drb.DataTable.Columns[1], dfd.drb.DataTable.Columns[2] };
-            dfd.drb.CheckDataPrepare(false, false, DataEditChecks.ResponseInvalid, null);
-            dfd.drb.CheckDataBackground();
-            return dfd.drb;
-        }
-
-        /// <summary>
         /// A CSV file and a workbook with serials 1,2,3,3,4 open with five records, and Check
         /// logs serial 3 as repeated.
         /// </summary>
@@ -57,7 +29,7 @@ namespace VeldaTro.Britenix.Tests
             string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
             ProjectDistinct pd = new ProjectDistinct { Pdp = ProjectFileTests.SmallProject() };
             File.WriteAllLines(Path.Combine(dir, "wave.csv"), new[] { "Serial,Q1", "1,1", "2,2", "3,1", "3,2", "4,1" });
-            DataRecordBlock drb = Open(pd, Path.Combine(dir, "wave.csv"));
+            DataRecordBlock drb = DataOpenTests.Read(pd, Path.Combine(dir, "wave.csv"));
             // DataRefresh.DataSaveOpenXML: CreateExcelDocument, without its WPF message box
             using (SpreadsheetDocument doc = SpreadsheetDocument.Create(Path.Combine(dir, "wave.xlsx"), SpreadsheetDocumentType.Workbook))
             {
@@ -65,7 +37,7 @@ namespace VeldaTro.Britenix.Tests
                 doc.WorkbookPart.AddNewPart<WorkbookStylesPart>().Stylesheet = new Stylesheet(new CellFormats(new CellFormat()));
                 OpenXMLHandling.WriteExcelFile(doc, new DataTableOptions { Dtos = DataTableOutputScope.WithLocationsAndTotals, ColumnsOut = drb.ColumnsWithLocations() }, drb.DataSet);
             }
-            foreach (DataRecordBlock read in new[] { drb, Open(pd, Path.Combine(dir, "wave.xlsx")) })
+            foreach (DataRecordBlock read in new[] { drb, DataOpenTests.Read(pd, Path.Combine(dir, "wave.xlsx")) })
             {
                 Assert.Equal(5, read.DataTable.Rows.Count);
                 Assert.True(read.HasDuplicateSerials);
@@ -99,7 +71,7 @@ namespace VeldaTro.Britenix.Tests
             drbCombined.MakeDataSet();
             Func<int, int> col = b => drbCombined.ColumnsInData[b - 1];
             foreach (string file in files)
-                foreach (DataRow dr in Open(pd, file).DataTable.Rows)
+                foreach (DataRow dr in DataOpenTests.Read(pd, file).DataTable.Rows)
                 {
                     object[] objs = dr.ItemArray;
                     long serialRead = (long)objs[1];
