@@ -13,15 +13,11 @@ namespace VeldaTro.Britenix.Tests
     /// </summary>
     public class ExportTests
     {
-        [Fact]
-        public void TripleSExportDescribesTheRecordsItWrites()
+        /// <summary>
+        /// The Triple-S export as ExportWithDataContinue makes it: reform, size, locate, write the data, write the schema.
+        /// </summary>
+        internal static DataLog ExportTripleS(ProjectDetailsPortable pdp, DataRecordBlock drb, string qdf, EntryLog log)
         {
-            ProjectDetailsPortable pdp = ProjectFileTests.SmallProject();
-            pdp.ProjectName = "small";
-            DataRecordBlock drb = DataReadTests.ReadRaw(pdp, "0001213 ", "000212  ", "00032   ");
-            string qdf = Path.Combine(Path.GetDirectoryName(drb.DataName), "small Exported.qdf");
-            EntryLog log = new EntryLog();
-            Assert.True(HandleExports.SuitableForExport(log, pdp, ExportToType.SXSS));
             ProjectDetailsPortable use = HandleExports.ReformProject(log, qdf, pdp, drb.UsingVerbatimFile, ExportToType.SXSS);
             HandleExports.SetDataMaxSizes(log, use, drb.ColumnsInData, drb);
             use.DataLocationTreatment = DataLocationTreatments.FREE_ALL_LOCATIONS;
@@ -35,6 +31,19 @@ namespace VeldaTro.Britenix.Tests
                 OutputRaw.OutputRawData(drb.DataTable, drb.ColumnsInData, DataSelected.DATA_ALL, rdd, dl);
             }
             TripleSDo.SaveToTripleS12File(log, Path.ChangeExtension(qdf, ".xml"), use);
+            return dl;
+        }
+
+        [Fact]
+        public void TripleSExportDescribesTheRecordsItWrites()
+        {
+            ProjectDetailsPortable pdp = ProjectFileTests.SmallProject();
+            pdp.ProjectName = "small";
+            DataRecordBlock drb = DataReadTests.ReadRaw(pdp, "0001213 ", "000212  ", "00032   ");
+            string qdf = Path.Combine(Path.GetDirectoryName(drb.DataName), "small Exported.qdf");
+            EntryLog log = new EntryLog();
+            Assert.True(HandleExports.SuitableForExport(log, pdp, ExportToType.SXSS));
+            DataLog dl = ExportTripleS(pdp, drb, qdf, log);
 
             Assert.Empty(log.EntryLogFaults);
             Assert.False(dl.HasContents);

@@ -36,20 +36,7 @@ namespace VeldaTro.Britenix.Tests
             DataRecordBlock drb = DataReadTests.ReadRaw(pdp, "0001213 ", "000211  ", "00032   ");
             string qdf = Path.Combine(Path.GetDirectoryName(drb.DataName), "small Exported.qdf");
             EntryLog log = new EntryLog();
-            // As ExportWithDataContinue does for the Triple-S export
-            ProjectDetailsPortable use = HandleExports.ReformProject(log, qdf, pdp, drb.UsingVerbatimFile, ExportToType.SXSS);
-            HandleExports.SetDataMaxSizes(log, use, drb.ColumnsInData, drb);
-            use.DataLocationTreatment = DataLocationTreatments.FREE_ALL_LOCATIONS;
-            use.DataLocationsAllocate(0);
-            use.DataLocationTreatment = DataLocationTreatments.SET_LOCATIONS;
-            use.DataFullPath = Path.ChangeExtension(qdf, ".uni");
-            DataLog dl = new DataLog("Save", use.DataFullPath, 10000L);
-            using (RawDataDetails rdd = new RawDataDetails(use))
-            {
-                Assert.True(rdd.RawDataOpenWrite(use.DataFullPath, dl, out RawDataTypes rdt));
-                OutputRaw.OutputRawData(drb.DataTable, drb.ColumnsInData, DataSelected.DATA_ALL, rdd, dl);
-            }
-            TripleSDo.SaveToTripleS12File(log, Path.ChangeExtension(qdf, ".xml"), use);
+            DataLog dl = ExportTests.ExportTripleS(pdp, drb, qdf, log);
 
             Assert.Equal(new[] { "V2 8-8", "V3 9-10" }, XDocument.Load(Path.ChangeExtension(qdf, ".xml")).Root.Descendants("variable").Skip(3)
                 .Select(v => (string)v.Element("name") + " " + (string)v.Element("position").Attribute("start") + "-" + (string)v.Element("position").Attribute("finish")));
