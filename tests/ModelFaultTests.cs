@@ -122,6 +122,16 @@ namespace VeldaTro.Britenix.Tests
         }
 
         [Fact]
+        public void GridRowTextsDropTheNameAndItsSeparatorsButKeepAnOpeningBracketOrQuote()
+        {
+            ProjectDetailsPortable pdp = ProjectFileTests.SmallProject();
+            foreach (string text in new[] { "G_1 (READ OUT) Which shop?", "G_2 \"Best\" brand", "G_3. Gender" })
+                pdp.Entries.Add(new QuestionEntry { Name = text.Substring(0, 3), Text = text, AnswerType = AnswerType.Single });
+            CreateSTP.GetGridRowEntries(pdp, "G", out _, out var lt);
+            Assert.Equal(new[] { "(READ OUT) Which shop?", "\"Best\" brand", "Gender" }, lt);
+        }
+
+        [Fact]
         public void UngroupedQuestionCanBePutIntoAGroup()
         {
             ProjectDetailsPortable pdp = ProjectFileTests.SmallProject();

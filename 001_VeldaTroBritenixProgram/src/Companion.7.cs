@@ -682,8 +682,9 @@ namespace VeldaTro.Britenix.Program
                 AddOwnedForm(flog);
                 flog.Show();
             }
-            // The selection and the project changed flag are refreshed even when nothing was
-            // converted or an exception was caught.
+            // The location list, the selection and the project changed flag are refreshed even
+            // when nothing was converted or an exception was caught.
+            pdMain.Pdp.DataLocs.DataLocsChanged();
             SelectedHasChanged(false);
             CompanionTools.ProjectHasBeenChanged(pdMain, this);
         }

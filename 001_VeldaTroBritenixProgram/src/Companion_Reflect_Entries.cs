@@ -531,9 +531,11 @@ namespace VeldaTro.Britenix.Program
                         {
                             // A duplicate is removed and the clipboard entry goes into its old
                             // position, so a replaced entry keeps its place in the list, and under
-                            // automatic locations its data location.
-                            if (pdMain.Pdp.DataLocationTreatment == DataLocationTreatments.None && pdMain.Pdp.Entries[pdMainIndex - 1].DataLocation > 0)
-                                entryClip.DataLocation = pdMain.Pdp.Entries[pdMainIndex - 1].DataLocation;
+                            // automatic locations its data location when it fits in its columns.
+                            Entry entryOld = pdMain.Pdp.Entries[pdMainIndex - 1];
+                            if (pdMain.Pdp.DataLocationTreatment == DataLocationTreatments.None && entryOld.DataLocation > 0
+                                && ((entryClip as QueVarEntry)?.DataLocationEnd ?? entryClip.DataLocation) - entryClip.DataLocation <= ((entryOld as QueVarEntry)?.DataLocationEnd ?? entryOld.DataLocation) - entryOld.DataLocation)
+                                entryClip.DataLocation = entryOld.DataLocation;
                             pdMain.Pdp.RemoveEntryBase1(pdMainIndex);
                             base1 = pdMainIndex;
                         }

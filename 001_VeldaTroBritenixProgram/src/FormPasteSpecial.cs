@@ -746,7 +746,7 @@ namespace VeldaTro.Britenix.Program
                     }
                 }
                 // Zero or a position past the end, including "after the last row", falls back to
-                // appending. Only the append path calls DataLocsChanged here.
+                // appending.
                 if (entryBase1 <= 0 || entryBase1 > pdMain.Pdp.Entries.Count)
                 {
                     foreach (Entry ent in pdClip.Pdp.Entries)
@@ -756,7 +756,6 @@ namespace VeldaTro.Britenix.Program
                         entryBase1 = pdMain.Pdp.AddEntry(ent, true) + 1;
                         pdMain.Pdp.EntryListInfoSelected.AddKnownBase1(entryBase1, ent);
                     }
-                    pdMain.Pdp.DataLocs.DataLocsChanged();
                 }
                 else
                 {
@@ -771,6 +770,7 @@ namespace VeldaTro.Britenix.Program
                     // inserted at 6 leave 9, which becomes 8.
                     entryBase1--;
                 }
+                pdMain.Pdp.DataLocs.DataLocsChanged();
                 CompanionTools.ProjectHasBeenChanged(pdMain, this);
                 mainClass.SetHighlightedInEntryList(entryBase1, true, true);
             }

@@ -110,7 +110,7 @@ namespace VeldaTro.Britenix.Portable.Library
 
     /// <summary>
     /// The text with a leading copy of the name (as "NAME text" or "NAME. text") removed with the
-    /// punctuation and spaces after it, where no letter, digit or underscore follows the name.
+    /// separators after it (spaces, . : ; , - but no opening bracket or quote), where no letter, digit or underscore follows the name.
     /// </summary>
     public string TextWithoutName
     {
@@ -118,7 +118,7 @@ namespace VeldaTro.Britenix.Portable.Library
       {
         if (text != null && name != null && text.StartsWith(name, StringComparison.OrdinalIgnoreCase)
           && (text.Length == name.Length || !(char.IsLetterOrDigit(text[name.Length]) || text[name.Length] == '_')))
-          return new string(text.Skip(name.Length).SkipWhile(c => char.IsPunctuation(c) || char.IsWhiteSpace(c)).ToArray()).Trim();
+          return new string(text.Skip(name.Length).SkipWhile(c => char.IsWhiteSpace(c) || ".:;,-)\u2013\u2014".IndexOf(c) >= 0).ToArray()).Trim();
         return text;
       }
     }
