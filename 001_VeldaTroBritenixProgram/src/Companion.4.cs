@@ -282,7 +282,7 @@ namespace VeldaTro.Britenix.Program
             {
                 try
                 {
-                    this.DataOpenThen(new DataFileOptions(DataEditChecks.None, updateAllowed, true), drb => this.DataViewDataContinue(drb, updateAllowed, selectedOnly));
+                    this.DataOpenThen(new DataFileOptions(DataEditChecks.None, updateAllowed, true) { MustNotBePrepared = updateAllowed }, drb => this.DataViewDataContinue(drb, updateAllowed, selectedOnly));
                 }
                 catch (Exception exception)
                 {
@@ -378,10 +378,10 @@ namespace VeldaTro.Britenix.Program
                     MessageBox.Show(exception.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
                 CompanionTools.StopUsingFile(this.dfdc[dfdl[0]], dfo.WillUpdate);
-                // A file written back is read from scratch when next opened, as the from-raw
-                // choice has it, since the records held no longer date from its last read.
+                // A file written back is freed, as Refresh leaves the file it wrote, so it is read
+                // from scratch when next opened, since the records held no longer date from its last read.
                 if (dfo.WillUpdate)
-                    this.dfdc[dfdl[0]].drs = DataReadStatus.DetailsForEnquiries;
+                    this.dfdc[dfdl[0]].MarkAsDead();
             };
             formDO.Show();
         }

@@ -77,6 +77,7 @@ namespace VeldaTro.Britenix.Program
 				DataFileOptions dfo = new DataFileOptions(dec, false, true)
 				{
 					Dnr = DataNotReferenced.FileRead,
+					MustNotBePrepared = !convert,
 					BuildingSampleForCATI = BuildingSampleForCATI
 				};
 

@@ -445,9 +445,9 @@ namespace VeldaTro.Britenix.Program
 														AllTexts.INF_Banner_Question, MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes)
 												doSave = false;}
 									if (doSave) File.Copy(GetNameInProject(QifDetails.DataFile), GetDestinationName(QifDetails.DataFile), true);}
-							else if (!foundIDestination) File.Create(GetDestinationName(QifDetails.DataFile)).Close();
+							else if (!foundIDestination && QifDetails.DataFile != null) File.Create(GetDestinationName(QifDetails.DataFile)).Close();
 							//And - like QSN - we get a file, even if the main file had to be made anew
-							if (Pdp.Entries.HasVerbatimEntries())
+							if (Pdp.Entries.HasVerbatimEntries() && QifDetails.DataFile != null)
 								{var R1Verbatim = Path.GetFileNameWithoutExtension(QifDetails.DataFile) + " Verbatim.csv";
 									FindFiles(R1Verbatim, out var foundInProject, out var foundInDestination);
 									if (foundInProject)

@@ -39,6 +39,14 @@ namespace VeldaTro.Britenix.Portable.Library
                 sfd.SwSpread = new StreamWriter(strDataFile, true, sfd.EncodingSpread);
                 if (File.Exists(strIndexFile))
                     sdif.FromBytesInfo(File.ReadAllBytes(strIndexFile));
+                else
+                {
+                    // a CSV save deletes the index: the file's records are counted as it is read
+                    SpreadFileDetails sfdRead = new SpreadFileDetails(false) { StrFullFileName = strDataFile, ElLogSpread = new EntryLog(AllTexts.INF_Log_Load, strDataFile) };
+                    sfdRead.FsSpread = new FileStream(strDataFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+                    HandleSpread.LoadCSVToDataSet(sfdRead);
+                    sdif.Slots = sfdRead.DtInUse.Rows.Count;
+                }
             }
             else
             {

@@ -35,7 +35,17 @@ namespace VeldaTro.Britenix.Library
                 string strLocal = Path.Combine(strFolder, strName);
                 if (newOnly && File.Exists(strLocal))
                     continue;
-                using (WebResponse responseFile = MakeRequest(strFolderURL + System.Uri.EscapeDataString(strName), strUser, strPassword, WebRequestMethods.Ftp.DownloadFile).GetResponse())
+                WebResponse responseFile;
+                try
+                {
+                    responseFile = MakeRequest(strFolderURL + System.Uri.EscapeDataString(strName), strUser, strPassword, WebRequestMethods.Ftp.DownloadFile).GetResponse();
+                }
+                catch (WebException ex) when ((ex.Response as FtpWebResponse)?.StatusCode == FtpStatusCode.ActionNotTakenFileUnavailable)
+                {
+                    // a folder is no file: fetching it fails with 550, and the names after it are still fetched
+                    continue;
+                }
+                using (responseFile)
                 using (Stream streamFile = responseFile.GetResponseStream())
                 using (FileStream fsLocal = File.Create(strLocal))
                 {
