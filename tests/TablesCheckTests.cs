@@ -29,5 +29,26 @@ namespace VeldaTro.Britenix.Tests
             Assert.Equal(2, tdc.TablesSetOverlays());
             Assert.Equal(new[] { "True False", "False False", "False True", "False False" }, tdc.TcList.Select(t => t.IsFirstOverlay + " " + t.IsOverlay));
         }
+
+        /// <summary>
+        /// Run tables' check (CheckBuildTablesAll) compares a table with the earlier ones of its
+        /// name, the first table too: "T1 grid, T1" is a faulty overlay type and "T1, T2, T1" a
+        /// duplicate.
+        /// </summary>
+        [Fact]
+        public void OverlayCheckLooksAtTheFirstTable()
+        {
+            ProjectDetailsPortable pdp = ProjectFileTests.SmallProject();
+            string table = "K B B\r\nK N [{0}] Gender\r\n{1}K H [Q2] \r\nK V [Q1] \r\nK E E\r\n";
+            foreach (var t in new[] { Tuple.Create(string.Format(table, "T1", "K T G\r\n") + string.Format(table, "T1", ""), AllTexts.ERR_Table_OverlayType),
+                Tuple.Create(string.Format(table, "T1", "") + string.Format(table, "T2", "") + string.Format(table, "T1", ""), AllTexts.ERR_Duplicate_Table) })
+            {
+                TablesDetailsClassic tdc = new TablesDetailsClassic();
+                EntryLog log = new EntryLog();
+                QTFParsingClass.LoadFromTablesFile(pdp, log, new StringReader("C F small.qdf\r\n" + t.Item1 + "Z \r\n"), tdc);
+                CheckTablesClass.CheckBuildTablesAll(log, pdp, tdc);
+                Assert.Contains(log.EntryLogFaults, f => f.Problem == t.Item2);
+            }
+        }
     }
 }

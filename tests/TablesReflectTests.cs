@@ -61,7 +61,7 @@ namespace VeldaTro.Britenix.Tests
         /// Global › To Reflect on a project with raw data, a stored variable and the tables file's
         /// global formats: the handler puts the formats into the project, ExportReflect saves it
         /// through Companion.SaveAnotherQDF as "&lt;data&gt;.qrfx" in Reflect mode with every entry
-        /// up to the last one; the file then opens as Companion.LoadQDF opens a Reflect project.
+        /// up to the last question; the file then opens as Companion.LoadQDF opens a Reflect project.
         /// </summary>
         [Fact]
         public void ToReflectWritesTheReflectProjectBesideTheData()
@@ -81,7 +81,7 @@ namespace VeldaTro.Britenix.Tests
             pdp.IsMakingReflect = true;
             pdp.ProjectName = Path.GetFileNameWithoutExtension(qrfx);
             using (StreamWriter sw = new StreamWriter(qrfx, false, new UTF8Encoding(true, false)))
-                QDFParsingClass.SaveToProjectFile(sw, pdp, pdp.Entries.Count - 1);
+                QDFParsingClass.SaveToProjectFile(sw, pdp, pdp.Entries.FindLastIndex(en => en is QuestionEntry));
             pdp.IsMakingReflect = false;
 
             // LoadQDF of a .qrfx file (bIsReflect true)
@@ -103,7 +103,8 @@ namespace VeldaTro.Britenix.Tests
             Assert.Equal(pdp.DataFullPath, pd.Pdp.DataFullPath);
             Assert.Equal(pdp.StrGlobalFormats, pd.Pdp.StrGlobalFormats);
             Assert.Equal(new[] { "Q1", "Q2", "V1" }, pd.Pdp.Entries.Select(e => e.Name).Skip(1));
-            Assert.All(pd.Pdp.Entries, e => Assert.IsType<QuestionEntry>(e));
+            Assert.All(pd.Pdp.Entries.Take(3), e => Assert.IsType<QuestionEntry>(e));
+            Assert.IsType<VariableEntry>(pd.Pdp.Entries[3]);
         }
     }
 }

@@ -75,5 +75,24 @@ namespace VeldaTro.Britenix.Tests
             Assert.Contains("question Q2 multi 'Brands used'", script);
             Assert.Contains("filter F1 'Men' = (Q1/1),", script);
         }
+
+        /// <summary>
+        /// The tables window's row chooser changes T1's rows to the value variable W
+        /// (TableClassic.ChangeRowEntry); Run tables then checks and scripts it with its rows and RNA.
+        /// </summary>
+        [Fact]
+        public void TableChangedToValueRowGetsRowsAndRNA()
+        {
+            ProjectDetailsPortable pdp = ProjectFileTests.SmallProject();
+            pdp.Entries.Add(new VariableEntry { Name = "W", Text = "Weight", AnswerType = AnswerType.Float, DefinitionArithSyntax = "1" });
+            RunTables(pdp, "", out TablesDetailsClassic tdc, out EntryLog log);
+            tdc.TcList[0].ChangeRowEntry(pdp, pdp.Entries.GetEntry("W"));
+            CheckTablesClass.CheckBuildTablesAll(log, pdp, tdc);
+            CreateSTP.SaveScriptAsString(log, Path.ChangeExtension(tdc.StrFullPath, ".stp"), pdp, PurposeOfSTP.Review, tdc, out string script);
+
+            Assert.Empty(log.EntryLogFaults);
+            Assert.Contains("rows W 100,", script);
+            Assert.Contains("formats RNA,", script);
+        }
     }
 }

@@ -383,6 +383,7 @@ namespace VeldaTro.Britenix.Program
             // CSV path is reported, or the CSV is converted and the method returns.
             if (pos != PurposeOfSTP.TabletReset && File.Exists(strTables))
             {
+                CodeTablesCSV.GetFormatsForCSV(mainClass, ps, pdp, pos, tdc);
                 if (tdc.Tdcg.Tos.OutputNoXLSX)
                 {
                     MessageBox.Show(AllTexts.INF_File_Saved + strTables,
@@ -391,7 +392,6 @@ namespace VeldaTro.Britenix.Program
                 }
 
                 // convert this CSV to XLSX
-                CodeTablesCSV.GetFormatsForCSV(mainClass, ps, pdp, pos, tdc);
                 bwConvertCSV = new BackgroundWorker { WorkerReportsProgress = true, WorkerSupportsCancellation = true };
                 bwConvertCSV.DoWork += new DoWorkEventHandler(BwConvertCSV_DoWork);
                 bwConvertCSV.ProgressChanged += new ProgressChangedEventHandler(BwConvertCSV_ProgressChanged);

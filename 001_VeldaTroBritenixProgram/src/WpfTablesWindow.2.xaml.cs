@@ -1,7 +1,7 @@
 namespace VeldaTro.Britenix.Program {
     public partial class WpfTablesWindow : System.Windows.Window, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector {
         /// <summary>
-        /// The formats dialog edits a clone of the global list, and the result is read back as a
+        /// The formats dialog edits a clone of the global list, and on OK the result is read back as a
         /// string. The project is marked changed, and the new formats are shown, only when that
         /// string differs from the one before.
         /// </summary>
@@ -16,7 +16,8 @@ namespace VeldaTro.Britenix.Program {
             // The Win32 owner handle is set because the owner here is a window handle held by
             // mainClass, not a WPF Window.
             help.Owner = mainClass.Handle;
-            form.ShowDialog();
+            if (form.ShowDialog() != true)
+                return;
             Pdp.StrGlobalFormats = FslTemp.ToString();
             if (formatsOriginal != Pdp.StrGlobalFormats) {
                 CompanionTools.ProjectHasBeenChanged(pdMain, mainClass);
@@ -583,7 +584,7 @@ namespace VeldaTro.Britenix.Program {
         /// <summary>
         /// Saves the project as the Reflect project "data.qrfx" beside the data, the file
         /// SetDefaultData looks for: the writer's Reflect mode, set only for this save, names the
-        /// data file and writes the serial and every entry, up to the last, as questions. The
+        /// data file and writes the serial and every entry, up to the last question, as questions. The
         /// project keeps its own name; faults of the save are shown in a log.
         /// </summary>
         private void ExportReflect() {
@@ -591,7 +592,7 @@ namespace VeldaTro.Britenix.Program {
             VeldaTro.Britenix.Portable.Library.EntryLog elReflect = new VeldaTro.Britenix.Portable.Library.EntryLog(VeldaTro.Britenix.Portable.Library.AllTexts.INF_Log_Save, strReflect);
             string strName = Pdp.ProjectName;
             Pdp.IsMakingReflect = true;
-            this.mainClass.SaveAnotherQDF(strReflect, Pdp, Pdp.Entries.Count - 1, elReflect);
+            this.mainClass.SaveAnotherQDF(strReflect, Pdp, Pdp.Entries.FindLastIndex(en => en is VeldaTro.Britenix.Portable.Library.QuestionEntry), elReflect);
             Pdp.IsMakingReflect = false;
             Pdp.ProjectName = strName;
             if (elReflect.HasContents) {

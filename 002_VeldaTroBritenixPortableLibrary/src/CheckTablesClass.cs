@@ -393,7 +393,7 @@ namespace VeldaTro.Britenix.Portable.Library
         // rows. Same-named tables must stand together, because a different-named table in between
         // turns a later match into a duplicate. An overlay must match the type and the column and
         // row response counts of the table it overlays.
-        for (int n = IndexTable - 1; n > 0; n--)
+        for (int n = IndexTable - 1; n >= 0; n--)
         {
           TableClassic TdcPrevious = TdcCheck.TcList[n];
           if (!TdcPrevious.IsSyntaxOrSpecial)

@@ -463,6 +463,7 @@ namespace VeldaTro.Britenix.Portable.Library
         else
         {
           // set from rows list
+          bool WasRowAValueOrText = IsRowAValueOrText;
           EntryRow = entryRowNew;
           // The name is taken from the new entry first. For a new grid it is then replaced below
           // by the name of the grid's variable.
@@ -530,7 +531,7 @@ namespace VeldaTro.Britenix.Portable.Library
             // The limit and the RNA format are added only when the previous row was not already a
             // value or text row. Switching between two value questions therefore keeps the user's
             // MaxRows.
-            if (!IsRowAValueOrText && !IsOverlay) // need to add (if not return or overlay)
+            if (!WasRowAValueOrText && !IsOverlay) // need to add (if not return or overlay)
             {
               MaxRows = 100; // not beyond must display
               CreateFormatListForTable(); // create
