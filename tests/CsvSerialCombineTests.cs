@@ -30,19 +30,28 @@ namespace VeldaTro.Britenix.Tests
             ProjectDistinct pd = new ProjectDistinct { Pdp = ProjectFileTests.SmallProject() };
             File.WriteAllLines(Path.Combine(dir, "wave.csv"), new[] { "Serial,Q1", "1,1", "2,2", "3,1", "3,2", "4,1" });
             DataRecordBlock drb = DataOpenTests.Read(pd, Path.Combine(dir, "wave.csv"));
-            // DataRefresh.DataSaveOpenXML: CreateExcelDocument, without its WPF message box
-            using (SpreadsheetDocument doc = SpreadsheetDocument.Create(Path.Combine(dir, "wave.xlsx"), SpreadsheetDocumentType.Workbook))
-            {
-                doc.AddWorkbookPart().Workbook = new Workbook(new Sheets());
-                doc.WorkbookPart.AddNewPart<WorkbookStylesPart>().Stylesheet = new Stylesheet(new CellFormats(new CellFormat()));
-                OpenXMLHandling.WriteExcelFile(doc, new DataTableOptions { Dtos = DataTableOutputScope.WithLocationsAndTotals, ColumnsOut = drb.ColumnsWithLocations() }, drb.DataSet);
-            }
-            foreach (DataRecordBlock read in new[] { drb, DataOpenTests.Read(pd, Path.Combine(dir, "wave.xlsx")) })
+            // DataRefresh.DataSaveOpenXML
+            foreach (DataRecordBlock read in new[] { drb, DataOpenTests.Read(pd, Workbook(drb, Path.Combine(dir, "wave.xlsx"), DataTableOutputScope.WithLocationsAndTotals)) })
             {
                 Assert.Equal(5, read.DataTable.Rows.Count);
                 Assert.True(read.HasDuplicateSerials);
                 Assert.Equal("3", Assert.Single(read.dlLog.DataLogItems, i => i.DataLogItemType == DataLogItemTypes.ErrorDuplicateSerial).SerialAsString);
             }
+        }
+
+        /// <summary>
+        /// A workbook save (DataRefresh.DataSaveOpenXML, HandleCSV.DataSaveOpenXML): CreateExcelDocument,
+        /// without its WPF message box.
+        /// </summary>
+        static string Workbook(DataRecordBlock drb, string path, DataTableOutputScope dtos)
+        {
+            using (SpreadsheetDocument doc = SpreadsheetDocument.Create(path, SpreadsheetDocumentType.Workbook))
+            {
+                doc.AddWorkbookPart().Workbook = new Workbook(new Sheets());
+                doc.WorkbookPart.AddNewPart<WorkbookStylesPart>().Stylesheet = new Stylesheet(new CellFormats(new CellFormat()));
+                OpenXMLHandling.WriteExcelFile(doc, new DataTableOptions { Dtos = dtos, ColumnsOut = drb.ColumnsWithLocations() }, drb.DataSet);
+            }
+            return path;
         }
 
         /// <summary>
@@ -87,17 +96,26 @@ namespace VeldaTro.Britenix.Tests
         }
 
         /// <summary>
-        /// Two CSV files written by Convert combine into their three records, and the combined
-        /// file combines again with one of them, each record kept once.
+        /// The small project with the session entries ZZZUNS, ZZZCNS, ZZZSEQ, ZZZDTS and ZZZTMS.
         /// </summary>
-        [Fact]
-        public void CsvFilesFromConvertCombineAndTheCombinedFileCombinesAgain()
+        static ProjectDistinct SessionProject()
         {
             ProjectDistinct pd = new ProjectDistinct { Pdp = ProjectFileTests.SmallProject() };
             int location = 9;
             foreach (string name in new[] { "ZZZUNS", "ZZZCNS", "ZZZSEQ", "ZZZDTS", "ZZZTMS" })
                 pd.Pdp.Entries.Add(new QuestionEntry { Name = name, DataLocation = (location += 8) - 8, DataWidth = 8,
                     AnswerType = name == "ZZZSEQ" ? AnswerType.Integer : name == "ZZZDTS" ? AnswerType.Date : name == "ZZZTMS" ? AnswerType.Time : AnswerType.Character });
+            return pd;
+        }
+
+        /// <summary>
+        /// Two CSV files written by Convert combine into their three records, and the combined
+        /// file combines again with one of them, each record kept once.
+        /// </summary>
+        [Fact]
+        public void CsvFilesFromConvertCombineAndTheCombinedFileCombinesAgain()
+        {
+            ProjectDistinct pd = SessionProject();
             // the first file's records name their user, so its session differs from the second's
             DataRecordBlock first = DataReadTests.ReadRaw(pd.Pdp, "00011   ann", "00022   ann"), second = DataReadTests.ReadRaw(pd.Pdp, "00031");
             string csv1 = Save(first, Path.ChangeExtension(first.DataName, ".csv"), CSVSaveType.RawDataConvert);
@@ -107,6 +125,39 @@ namespace VeldaTro.Britenix.Tests
             Assert.Equal(3, combined.DataTable.Rows.Count);
             string again = Save(combined, Path.Combine(Path.GetDirectoryName(csv1), "combined.csv"), CSVSaveType.ZZZSetQuotes);
             Assert.Equal(new object[] { 1L, 2L, 3L }, Combine(pd, again, csv2).DataTable.Rows.Cast<DataRow>().Select(r => r[1]));
+        }
+
+        /// <summary>
+        /// Input › Use (WpfDataInput.EndRecord) of three records into an input file, Input › Combine
+        /// of it into a master saved as CSV, then of the master with a later download of the input
+        /// file (two records more): each record once (the three duplicates ignored), and so when
+        /// Combine's workbook of them is combined again with the input file.
+        /// </summary>
+        [Fact]
+        public void MasterCombinesWithALaterDownloadOfItsInputFileEachRecordOnce()
+        {
+            ProjectDistinct pd = SessionProject();
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName, input = Path.Combine(dir, "input.csv");
+            foreach (int[] serials in new[] { new[] { 1, 2, 3 }, new[] { 4, 5 } })
+            {
+                DataRecordBlock drb = new DataRecordBlock(pd.Pdp);
+                drb.MakeDataSet();
+                InputRecordFile irf = new InputRecordFile(drb, input, true);
+                foreach (int serial in serials)
+                {
+                    DataRow dr = drb.MakeDataRow(new object[] { 0, (long)serial, 0, 0 }, null);
+                    drb.DataTable.Rows.Add(dr);
+                    drb.SetSessionZZZ(irf.Records + 1 - drb.DataTable.Rows.Count);
+                    irf.AddRecord(dr);
+                }
+                irf.Close();
+                if (serials[0] == 1)
+                    Save(Combine(pd, input), Path.Combine(dir, "master.csv"), CSVSaveType.ZZZSetQuotes);
+            }
+            DataRecordBlock combined = Combine(pd, Path.Combine(dir, "master.csv"), input);
+            Assert.Equal(new object[] { 1L, 2L, 3L, 4L, 5L }, combined.DataTable.Rows.Cast<DataRow>().Select(r => r[1]));
+            string book = Workbook(combined, Path.Combine(dir, "combined.xlsx"), DataTableOutputScope.Columns);
+            Assert.Equal(new object[] { 1L, 2L, 3L, 4L, 5L }, Combine(pd, book, input).DataTable.Rows.Cast<DataRow>().Select(r => r[1]));
         }
 
         /// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using VeldaTro.Britenix.Library;
 using VeldaTro.Britenix.Portable.Library;
@@ -19,6 +20,7 @@ namespace VeldaTro.Britenix.Program
         private readonly string strFileName;
         private string[] lines = new string[0];
         private bool hasChanged;
+        private bool csi;       // the lines shown are CSI records in CBA form, saved as CSI
         private TextBox textBoxRaw;
         private MenuStrip menuStripRaw;
         private ToolStripMenuItem fileToolStripMenuItem, fileSaveToolStripMenuItem, fileExitToolStripMenuItem;
@@ -101,8 +103,8 @@ namespace VeldaTro.Britenix.Program
         /// Opens the raw type (or, with tidy, the raw tidy) dialog on the raw details of the file
         /// shown, scanned and collated as the data read does it; on OK the file is read again with
         /// the type settings chosen (or its records tidied as chosen) and the records then held are
-        /// shown as the file holds them (a CBA or CBE record in its coded form), to be saved with
-        /// File › Save. The file is closed again after.
+        /// shown as the file holds them (a CBA or CBE record in its coded form, a CSI record in CBA
+        /// form), to be saved with File › Save. The file is closed again after.
         /// </summary>
         private void ShowRawDialog(bool tidy)
         {
@@ -125,8 +127,9 @@ namespace VeldaTro.Britenix.Program
                     foreach (RawSerialDetail rsd in rdd.RawSerialDetailCollection)
                         foreach (RawLinePosition rlp in rsd.RawLinePositionCollection)
                             if (rdd.RawDataGetLine(DataNeeded.Both, rlp, out string record, out Int16[] binary))
-                                records.Add(rdd.RawDataType == RawDataTypes.CBA ? System.Text.Encoding.ASCII.GetString(RawDataConvert.BinarytoCBA(binary))
+                                records.Add(rdd.RawDataType == RawDataTypes.CBA || rdd.RawDataType == RawDataTypes.CSI ? System.Text.Encoding.ASCII.GetString(RawDataConvert.BinarytoCBA(binary))
                                     : rdd.RawDataType == RawDataTypes.CBE ? System.Text.Encoding.ASCII.GetString(RawDataConvert.BinarytoCBE(binary)) : record);
+                    csi = rdd.RawDataType == RawDataTypes.CSI;
                     textBoxRaw.Lines = records.ToArray();
                 }
             }
@@ -192,7 +195,10 @@ namespace VeldaTro.Britenix.Program
             if (IsRawBusy()) { return; }
             try
             {
-                File.WriteAllLines(strFileName, textBoxRaw.Lines);
+                if (csi)
+                    File.WriteAllBytes(strFileName, textBoxRaw.Lines.SelectMany(l => RawDataConvert.BinarytoCSI(RawDataConvert.CBAtoBinary(System.Text.Encoding.ASCII.GetBytes(l)))).ToArray());
+                else
+                    File.WriteAllLines(strFileName, textBoxRaw.Lines);
                 hasChanged = false;
                 MessageBox.Show(AllTexts.INF_File_Saved, AllTexts.INF_Banner_Information, MessageBoxButtons.OK, MessageBoxIcon.Information);
             }

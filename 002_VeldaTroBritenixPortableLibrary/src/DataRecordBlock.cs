@@ -558,17 +558,26 @@ namespace VeldaTro.Britenix.Portable.Library
         }
 
         /// <summary>
-        /// Puts v in an empty cell in the column's type; a date or time going to a number column
-        /// becomes YYYYMMDD or HHMMSS.
+        /// Puts v in an empty cell in the column's type; a date or time going to a date column
+        /// becomes the date or the time of day (DateOrTime), to a number column YYYYMMDD or HHMMSS.
         /// </summary>
         private void SetSessionCell(DataRow dr, int col, object v, bool isTime)
         {
             if (col < 0 || dr[col] != DBNull.Value)
                 return;
             Type t = DataTable.Columns[col].DataType;
-            if (v is DateTime d && t != typeof(DateTime) && t != typeof(string))
-                v = isTime ? DataConvertDT.DateTimeToHHMMSS(d) : DataConvertDT.DateTimeToYYYYMMDD(d);
+            if (v is DateTime d && t != typeof(string))
+                v = t == typeof(DateTime) ? (object)DateOrTime(d, isTime) : isTime ? DataConvertDT.DateTimeToHHMMSS(d) : DataConvertDT.DateTimeToYYYYMMDD(d);
             dr[col] = Convert.ChangeType(v, t, CultureInfo.CurrentCulture);
+        }
+
+        /// <summary>
+        /// A Date entry's value as its date, a Time entry's as its time of day on day one, as the
+        /// raw reader gives them.
+        /// </summary>
+        private static DateTime DateOrTime(DateTime d, bool isTime)
+        {
+            return isTime ? DateTime.MinValue.Add(new TimeSpan(d.Hour, d.Minute, d.Second)) : d.Date;
         }
 
         /// <summary>
@@ -721,6 +730,8 @@ namespace VeldaTro.Britenix.Portable.Library
                         else if (t == typeof(DateTime) && long.TryParse(text, out long n)
                             && (e.AnswerType == AnswerType.Date ? DataConvertDT.YYYYMMDDToDateTime(n, out DateTime dt) : DataConvertDT.HHMMSSToDateTime(n, out dt)))
                             dr[ColumnsInData[b - 1]] = dt;
+                        else if (t == typeof(DateTime))
+                            dr[ColumnsInData[b - 1]] = DateOrTime((DateTime)Convert.ChangeType(text, t, CultureInfo.CurrentCulture), e.AnswerType == AnswerType.Time);
                         else
                             dr[ColumnsInData[b - 1]] = Convert.ChangeType(text, t, CultureInfo.CurrentCulture);
                     }
