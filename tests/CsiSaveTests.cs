@@ -15,20 +15,6 @@ namespace VeldaTro.Britenix.Tests
     public class CsiSaveTests
     {
         /// <summary>
-        /// The raw file scanned and collated as the raw view and the data read do it.
-        /// </summary>
-        static RawDataDetails Scan(ProjectDetailsPortable pdp, string path)
-        {
-            RawDataDetails rdd = new RawDataDetails(pdp);
-            RawFileDetails rfd = new RawFileDetails(path);
-            Assert.True(RawDataTools.OpenRawData(new ProjectDistinct { Pdp = pdp }, rfd, false));
-            rdd.DataLogCurrent = new DataLog("Scan", path, 100L);
-            Assert.True(rdd.RawDataOpenReadPrepare(true, rfd, true, true, null));
-            rdd.RawDataBackground();
-            return rdd;
-        }
-
-        /// <summary>
         /// Raw › Type (the settings shown, kept) and Raw › Tidy (FormRawData.ShowRawDialog: scan,
         /// type or tidy, the records held shown) on a CSI file, then File › Save (RawSave): the file
         /// reads back with its records, a multi-punched column too.
@@ -51,7 +37,7 @@ namespace VeldaTro.Britenix.Tests
             {
                 var shown = new List<string>();
                 bool isCsi;
-                using (RawDataDetails rdd = Scan(pdp, csi))
+                using (RawDataDetails rdd = DataCheckTests.Scan(pdp, csi))
                 {
                     if (tidy)
                     {
@@ -75,7 +61,7 @@ namespace VeldaTro.Britenix.Tests
                     File.WriteAllBytes(csi, shown.SelectMany(l => RawDataConvert.BinarytoCSI(RawDataConvert.CBAtoBinary(Encoding.ASCII.GetBytes(l)))).ToArray());
                 else
                     File.WriteAllLines(csi, shown);
-                DataRecordBlock back = new DataRecordBlock(pdp) { RawDataDetails = Scan(pdp, csi), DataName = csi };
+                DataRecordBlock back = new DataRecordBlock(pdp) { RawDataDetails = DataCheckTests.Scan(pdp, csi), DataName = csi };
                 back.PrepareForReload(pdp);
                 back.dlLog = new DataLog("Scan", csi, 100L);
                 back.LoadDataPrepare(0, DataNotReferenced.NotProgram, null);

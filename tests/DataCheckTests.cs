@@ -37,7 +37,7 @@ namespace VeldaTro.Britenix.Tests
         /// <summary>
         /// The raw file scanned and collated as the raw view and the data read do it.
         /// </summary>
-        static RawDataDetails Scan(ProjectDetailsPortable pdp, string path)
+        internal static RawDataDetails Scan(ProjectDetailsPortable pdp, string path)
         {
             RawDataDetails rdd = new RawDataDetails(pdp);
             RawFileDetails rfd = new RawFileDetails(path);
