@@ -101,6 +101,22 @@ namespace VeldaTro.Britenix.Tests
             AssertWrittenAndReadBack(pdp, drb);
         }
 
+        /// <summary>
+        /// Record length 6 with serial 1-4 and card number 5-6: no card has a free column, so the allocation stops on
+        /// the card after the last and logs each entry.
+        /// </summary>
+        [Fact]
+        public void AutomaticLocationsOnCardsWithNoFreeColumnReturnAndLogTheEntries()
+        {
+            ProjectDetailsPortable pdp = CardProject(DataLocationTreatments.Automatic);
+            pdp.RecordLength = 6;
+            pdp.LocationCard = 5;
+            EntryLog elLocations = new EntryLog("Locations", "card.qdf");
+            Assert.True(System.Threading.Tasks.Task.Run(() => pdp.DataLocationsAllocate(0, elLocations)).Wait(5000));
+            Assert.Equal(3, elLocations.ErrorsCount);
+            Assert.Equal(307, pdp.Entries[0].DataLocation);
+        }
+
         static void AssertWrittenAndReadBack(ProjectDetailsPortable pdp, DataRecordBlock drb)
         {
             string asc = Path.Combine(Path.GetDirectoryName(drb.DataName), "out.asc");

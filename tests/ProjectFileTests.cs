@@ -81,6 +81,21 @@ namespace VeldaTro.Britenix.Tests
         }
 
         [Fact]
+        public void IntegerQuestionListedCodesAreSavedAndReadBack()
+        {
+            string qdf = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName, "codes.qdf");
+            ProjectDetailsPortable pdp = SmallProject();
+            QuestionEntry q3 = new QuestionEntry { Name = "Q3", Text = "Age", AnswerType = AnswerType.Integer, DataLocation = 9, DataWidth = 2, ValidRangeLow = "18", ValidRangeHigh = "65" };
+            q3.ResponseListMake();
+            q3.ResponseList.AddRange(new[] { new QuestionResponse { Text = "Don't know", InputKey = "98" }, new QuestionResponse { Text = "Refused", InputKey = "99" } });
+            pdp.Entries.Add(q3);
+
+            Assert.Contains("S E V 18<>65 98 99", Save(qdf, pdp));
+            QuestionEntry back = (QuestionEntry)Load(qdf, new EntryLog()).Pdp.Entries[2];
+            Assert.Equal(new[] { "98", "99" }, back.ResponseList.OfType<QuestionResponse>().Select(r => r.InputKey));
+        }
+
+        [Fact]
         public void TableFormatsReadIntoSettingsAndRejectUnknownCodes()
         {
             ProjectDetailsPortable pdp = new ProjectDetailsPortable();

@@ -129,7 +129,8 @@ namespace VeldaTro.Britenix.Program
 
             Boolean bSpread = true;
             // xlsx data is never accepted in this direct path. CSV is rejected when any question
-            // has an OTHER answer type.
+            // has an OTHER answer type, or a Multi question or stored Multi variable (one CSV cell
+            // holds all its codes, where the syntax declares a column for each).
             if (Path.GetExtension(strData).ToLower() == ".xlsx")
             {
                 bSpread = false;
@@ -141,7 +142,7 @@ namespace VeldaTro.Britenix.Program
                 foreach (Entry ct in pdMain.Pdp.Entries)
                 {
                     QuestionEntry qt = ct as QuestionEntry;
-                    if (qt != null && qt.AnswerType == AnswerType.OTHER)
+                    if ((qt != null && qt.AnswerType == AnswerType.OTHER) || (ct.AnswerType == AnswerType.Multi && ct.HasAnswerInData))
                     {
                         bSpread = false;
                         break;

@@ -66,16 +66,9 @@ namespace VeldaTro.Britenix.Program
                 }
                 else if (result == System.Windows.Forms.DialogResult.Yes)
                 {
-                    if (!this.GlobalFlagsOK())
-                    {
-                        e.Cancel = true;
-                        return;
-                    }
-
-                    this.DialogResult = System.Windows.Forms.DialogResult.OK;
-                    this.pdMain.GlobalReplace(this.pdNewGlobal);
-                    this.pdMain.Pdp.EntryLocsGlobalChanged();
-                    CompanionTools.ProjectHasBeenChanged(this.pdMain, this);
+                    // OK's steps; they leave globalHasChanged set when GlobalFlagsOK fails
+                    this.ButtonOK_Click(sender, e);
+                    e.Cancel = this.globalHasChanged;
                 }
             }
         }

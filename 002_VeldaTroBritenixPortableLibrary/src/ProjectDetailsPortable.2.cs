@@ -452,7 +452,8 @@ namespace VeldaTro.Britenix.Portable.Library
         /// <summary>
         /// In card format, the location given when the width given fits there within the record length on a card of
         /// the project (or after the last card, from card 1), else the first column of the next card; a width that
-        /// does not fit on a card after the last one fits on no card: it takes that card's first free column
+        /// does not fit on a card after the last one fits on no card: it takes that card's first free column (when that
+        /// card has no free column, the location given, past its record length)
         /// </summary>
         private int LocationOnCard(ref int width, int location)
         {
@@ -469,7 +470,7 @@ namespace VeldaTro.Britenix.Portable.Library
                 width = 1;
                 return card * div + 1;
             }
-            return cards.Where(c => c * div + 1 > location).DefaultIfEmpty(card + 1).Min() * div + 1;
+            return card > last && column > 0 ? location : cards.Where(c => c * div + 1 > location).DefaultIfEmpty(card + 1).Min() * div + 1;
         }
 
         /// <summary>

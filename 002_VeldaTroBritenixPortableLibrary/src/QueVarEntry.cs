@@ -111,7 +111,7 @@ namespace VeldaTro.Britenix.Portable.Library
 
     // Properties -------------
 
-    public bool HasOnePlusResponses { get { return HasResponseFromList && ResponseList != null && ResponseList.Count > 0; } }
+    public bool HasOnePlusResponses { get { return ResponseList != null && ResponseList.Count > 0; } }
 
     public bool HasFiltersApplied
     {
