@@ -367,7 +367,7 @@ namespace VeldaTro.Britenix.Portable.Library
                     if ((dlit == DataLogItemTypes.ErrorResponseSingleOnly && (DataEditChecks & DataEditChecks.ResponseSingleOnly) != 0)
                         || ((dlit == DataLogItemTypes.ErrorValueOutOfRange || dlit == DataLogItemTypes.ErrorTooManyCharacters) && (DataEditChecks & DataEditChecks.ValueOutOfRange) != 0))
                         dlLog?.AddItem(dlit, rsd, qve, Convert.ToString(dr[ColumnsInData[e]], CultureInfo.CurrentCulture));
-                    if (!qve.HasOnePlusResponses)
+                    if (!qve.HasResponseFromList || !qve.HasOnePlusResponses)
                         continue;
                     int[] resps = qve.AnswerType == AnswerType.Single ? new[] { (int)dr[ColumnsInData[e]] }
                         : DataConvert.GetMultiIntFromDataQuick(dr[ColumnsInData[e]].ToString());

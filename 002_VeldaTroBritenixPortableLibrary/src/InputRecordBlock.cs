@@ -111,7 +111,7 @@ namespace VeldaTro.Britenix.Portable.Library
         /// <summary>
         /// What is wrong with the value v of an entry: a response that is not in the list, more
         /// codes than allowed, a single-only response with others, a value outside the valid range
-        /// or a text too wide; None when it is fine.
+        /// (and not a listed code) or a text too wide; None when it is fine.
         /// </summary>
         internal static DataLogItemTypes CheckValue(QueVarEntry qve, object v)
         {
@@ -135,7 +135,7 @@ namespace VeldaTro.Britenix.Portable.Library
             if (v is string s)
                 return qve.DataWidth > 0 && s.TrimEnd().Length > qve.DataWidth ? DataLogItemTypes.ErrorTooManyCharacters : DataLogItemTypes.None;
             var qe = qve as QuestionEntry;
-            if (qe != null && nums.Count == 1
+            if (qe != null && nums.Count == 1 && qe.ResponseList?.GetResponseNumber((int)nums[0]) == null
                 && ((double.TryParse(qe.ValidRangeLow, NumberStyles.Float, CultureInfo.InvariantCulture, out double low) && nums[0] < low)
                 || (double.TryParse(qe.ValidRangeHigh, NumberStyles.Float, CultureInfo.InvariantCulture, out double high) && nums[0] > high)))
                 return DataLogItemTypes.ErrorValueOutOfRange;
