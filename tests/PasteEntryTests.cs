@@ -36,8 +36,10 @@ namespace VeldaTro.Britenix.Tests
             pdClip.Pdp.DataLocationsAllocate(pdMain.Pdp.LocationLastUsed());
             Entry entryClip = pdClip.Pdp.Entries[0];
             int pdMainIndex = pdMain.Pdp.EntryFindEntryBase1(entryClip.Name);
-            if (pdMain.Pdp.DataLocationTreatment == DataLocationTreatments.None && pdMain.Pdp.Entries[pdMainIndex - 1].DataLocation > 0)
-                entryClip.DataLocation = pdMain.Pdp.Entries[pdMainIndex - 1].DataLocation;
+            Entry entryOld = pdMain.Pdp.Entries[pdMainIndex - 1];
+            if (pdMain.Pdp.DataLocationTreatment == DataLocationTreatments.None && entryOld.DataLocation > 0
+                && ((entryClip as QueVarEntry)?.DataLocationEnd ?? entryClip.DataLocation) - entryClip.DataLocation <= ((entryOld as QueVarEntry)?.DataLocationEnd ?? entryOld.DataLocation) - entryOld.DataLocation)
+                entryClip.DataLocation = entryOld.DataLocation;
             pdMain.Pdp.RemoveEntryBase1(pdMainIndex);
             pdMain.Pdp.InsertEntry(pdMainIndex - 1, entryClip);
             pdMain.Pdp.EntryListInfoSelected.AddKnownBase1(pdMainIndex, entryClip);
