@@ -34,7 +34,7 @@ namespace VeldaTro.Britenix.Program
             foreach (Entry e in pdMain.Pdp.Entries)
             {
                 QueVarEntry qve = e as QueVarEntry;
-                if (qve == null || !qve.HasOnePlusResponses)
+                if (qve == null || !qve.HasResponseFromList || !qve.HasOnePlusResponses)
                     continue;
                 ListViewItem lvi = new ListViewItem(qve.Name, CompanionTools.GetImageIndexForEntry(qve));
                 lvi.SubItems.Add(qve.Text);

@@ -96,7 +96,7 @@ namespace VeldaTro.Britenix.Portable.Library
             if (v is bool b)
                 return b ? AllTexts.INF_Logic_True : AllTexts.INF_Logic_False;
             var qve = e as QueVarEntry;
-            if (qve != null && qve.HasOnePlusResponses)
+            if (qve != null && qve.HasResponseFromList && qve.HasOnePlusResponses)
             {
                 var texts = new List<string>();
                 foreach (double n in Numbers(v, e))
@@ -135,7 +135,7 @@ namespace VeldaTro.Britenix.Portable.Library
             if (v is string s)
                 return qve.DataWidth > 0 && s.TrimEnd().Length > qve.DataWidth ? DataLogItemTypes.ErrorTooManyCharacters : DataLogItemTypes.None;
             var qe = qve as QuestionEntry;
-            if (qe != null && nums.Count == 1 && qe.ResponseList?.GetResponseNumber((int)nums[0]) == null
+            if (qe != null && nums.Count == 1 && qe.ResponseList?.Exists(r => (r as QuestionResponse)?.InputKey == nums[0].ToString(CultureInfo.InvariantCulture)) != true
                 && ((double.TryParse(qe.ValidRangeLow, NumberStyles.Float, CultureInfo.InvariantCulture, out double low) && nums[0] < low)
                 || (double.TryParse(qe.ValidRangeHigh, NumberStyles.Float, CultureInfo.InvariantCulture, out double high) && nums[0] > high)))
                 return DataLogItemTypes.ErrorValueOutOfRange;

@@ -242,7 +242,7 @@ namespace VeldaTro.Britenix.Portable.Library
                 ve.AnswerType = isCount ? AnswerType.Integer : AnswerType.Float;
                 return ve;
             }
-            if (qve.HasOnePlusResponses)
+            if (qve.HasResponseFromList && qve.HasOnePlusResponses)
             {
                 ve.ResponseListMake();
                 foreach (Response response in qve.ResponseList)
