@@ -516,7 +516,7 @@ namespace VeldaTro.Britenix.Program {
               continue;
             }
             // The cast assumes every question or variable is a QueVarEntry.
-            if (!ent.HasResponseFromList || !((QueVarEntry)ent).HasOnePlusResponses) {
+            if (!((QueVarEntry)ent).HasOnePlusResponses) {
               continue;
             }
 
