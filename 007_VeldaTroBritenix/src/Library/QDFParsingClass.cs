@@ -3409,12 +3409,12 @@ namespace VeldaTro.Britenix.Library
                 for (int i = 0; i < Pdp.Entries.Count; i++)
                 {
                     Entry Enti = Pdp.Entries[i];
-                    // Only entries up to LastQ are turned from variables into questions. Later
-                    // variables are written as variables.
+                    // Only stored variables up to LastQ are turned into questions. Later
+                    // variables, and those with no column, are written as variables.
                     if (!Pdp.ProjectIsReflect && Pdp.IsMakingReflect && i <= LastQ)     // If projectIsReflect false and wantReflect true: Is work project - convert variables back to questions for reflect file
                     {
                         VariableEntry Vner = Enti as VariableEntry;
-                        if (Vner != null)
+                        if (Vner != null && Vner.StoreInData)
                         {
                             Enti = Pdp.MakeQuestionFromVariable(Vner);      // we want question but are dealing with variable - convert
                         }
