@@ -584,7 +584,7 @@ namespace VeldaTro.Britenix.Program {
         /// <summary>
         /// Saves the project as the Reflect project "data.qrfx" beside the data, the file
         /// SetDefaultData looks for: the writer's Reflect mode, set only for this save, names the
-        /// data file and writes the serial and every entry, up to the last question, as questions. The
+        /// data file and writes the serial and every entry, up to the last question, as questions (an unstored variable stays a variable). The
         /// project keeps its own name; faults of the save are shown in a log.
         /// </summary>
         private void ExportReflect() {
