@@ -27,5 +27,23 @@ namespace VeldaTro.Britenix.Tests
 
             Assert.Equal(File.ReadAllLines(chosen), File.ReadAllLines(Path.ChangeExtension(xml, ".asc")));
         }
+
+        /// <summary>
+        /// File › Export Triple-S with data sizes a Real with 2 decimals and a negative Integer from the data
+        /// as the writer writes them ("12.50", "-12"), so neither comes out as asterisks.
+        /// </summary>
+        [Fact]
+        public void TripleSWithDataKeepsDecimalsAndMinusSign()
+        {
+            ProjectDetailsPortable pdp = ProjectFileTests.SmallProject();
+            pdp.ProjectName = "small";
+            pdp.Entries.Add(new QuestionEntry { Name = "Q3", Text = "Price", AnswerType = AnswerType.Real, DataLocation = 9, DataWidth = 5, DecimalPlaces = 2 });
+            pdp.Entries.Add(new QuestionEntry { Name = "Q4", Text = "Change", AnswerType = AnswerType.Integer, DataLocation = 14, DataWidth = 3 });
+            DataRecordBlock drb = DataReadTests.ReadRaw(pdp, "0001213 12.50-12");
+            string qdf = Path.Combine(Path.GetDirectoryName(drb.DataName), "small Exported.qdf");
+            ExportTests.ExportTripleS(pdp, drb, qdf, new EntryLog());
+
+            Assert.EndsWith("12.50-12", File.ReadAllLines(Path.ChangeExtension(qdf, ".asc"))[0]);
+        }
     }
 }

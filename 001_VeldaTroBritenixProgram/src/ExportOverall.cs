@@ -34,8 +34,8 @@ namespace VeldaTro.Britenix.Program
         /// </summary>
         Classic,
         /// <summary>
-        /// Older details files: an Excel workbook.
+        /// Older details files: an Excel workbook, read as readable Open XML.
         /// </summary>
-        Excel
+        Excel = ReadableOpenXML
     }
 }

@@ -939,7 +939,7 @@ namespace VeldaTro.Britenix.Library
                         // A zero is skipped, so a column holding only zeros keeps width 1.
                         if (liThis != 0)
                         {
-                            int liLength = General.DigitsNeeded(liThis);
+                            int liLength = liThis.ToString(System.Globalization.CultureInfo.InvariantCulture).Length;
                             QueVarEntry qveChange = (QueVarEntry)entry;
                             if (liLength > qveChange.DataWidth)
                             {
@@ -954,7 +954,7 @@ namespace VeldaTro.Britenix.Library
                         {
                             // the spacing may well be as in script due to the way we are reading the
                             // real from double so we need to remake the string ourselves
-                            string lstring = lrThis.ToString(EntryConstants.StrDoubleFormat);
+                            string lstring = ((QueVarEntry)entry).DecimalPlaces > 0 ? lrThis.ToString("F" + ((QueVarEntry)entry).DecimalPlaces, System.Globalization.CultureInfo.InvariantCulture) : lrThis.ToString(EntryConstants.StrDoubleFormat);
                             int liLength = lstring.Length;
                             //
                             QueVarEntry qveChange = (QueVarEntry)entry;
@@ -1049,9 +1049,9 @@ namespace VeldaTro.Britenix.Library
                         continue;
                     }
                     //
-                    if (entry.EntryType == EntryTypes.Question)
+                    if (entry.EntryType == EntryTypes.Question || entry is VariableEntry ve && ve.StoreInData)
                     {
-                        QuestionNameToRUN(elLog, Pdp, (QuestionEntry)entry, sw);
+                        QuestionNameToRUN(elLog, Pdp, (QueVarEntry)entry, sw);
                     }
                 }
 				//
@@ -1180,7 +1180,7 @@ namespace VeldaTro.Britenix.Library
         }
         //
         static void QuestionNameToRUN(EntryLog elLog, ProjectDetailsPortable Pdp,
-            QuestionEntry qe, StreamWriter sw)
+            QueVarEntry qe, StreamWriter sw)
         {
             try
             {
