@@ -103,11 +103,11 @@ namespace VeldaTro.Britenix.Program
 				// now set up usage columns
 				foreach (int i in intValues)
 				{
-					// Code i uses intUsed[i - 1], so codes must run from 1 to the response count
-					// or this goes out of range.
-					if (intUsed[i - 1] > 0)
+					// Code i uses the column of its place in the response list.
+					int r = Qve.ResponseList.FindIndexOfNumber(i);
+					if (r >= 0 && intUsed[r] > 0)
 					{
-						drNew[intUsed[i - 1]] = i;
+						drNew[intUsed[r]] = i;
 					}
 				}
 				Dt.Rows.Add(drNew);

@@ -61,6 +61,7 @@ namespace VeldaTro.Britenix.Program
                             if (ent != null && ent.HasAnswerInData)
                             {
                                 tc.ChangeRowEntry(Pdp, ent);
+                                tc.MaxRows = tcfc.MaxRows;
                             }
                             else
                             {
