@@ -348,7 +348,7 @@ namespace VeldaTro.Britenix.Program
 			{
 				// dfd is null once released, so a second call only clears dead entries.
 				TimeSpan ts = DateTime.Now.Subtract(dtWhenOpened);
-				int seconds = ts.Seconds;
+				int seconds = (int)ts.TotalSeconds;
 
 				HistoryFileLine hfl = new HistoryFileLine(dfd.strFullName, AllTexts.CON_Data_Close)
 				{ strValue = seconds.ToString() };

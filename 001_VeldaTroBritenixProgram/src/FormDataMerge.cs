@@ -1492,9 +1492,9 @@ namespace VeldaTro.Britenix.Program
               else
                 if (nmv.nvmt == NewValueMergeType.EmptyValue)
               {
-                // The blanks test is the opposite of the serial and ID branch: here an empty value
-                // clears the main cell only when the box is unticked.
-                if (! checkBoxMergeBlanks.Checked)
+                // As in the serial and ID branch, an empty value clears the main cell only when
+                // "empty cells remove" is ticked.
+                if (checkBoxMergeBlanks.Checked)
                   dr[mnv.ColInMain] = System.DBNull.Value;
               }
               else
