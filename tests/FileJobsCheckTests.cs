@@ -22,5 +22,24 @@ namespace VeldaTro.Britenix.Tests
             Assert.True(ProjectFileTests.Load(qdf, log).Pdp.UniText);
             Assert.Empty(log.EntryLogFaults);
         }
+
+        /// <summary>
+        /// Save as into another folder (FileSaveAs: SetProjectFullPath to the new name, then SaveQDF's
+        /// writer) names the data where it is, so the new file reopens with its data.
+        /// </summary>
+        [Fact]
+        public void SaveAsIntoAnotherFolderReopensWithItsData()
+        {
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            string data = Path.Combine(Directory.CreateDirectory(Path.Combine(dir, "a")).FullName, "data.asc"), qdf = Path.Combine(Directory.CreateDirectory(Path.Combine(dir, "b")).FullName, "q.qdf");
+            File.WriteAllLines(data, new[] { "000112" });
+            ProjectDetailsPortable pdp = ProjectFileTests.SmallProject();
+            pdp.DataFullPath = data;
+            ProjectFileTests.Save(Path.Combine(dir, "a", "p.qdf"), pdp);
+            pdp = ProjectFileTests.Load(Path.Combine(dir, "a", "p.qdf"), new EntryLog()).Pdp;
+            GeneralProject.SetProjectFullPath(pdp, qdf);
+            ProjectFileTests.Save(qdf, pdp);
+            Assert.Equal(data, ProjectFileTests.Load(qdf, new EntryLog()).Pdp.DataFullPath);
+        }
     }
 }

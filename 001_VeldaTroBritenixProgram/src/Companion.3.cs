@@ -866,10 +866,16 @@ namespace VeldaTro.Britenix.Program
 					String sFileName = Path.ChangeExtension(sfd.FileName, ".qdf");
 					Cursor cursorNow = Cursor;
 					Cursor = Cursors.WaitCursor;
+					// The new name is the project's before writing, so the files it names are written
+					// relative to the new folder; a failed save keeps the old name.
+					string sOldPath = pdMain.Pdp.FullPath, sOldFolder = pdMain.Pdp.ProjectDirectory;
+					GeneralProject.SetProjectFullPath(pdMain.Pdp, sFileName);
 					try
 						{
 						if (!SaveQDF(sFileName, pdMain.Pdp))
 							{
+							pdMain.Pdp.FullPath = sOldPath;
+							pdMain.Pdp.ProjectDirectory = sOldFolder;
 							Cursor = cursorNow;
 							return false;
 							}

@@ -21,6 +21,7 @@ namespace VeldaTro.Britenix.Program
         private string[] lines = new string[0];
         private bool hasChanged;
         private bool csi;       // the lines shown are CSI records in CBA form, saved as CSI
+        private RawDataTypes coded;     // CBA or CBE when the lines shown are records in that coded form
         private TextBox textBoxRaw;
         private MenuStrip menuStripRaw;
         private ToolStripMenuItem fileToolStripMenuItem, fileSaveToolStripMenuItem, fileExitToolStripMenuItem;
@@ -41,6 +42,7 @@ namespace VeldaTro.Britenix.Program
             mainClass = mainClassIn;
             pdMain = pdMainIn;
             strFileName = strFileNameIn ?? pdMain.Pdp.DataFullPath;
+            coded = RawDataConvert.RawDataTypeFromExtension(Path.GetExtension(strFileName));
             InitializeComponent();
             Font = HandleProjectSettings.GetFontGeneral(mainClass.psMain);
             textBoxRaw.Font = HandleProjectSettings.GetFontListView(mainClass.psMain);
@@ -130,6 +132,8 @@ namespace VeldaTro.Britenix.Program
                                 records.Add(rdd.RawDataType == RawDataTypes.CBA || rdd.RawDataType == RawDataTypes.CSI ? System.Text.Encoding.ASCII.GetString(RawDataConvert.BinarytoCBA(binary))
                                     : rdd.RawDataType == RawDataTypes.CBE ? System.Text.Encoding.ASCII.GetString(RawDataConvert.BinarytoCBE(binary)) : record);
                     csi = rdd.RawDataType == RawDataTypes.CSI;
+                    coded = csi ? RawDataTypes.CBA : rdd.RawDataType;
+                    collated = true;
                     textBoxRaw.Lines = records.ToArray();
                 }
             }
@@ -180,12 +184,15 @@ namespace VeldaTro.Britenix.Program
         }
 
         /// <summary>
-        /// Shows how often each code appears in each column of the lines shown.
+        /// Shows how often each code appears in each column of the lines shown, the punches of each
+        /// column when they are coded records (CBA, CBE).
         /// </summary>
         private void ShowHolecount()
         {
             if (IsRawBusy()) { return; }
-            FormRawHolecount f = new FormRawHolecount(mainClass, RawHoleCount.CountColumns(textBoxRaw.Lines), false, strFileName);
+            bool binary = coded == RawDataTypes.CBA || coded == RawDataTypes.CBE;
+            FormRawHolecount f = new FormRawHolecount(mainClass, binary ? RawHoleCount.CountColumns(textBoxRaw.Lines.Select(l => coded == RawDataTypes.CBA ?
+                RawDataConvert.CBAtoBinary(System.Text.Encoding.ASCII.GetBytes(l)) : RawDataConvert.CBEtoBinary(System.Text.Encoding.ASCII.GetBytes(l)))) : RawHoleCount.CountColumns(textBoxRaw.Lines), binary, strFileName);
             AddOwnedForm(f);
             f.Show();
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace VeldaTro.Britenix.Portable.Library
 {
@@ -18,15 +19,29 @@ namespace VeldaTro.Britenix.Portable.Library
         /// </summary>
         public static RawHoleCount[] CountColumns(IEnumerable<string> records)
         {
+            return CountColumns(records.Select(rec => rec.ToCharArray()), c => c, RawDataConvert.CharToBinaryColumn);
+        }
+
+        /// <summary>
+        /// The counts of each column of binary records (each column its punches, as CBA, CBE and CSI hold them),
+        /// a column being of the kind of the character of its punches.
+        /// </summary>
+        public static RawHoleCount[] CountColumns(IEnumerable<Int16[]> records)
+        {
+            return CountColumns(records, RawDataConvert.BinaryColumnToChar, p => p);
+        }
+
+        private static RawHoleCount[] CountColumns<T>(IEnumerable<T[]> records, Func<T, char> kind, Func<T, Int16> punches)
+        {
             List<RawHoleCount> counts = new List<RawHoleCount>();
             int total = 0;
-            foreach (string rec in records)
+            foreach (T[] rec in records)
             {
                 total++;
                 while (counts.Count < rec.Length)
                     counts.Add(new RawHoleCount());
                 for (int i = 0; i < rec.Length; i++)
-                    counts[i].Add(rec[i]);
+                    counts[i].Add(kind(rec[i]), punches(rec[i]));
             }
             foreach (RawHoleCount rhc in counts)
                 rhc.Blank = total - rhc.AnyContents;
@@ -36,7 +51,7 @@ namespace VeldaTro.Britenix.Portable.Library
         /// <summary>
         /// Count one column of one record: its kind of character and its punches ('-' is X, '&amp;' is V, a letter a zone and a digit)
         /// </summary>
-        private void Add(char c)
+        private void Add(char c, Int16 punches)
         {
             if (c == ' ')
                 return;
@@ -47,7 +62,6 @@ namespace VeldaTro.Britenix.Portable.Library
                 AnyLetter++;
             else
                 AnyOther++;
-            Int16 punches = RawDataConvert.CharToBinaryColumn(c);
             int[] codes = new int[10];
             int found = 0;
             for (int d = 0; d < 10; d++)
