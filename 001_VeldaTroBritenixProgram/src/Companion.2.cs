@@ -271,13 +271,18 @@ namespace VeldaTro.Britenix.Program
       // ==========  18. OK, everything has been setup, tell people how to use the program...
       WindowState = FormWindowState.Maximized;
 
-      // The export, data-entry, analysis and CL actions are queued with BeginInvoke so they run
+      // The export, tables, data-entry, analysis and CL actions are queued with BeginInvoke so they run
       // after loading has finished and the maximised window is shown. At most one of them runs,
       // checked in this order.
       if (scoStart == StartCompanionOptions.Export)
       {
         this.BeginInvoke((MethodInvoker)(() => DoExport()));
 
+      }
+      else if (scoStart == StartCompanionOptions.OpenTables)
+      {
+        // Started with a tables file: its project is open, and the tables window asks for the file.
+        this.BeginInvoke((MethodInvoker)(() => DoAnalysis()));
       }
       else if (pdMain.Pdp.DataEntryOnly)
       {
@@ -348,7 +353,7 @@ namespace VeldaTro.Britenix.Program
           }
 
           //= try the same name, but with .qrfx
-          strPossibleProjectFile = Path.Combine(strDirectory,strProject + ".qrfx");
+          strPossibleProjectFile = Path.Combine(strDirectory,s2 + ".qrfx");
           if (File.Exists(strPossibleProjectFile))
           {
             strProject = strPossibleProjectFile;
@@ -356,7 +361,7 @@ namespace VeldaTro.Britenix.Program
           }
 
           //= try the same name, but with .qrf
-          strPossibleProjectFile = Path.Combine(strDirectory,strProject + ".qrf");
+          strPossibleProjectFile = Path.Combine(strDirectory,s2 + ".qrf");
           if (File.Exists(strPossibleProjectFile))
           {
             strProject = strPossibleProjectFile;
