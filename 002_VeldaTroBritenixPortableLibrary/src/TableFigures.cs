@@ -303,10 +303,9 @@ namespace VeldaTro.Britenix.Portable.Library
             WeightedCounts = new double[TrdRows.NumAll, TrdCols.NumAll];
             WeightedSquared = new double[TrdRows.NumAll, TrdCols.NumAll];
 
-            // The per-pair overlapping accumulators are only created for formatSIG above 4.
-            // CalculateESS(true) assumes they exist and that WhichOverlapping.Count matches their
-            // lengths.
-            if (formatSIG > 4)
+            // The per-pair overlapping accumulators start empty, as the significance tests (formatSIG
+            // above 4) and the overlap ESS (CalculateESS(true), also asked for by TTV above 2) fill
+            // them; WhichOverlapping.Count matches their lengths.
             {
                 WhichOverlapping = new Dictionary<long, int>();
                 RawCountsOverlapping = new List<double[]>();
