@@ -724,16 +724,17 @@ namespace VeldaTro.Britenix.Program
                 {
                     if (dtc.Count > 0)
                     {
-                        // A negative filter joins its parts with Or and a positive one with And;
-                        // each part is itself negated when the box is checked.
+                        // A positive filter joins its parts with Or (any of the responses, as a
+                        // range is) and a negative one with And; each part is itself negated when
+                        // the box is checked.
                         if (checkBoxNegative.Checked)
                         {
-                            DefTest dt = new DefTest(DefTestTypes.Or);
+                            DefTest dt = new DefTest(DefTestTypes.And);
                             dtc.Add(dt);
                         }
                         else
                         {
-                            DefTest dt = new DefTest(DefTestTypes.And);
+                            DefTest dt = new DefTest(DefTestTypes.Or);
                             dtc.Add(dt);
                         }
                     }

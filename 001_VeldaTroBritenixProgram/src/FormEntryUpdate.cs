@@ -2780,7 +2780,7 @@ namespace VeldaTro.Britenix.Program
                     QuestionEntry qc = (QuestionEntry)eui.euib.EntryShowing.Clone();
                     qc.Name = pdMain.Pdp.NewNameForCopy(qc.Name);
                     int dataLocation = pdMain.Pdp.LocationLastUsed() + 1;
-                    pdMain.Pdp.NextFreeDataLocation(1, ref dataLocation);
+                    pdMain.Pdp.NextFreeDataLocation(qc.DataLocationEnd - qc.DataLocation + 1, ref dataLocation);
                     qc.DataLocation = dataLocation;
                     eliLastFixed.LastKnownBase1 = pdMain.Pdp.EntryFindEntryOrNameBase1(
                       eliLastFixed.EntryGet, eliLastFixed.LastKnownBase1);

@@ -228,18 +228,19 @@ namespace VeldaTro.Britenix.Portable.Library
         }
 
         /// <summary>
-        /// Variable made from a question or variable, each response defined by the matching response of the entry;
-        /// null when the entry has no answer. For a count or a score the variable holds a number instead of responses.
+        /// Variable made from a question or variable under a name not yet used, each response defined by the matching
+        /// response of the entry; null when the entry has no answer. A count or a score counts or scores the entry's answers.
         /// </summary>
         public VariableEntry MakeVariableFrom(Entry entry, bool isCount, bool isScore)
         {
             QueVarEntry qve = entry as QueVarEntry;
             if (qve == null)
                 return null;
-            VariableEntry ve = new VariableEntry { Name = entry.Name, Text = entry.Text, AnswerType = qve.AnswerType, DataWidth = qve.DataWidth, DataRepeats = qve.DataRepeats, DecimalPlaces = qve.DecimalPlaces };
+            VariableEntry ve = new VariableEntry { Name = NewNameForCopy(entry.Name), Text = entry.Text, AnswerType = qve.AnswerType, DataWidth = qve.DataWidth, DataRepeats = qve.DataRepeats, DecimalPlaces = qve.DecimalPlaces };
             if (isCount || isScore)
             {
                 ve.AnswerType = isCount ? AnswerType.Integer : AnswerType.Float;
+                ve.DefinitionArithSyntax = new DefArithEntry(isCount ? DefArithTypes.Count : DefArithTypes.Score, entry.Name).ToStringQDF();
                 return ve;
             }
             if (qve.HasResponseFromList && qve.HasOnePlusResponses)
