@@ -480,8 +480,8 @@ namespace VeldaTro.Britenix.Program
                 }
 
                 Int32 rgbaseIndex = (Int32)loops[idx];
-                String rgbaseText = ((QueVarEntry)rl.entryToUse).
-                    ResponseList.GetResponseNumber(rgbaseIndex).Text;
+                String rgbaseText = rl.entryToUse.HasResponseFromList ? ((QueVarEntry)rl.entryToUse).
+                    ResponseList.GetResponseNumber(rgbaseIndex).Text : rgbaseIndex.ToString();
 
                 // Entries inside the header level always appear in the label. If any of them is
                 // not at the start of its range, this row is not the first of its group and gets

@@ -36,12 +36,14 @@ namespace VeldaTro.Britenix.Portable.Library
         public bool Faulty { get; set; }
 
         /// <summary>
-        /// Order by location, then code.
+        /// Order by location, then code, then an entry's use before a field's (serial, card), so a clash is logged
+        /// against the entry.
         /// </summary>
         public int CompareTo(DataLocInfo other)
         {
             int n = DataLocation.CompareTo(other.DataLocation);
-            return n != 0 ? n : DataCodeAsIntBase1.CompareTo(other.DataCodeAsIntBase1);
+            int n2 = DataCodeAsIntBase1.CompareTo(other.DataCodeAsIntBase1);
+            return n != 0 ? n : n2 != 0 ? n2 : (Entry == null).CompareTo(other.Entry == null);
         }
     }
 }
