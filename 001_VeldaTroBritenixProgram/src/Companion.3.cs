@@ -705,9 +705,9 @@ namespace VeldaTro.Britenix.Program
 
 		internal bool ProjectFileSave(bool closing)
 			{
-			// A project with no path, or one whose file could not be locked, cannot be saved in
-			// place, so the request becomes Save As.
-			if (String.IsNullOrWhiteSpace(pdMain.Pdp.FullPath) || pdMain.Pdp.HasFailedToLock)
+			// A project with no path, one whose file could not be locked, or one opened from an
+			// input or analysis package, cannot be saved in place, so the request becomes Save As.
+			if (String.IsNullOrWhiteSpace(pdMain.Pdp.FullPath) || pdMain.Pdp.HasFailedToLock || pdMain.Pdp.DataEntryOnly || pdMain.Pdp.AnalysisOnly)
 				return FileSaveAs();
 			if (!LicensedNumber(3004))
 				return false;
