@@ -1,6 +1,8 @@
 using System.IO;
+using System.Windows.Forms;
 using VeldaTro.Britenix.Library;
 using VeldaTro.Britenix.Portable.Library;
+using VeldaTro.Britenix.Program;
 using Xunit;
 
 namespace VeldaTro.Britenix.Tests
@@ -44,6 +46,26 @@ namespace VeldaTro.Britenix.Tests
             ExportTests.ExportTripleS(pdp, drb, qdf, new EntryLog());
 
             Assert.EndsWith("12.50-12", File.ReadAllLines(Path.ChangeExtension(qdf, ".asc"))[0]);
+        }
+
+        /// <summary>
+        /// Data › Export, readable, a multi in one cell with "as text" unticked: the prefix comes once
+        /// before the codes, as for a single ("Response 2"), with no separator straight after it.
+        /// </summary>
+        [Fact]
+        public void ReadableMultiInOneCellPutsThePrefixBeforeTheFirstCode()
+        {
+            ProjectDetailsPortable pdp = ProjectFileTests.SmallProject();
+            DataRecordBlock drb = DataReadTests.ReadRaw(pdp, "0001213 ");
+            EntryDataInfoCollection edic = new EntryDataInfoCollection(pdp);
+            DataExportDetails ded = new DataExportDetails { eo = ExportOverall.ReadableCSV, elec = new EntryListExportCollection() };
+            for (int i = 0; i < 2; i++)
+                ded.elec.Add(new EntryListExport(DataConstants.Nothing, pdp.Entries[i], edic[i].columnInData,
+                    new ExportTypeHowInfo(ded.eo) { csResponseAsText = CheckState.Unchecked, csMultiOne = CheckState.Checked }));
+            object[] args = { ded, new DataFileData(drb.DataName, DataEditChecks.None) { drb = drb }, new DefTestCollection(), null, null };
+            typeof(DataExportDetails).Assembly.GetType("VeldaTro.Britenix.Program.CodeRunDataExport").GetMethod("CreateExportedData").Invoke(null, args);
+
+            Assert.Equal(new object[] { "Response 2", "Response 1; 3" }, ((SpreadFileDetails)args[4]).DtInUse.Rows[0].ItemArray);
         }
     }
 }

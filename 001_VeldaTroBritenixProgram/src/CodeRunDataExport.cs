@@ -661,7 +661,7 @@ namespace VeldaTro.Britenix.Program
                                                                 {
                                                                 if (strRow.Length == 0)
                                                                     strRow.Append(ele.ethi.strResponseBefore);
-                                                                if (strRow.Length > 0 && ele.ethi.csMultiSeparator == CheckState.Checked)
+                                                                else if (ele.ethi.csMultiSeparator == CheckState.Checked)
                                                                     strRow.Append(ele.ethi.strMultiSeparator);
                                                                 strRow.Append(tstNo.ToString(ele.ethi.GetResponseFormat));
                                                                 }

@@ -115,9 +115,9 @@ namespace VeldaTro.Britenix.Program
                                         
                                         drqc.Entry = entry;
 
-                                        // A category writes "1" or "0" as the response, with
+                                        // A filter writes "1" or "0" as the response, with
                                         // strTrue or strFalse as its label.
-                                        if (entry.EntryType == EntryTypes.Category)
+                                        if (entry.EntryType == EntryTypes.Filter)
                                         {
                                             stbLine.Length = 0;
                                             HandleSpread.AddCSVText(stbLine, strSeparate, strSerial);
@@ -269,9 +269,7 @@ namespace VeldaTro.Britenix.Program
                                                                         {
                                                                             stbResponse.Append(elec.ethi.strResponseBefore);
                                                                         }
-
-                                                                        if (stbResponse.Length > 0 && 
-                                                                            (elec.ethi.csMultiSeparator == CheckState.Checked))
+                                                                        else if (elec.ethi.csMultiSeparator == CheckState.Checked)
                                                                         {
                                                                             stbResponse.Append(elec.ethi.strMultiSeparator);
                                                                         }
@@ -427,6 +425,7 @@ namespace VeldaTro.Britenix.Program
                                                         }
                                                         else
                                                         {
+                                                            if (elec.ethi.csValueSetDecimals == CheckState.Unchecked) elec.ethi.valueDecimals = elec.DecimalsNeeded;
                                                             strValue = d.ToString(elec.ethi.GetFloatFormat);
                                                         }
 

@@ -734,6 +734,7 @@ namespace VeldaTro.Britenix.Program
                     vbC.Text = eti.etei.strSerialHeader;
                     ExportTypeHowInfo ethiF = ethi.Clone();
                     EntryListExport eleC = new EntryListExport(DataConstants.Serial, vbC, 1, ethiF);
+                    eleC.strEntryName = vbC.Text;
                     ded.elec.Add(eleC);
                 }
                 //
