@@ -444,8 +444,9 @@ namespace VeldaTro.Britenix.Program
             CatchChanges(false);
             SetRowCount(false);
             sfd.CloseAll();
-            // After saving, data starts on the line after the header. For example, HeaderLine 1
-            // gives DataStartRow 2.
+            // The file is saved with its header (if any) on line 1 and the data after it, so it is
+            // read again that way: HeaderLine 1 gives DataStartRow 2.
+            if (sfd.HeaderLine > 0) sfd.HeaderLine = 1;
             sfd.DataStartRow = sfd.HeaderLine + 1;
             CSVFileRead();
         }
@@ -498,6 +499,7 @@ namespace VeldaTro.Britenix.Program
 
                 SetRowCount(false);
                 sfd.CloseAll();
+                if (sfd.HeaderLine > 0) sfd.HeaderLine = 1;
                 sfd.DataStartRow = sfd.HeaderLine + 1;
                 CSVFileRead();
             }

@@ -484,14 +484,14 @@ namespace VeldaTro.Britenix.Portable.Library
 
         /// <summary>
         /// A separator goes before every field except the first in the builder. The builder must
-        /// therefore start empty for each line.
+        /// therefore start empty for each line. A field holding the separator is quoted too.
         /// </summary>
         public static void AddCSVText(StringBuilder sb, string strSeparator, string strCell)
 		{
             if (sb.Length > 0)
                 sb.Append(strSeparator);
 
-            sb.Append(TextToColumn(strCell));
+            sb.Append(strCell != null && !string.IsNullOrEmpty(strSeparator) && strCell.Contains(strSeparator) ? "\"" + strCell.Replace("\"", "\"\"").Replace("\r\n", "\n") + "\"" : TextToColumn(strCell));
         }
         /// <summary>
         /// Wraps a field in quotes when it holds a comma, tab, quote, CR or LF. Quotes inside are
