@@ -115,7 +115,7 @@ namespace VeldaTro.Britenix.Portable.Library
             if (e.AnswerType == AnswerType.Multi && v is string s)
                 return DataConvert.GetMultiIntFromDataQuick(s);
             if (v is long || v is double)
-                return Convert.ToString(v, CultureInfo.CurrentCulture);
+                return Convert.ToString(v, CultureInfo.InvariantCulture);
             return v;
         }
 
@@ -129,7 +129,7 @@ namespace VeldaTro.Britenix.Portable.Library
                 return DBNull.Value;
             if (v is int[] codes)
                 return DataConvert.PutMultiToData(codes);
-            return Convert.ChangeType(v, t, CultureInfo.CurrentCulture);
+            return Convert.ChangeType(v, t, t == typeof(DateTime) ? CultureInfo.CurrentCulture : CultureInfo.InvariantCulture);
         }
     }
 }

@@ -267,8 +267,8 @@ namespace VeldaTro.Britenix.Portable.Library
     }
 
     /// <summary>
-    /// Checks a typed value against the number format and the valid range of a question; a text
-    /// answer (Character or Verbatim) takes any text.
+    /// Checks a typed value against the number format and the valid range of a question (a listed
+    /// code is valid outside it); a text answer (Character or Verbatim) takes any text.
     /// </summary>
     public DataLogItemTypes IsValidValue(string value)
     {
@@ -278,6 +278,8 @@ namespace VeldaTro.Britenix.Portable.Library
       if (!double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out d))
         return DataLogItemTypes.ErrorEntryNotValid;
       QuestionEntry qe = this as QuestionEntry;
+      if (qe != null && qe.ResponseList?.Exists(r => (r as QuestionResponse)?.InputKey == value.Trim()) == true)
+        return DataLogItemTypes.CorrectValue;
       double limit;
       if (qe != null && qe.ValidRangeHigh != null && double.TryParse(qe.ValidRangeHigh, NumberStyles.Float, CultureInfo.InvariantCulture, out limit) && d > limit)
         return DataLogItemTypes.IntegerTooHigh;
