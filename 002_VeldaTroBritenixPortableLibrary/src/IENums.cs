@@ -2859,7 +2859,6 @@ namespace VeldaTro.Britenix.Portable.Library
         ManualValue,
         ManualFaulty,
         AnswerError,
-        AnswerNonApp,
         AnswerNotYet,
         AnswerSet,
         Clear,
@@ -2869,14 +2868,15 @@ namespace VeldaTro.Britenix.Portable.Library
         EmptyError,
         Error,
         InputCompleted,
-        InputEmpty,
         Invalid,
         Keyed,
         Lock,
         Locked,
         NoChecksYet,
         Unknown,
-        isUnknown
+        isUnknown,
+        AnswerNonApp = ManualEmpty, // The Empty button of a blank-allowed answer (character, date).
+        InputEmpty = ManualEmpty // The Empty button of a blank-allowed time.
     }
 
     // Match the InputAttr enum of the array with input flags.
