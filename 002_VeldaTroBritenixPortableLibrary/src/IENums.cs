@@ -2864,7 +2864,6 @@ namespace VeldaTro.Britenix.Portable.Library
         Clear,
         ClickingMeansIWantToEmptyIt,
         DontKnow,
-        Empty,
         EmptyError,
         Error,
         InputCompleted,
@@ -2876,7 +2875,8 @@ namespace VeldaTro.Britenix.Portable.Library
         Unknown,
         isUnknown,
         AnswerNonApp = ManualEmpty, // The Empty button of a blank-allowed answer (character, date).
-        InputEmpty = ManualEmpty // The Empty button of a blank-allowed time.
+        InputEmpty = ManualEmpty, // The Empty button of a blank-allowed time.
+        Empty = ManualEmpty // The Empty button of a blank-allowed single or multi answer.
     }
 
     // Match the InputAttr enum of the array with input flags.
