@@ -3667,15 +3667,16 @@ namespace VeldaTro.Britenix.Portable.Library
         /// </summary>
         Invade,
         BlaiseCAWI,
-        CATI2,
-        InVade,
-        None,
-        PDSInvader,
         Pause,
         RDD,
-        Simul,
-        Study,
-        ViglenBlack
+        ViglenBlack,
+        // Other names that callers use for the members above: the dialler socket ("C T S I").
+        CATI2 = Invade,
+        InVade = Invade,
+        None = Unknown,
+        PDSInvader = Invade,
+        Simul = Invade,
+        Study = Invade
     }
 
     public enum SortOrderPortable

@@ -427,6 +427,9 @@ namespace VeldaTro.Britenix.Program
 
                 foreach (EntryDataInfo edi in drb.edic)
                 {
+                    // An entry with no column in the data (past the sample's last) has no values.
+                    if (edi.columnInData < 0)
+                        continue;
                     Entry entry = edi.entry;
 
                     QuestionEntry qe = entry as QuestionEntry;
