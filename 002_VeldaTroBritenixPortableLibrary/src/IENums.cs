@@ -3670,7 +3670,7 @@ namespace VeldaTro.Britenix.Portable.Library
         Pause,
         RDD,
         ViglenBlack,
-        // Other names that callers use for the members above: the dialler socket ("C T S I").
+        // Other names that callers use for the members above: the dialler socket ("C T S I"), and None for Unknown.
         CATI2 = Invade,
         InVade = Invade,
         None = Unknown,

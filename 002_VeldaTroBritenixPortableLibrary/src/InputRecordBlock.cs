@@ -302,7 +302,7 @@ namespace VeldaTro.Britenix.Portable.Library
             {
                 if (e != null && e.AnswerType == AnswerType.Multi)
                     nums.AddRange(Array.ConvertAll(DataConvert.GetMultiIntFromDataQuick(s), n => (double)n));
-                else if (double.TryParse(s.Trim(), NumberStyles.Float, CultureInfo.CurrentCulture, out double d))
+                else if (double.TryParse(s.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out double d))
                     nums.Add(d);
             }
             else if (v is DateTime dt)
