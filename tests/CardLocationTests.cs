@@ -106,13 +106,14 @@ namespace VeldaTro.Britenix.Tests
         /// the card after the last and logs each entry.
         /// </summary>
         [Fact]
-        public void AutomaticLocationsOnCardsWithNoFreeColumnReturnAndLogTheEntries()
+        public async System.Threading.Tasks.Task AutomaticLocationsOnCardsWithNoFreeColumnReturnAndLogTheEntries()
         {
             ProjectDetailsPortable pdp = CardProject(DataLocationTreatments.Automatic);
             pdp.RecordLength = 6;
             pdp.LocationCard = 5;
             EntryLog elLocations = new EntryLog("Locations", "card.qdf");
-            Assert.True(System.Threading.Tasks.Task.Run(() => pdp.DataLocationsAllocate(0, elLocations)).Wait(5000));
+            System.Threading.Tasks.Task allocate = System.Threading.Tasks.Task.Run(() => pdp.DataLocationsAllocate(0, elLocations));
+            Assert.Same(allocate, await System.Threading.Tasks.Task.WhenAny(allocate, System.Threading.Tasks.Task.Delay(5000)));
             Assert.Equal(3, elLocations.ErrorsCount);
             Assert.Equal(307, pdp.Entries[0].DataLocation);
         }
