@@ -215,9 +215,9 @@ namespace VeldaTro.Britenix.Portable.Library
         /// </summary>
         public int HoursWaitForMeAPP { get; set; }
         /// <summary>
-        /// Seconds to wait for the dialler
+        /// Seconds to wait for the dialler (90 unless set, as the project file leaves 90 out)
         /// </summary>
-        public int SecondsWaitForPDS { get; set; }
+        public int SecondsWaitForPDS { get; set; } = 90;
         /// <summary>
         /// Entries may have empty texts
         /// </summary>

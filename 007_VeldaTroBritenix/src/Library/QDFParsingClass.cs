@@ -3117,8 +3117,8 @@ namespace VeldaTro.Britenix.Library
                 }
                 if (Pdp.RecordLength > 0)
                 {
-                    // A record length of 80 is left out only for binary data.
-                    if (!Pdp.BinaryDataFormat || Pdp.RecordLength != 80)
+                    // A record length of 80 is left out only for card data, where reading gives 80.
+                    if (!Pdp.CardDataFormat || Pdp.RecordLength != 80)
                     {
                         twQDF.WriteLine("C L " + Pdp.RecordLength.ToString());
                     }
