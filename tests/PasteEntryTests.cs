@@ -19,17 +19,8 @@ namespace VeldaTro.Britenix.Tests
         public void PastingAnEntryOverItsNamesakeKeepsItsLocation()
         {
             ProjectDistinct pdMain = new ProjectDistinct { Pdp = ProjectFileTests.SmallProject() };
-            // As EntryCopy puts Q1 on the clipboard, and EntryPasteGetClip reads it
-            StringWriter sw = new StringWriter();
-            sw.WriteLine(AllTexts.CON_Clipboard_Entries);
-            QDFParsingClass.SaveEntryToQDF(pdMain.Pdp, sw, pdMain.Pdp.Entries[0]);
-            sw.WriteLine("Z ");
-            ProjectDistinct pdClip = pdMain.CloneGlobal();
-            pdClip.Pdp.EntryListInfoSelected = null;
-            pdClip.Pdp.IsClipboard = true;
             EntryLog log = new EntryLog();
-            QDFParsingClass.LoadFromProjectFile(log, new StringReader(sw.ToString()), pdClip);
-            CheckEntryClass.CheckBuildAll(true, log, pdClip.Pdp, pdMain.Pdp);
+            ProjectDistinct pdClip = Clip(pdMain, pdMain.Pdp.Entries[0], log);
 
             // EntryPaste after the highlighted Q1, replacing
             pdMain.Pdp.EntryListInfoSelected = new EntryListInfoCollection();
@@ -48,6 +39,24 @@ namespace VeldaTro.Britenix.Tests
 
             Assert.Empty(log.EntryLogFaults);
             Assert.Equal(new[] { "Q1 5", "Q2 6" }, pdMain.Pdp.Entries.Select(e => e.Name + " " + e.DataLocation));
+        }
+
+        /// <summary>
+        /// The clipboard project holding entry, as EntryCopy puts it on the clipboard and
+        /// EntryPasteGetClip reads and checks it against the main project.
+        /// </summary>
+        internal static ProjectDistinct Clip(ProjectDistinct pdMain, Entry entry, EntryLog log)
+        {
+            StringWriter sw = new StringWriter();
+            sw.WriteLine(AllTexts.CON_Clipboard_Entries);
+            QDFParsingClass.SaveEntryToQDF(pdMain.Pdp, sw, entry);
+            sw.WriteLine("Z ");
+            ProjectDistinct pdClip = pdMain.CloneGlobal();
+            pdClip.Pdp.EntryListInfoSelected = null;
+            pdClip.Pdp.IsClipboard = true;
+            QDFParsingClass.LoadFromProjectFile(log, new StringReader(sw.ToString()), pdClip);
+            CheckEntryClass.CheckBuildAll(true, log, pdClip.Pdp, pdMain.Pdp);
+            return pdClip;
         }
     }
 }

@@ -27,17 +27,9 @@ namespace VeldaTro.Britenix.Tests
             pdp.WidthCard = 2;
             pdp.CardNumberCollection = new CardNumberCollection { new CardNumber(1, CardTypes.Fixed), new CardNumber(2, CardTypes.Fixed) };
             ProjectDistinct pdMain = new ProjectDistinct { Pdp = pdp };
-            // As EntryCopy puts V2 on the clipboard, and EntryPasteGetClip reads it
-            StringWriter sw = new StringWriter();
-            sw.WriteLine(AllTexts.CON_Clipboard_Entries);
-            QDFParsingClass.SaveEntryToQDF(pdp, sw, new VariableEntry { Name = "V2", Text = "Visitors", AnswerType = AnswerType.Integer, DataLocation = 7, DataWidth = 4, StoreInData = true });
-            sw.WriteLine("Z ");
-            ProjectDistinct pdClip = pdMain.CloneGlobal();
-            pdClip.Pdp.EntryListInfoSelected = null;
-            pdClip.Pdp.IsClipboard = true;
+            // V2 copied and on the clipboard
             EntryLog log = new EntryLog();
-            QDFParsingClass.LoadFromProjectFile(log, new StringReader(sw.ToString()), pdClip);
-            CheckEntryClass.CheckBuildAll(true, log, pdClip.Pdp, pdMain.Pdp);
+            ProjectDistinct pdClip = PasteEntryTests.Clip(pdMain, new VariableEntry { Name = "V2", Text = "Visitors", AnswerType = AnswerType.Integer, DataLocation = 7, DataWidth = 4, StoreInData = true }, log);
             // EntryPaste at the end, automatic locations
             pdMain.Pdp.EntryListInfoSelected = new EntryListInfoCollection();
             pdClip.Pdp.DataLocationsAllocate(pdMain.Pdp.LocationLastUsed());
