@@ -118,6 +118,25 @@ namespace VeldaTro.Britenix.Tests
             Assert.Equal(307, pdp.Entries[0].DataLocation);
         }
 
+        /// <summary>
+        /// Insert › Question after a card past the card list that entries fill goes on the next card: 405 after
+        /// V1 fills card 3 of cards 1 and 2, 205 after card 1 with an empty or missing card list.
+        /// </summary>
+        [Fact]
+        public void NewQuestionAfterAFullCardPastTheLastGoesOnTheNextCard()
+        {
+            ProjectDetailsPortable pdp = CardProject(DataLocationTreatments.Automatic);
+            System.Func<int> newLocation = () => { int loc = pdp.LocationLastUsed() + 1; pdp.NextFreeDataLocation(1, ref loc); return loc; };
+            pdp.Entries[2].DataLocation = 305;
+            ((QueVarEntry)pdp.Entries[2]).DataWidth = 4;
+            Assert.Equal(405, newLocation());
+            pdp.Entries.RemoveAt(2);
+            pdp.CardNumberCollection = new CardNumberCollection();
+            Assert.Equal(205, newLocation());
+            pdp.CardNumberCollection = null;
+            Assert.Equal(205, newLocation());
+        }
+
         static void AssertWrittenAndReadBack(ProjectDetailsPortable pdp, DataRecordBlock drb)
         {
             string asc = Path.Combine(Path.GetDirectoryName(drb.DataName), "out.asc");

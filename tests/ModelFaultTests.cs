@@ -131,6 +131,19 @@ namespace VeldaTro.Britenix.Tests
             Assert.Equal(new[] { "(READ OUT) Which shop?", "\"Best\" brand", "Gender" }, lt);
         }
 
+        /// <summary>
+        /// Paste as variables (and Copy to variable) of Integer Q3 gives Q31 defined as Q3.
+        /// </summary>
+        [Fact]
+        public void VariableMadeFromANumberQuestionIsDefinedAsTheQuestion()
+        {
+            ProjectDetailsPortable pdp = ProjectFileTests.SmallProject();
+            pdp.Entries.Add(new QuestionEntry { Name = "Q3", Text = "Q3 text", AnswerType = AnswerType.Integer, DataLocation = 9, DataWidth = 2 });
+            pdp.AddEntry(pdp.MakeVariableFrom(pdp.Entries[2], false, false), true);
+            CreateSTP.SaveScriptAsString(new EntryLog(), "small.stp", pdp, PurposeOfSTP.Review, new TablesDetailsClassic(), out string script);
+            Assert.Contains("variable Q31 integer 'Q3 text' = (Q3),", script);
+        }
+
         [Fact]
         public void UngroupedQuestionCanBePutIntoAGroup()
         {

@@ -18,7 +18,7 @@ namespace VeldaTro.Britenix.Portable.Library
   public abstract class Entry
   {
     private string name;
-    private string text;
+    private string text = "";
 
     /// <summary>
     /// Blank names are stored as null, others trimmed.
@@ -31,7 +31,7 @@ namespace VeldaTro.Britenix.Portable.Library
     }
 
     /// <summary>
-    /// Trailing white space is removed; an empty text stays empty.
+    /// Trailing white space is removed; an empty text stays empty, as a new entry's text starts.
     /// </summary>
     [XmlElement("EText")]
     public string Text

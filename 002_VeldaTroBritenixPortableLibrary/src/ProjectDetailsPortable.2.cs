@@ -229,7 +229,8 @@ namespace VeldaTro.Britenix.Portable.Library
 
         /// <summary>
         /// Variable made from a question or variable under a name not yet used, each response defined by the matching
-        /// response of the entry; null when the entry has no answer. A count or a score counts or scores the entry's answers.
+        /// response of the entry, a value defined as the entry; null when the entry has no answer. A count or a score
+        /// counts or scores the entry's answers.
         /// </summary>
         public VariableEntry MakeVariableFrom(Entry entry, bool isCount, bool isScore)
         {
@@ -243,6 +244,8 @@ namespace VeldaTro.Britenix.Portable.Library
                 ve.DefinitionArithSyntax = new DefArithEntry(isCount ? DefArithTypes.Count : DefArithTypes.Score, entry.Name).ToStringQDF();
                 return ve;
             }
+            if (qve.HasResponseAsValue)
+                ve.DefinitionArithSyntax = new DefArithEntry(entry.Name).ToStringQDF();
             if (qve.HasResponseFromList && qve.HasOnePlusResponses)
             {
                 ve.ResponseListMake();
@@ -453,8 +456,8 @@ namespace VeldaTro.Britenix.Portable.Library
         /// <summary>
         /// In card format, the location given when the width given fits there within the record length on a card of
         /// the project (or after the last card, from card 1), else the first column of the next card; a width that
-        /// does not fit on a card after the last one fits on no card: it takes that card's first free column (when that
-        /// card has no free column, the location given, past its record length)
+        /// does not fit on an empty card after the last one fits on no card: it takes that card's first free column (when
+        /// that card has no free column, the location given, past its record length)
         /// </summary>
         private int LocationOnCard(ref int width, int location)
         {
@@ -466,12 +469,13 @@ namespace VeldaTro.Britenix.Portable.Library
             bool fits = column > 0 && column + width - 1 <= RecordLength;
             if (fits && (cards.Contains(card) || card > last))
                 return location;
-            if (card > last && width > 1)
+            bool emptyAfterLast = card > last && !Entries.Any(e => e.HasAnswerInData && e.DataLocation / div == card);
+            if (emptyAfterLast && width > 1)
             {
                 width = 1;
                 return card * div + 1;
             }
-            return card > last && column > 0 ? location : cards.Where(c => c * div + 1 > location).DefaultIfEmpty(card + 1).Min() * div + 1;
+            return emptyAfterLast && column > 0 ? location : cards.Where(c => c * div + 1 > location).DefaultIfEmpty(card + 1).Min() * div + 1;
         }
 
         /// <summary>
