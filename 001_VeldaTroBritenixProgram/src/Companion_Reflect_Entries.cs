@@ -508,8 +508,9 @@ namespace VeldaTro.Britenix.Program
 
             // Under automatic locations the pasted entries follow the last location in use, as
             // paste special places them.
+            EntryLog entryLog = new EntryLog(AllTexts.INF_Log_Locations, pdMain.Pdp.FullPath);
             if (pdMain.Pdp.DataLocationTreatment == DataLocationTreatments.None)
-                pdClip.Pdp.DataLocationsAllocate(pdMain.Pdp.LocationLastUsed());
+                pdClip.Pdp.DataLocationsAllocate(pdMain.Pdp.LocationLastUsed(), entryLog);
 
             foreach (Entry entryClip in pdClip.Pdp.Entries)
             {
@@ -566,17 +567,13 @@ namespace VeldaTro.Britenix.Program
             SelectedHasChanged(false);
             CompanionTools.ProjectHasBeenChanged(pdMain, this);
 
-            if (pdMain.Pdp.DataLocationTreatment != DataLocationTreatments.None)
+            if (pdMain.Pdp.DataLocationTreatment != DataLocationTreatments.None && CompanionTools.DataLocationsExtend(entryLog, pdMain, true))
+                CompanionTools.ProjectHasBeenChanged(pdMain, this);
+            if (entryLog.HasContents)
             {
-                EntryLog entryLog = new EntryLog(AllTexts.INF_Log_Locations, pdMain.Pdp.FullPath);
-                if (CompanionTools.DataLocationsExtend(entryLog, pdMain, true))
-                    CompanionTools.ProjectHasBeenChanged(pdMain, this);
-                if (entryLog.HasContents)
-                {
-                    FormLog formLog = new FormLog(this, entryLog);
-                    AddOwnedForm(formLog);
-                    formLog.Show();
-                }
+                FormLog formLog = new FormLog(this, entryLog);
+                AddOwnedForm(formLog);
+                formLog.Show();
             }
         }
 

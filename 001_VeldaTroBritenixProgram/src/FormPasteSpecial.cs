@@ -687,7 +687,7 @@ namespace VeldaTro.Britenix.Program
                 if (pdMain.Pdp.DataLocationTreatment == DataLocationTreatments.None)
                 {
                     int dataLocLast = pdMain.Pdp.LocationLastUsed();
-                    pdClip.Pdp.DataLocationsAllocate(dataLocLast);
+                    pdClip.Pdp.DataLocationsAllocate(dataLocLast, elog);
                 }
                 else
                 {
