@@ -15,9 +15,9 @@ namespace VeldaTro.Britenix.Tests
     public class CsiSaveTests
     {
         /// <summary>
-        /// Raw › Type (the settings shown, kept) and Raw › Tidy (FormRawData.ShowRawDialog: scan,
-        /// type or tidy, the records held shown) on a CSI file, then File › Save (RawSave): the file
-        /// reads back with its records, a multi-punched column too.
+        /// Raw › Type (the settings shown, kept), Raw › Tidy and the view opened (FormRawData.ShowRawDialog:
+        /// scan, type, tidy or neither, the records held shown) on a CSI file, then File › Save (RawSave):
+        /// the file reads back with its records, a multi-punched column too.
         /// </summary>
         [Fact]
         public void RawTypeOrTidyOfACsiFileSavesRecordsThatReadBack()
@@ -33,18 +33,18 @@ namespace VeldaTro.Britenix.Tests
             }
             // without the UTF-8 mark that Mono's Encoding.Default puts first
             File.WriteAllBytes(csi, File.ReadAllBytes(csi).Skip(3).ToArray());
-            foreach (bool tidy in new[] { false, true })
+            foreach (bool? tidy in new bool?[] { false, true, null })
             {
                 var shown = new List<string>();
                 bool isCsi;
                 using (RawDataDetails rdd = DataCheckTests.Scan(pdp, csi))
                 {
-                    if (tidy)
+                    if (tidy == true)
                     {
                         rdd.RawTidyDiscardDuplicates();
                         rdd.RawCollateCheck(false, rdd.DataLogCurrent);
                     }
-                    else
+                    else if (tidy == false)
                     {
                         Assert.True(rdd.RawDataTreatmentPrepare(true, null, RawDataTypes.CSI, rdd.ColumnsPerLine, rdd.PaddingAfter, rdd.AcceptBlankLines,
                             rdd.IsFixedLineSize, false, rdd.SplitLines, rdd.FixedColumnWidth));

@@ -50,6 +50,12 @@ namespace VeldaTro.Britenix.Tests
                 Assert.Equal(2L, HandleSpread.SaveDataToCSV(drb.sfd, CSVSaveType.RawData));
                 CompanionTools.StopUsingFile(dfd, true);
                 Assert.Equal(0, dfd.HowManyUpdating);
+                // DataOpenThen sets the entry dead and calls ClearDead while a Data summary views it: records kept till it lets go
+                DataFileDataCollection dfdc = new DataFileDataCollection { dfd };
+                dfd.HowManyViewing = 1; dfd.drs = DataReadStatus.Dead; dfdc.ClearDead();
+                Assert.NotNull(drb.DataTable);
+                dfd.HowManyViewing = 0; dfdc.ClearDead();
+                Assert.Null(dfd.drb);
             }
             Assert.Equal("Serial,Q1,Q2", File.ReadAllLines(csv)[0]);
             DataRecordBlock back = ReadCsv(pd, csv).drb;

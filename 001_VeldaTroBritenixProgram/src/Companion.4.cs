@@ -378,10 +378,12 @@ namespace VeldaTro.Britenix.Program
                     MessageBox.Show(exception.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
                 CompanionTools.StopUsingFile(this.dfdc[dfdl[0]], dfo.WillUpdate);
-                // A file written back is freed, as Refresh leaves the file it wrote, so it is read
-                // from scratch when next opened, since the records held no longer date from its last read.
+                // A file written back is dead, so it is read from scratch when next opened and left out
+                // of the Ready list, since the records held no longer date from its last read; as after
+                // Refresh, ClearDead frees them only once no other window (a Data summary) holds them.
                 if (dfo.WillUpdate)
-                    this.dfdc[dfdl[0]].MarkAsDead();
+                    this.dfdc[dfdl[0]].drs = DataReadStatus.Dead;
+                this.dfdc.ClearDead();
             };
             formDO.Show();
         }

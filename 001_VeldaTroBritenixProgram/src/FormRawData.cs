@@ -47,7 +47,7 @@ namespace VeldaTro.Britenix.Program
             Font = HandleProjectSettings.GetFontGeneral(mainClass.psMain);
             textBoxRaw.Font = HandleProjectSettings.GetFontListView(mainClass.psMain);
             Text += " " + strFileName;
-            backgroundWorkerRaw.DoWork += (s, e) => e.Result = File.ReadAllLines(strFileName);
+            backgroundWorkerRaw.DoWork += (s, e) => e.Result = coded == RawDataTypes.CSI ? new string[0] : File.ReadAllLines(strFileName);
             backgroundWorkerRaw.RunWorkerCompleted += BackgroundWorkerRaw_RunWorkerCompleted;
             Load += (s, e) => backgroundWorkerRaw.RunWorkerAsync();
             Closing += FormRawData_Closing;
@@ -84,6 +84,8 @@ namespace VeldaTro.Britenix.Program
             if (e.Error != null) { MessageBox.Show(e.Error.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Error); Close(); return; }
             lines = (string[])e.Result;
             textBoxRaw.Lines = lines;
+            // A CSI file is binary: it is shown as Raw › Type shows it once read, its records in CBA form.
+            if (coded == RawDataTypes.CSI) { ShowRawDialog(false, false); }
             textBoxRaw.TextChanged += (s, ea) => hasChanged = true;
         }
 
@@ -106,9 +108,10 @@ namespace VeldaTro.Britenix.Program
         /// shown, scanned and collated as the data read does it; on OK the file is read again with
         /// the type settings chosen (or its records tidied as chosen) and the records then held are
         /// shown as the file holds them (a CBA or CBE record in its coded form, a CSI record in CBA
-        /// form), to be saved with File › Save. The file is closed again after.
+        /// form), to be saved with File › Save. The file is closed again after. With ask false no
+        /// dialog is shown and the records scanned are shown (a CSI file opened).
         /// </summary>
-        private void ShowRawDialog(bool tidy)
+        private void ShowRawDialog(bool tidy, bool ask = true)
         {
             if (IsRawBusy()) { return; }
             try
@@ -120,6 +123,7 @@ namespace VeldaTro.Britenix.Program
                     rdd.DataLogCurrent = new DataLog(AllTexts.INF_Log_Scan, strFileName, 10000L);
                     if (!rdd.RawDataOpenReadPrepare(true, rfd, true, true, null)) { return; }
                     rdd.RawDataBackground();
+                    if (ask)
                     using (Form f = tidy ? (Form)new FormRawTidy(mainClass, pdMain, rdd) : new FormRawType(mainClass, pdMain, rdd))
                     {
                         if (f.ShowDialog(this) != DialogResult.OK) { return; }
