@@ -94,5 +94,41 @@ namespace VeldaTro.Britenix.Tests
             Assert.Contains("rows W 100,", script);
             Assert.Contains("formats RNA,", script);
         }
+
+        /// <summary>
+        /// Tables window › Paste of T1 copied as `rows W 20`, once with no formats and once with DPS1,
+        /// through the calls CodeTablesGeneral.ConvertClipToTables makes (its catch names WPF's
+        /// MessageBox): the pasted table scripts the copy's formats, none when it had none.
+        /// </summary>
+        [Fact]
+        public void PastedTableKeepsTheCopysFormats()
+        {
+            ProjectDetailsPortable pdp = ProjectFileTests.SmallProject();
+            pdp.Entries.Add(new VariableEntry { Name = "W", Text = "Weight", AnswerType = AnswerType.Float, DefinitionArithSyntax = "1", StoreInData = true });
+            RunTables(pdp, "", out TablesDetailsClassic tdc, out EntryLog log);
+            TableClassic copied = tdc.TcList[0];
+            copied.ChangeRowEntry(pdp, pdp.FindEntry("W"));
+            copied.MaxRows = 20;
+            foreach (string formats in new[] { null, "DPS1" })
+            {
+                copied.FsList = formats == null ? null : new FormatSettingList(formats);
+                TableClassicForClip tcfc = new TableClassicForClip(copied);
+                TableClassic tc = tcfc.GetTableClassicFromClip();
+                tc.ChangeRowEntry(pdp, pdp.FindEntry(tcfc.StrRowName));
+                tc.MaxRows = tcfc.MaxRows;
+                tc.FsList = null;
+                if (tcfc.StrFormatsAsText != null)
+                    tc.FsList = new FormatSettingList(tcfc.StrFormatsAsText);
+                tdc.TcList[0] = tc;
+                CheckTablesClass.CheckBuildTablesAll(log, pdp, tdc);
+                CreateSTP.SaveScriptAsString(log, Path.ChangeExtension(tdc.StrFullPath, ".stp"), pdp, PurposeOfSTP.Review, tdc, out string script);
+
+                Assert.Empty(log.EntryLogFaults);
+                string table = script.Substring(script.IndexOf("table T1"));
+                Assert.Contains("rows W 20,", table);
+                Assert.Equal(formats != null, table.Contains("formats"));
+                Assert.Equal(formats != null, table.Contains("formats DPS1,"));
+            }
+        }
     }
 }

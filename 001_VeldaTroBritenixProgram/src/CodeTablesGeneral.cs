@@ -61,7 +61,10 @@ namespace VeldaTro.Britenix.Program
                             if (ent != null && ent.HasAnswerInData)
                             {
                                 tc.ChangeRowEntry(Pdp, ent);
+                                // The row limit and formats are the copy's (formats set below), not
+                                // the 100 and RNA ChangeRowEntry gives a new value row.
                                 tc.MaxRows = tcfc.MaxRows;
+                                tc.FsList = null;
                             }
                             else
                             {
