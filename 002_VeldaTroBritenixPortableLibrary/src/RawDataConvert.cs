@@ -168,7 +168,8 @@ namespace VeldaTro.Britenix.Portable.Library
         /// </summary>
         public static RawDataTypes RawDataTypeFromExtension(string Extension)
         {
-            if (Enum.TryParse((Extension ?? string.Empty).TrimStart('.'), true, out RawDataTypes rdt))
+            string ext = (Extension ?? string.Empty).TrimStart('.');
+            if (Enum.TryParse(ext, true, out RawDataTypes rdt) && !int.TryParse(ext, out _))
             {
                 switch (rdt)
                 {
