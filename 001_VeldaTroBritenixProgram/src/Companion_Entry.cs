@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Linq;
 using System.Windows.Forms;
 
 
@@ -597,7 +596,7 @@ namespace VeldaTro.Britenix.Program
                 int loc = pdMain.Pdp.LocationLastUsed() + 1;
                 pdMain.Pdp.NextFreeDataLocation(1, ref loc); // find an empty space
                 qe.DataLocation = loc;
-                CardAddForNew(pdMain.Pdp, loc);
+                if (pdMain.Pdp.DataLocationTreatment == DataLocationTreatments.Automatic) pdMain.Pdp.CardAddAfterLast(loc);
 
                 PlaceNewEntry(ifBefore, qe);
                 EntryUpdate(true, fromText);
@@ -606,15 +605,6 @@ namespace VeldaTro.Britenix.Program
             {
                 MessageBox.Show(ex.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
-        }
-
-        /// <summary>Under automatic locations in card format, add the card after the project's last one that the location
-        /// given of a new entry is on, as the allocation of data locations does</summary>
-        internal static void CardAddForNew(ProjectDetailsPortable pdp, int location)
-        {
-            int cardAt = pdp.CardDataFormat && pdp.DataLocationTreatment == DataLocationTreatments.Automatic ? location / pdp.DigitsForCardDivisor : 0;
-            if (cardAt > 0 && pdp.CardNumberCollection?.All(cn => cn.CardNumberValue < cardAt) == true)
-                pdp.CardNumberCollection.Add(new CardNumber((short)cardAt, CardTypes.Fixed));
         }
 
         /// <summary>Add a new filter entry to insert in the project entries</summary>

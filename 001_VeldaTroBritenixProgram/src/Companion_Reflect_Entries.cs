@@ -567,8 +567,11 @@ namespace VeldaTro.Britenix.Program
             SelectedHasChanged(false);
             CompanionTools.ProjectHasBeenChanged(pdMain, this);
 
-            if (pdMain.Pdp.DataLocationTreatment != DataLocationTreatments.None && CompanionTools.DataLocationsExtend(entryLog, pdMain, true))
-                CompanionTools.ProjectHasBeenChanged(pdMain, this);
+            if (pdMain.Pdp.DataLocationTreatment != DataLocationTreatments.None)
+            {
+                if (CompanionTools.DataLocationsExtend(entryLog, pdMain, true))
+                    CompanionTools.ProjectHasBeenChanged(pdMain, this);
+            }
             if (entryLog.HasContents)
             {
                 FormLog formLog = new FormLog(this, entryLog);

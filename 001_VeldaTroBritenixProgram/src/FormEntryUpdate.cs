@@ -2640,7 +2640,7 @@ namespace VeldaTro.Britenix.Program
                 int dataLocation = pdMain.Pdp.LocationLastUsed() + 1;
                 pdMain.Pdp.NextFreeDataLocation(1, ref dataLocation);
                 qe.DataLocation = dataLocation;
-                Companion.CardAddForNew(pdMain.Pdp, dataLocation);
+                if (pdMain.Pdp.DataLocationTreatment == DataLocationTreatments.Automatic) pdMain.Pdp.CardAddAfterLast(dataLocation);
                 eliLastFixed.LastKnownBase1 = pdMain.Pdp.EntryFindEntryOrNameBase1(
                   eliLastFixed.EntryGet, eliLastFixed.LastKnownBase1);
                 // Place the new entry after the last question or variable shown.
@@ -2783,7 +2783,7 @@ namespace VeldaTro.Britenix.Program
                     int dataLocation = pdMain.Pdp.LocationLastUsed() + 1;
                     pdMain.Pdp.NextFreeDataLocation(qc.DataLocationEnd - qc.DataLocation + 1, ref dataLocation);
                     qc.DataLocation = dataLocation;
-                    Companion.CardAddForNew(pdMain.Pdp, dataLocation);
+                    if (pdMain.Pdp.DataLocationTreatment == DataLocationTreatments.Automatic) pdMain.Pdp.CardAddAfterLast(dataLocation);
                     eliLastFixed.LastKnownBase1 = pdMain.Pdp.EntryFindEntryOrNameBase1(
                       eliLastFixed.EntryGet, eliLastFixed.LastKnownBase1);
                     int nextPos = eliLastFixed.LastKnownBase1 + 1;

@@ -514,9 +514,7 @@ namespace VeldaTro.Britenix.Portable.Library
                 int width = qve == null ? 1 : qve.DataWidth * (qve.DataRepeats > 1 ? qve.DataRepeats : 1);
                 NextFreeDataLocation(width, ref location);
                 // In card format an entry placed after the project's last card adds that card
-                int cardAt = CardDataFormat ? location / DigitsForCardDivisor : 0;
-                if (cardAt > 0 && CardNumberCollection?.All(cn => cn.CardNumberValue < cardAt) == true)
-                    CardNumberCollection.Add(new CardNumber((short)cardAt, CardTypes.Fixed));
+                int cardAt = CardAddAfterLast(location);
                 if (cardAt > 0 && (location % DigitsForCardDivisor + width - 1 > RecordLength ||
                     LocationsUsed(location).Any(t => t.Item1 <= location + width - 1 && t.Item2 >= location)))
                     log?.AddFault(Entries.IndexOf(e) + 1, e.Name, width.ToString(), AllTexts.ERR_Entry_WidthBig);
@@ -525,6 +523,18 @@ namespace VeldaTro.Britenix.Portable.Library
             }
             HasChanged = true;
             EntryLocsGlobalChanged();
+        }
+
+        /// <summary>
+        /// In card format, the card the location given is on (0 in one-record data), added to the card list when it
+        /// comes after the project's last card
+        /// </summary>
+        public int CardAddAfterLast(int location)
+        {
+            int cardAt = CardDataFormat ? location / DigitsForCardDivisor : 0;
+            if (cardAt > 0 && CardNumberCollection?.All(cn => cn.CardNumberValue < cardAt) == true)
+                CardNumberCollection.Add(new CardNumber((short)cardAt, CardTypes.Fixed));
+            return cardAt;
         }
 
         /// <summary>
