@@ -132,7 +132,7 @@ namespace VeldaTro.Britenix.Tests
         }
 
         /// <summary>
-        /// Paste as variables (and Copy to variable) of Integer Q3 gives Q31 defined as Q3.
+        /// Paste as variables (and Copy to variable) of Integer Q3 gives Q31 defined as Q3, and of a date nothing.
         /// </summary>
         [Fact]
         public void VariableMadeFromANumberQuestionIsDefinedAsTheQuestion()
@@ -142,6 +142,8 @@ namespace VeldaTro.Britenix.Tests
             pdp.AddEntry(pdp.MakeVariableFrom(pdp.Entries[2], false, false), true);
             CreateSTP.SaveScriptAsString(new EntryLog(), "small.stp", pdp, PurposeOfSTP.Review, new TablesDetailsClassic(), out string script);
             Assert.Contains("variable Q31 integer 'Q3 text' = (Q3),", script);
+            // The project file keeps no variable definition for a date, so none is made from one
+            Assert.Null(pdp.MakeVariableFrom(new QuestionEntry { Name = "QD", AnswerType = AnswerType.Date }, false, false));
         }
 
         [Fact]

@@ -293,7 +293,8 @@ namespace VeldaTro.Britenix.Program
                 pdpUse.DataLocationsAllocate(0);
                 pdpUse.DataLocationTreatment = DataLocationTreatments.SET_LOCATIONS;
                 // This points the saved definition file at the data file written next to it, with
-                // the same base name.
+                // the same base name, relative to the folder the definition file is saved in.
+                GeneralProject.SetProjectFullPath(pdpUse, strQDF);
                 pdpUse.DataFullPath = strData;
 
                 Boolean bSaved = SaveAnotherQDF(strQDF, pdpUse, 0, elSave);

@@ -229,8 +229,9 @@ namespace VeldaTro.Britenix.Portable.Library
 
         /// <summary>
         /// Variable made from a question or variable under a name not yet used, each response defined by the matching
-        /// response of the entry, a value defined as the entry; null when the entry has no answer. A count or a score
-        /// counts or scores the entry's answers.
+        /// response of the entry, a value defined as the entry; null when the entry has no answer, or has one that the
+        /// project file keeps no variable definition for (a date, a time or a text). A count or a score counts or scores
+        /// the entry's answers.
         /// </summary>
         public VariableEntry MakeVariableFrom(Entry entry, bool isCount, bool isScore)
         {
@@ -244,6 +245,8 @@ namespace VeldaTro.Britenix.Portable.Library
                 ve.DefinitionArithSyntax = new DefArithEntry(isCount ? DefArithTypes.Count : DefArithTypes.Score, entry.Name).ToStringQDF();
                 return ve;
             }
+            if (!qve.HasResponseFromList && qve.AnswerType != AnswerType.Integer && qve.AnswerType != AnswerType.Float)
+                return null;
             if (qve.HasResponseAsValue)
                 ve.DefinitionArithSyntax = new DefArithEntry(entry.Name).ToStringQDF();
             if (qve.HasResponseFromList && qve.HasOnePlusResponses)
