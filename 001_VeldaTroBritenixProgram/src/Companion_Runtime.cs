@@ -293,7 +293,8 @@ namespace VeldaTro.Britenix.Program
                 pdpUse.DataLocationsAllocate(0);
                 pdpUse.DataLocationTreatment = DataLocationTreatments.SET_LOCATIONS;
                 // This points the saved definition file at the data file written next to it, with
-                // the same base name, relative to the folder the definition file is saved in.
+                // the same base name.
+                // The project is moved to that file first, so the data is named relative to its folder.
                 GeneralProject.SetProjectFullPath(pdpUse, strQDF);
                 pdpUse.DataFullPath = strData;
 
