@@ -175,7 +175,7 @@ namespace VeldaTro.Britenix.Program
                 strFileRunning = StrFile;
 
                 // tdc is left unset for TabletExport. FinishedRun dereferences tdc only when a
-                // Tables.csv exists.
+                // Tables.csv exists and the run is not a TabletExport.
                 if (pos != PurposeOfSTP.TabletExport)
                 {
                     tdc = tdcIn;
@@ -356,6 +356,8 @@ namespace VeldaTro.Britenix.Program
                     Thread.Sleep(100);
                 }
 
+                exitCode = pRunCL.ExitCode; // used by calling function to indicated whether .imp etc files exist
+
                 mainClass.Cursor = csSave;
             }
             catch (Exception ex)
@@ -372,7 +374,7 @@ namespace VeldaTro.Britenix.Program
         /// </summary>
         private void FinishedRun()
         {
-            // Read here, not in NowRunCL, because NowRunCL returns before this method runs.
+            // Also read in NowRunCL, which returns before this method runs.
             exitCode = pRunCL.ExitCode; // used by calling function to indicated whether .imp etc files exist - only call AFTER run has completed
 
             string strFileWOE = Path.ChangeExtension(strFileRunning, null);
@@ -381,7 +383,7 @@ namespace VeldaTro.Britenix.Program
 
             // An existing Tables.csv takes priority over the exit code and the logs. Either the
             // CSV path is reported, or the CSV is converted and the method returns.
-            if (pos != PurposeOfSTP.TabletReset && File.Exists(strTables))
+            if (pos != PurposeOfSTP.TabletReset && pos != PurposeOfSTP.TabletExport && File.Exists(strTables))
             {
                 CodeTablesCSV.GetFormatsForCSV(mainClass, ps, pdp, pos, tdc);
                 if (tdc.Tdcg.Tos.OutputNoXLSX)
