@@ -71,11 +71,14 @@ namespace VeldaTro.Britenix.Program
 
 
             // Only the two CSV types use the spreadsheet reader; Raw, TripleS and an unresolved
-            // Invalid all use the raw reader. The readers' results are not passed back, so callers
+            // Invalid all use the raw reader. The raw reader's result is not passed back, so callers
             // must read the progress fields on dfd to learn how loading went.
             if (dfd.drft == DataFileType.CSVRaw || dfd.drft == DataFileType.CSVTripleS)
             {
-                ReadDataFileCSV(true, pdMain, elLog, dfd, false);
+                if (!ReadDataFileCSV(noStop, pdMain, elLog, dfd, false))
+                {
+                    return false;
+                }
             }
             else
             {
