@@ -822,7 +822,7 @@ namespace VeldaTro.Britenix.Program
                                     Smfcs = GetRowColours(strMarkers);
                                     break;
                                 }
-                                else if (strCheckCode == "UC" || strCheckCode != "RW" && strCheckCode != "PH" && strCheckCode != "PT" && strCheckCode != "PI")
+                                else if (strNextCheckCode == "UC" || strNextCheckCode != "RW" && strNextCheckCode != "PH" && strNextCheckCode != "PT" && strNextCheckCode != "PI")
                                     break;
 
                                 ++intRepeat;
