@@ -202,6 +202,7 @@ namespace VeldaTro.Britenix.Program
                                 bool fNew = false;
                                 // The first continuation after a reset gets Position 1.
                                 Position++;
+                                string OldName = tc.StrName.ToUpper();
                                 if (isPasteSpecial)
                                 {
                                     tc.StrNewName = LastNumber + ExcelCellNames.GetExcelColumnName(Position);
@@ -222,11 +223,12 @@ namespace VeldaTro.Britenix.Program
                                 else
                                 {
                                     tc.StrName = LastNumber + ExcelCellNames.GetExcelColumnName(Position);
+                                    dictNewNames.Add(OldName, tc.StrName);
                                     if (tc.StrName.Length > 8)
                                     {
                                         LastNumber = "_C_" + LongNumber.ToString();
                                         string NewName = LastNumber + ExcelCellNames.GetExcelColumnName(Position);
-                                        dictNewNames.Add(tc.StrName.ToUpper(), NewName);
+                                        dictNewNames[OldName] = NewName;
                                         tc.StrName = NewName;
                                         LongNumber++;
                                         fIsOverlong = true;
@@ -260,7 +262,7 @@ namespace VeldaTro.Britenix.Program
                                         {
                                             LastNumber = "_C_" + LongNumber.ToString();
                                             string NewName = LastNumber + ExcelCellNames.GetExcelColumnName(Position);
-                                            dictNewNames.Add(tc.StrName.ToUpper(), NewName);
+                                            dictNewNames[OldName] = NewName;
                                             tc.StrName = NewName;
                                             LongNumber++;
                                             fIsDup = true;
