@@ -772,7 +772,13 @@ namespace VeldaTro.Britenix.Program
 						}
 					else
 						{
-						SaveQDF(sFullPath, pdMain.Pdp);
+						if (!SaveQDF(sFullPath, pdMain.Pdp))
+							{
+							Cursor = cursorNow;
+							if (fswQDF != null)
+								fswQDF.EnableRaisingEvents = true;
+							return false;
+							}
 						pdMain.Pdp.HasChanged = false;
 						if (!closing)
 							{
