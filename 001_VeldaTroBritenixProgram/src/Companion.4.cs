@@ -493,14 +493,14 @@ namespace VeldaTro.Britenix.Program
                             {
                                 long recordsWritten = 0L;
                                 DataLog log = new DataLog(AllTexts.INF_Log_Save, dataFile, 0x2710L);
+                                int[] savedColumns = null;
                                 try
                                 {
                                     RawDataDetails details = new RawDataDetails(pdp);
                                     // The column map of the open data is saved here and restored
                                     // after writing, because the writer reads the columns from the
-                                    // shared block; any exception between here and the restore
-                                    // leaves the remapped array in place.
-                                    int[] savedColumns = (int[])this.dfdGeneral.drb.ColumnsInData.Clone();
+                                    // shared block; the restore runs even when an exception occurs.
+                                    savedColumns = (int[])this.dfdGeneral.drb.ColumnsInData.Clone();
                                     DataRecordBlock block = new DataRecordBlock(pdp);
                                     block.MakeDataSet();
                                     // Each target entry is looked up by name in the current
@@ -534,13 +534,19 @@ namespace VeldaTro.Britenix.Program
                                         recordsWritten = RawDataTools.OutputRawDataPlus(this.psMain, this.dfdGeneral.drb, DataSelected.All, null, details, log);
                                         details.Dispose();
                                     }
-                                    // A clone of the saved array is put back, so the current block
-                                    // never shares its array with the local copy.
-                                    this.dfdGeneral.drb.ColumnsInData = (int[])savedColumns.Clone();
                                 }
                                 catch (Exception exception)
                                 {
                                     MessageBox.Show(exception.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                                }
+                                finally
+                                {
+                                    // A clone of the saved array is put back, so the current block
+                                    // never shares its array with the local copy.
+                                    if (savedColumns != null)
+                                    {
+                                        this.dfdGeneral.drb.ColumnsInData = (int[])savedColumns.Clone();
+                                    }
                                 }
                                 if (log.HasContents)
                                 {
