@@ -350,11 +350,11 @@ namespace VeldaTro.Britenix.Program
                     dt.Rows.Add(dr);
                 }
 
-                // The file name has no directory, so the workbook is written relative to the
-                // current working directory; for a project at C:\p\Survey.prj it is "Survey
-                // EntryList.xlsx".
-                string fileName = Path.GetFileNameWithoutExtension(pdMain.Pdp.FullPath)
-                    + " EntryList.xlsx";
+                // The workbook is written in the project folder; for a project at
+                // C:\p\Survey.prj it is "C:\p\Survey EntryList.xlsx".
+                string fileName = Path.Combine(Path.GetDirectoryName(pdMain.Pdp.FullPath),
+                    Path.GetFileNameWithoutExtension(pdMain.Pdp.FullPath)
+                    + " EntryList.xlsx");
                 OpenXMLHandling.CreateExcelDocument(new DataTableOptions()
                 { DefaultColumnWidth = 10 }, ds, fileName);
                 OpenXMLHandling.ViewFileInExcel(psMain, fileName);
