@@ -615,8 +615,7 @@ namespace VeldaTro.Britenix.Program
             if ((base1 < 0) || (base1 > pdMain.Pdp.Entries.Count))
                 base1 = 0;
 
-            // The appending branch recalculates data locations, while the inserting branch does
-            // not.
+            // Both the appending and the inserting branch recalculate data locations.
             if (base1 <= 0)
             {
                 foreach (Entry entryClip in pdClip.Pdp.Entries)
@@ -644,6 +643,7 @@ namespace VeldaTro.Britenix.Program
                         base1++;
                     }
                 }
+                pdMain.Pdp.DataLocs.DataLocsChanged();
             }
 
             SelectedHasChanged(false);
