@@ -939,10 +939,9 @@ namespace VeldaTro.Britenix.Program
                             foreach (Response rsp in qve.ResponseList)
                             {
                                 // When unallocated responses are included (csResponseUnallocated
-                                // is checked), no columns are counted here. The count is 0 and
-                                // becomes 1 below.
-                                if (!rsp.PrintOnly && ethi.csResponseUnallocated == CheckState.Unchecked &&
-                                    !String.IsNullOrWhiteSpace(rsp.Text)) intUseColumns++;
+                                // is checked), responses without text are counted too.
+                                if (!rsp.PrintOnly && (ethi.csResponseUnallocated == CheckState.Checked ||
+                                    !String.IsNullOrWhiteSpace(rsp.Text))) intUseColumns++;
                             }
                         }
                         else if (entry.EntryType == EntryTypes.Question && qve.DataRepeats > 0)
@@ -1554,7 +1553,7 @@ namespace VeldaTro.Britenix.Program
                     return;
                 }
                 //
-                radioButtonFilter.Checked = ded.useFilter;
+                if (ded.useFilter) radioButtonFilter.Checked = true; else radioButtonAll.Checked = true;
                 eui.euib.Dtc = dtc;
                 eui.euib.DefinitionText = ded.strFilterText;
                 userControlFilterExport.EntryUpdateShowFilter(EntryParts.WholeText, true, true);
