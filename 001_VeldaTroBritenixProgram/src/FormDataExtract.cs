@@ -343,13 +343,18 @@ namespace VeldaTro.Britenix.Program {
                 this.comboBoxContents.Items.Add(AllTexts.INF_List_ChooseOne);
                 this.comboBoxContents.SelectedIndex = 0;
                 try {
+                    bool selContents = false;
                     foreach (ListStringCount lsc in alscc) {
                         this.comboBoxContents.Items.Add(lsc.Identifier);
                         if ((((this.dedNew.strFilterContents != null) 
                                     && (this.dedNew.strFilterContents != "")) 
                                     && (lsc.Identifier == this.dedNew.strFilterContents))) {
                             this.comboBoxContents.SelectedIndex = (this.comboBoxContents.Items.Count - 1);
+                            selContents = true;
                         }
+                    }
+                    if ((selContents == false)) {
+                        this.dedNew.strFilterContents = null;
                     }
                 }
                 catch (Exception ex) {
