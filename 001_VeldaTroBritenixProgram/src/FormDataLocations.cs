@@ -268,7 +268,9 @@ namespace VeldaTro.Britenix.Program {
           Int32 CountFaulties = 0;
           // Reread each time, because the extension step above may have changed the project's
           // collection.
+          if (!FirstTime && dlicLocs != null) dlicLocs.EhDataLocsChanged -= new System.EventHandler(this.dlicLocs_ehDataLocsChanged);
           dlicLocs = pdMain.Pdp.DataLocs;
+          if (!FirstTime && dlicLocs != null) dlicLocs.EhDataLocsChanged += new System.EventHandler(this.dlicLocs_ehDataLocsChanged);
           if (dlicLocs != null) {
 
             Int32 LocationLastUsed = dlicLocs.LocationLastUsed();
@@ -302,9 +304,9 @@ namespace VeldaTro.Britenix.Program {
                   ResponseBase1End += 1;
                   DataCodeAsIntBase1End += 1;
                   DataCodeAsCharUserEnd = dliNext.DataCodeAsCharUser;
-                  // A run is flagged duplicate if any member is; Faulty comes only from the first
-                  // record.
+                  // A run is flagged duplicate or faulty if any member is.
                   if (dliNext.Duplicate) Duplicate = true;
+                  if (dliNext.Faulty) Faulty = true;
                   RecordNo += 1;
                 }
                 else {
