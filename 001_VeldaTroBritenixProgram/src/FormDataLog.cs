@@ -685,6 +685,7 @@ namespace VeldaTro.Britenix.Program
       this.lvlis =
         new listViewLog_ItemSorter();
       this.lvlis.ListViewSortColumn = 1;
+      this.lvlis.ListViewIsNumeric = true;
       this.listViewLog.ListViewItemSorter = this.lvlis;
       this.listViewLog.ColumnClick += listViewLog_ColumnClick;
     }
