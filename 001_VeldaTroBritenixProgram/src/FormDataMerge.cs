@@ -376,6 +376,7 @@ namespace VeldaTro.Britenix.Program
     private void buttonMergeDo_Click(object sender, EventArgs e)
     {
       MergeDo();
+      hasMergedData = true;
 
       labelMergeRecordsNow.Text = strRecordsNow + drb.DtModified.Rows.Count.ToString();
 
@@ -603,7 +604,7 @@ namespace VeldaTro.Britenix.Program
 
               // The separator must not be a letter or digit, so in "Q512" the trailing digits are
               // not taken as a response suffix.
-              if ((strColNameLen >= 2) || (multiResp > 0))
+              if ((strColNameLen >= 0) && ((strColNameLen >= 2) || (multiResp > 0)))
               {
                 if (!Char.IsLetterOrDigit(strColName[strColNameLen]))
                 {
@@ -733,7 +734,7 @@ namespace VeldaTro.Britenix.Program
           {
             usedRowList[numRow] = RowUsed.EmptyMatch;
             PT.RawSerialDetail rsd = new PT.RawSerialDetail(num);
-            dlLog.AddItem(PT.DataLogItemTypes.Blank, rsd, mcdList[0].entry, strEntry);
+            dlLog.AddItem(PT.DataLogItemTypes.Blank, rsd, (mcdList.Count > 0) ? mcdList[0].entry : null, strEntry);
             continue;
           }
 
@@ -977,6 +978,12 @@ namespace VeldaTro.Britenix.Program
                   // clear multi
                   if ((strTest == "B") || (strTest == "U") || (strTest == "b") || (strTest == "u"))
                     lstMulti.Add(new MergeMulti(TypeOfMultiMerge.Clear, Int32.MinValue));
+                  else
+                    if (multiResp < 0)
+                  {
+                    dlLog.AddItem(PT.DataLogItemTypes.OtherColumnError, rsd, mcd.entry, strTest);
+                    drMerge[colNow] = System.DBNull.Value;
+                  }
                   else
                     lstMulti.Add(new MergeMulti(TypeOfMultiMerge.Normal, multiResp));
                 }
