@@ -222,6 +222,8 @@ namespace VeldaTro.Britenix.Program
                 MessageBox.Show(Portable.Library.AllTexts.ERR_Selected_None,
                     Portable.Library.AllTexts.INF_Banner_Request,
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
+                // The OK button's own result would otherwise close the form as OK.
+                DialogResult = DialogResult.None;
                 return;
             }
             int iFile = (int)listViewUsedData.SelectedIndices[0];
