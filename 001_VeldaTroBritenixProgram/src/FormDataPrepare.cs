@@ -623,7 +623,10 @@ namespace VeldaTro.Britenix.Program
 
             // Make prepared data final one, exit if fail
             if (!CombineIntoOneFile())
+                {
+                rdd.Dispose();
                 return;
+                }
 
             // Now save that data file
             // Where send write messages
@@ -673,7 +676,7 @@ namespace VeldaTro.Britenix.Program
 
             // Close the writer
             rdd.Dispose();
-            // The writer is only closed on the path that reaches here; the early returns above
+            // The writer is closed here or on the failed-merge return above; other early returns
             // leave it to the garbage collector.
             rdd = null;
 
