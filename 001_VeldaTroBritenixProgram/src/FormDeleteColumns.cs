@@ -181,6 +181,7 @@ namespace VeldaTro.Britenix.Program
         MessageBox.Show(ex.Message, AllTexts.INF_Banner_Request, 
           MessageBoxButtons.OK, MessageBoxIcon.Error);
 
+        DrawList();
         drawing = oldDrawing;
         return;
       }
