@@ -169,7 +169,7 @@ namespace VeldaTro.Britenix.Program {
       // buttonOK
       // 
       resources.ApplyResources(this.buttonOK, "buttonOK");
-      this.buttonOK.DialogResult = System.Windows.Forms.DialogResult.OK;
+      this.buttonOK.DialogResult = System.Windows.Forms.DialogResult.None;
       this.helpProviderCompanion.SetHelpKeyword(this.buttonOK, resources.GetString("buttonOK.HelpKeyword"));
       this.helpProviderCompanion.SetHelpNavigator(this.buttonOK, ((System.Windows.Forms.HelpNavigator)(resources.GetObject("buttonOK.HelpNavigator"))));
       this.buttonOK.Name = "buttonOK";
