@@ -1020,7 +1020,13 @@ namespace VeldaTro.Britenix.Program
 				  {
 					  // Turns a pattern back into literal text, for example "a\.b" becomes "a.b".
 					  // Unescape throws on an invalid escape sequence.
-					  textBoxName.Text = Regex.Unescape(textBoxName.Text);
+					  try
+					  {
+						  textBoxName.Text = Regex.Unescape(textBoxName.Text);
+					  }
+					  catch (ArgumentException)
+					  {
+					  }
 				  }
 				  stNamePrevious = SearchTypes.SIMPLE;
 
@@ -1351,7 +1357,13 @@ namespace VeldaTro.Britenix.Program
 			{
 				if (stTextPrevious == SearchTypes.REGEX && textBoxText.Text.Length > 0)
 				{
-					textBoxText.Text = Regex.Unescape(textBoxText.Text);
+					try
+					{
+						textBoxText.Text = Regex.Unescape(textBoxText.Text);
+					}
+					catch (ArgumentException)
+					{
+					}
 				}
 
 				stTextPrevious = SearchTypes.SIMPLE;
