@@ -2029,7 +2029,10 @@ namespace VeldaTro.Britenix.Program
             // Nothing happens at the last project entry. This is tested before the check, so the
             // user is not asked about an entry they cannot leave this way.
             if (nextPosBase1 > pdMain.Pdp.Entries.Count) return;
+            int countBeforeCheck = pdMain.Pdp.Entries.Count;
             if (! EntryUpdateCheckOK(false)) return;
+            // The check may remove an untouched new entry, which moves the later entries up by one.
+            if (pdMain.Pdp.Entries.Count < countBeforeCheck) nextPosBase1--;
 
             eui.euib.NewThisEntry = false;
             Entry entry = pdMain.Pdp.Entries[nextPosBase1 - 1];
