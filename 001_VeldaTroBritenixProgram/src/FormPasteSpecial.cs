@@ -724,6 +724,9 @@ namespace VeldaTro.Britenix.Program
                     FormLog fl = new FormLog(mainClass, elog, AllTexts.QUE_Paste_Go);
                     if (fl.ShowDialog() != DialogResult.OK)
                     {
+                        // The clip project has already been renamed and moved, so it cannot be
+                        // pasted again from this dialog.
+                        buttonPaste.Enabled = false;
                         return;
                     }
                 }
