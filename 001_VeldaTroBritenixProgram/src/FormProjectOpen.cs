@@ -917,7 +917,7 @@ namespace VeldaTro.Britenix.Program
                 buttonOK.Enabled = false;
                 this.AcceptButton = buttonOpenProject;
             }
-            else
+            if ((alRecent != null && alRecent.Count > 0) || (cleanUp && (alNotExist.Count > 0)))
             {
                 // Reduce the size of the recent project file.
                 int nToSave = nValid;
