@@ -636,7 +636,6 @@ namespace VeldaTro.Britenix.Program
 
       // Every start, offset and column input begins disabled and its labels hidden. The matching
       // CheckedChanged handlers are the only place that turns them back on.
-      labelFaultyCards.Visible = false;
       textBoxFaultyStart.Enabled = false;
       labelFaultyStart.Visible = false;
       labelFaultyEnd.Visible = false;
@@ -694,6 +693,15 @@ namespace VeldaTro.Britenix.Program
 
         long valueStart;
         if (!CompanionTools.ValueFromTextBox(mainClass.psMain, textBoxDuplicateStart, false, (long)minValueSerial, maxNewStart, out valueStart, true))
+          return;
+      }
+
+      if (radioButtonNewAllocate.Checked)
+      {
+        long maxNewStart = maxValueSerial - rdd.RawSerialDetailCollection.Count;
+
+        long valueStart;
+        if (!CompanionTools.ValueFromTextBox(mainClass.psMain, textBoxNewStart, false, (long)minValueSerial, maxNewStart, out valueStart, true))
           return;
       }
 
