@@ -323,7 +323,7 @@ namespace VeldaTro.Britenix.Program
 			this.textBoxRawNewLength.Enabled = false;
 		}
 		/// <summary>
-		/// All three boxes are checked even when disabled. The first failure shows its message and
+		/// All three boxes are checked even when disabled; the new length may be 0 while disabled. The first failure shows its message and
 		/// keeps the dialog open.
 		/// </summary>
 		private void ButtonOK_Click(object sender, System.EventArgs e)
@@ -343,7 +343,7 @@ namespace VeldaTro.Britenix.Program
 				return;
 			}
 			int newColumnWidth;
-			if (!CompanionTools.ValueFromTextBox(this.mainClass.psMain, this.textBoxRawNewLength, false, 1, 2147483647, out newColumnWidth, false))
+			if (!CompanionTools.ValueFromTextBox(this.mainClass.psMain, this.textBoxRawNewLength, false, this.textBoxRawNewLength.Enabled ? 1 : 0, 2147483647, out newColumnWidth, false))
 			{
 				MessageBox.Show(AllTexts.ERR_Width_Setting, AllTexts.INF_Banner_User, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				return;
