@@ -468,12 +468,26 @@ namespace VeldaTro.Britenix.Program
 					if (newNames[i] != null && newNames[i] != "" && newNames[i] != oldNames[i])
 					{
 						flag = true;
+						dt.Columns[i].ColumnName = Guid.NewGuid().ToString("N");
+					}
+				}
+				for (int i = 0; i < numberOfColumns; i++)
+				{
+					if (newNames[i] != null && newNames[i] != "" && newNames[i] != oldNames[i])
+					{
 						dt.Columns[i].ColumnName = newNames[i];
 					}
 				}
 			}
 			catch (Exception ex)
 			{
+				try
+				{
+					RestoreOldNames();
+				}
+				catch (Exception)
+				{
+				}
 				Cursor = cursor;
 				MessageBox.Show(ex.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				return;
@@ -490,6 +504,24 @@ namespace VeldaTro.Britenix.Program
 				base.DialogResult = DialogResult.Cancel;
 			}
 			base.Close();
+		}
+
+		private void RestoreOldNames()
+		{
+			for (int i = 0; i < numberOfColumns; i++)
+			{
+				if (dt.Columns[i].ColumnName != oldNames[i])
+				{
+					dt.Columns[i].ColumnName = Guid.NewGuid().ToString("N");
+				}
+			}
+			for (int i = 0; i < numberOfColumns; i++)
+			{
+				if (dt.Columns[i].ColumnName != oldNames[i])
+				{
+					dt.Columns[i].ColumnName = oldNames[i];
+				}
+			}
 		}
 
 		/// <summary>
