@@ -540,6 +540,7 @@ namespace VeldaTro.Britenix.Program
                 // Each selected entry is added with its whole response list, 1 to Count, not
                 // negated. A mismatch in length asks the user per entry, and a No skips only that
                 // entry.
+                bool bOpTrailing = false;
                 for (int i = 0; i < fe.listViewEntryChoose.SelectedItems.Count; i++)
                 {
                     String sNameSelected = fe.listViewEntryChoose.SelectedItems[i].Text;
@@ -576,6 +577,7 @@ namespace VeldaTro.Britenix.Program
                     }
 
                     this.rlc.Add(rlNew);
+                    bOpTrailing = false;
 
                     // The chosen And or Or is placed only between selected items, not after the
                     // last one.
@@ -587,8 +589,11 @@ namespace VeldaTro.Britenix.Program
                         else
                             rlLogic = new ResponseLogic(ResponseLogicTypes.Or);
                         this.rlc.Add(rlLogic);
+                        bOpTrailing = true;
                     }
                 }
+                if (bOpTrailing)
+                    this.rlc.RemoveAt(this.rlc.Count - 1);
 
                 this.EnableButtons();
                 this.RedrawList();
