@@ -415,6 +415,7 @@ namespace VeldaTro.Britenix.Program
                 }
 
                 // Step over unused cells.
+                Int32 usedCount = 0;
                 for (Int32 idx = 4; idx >= 0; idx -= 1)
                 {
                     FormResponsesVAdd.ResponseLogic rl = this.rlc[idx];
@@ -422,7 +423,15 @@ namespace VeldaTro.Britenix.Program
                     {
                         rl.From = 1;
                         rl.To = 1;
+                        continue;
                     }
+                    usedCount += 1;
+                }
+
+                // Nothing selected, so nothing to build; the dialog stays open.
+                if (usedCount == 0)
+                {
+                    return false;
                 }
 
                 // Make loop array.
