@@ -74,8 +74,34 @@ namespace VeldaTro.Britenix.Program
             ShowNumberSelected();
             // Makes typed text update the range as it is typed, not only when the control commits
             // its value. It is added after ShowStart has set the starting values.
-            numericUpDownFrom.TextChanged += new System.EventHandler(numericUpDownFrom_ValueChanged);
-            numericUpDownTo.TextChanged += new System.EventHandler(numericUpDownTo_ValueChanged);
+            numericUpDownFrom.TextChanged += new System.EventHandler(numericUpDownFrom_TextChanged);
+            numericUpDownTo.TextChanged += new System.EventHandler(numericUpDownTo_TextChanged);
+        }
+
+        /// <summary>Event handler for typed text in the start box; reads the text without committing it</summary>
+        private void numericUpDownFrom_TextChanged(object sender, System.EventArgs e)
+        {
+            decimal typed;
+            if (showing == false && decimal.TryParse(numericUpDownFrom.Text, out typed)
+                && typed >= numericUpDownFrom.Minimum && typed <= numericUpDownFrom.Maximum)
+            {
+                From = (long)typed;
+                SelectResponses(true);
+                ShowNumberSelected();
+            }
+        }
+
+        /// <summary>Event handler for typed text in the end box; reads the text without committing it</summary>
+        private void numericUpDownTo_TextChanged(object sender, System.EventArgs e)
+        {
+            decimal typed;
+            if (showing == false && decimal.TryParse(numericUpDownTo.Text, out typed)
+                && typed >= numericUpDownTo.Minimum && typed <= numericUpDownTo.Maximum)
+            {
+                To = (long)typed;
+                SelectResponses(true);
+                ShowNumberSelected();
+            }
         }
 
         /// <summary>Clean up any resources being used</summary>
