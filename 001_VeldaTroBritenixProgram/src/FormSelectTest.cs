@@ -1233,6 +1233,7 @@ namespace VeldaTro.Britenix.Program
                 // Fill in the top fields that always operate
                 //
                 isNot = false;
+                checkBoxNegative.Checked = false;
                 // These are reset before reading dte, so values left from a previous entry do not
                 // carry over after the entry is changed.
                 fromLong = 0;
@@ -1634,14 +1635,13 @@ namespace VeldaTro.Britenix.Program
 
                             // EntryFindEntryBase1 returns a 1-based position, with zero or less
                             // meaning not found. On a miss this returns early, leaving the compare
-                            // text as it was and the showing flag still set until the end of the
-                            // method.
+                            // text as it was.
                             int i = pdMain.Pdp.EntryFindEntryBase1(test.CompareEntryName);
                             if (i <= 0)
                             {
-                                // The return still passes through the closing line below, because
-                                // that line follows the try/catch and is reached on a normal
-                                // return from the try.
+                                // The closing line below follows the try/catch and is not reached
+                                // on this early return, so the flag is cleared here.
+                                showing = false;
                                 return;
                             }
 
