@@ -372,8 +372,15 @@ namespace VeldaTro.Britenix.Program
 				if (textBoxSearch.Text.Length > 0)
 				{
 					// This reverses the Regex.Escape done when the box was ticked. A pattern the
-					// user typed in regex mode may unescape to different text, or it may throw.
-					textBoxSearch.Text = Regex.Unescape(textBoxSearch.Text);
+					// user typed in regex mode may unescape to different text, or, if it cannot be
+					// unescaped, it is left as it is.
+					try
+					{
+						textBoxSearch.Text = Regex.Unescape(textBoxSearch.Text);
+					}
+					catch (ArgumentException)
+					{
+					}
 				}
 				if (textBoxReplace.Text.Length > 0)
 				{
@@ -466,7 +473,6 @@ namespace VeldaTro.Britenix.Program
 					return;
 				}
 
-				string strReplacedColor = emphasizeColor + strReplace + emphasizeClose;
 				string strValue = null;
 				string strResult = null;
 				foreach (EntryListInfo eli in pdMain.Pdp.EntryListInfoSelected)
@@ -481,20 +487,17 @@ namespace VeldaTro.Britenix.Program
 							strResult = regex.Replace(strValue, strReplace);
 							if (String.Compare(strValue, strResult) != 0)
 							{
-								// Backslashes are doubled only in the copy shown in the RTF
-								// preview, because a single backslash there would start an RTF
-								// control word. strResult is computed before this step, so the
-								// saved text keeps its original backslashes.
-								strValue = strValue.Replace("\\", "\\\\");
+								// Backslashes and braces are escaped only in the copy shown in
+								// the RTF preview, because there they would start an RTF control
+								// word or group. strResult is computed from the text as it is, so
+								// the saved text keeps its original backslashes.
 								sb.Append("\\cf1 "); // 1 = dark blue
 								sb.Append(entry.Name);
 								sb.Append("   ");
 								sb.Append("\\cf0 "); // back to black for original
 								// Each match is rewritten in the preview as the replacement
 								// wrapped in \b and \b0, so the changed part shows in bold.
-								// strReplace is inserted into the RTF as it stands and is not
-								// escaped.
-								sb.Append(regex.Replace(strValue, strReplacedColor));
+								sb.Append(PreviewRtf(strValue, emphasizeColor, emphasizeClose));
 								sb.Append("\\par ");
 								foundThis = true;
 								if (DoReplace)
@@ -513,12 +516,11 @@ namespace VeldaTro.Britenix.Program
 							strResult = regex.Replace(strValue, strReplace);
 							if (String.Compare(strValue, strResult) != 0)
 							{
-								strValue = strValue.Replace("\\", "\\\\");
 								sb.Append("\\cf2 "); // 2 = dark red
 								sb.Append(entry.Name);
 								sb.Append("   ");
 								sb.Append("\\cf0 "); // back to black for original
-								sb.Append(regex.Replace(strValue, strReplacedColor));
+								sb.Append(PreviewRtf(strValue, emphasizeColor, emphasizeClose));
 								sb.Append("\\par ");
 								foundThis = true;
 								if (DoReplace)
@@ -537,12 +539,11 @@ namespace VeldaTro.Britenix.Program
 								strResult = regex.Replace(strValue, strReplace);
 								if (String.Compare(strValue, strResult) != 0)
 								{
-									strValue = strValue.Replace("\\", "\\\\");
 									sb.Append("\\cf3 "); // 3 = purple
 									sb.Append(qve.Name);
 									sb.Append("   ");
 									sb.Append("\\cf0 "); // back to black for original
-									sb.Append(regex.Replace(strValue, strReplacedColor));
+									sb.Append(PreviewRtf(strValue, emphasizeColor, emphasizeClose));
 									sb.Append("\\par ");
 									foundThis = true;
 									if (DoReplace)
@@ -594,14 +595,13 @@ namespace VeldaTro.Britenix.Program
 											strResult = regex.Replace(strValue, strReplace);
 											if (String.Compare(strValue, strResult) != 0)
 											{
-												strValue = strValue.Replace("\\", "\\\\");
 												sb.Append("\\cf4 "); // 4 = dark green
 												sb.Append(qve.Name);
 												sb.Append("/");
 												sb.Append(r.ResponseNumber);
 												sb.Append("   ");
 												sb.Append("\\cf0 "); // back to black for original
-												sb.Append(regex.Replace(strValue, strReplacedColor));
+												sb.Append(PreviewRtf(strValue, emphasizeColor, emphasizeClose));
 												sb.Append("\\par ");
 												// Counts each changed response. countEntries counts
 												// each entry once, however many of its parts
@@ -665,6 +665,28 @@ namespace VeldaTro.Britenix.Program
 					MessageBox.Show(countResponses.ToString() + " " + AllTexts.INF_Changes_Responses, AllTexts.INF_Banner_Completed, MessageBoxButtons.OK, MessageBoxIcon.Information);
 				}
 			}
+		}
+		/// <summary>
+		/// The preview of value as RTF: each match shows as its replacement between emphasizeColor
+		/// and emphasizeClose. The text is escaped piece by piece after matching, so the escapes
+		/// cannot change what the search finds.
+		/// </summary>
+		private string PreviewRtf(string value, string emphasizeColor, string emphasizeClose)
+		{
+			StringBuilder sbPreview = new StringBuilder();
+			int last = 0;
+			for (Match m = regex.Match(value); m.Success; m = m.NextMatch())
+			{
+				sbPreview.Append(EscapeRtf(value.Substring(last, m.Index - last)));
+				sbPreview.Append(emphasizeColor + EscapeRtf(m.Result(strReplace)) + emphasizeClose);
+				last = m.Index + m.Length;
+			}
+			sbPreview.Append(EscapeRtf(value.Substring(last)));
+			return sbPreview.ToString();
+		}
+		private static string EscapeRtf(string text)
+		{
+			return text.Replace("\\", "\\\\").Replace("{", "\\{").Replace("}", "\\}");
 		}
 		private bool TextsSelected()
 		{
