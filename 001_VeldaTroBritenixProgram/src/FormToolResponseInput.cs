@@ -675,6 +675,7 @@ namespace VeldaTro.Britenix.Program {
 					// A cancelled question chooser leaves the routing unchanged and raises no
 					// event.
 					if (!ChooseRouting()) { return; }
+					SetDisplay();
 				} else if (radioButtonRRoutingText.Checked) {
 					// Checked response text box
 					tri.rabResponse = new RoutingAfterBlock(RoutingTypes.ResponseText, textBoxRRoutingText.Text);
@@ -792,13 +793,15 @@ namespace VeldaTro.Britenix.Program {
 					} else if (tri.rabResponse.RoutingType == RoutingTypes.NamedQuestion) {
 						radioButtonRRoutingQuestion.Checked = true;
 						// Only the target box that belongs to the chosen routing type is enabled.
-						// The other box is cleared but keeps its previous Enabled state.
+						// The other box is cleared and disabled.
 						textBoxRRoutingQuestion.Enabled = true;
+						textBoxRRoutingText.Enabled = false;
 						textBoxRRoutingQuestion.Text = tri.rabResponse.RoutingText;
 						textBoxRRoutingText.Text = "";
 					} else if (tri.rabResponse.RoutingType == RoutingTypes.ResponseText) {
 						radioButtonRRoutingText.Checked = true;
 						textBoxRRoutingText.Enabled = true;
+						textBoxRRoutingQuestion.Enabled = false;
 						textBoxRRoutingText.Text = tri.rabResponse.RoutingText;
 						textBoxRRoutingQuestion.Text = "";
 					} else {
