@@ -125,6 +125,7 @@ namespace VeldaTro.Britenix.Program
 		// dialog stays open even though the button's DialogResult is OK.
 		if (fwClass.WeightedChangesToSave())
 		{
+			this.DialogResult = DialogResult.None;
 			return;
 		}
 		this.DialogResult = DialogResult.OK;
