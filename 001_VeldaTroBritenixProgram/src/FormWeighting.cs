@@ -1858,15 +1858,21 @@ namespace VeldaTro.Britenix.Program
             var rfdIn = drbSaveFrom.RawDataDetails.FirstRawFile();
             var wc = Cursor;
             Cursor = Cursors.WaitCursor;
+            var archived = false;
             try
             {
-                RawDataTools.ArchiveRawData(rfdIn);
+                archived = RawDataTools.ArchiveRawData(rfdIn);
             }
             catch (Exception e)
             {
                 MessageBox.Show(e.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             Cursor = wc;
+            // Without a backup the file is not written over.
+            if (!archived)
+            {
+                return;
+            }
 
             // Tidy up
             toolStripStatusRawSave.Visible = false;
@@ -2612,6 +2618,11 @@ namespace VeldaTro.Britenix.Program
         /// </summary>
         private void PrepareData(bool StartWithExisting)
         {
+            // Rows and targets must not be rewritten while a calculation is running
+            if (backgroundWorkerCalculate.IsBusy)
+            {
+                return;
+            }
             // The raw file must be locked before weights are written into its rows; if the lock
             // fails nothing is prepared.
             if (!LockRawDataFileNow())
