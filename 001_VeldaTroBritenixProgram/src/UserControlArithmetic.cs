@@ -1876,6 +1876,10 @@ namespace VeldaTro.Britenix.Program
                             {
                                 lvi = new ListViewItem(dae.ToString(), (int)ent.EntryType);
                             }
+                            else
+                            {
+                                lvi = new ListViewItem(dae.ToString());
+                            }
                         }
 
                         if (lvi != null)
