@@ -615,14 +615,14 @@ namespace VeldaTro.Britenix.Program
                 if (dfd.drft == DataFileType.Unknown)          // have to work out whether raw or csv type file from its content
                 {
                     DialogResult drWhat = MessageBox.Show(AllTexts.QUE_Data_Spread, AllTexts.INF_Banner_Question, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
-                    if (drWhat == DialogResult.Cancel) return;                  // no prepare done
+                    if (drWhat == DialogResult.Cancel) { dfd.IsLoadingNow = false; return; }    // no prepare done
                     else if (drWhat == DialogResult.Yes) dfd.drft = DataFileType.spreadsheet;
                     else dfd.drft = DataFileType.raw;
                 }
                 else if (dfd.drft == DataFileType.excel && cftTrial == CSVFileType.unknown)
                 {
                     if (MessageBox.Show(AllTexts.WAR_Spreadsheet_Text, AllTexts.INF_Banner_Warning,
-                            MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) == DialogResult.Cancel) return;
+                            MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) == DialogResult.Cancel) { dfd.IsLoadingNow = false; return; }
                 }
 
                 mainClass.dfdc.Add(dfd);    // now put in list at end
@@ -771,6 +771,7 @@ namespace VeldaTro.Britenix.Program
             catch (Exception exg)
             {
                 MessageBox.Show(exg.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                FileToReadFinished(false);
             }
         }
 
@@ -1473,7 +1474,7 @@ namespace VeldaTro.Britenix.Program
                 {   // report back on any errors
                     FormLog flLog = new FormLog(mainClass, dfd.drb.sfdVerbatim.ElLogSpread, null);
                     // Refusing the log ends the chain here, so the data is not checked.
-                    if (flLog.ShowDialog() != DialogResult.OK)   return;     // stop everything
+                    if (flLog.ShowDialog() != DialogResult.OK) { FileToReadFinished(false); return; }    // stop everything
                 }
                 if (dfd.drb.sfdVerbatim.LinesShort > 0)
                 { // had to make up lines
