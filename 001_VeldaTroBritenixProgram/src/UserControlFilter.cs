@@ -1724,6 +1724,12 @@ namespace VeldaTro.Britenix.Program
                 }
               }
 
+            // Every test gets a row, so row i always matches test i of Dtc.
+            if (lvi == null)
+              {
+              lvi = new ListViewItem (dt.ToString (), filterOpenCloseIconIndex);
+              }
+
             if (lvi != null)
               {
               // Selection and focus are restored by identity against the tests held in dtcSelected
