@@ -76,14 +76,14 @@ namespace VeldaTro.Britenix.Program {
         }
 
         /// <summary>
-        /// A new CancelEventArgs is passed on, so the incoming Cancel value is not forwarded and a
-        /// handler's setting of Cancel does not reach the dialog.
+        /// The dialog's own CancelEventArgs is passed on, so a handler's setting of Cancel reaches
+        /// the dialog.
         /// </summary>
         private void formDO_DataOpenFinished(object sender, CancelEventArgs cea) {
             try {
                 LinkToDataOpenFinishedDelegate temp = LinkToDataOpenFinished;
                 if (temp != null) {
-                    temp(this, new CancelEventArgs());
+                    temp(this, cea);
                 }
             } catch (Exception eu) {
                 // Handler exceptions are shown in a message box rather than thrown back into the
