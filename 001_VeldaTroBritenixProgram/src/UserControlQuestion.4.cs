@@ -399,8 +399,12 @@ namespace VeldaTro.Britenix.Program
                     this.labelQADataEntry.Enabled = true;
                     this.textBoxQABefore1.Text = null;
                     this.textBoxQABefore1.Enabled = true;
+                    this.textBoxQABefore2.Text = null;
+                    this.textBoxQABefore3.Text = null;
                     this.textBoxQAAfter1.Text = null;
                     this.textBoxQAAfter1.Enabled = true;
+                    this.textBoxQAAfter2.Text = null;
+                    this.textBoxQAAfter3.Text = null;
                     this.textBoxQADataEntry.Text = null;
                     this.textBoxQADataEntry.Enabled = true;
                     int CountBefore = 0;
