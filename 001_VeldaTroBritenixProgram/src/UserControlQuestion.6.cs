@@ -267,9 +267,9 @@ namespace VeldaTro.Britenix.Program
                     if (eui.euib.QeShowing.RoutingAfter != null && eui.euib.QeShowing.RoutingAfter.RoutingType == RoutingTypes.ToQuestion)
                         return false;
 
-                    // Cancelling with no routing at all redraws the panel so the radio button goes
-                    // back to its stored state.
-                    if (eui.euib.QeShowing.RoutingAfter == null)
+                    // Cancelling with no routing, or with a text route, redraws the panel so the
+                    // radio button goes back to its stored state.
+                    if (eui.euib.QeShowing.RoutingAfter == null || eui.euib.QeShowing.RoutingAfter.RoutingType != RoutingTypes.ToQuestion)
                     {
                         this.EntryUpdateShowQuestion(EntryParts.Route, true, false);
                         return false;
