@@ -416,11 +416,15 @@ namespace VeldaTro.Britenix.Program
                             else if (tra.csNoFigures == System.Windows.Forms.CheckState.Unchecked)
                                 QR.NoFigures = false;
 
-                            // Sum and Ignore are always cleared for every selected option,
-                            // whatever the panel shows. This happens even though the panel is
-                            // filled from these two values.
-                            QR.Sum = false;
-                            QR.Ignore = false;
+                            if (tra.csSum == System.Windows.Forms.CheckState.Checked)
+                                QR.Sum = true;
+                            else if (tra.csSum == System.Windows.Forms.CheckState.Unchecked)
+                                QR.Sum = false;
+
+                            if (tra.csIgnore == System.Windows.Forms.CheckState.Checked)
+                                QR.Ignore = true;
+                            else if (tra.csIgnore == System.Windows.Forms.CheckState.Unchecked)
+                                QR.Ignore = false;
 
                             // Change detection compares the whole flags value taken before the
                             // edits. Setting a flag to the value it already had does not mark the
