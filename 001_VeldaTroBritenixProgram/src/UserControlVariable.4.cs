@@ -191,6 +191,11 @@ namespace VeldaTro.Britenix.Program
                         labelRepeats.Visible = false;
                         textBoxRepeats.Visible = false;
                     }
+                    else
+                    {
+                        labelRepeats.Visible = true;
+                        textBoxRepeats.Visible = true;
+                    }
                 }
 
                 if ((entryPart == EntryParts.All) || (entryPart == EntryParts.QueVarDecimalPlaces))
@@ -663,7 +668,7 @@ namespace VeldaTro.Britenix.Program
             lviToChange.SubItems.Add(vr.Text);
             lviToChange.SubItems.Add(vr.ScoreAsText);
             lviToChange.SubItems.Add(CompanionTools.ResponseAnalysisSettingsAsText(vr, false));
-            lviToChange.SubItems.Add(vr.dtc.ToStringSpaced());
+            lviToChange.SubItems.Add((vr.dtc != null) ? vr.dtc.ToStringSpaced() : string.Empty);
             // The colour is repeated on each sub-item because item and sub-item styles are kept
             // apart.
             if (lviToChange.Focused)
