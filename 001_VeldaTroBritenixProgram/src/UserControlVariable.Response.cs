@@ -35,9 +35,8 @@ namespace VeldaTro.Britenix.Program {
             // Response_Analysis
             lviToChange.SubItems.Add(vr.ScoreAsText);
             lviToChange.SubItems.Add(CompanionTools.ResponseAnalysisSettingsAsText(vr, false));
-            // Unlike the check at the top of this method, vr.dtc is not tested for null before it
-            // is used here.
-            lviToChange.SubItems.Add(vr.dtc.ToStringSpaced());
+            // As at the top of this method, vr.dtc is tested for null before it is used here.
+            lviToChange.SubItems.Add((vr.dtc != null) ? vr.dtc.ToStringSpaced() : string.Empty);
         }
 
         /// <summary>
