@@ -225,11 +225,11 @@ namespace VeldaTro.Britenix.Portable.Library
 		{
 			bool boolGood = true;
 			// Classic, ASCII output by default; the UTF8 request replaces it with a details object
-			// that sets no CftSpread here.
+			// that also sets the Internet CftSpread.
 			SpreadFileDetails sfdOut = new SpreadFileDetails(true) { CftSpread = CSVFileType.Internet };										//  preset as mostly so here
 			if (requestedUTF8)
 			{
-				sfdOut = new SpreadFileDetails(false);
+				sfdOut = new SpreadFileDetails(false) { CftSpread = CSVFileType.Internet };
 			}
 			sfdOut.StrFullFileName = strFileNameOut;
 			sfdOut.DlLogSpread = new DataLog(AllTexts.INF_Log_Save, sfdOut.StrFullFileName, 10000);
