@@ -117,6 +117,8 @@ namespace VeldaTro.Britenix.Program
             if (MinValue > MaxValue)
                 {
                 MinValue = MaxValue;
+                TextMin.Text = MinValue.ToString();
+                SetVariableName();
                 TextMin.Focus();
                 SystemSounds.Beep.Play();
                 return;
