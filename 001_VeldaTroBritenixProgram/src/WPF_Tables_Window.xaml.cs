@@ -292,9 +292,9 @@ namespace VeldaTro.Britenix.Program {
 					}
 					SetVaries(tcSelected.StrTitle, ref foundTitle, ref strTitle);
 					SetVaries(tcSelected.StrFootnote, ref foundFootnote, ref strFootnote);
-					// TacArithmetic is dereferenced without a null check here, unlike the
-					// single-table path, which shows an empty text for a null definition.
-					if (tcSelected.Tct == VeldaTro.Britenix.Portable.Library.TableClassicType.Arithmetic) SetVaries(tcSelected.TacArithmetic.ToStringSpaced(), ref foundArithmetic, ref strArithmetic);
+					// A null TacArithmetic is merged as an empty text, like the single-table
+					// path, which shows an empty text for a null definition.
+					if (tcSelected.Tct == VeldaTro.Britenix.Portable.Library.TableClassicType.Arithmetic) SetVaries((tcSelected.TacArithmetic != null) ? tcSelected.TacArithmetic.ToStringSpaced() : "", ref foundArithmetic, ref strArithmetic);
 					SetVaries(tcSelected.StrColName, ref foundCols, ref strColName);
 					if (!tcSelected.IsGrid) {
 						bool isSingleColumn = (tcSelected.EntryCol != null) && (tcSelected.BankCol > 0);
