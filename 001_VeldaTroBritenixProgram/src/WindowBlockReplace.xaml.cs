@@ -101,7 +101,11 @@ namespace VeldaTro.Britenix.Program {
                 // This branch reverses that step with Regex.Unescape and by removing the backslash
                 // before '$'.
                 if (TextBoxSearch.Text.Length > 0) {
-                    TextBoxSearch.Text = Regex.Unescape(TextBoxSearch.Text);
+                    try {
+                        TextBoxSearch.Text = Regex.Unescape(TextBoxSearch.Text);
+                    } catch (ArgumentException) {
+                        // The text holds escapes that are not character escapes; keep it as typed.
+                    }
                 }
 
                 if (TextBoxReplace.Text.Length > 0) {
