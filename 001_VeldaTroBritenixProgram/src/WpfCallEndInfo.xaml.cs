@@ -77,9 +77,9 @@ namespace VeldaTro.Britenix.Program {
 				Stream	stream = WebRequest.Create(System.Convert.ToString("http://"+Pdp.strDiallerAddress)+"/recordingfile.php?" + "telephonenumber=" + Uri.EscapeDataString (strTelephone) + "&" + "agentid=" + Uri.EscapeDataString (strAgent) + "&" + "studyid=" + Uri.EscapeDataString (strStudy) + "&" + "recordingfile=" + Uri.EscapeDataString (strFile)).GetResponse().GetResponseStream();
 				StreamReader	reader = new StreamReader(stream);
 
-				// File.OpenWrite does not truncate, so a shorter download over an existing larger
-				// file leaves its old tail bytes.
-				using (FileStream fileStream = File.OpenWrite (strLocalFile)) {
+				// File.Create truncates, so a shorter download over an existing larger
+				// file leaves none of its old tail bytes.
+				using (FileStream fileStream = File.Create (strLocalFile)) {
 					stream.CopyTo(fileStream);
 				}
 
