@@ -780,6 +780,8 @@ namespace VeldaTro.Britenix.Program
             ucLinkToDataOpen.LinkToDataOpenNewFile -= new UserControlLinkToDataOpen.LinkToDataOpenNewFileDelegate(UserControlDataRead_DataReadNewFile);
             ucLinkToDataOpen.LinkToDataOpenFinished -= new UserControlLinkToDataOpen.LinkToDataOpenFinishedDelegate(UserControlDataRead_DataReadFinished);
 
+            GridDrillDownUser.Children.Remove(host);
+
             if (!dataIsReady)
             {
                 Close();
