@@ -46,11 +46,15 @@ namespace VeldaTro.Britenix.Program
         private void WorkerDrillDown_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs rwcea)
         {
             StatusProgress.Visibility = Visibility.Hidden;
-            // A cancelled run may have left a partly built collection for the current mode. It is
+            // A cancelled or failed run may have left a partly built collection for the current mode. It is
             // dropped so stale or half-filled figures are never posted, and the screen is set to
             // show no figures.
-            if (rwcea.Cancelled)
+            if (rwcea.Cancelled || rwcea.Error != null)
             {
+                if (rwcea.Error != null)
+                {
+                    MessageBox.Show(rwcea.Error.Message, AllTexts.INF_Banner_Screen, MessageBoxButton.OK, MessageBoxImage.Error);
+                }
                 if (msNow == ModeSetting.Tables)
                 {
                     tfCollection = null;
