@@ -111,11 +111,11 @@ namespace VeldaTro.Britenix.Program
             //
             int seqNow = 0;
             EntryDataFigures edfLast = null;
+            bool nextRow = false;
             // The loop relies on dcrCollection keeping the results for one question next to each
             // other; a question that reappears later is counted as a new row.
             foreach (DistinctionCompareResult dcrNow in dcrCollection)
             {
-                bool nextRow = false;
                 if (dcrNow.Edf != edfLast)
                 {
                     nextRow = true;
@@ -131,7 +131,7 @@ namespace VeldaTro.Britenix.Program
                     // The sequence only moves on when a question has a result that passes the
                     // cut-off; a question whose results all fail still changes edfLast, so its
                     // next passing result after another question starts a new row.
-                    if (nextRow) { seqNow++; }
+                    if (nextRow) { seqNow++; nextRow = false; }
                     dcrNext.SequenceInList = seqNow;
                     dcrStripped.Add(dcrNext);
                 }
