@@ -7,6 +7,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Threading;
+using System.Windows.Threading;
 using System.Data;
 using VeldaTro.Britenix.Portable.Library;
 using VeldaTro.Britenix.Library;
@@ -86,8 +87,8 @@ namespace VeldaTro.Britenix.Program
             }
           else if (entryNow.EntryType == EntryTypes.EtGridStarter)
             {
-            // A grid name that has already been seen marks a repeated grid starter, so only the
-            // first one is listed.
+            // A new grid's text half (a VGRIDT_ name) is left out, as in the entry choosers; every
+            // other grid starter is listed.
             if (CheckTablesClass.IsNewGridNameText(entryNow.Name))
                continue;   //< ignore a second pass at the same grid
             EntryDataFigures edfNow = new EntryDataFigures(entryNow, colNow, i);
@@ -139,6 +140,7 @@ namespace VeldaTro.Britenix.Program
         while (workerDrillDown.IsBusy)
           {
           Thread.Sleep(10);
+          Dispatcher.Invoke(DispatcherPriority.Background, new Action(delegate { }));
           workerDrillDown.CancelAsync();
           }
         // Table results are dropped only in table mode; otherwise they are kept.
