@@ -112,6 +112,19 @@ namespace VeldaTro.Britenix.Program
                                     }
                                     else
                                     {
+                                        if(curTheme > 0)
+                                        {
+                                            int stop = this.colsSoFar;
+                                            double w = this.buildColWidth;
+                                            if(stop > curStart) { w = (stop - curStart + 1) * this.buildColWidth; }
+                                            tb = this.MakeToggleButton(w, this.tfNow.TrdCols.Edf.StrAllTexts[curTheme], this.tsb.ScbLabels);
+                                            tb.FontSize = this.tss.SizeLabelScaled;
+                                            tb.HorizontalContentAlignment = HorizontalAlignment.Center;
+                                            tb.VerticalContentAlignment = VerticalAlignment.Bottom;
+                                            ((System.Windows.Controls.TextBox)tb.Content).FontWeight = System.Windows.FontWeights.Bold;
+                                            sp.Children.Add(tb);
+                                            curTheme = 0;
+                                        }
                                         tb = this.MakeToggleButton(this.buildColWidth);
                                         sp.Children.Add(tb);
                                         this.colsSoFar++;
@@ -192,6 +205,19 @@ namespace VeldaTro.Britenix.Program
                                     }
                                     else
                                     {
+                                        if(curTheme > 0)
+                                        {
+                                            int stop = this.colsSoFar;
+                                            double w = this.buildColWidth;
+                                            if(stop > curStart) { w = (stop - curStart + 1) * this.buildColWidth; }
+                                            tb = this.MakeToggleButton(w, this.tfNow.TrdCols.Edf.StrAllTexts[curTheme], this.tsb.ScbLabels);
+                                            tb.FontSize = this.tss.SizeLabelScaled;
+                                            tb.HorizontalContentAlignment = HorizontalAlignment.Center;
+                                            tb.VerticalContentAlignment = VerticalAlignment.Bottom;
+                                            ((System.Windows.Controls.TextBox)tb.Content).FontWeight = System.Windows.FontWeights.Bold;
+                                            sp.Children.Add(tb);
+                                            curTheme = 0;
+                                        }
                                         tb = this.MakeToggleButton(this.buildColWidth);
                                         sp.Children.Add(tb);
                                         this.colsSoFar++;
