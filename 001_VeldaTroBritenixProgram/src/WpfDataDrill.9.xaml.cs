@@ -173,6 +173,7 @@ namespace VeldaTro.Britenix.Program
                 {
                     sb.Append(AllTexts.INF_SigLevel_NoMarker + " " + sigNoRest.ToString("0.#") + "%");
                 }
+                OpenXMLHandling.AddEmptyCell(xlRow, ++colsSoFar, xti.RowsSoFar);
                 xlCell = OpenXMLHandling.MakeCell(++colsSoFar, xti.RowsSoFar, sb.ToString());
                 xlCell.StyleIndex = (uint)xti.Tsi.IndexStyleFT;
                 xlRow.AppendChild(xlCell);
