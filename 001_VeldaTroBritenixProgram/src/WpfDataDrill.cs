@@ -145,7 +145,7 @@ namespace VeldaTro.Britenix.Program
                                 DrillDownSampleB.Add(edf);
                                 gotNew = true;
                             }
-                            else if (!DrillDownFilters.Contains(edf))
+                            else if ((fodFound == FilterOrDistinction.FILTER) && !DrillDownFilters.Contains(edf))
                             {
                                 DrillDownFilters.Add(edf);
                                 gotNew = true;
@@ -201,7 +201,7 @@ namespace VeldaTro.Britenix.Program
                                     DrillDownSampleB.Add(edf);
                                     gotNew = true;
                                 }
-                                else if (!DrillDownFilters.Contains(edf))
+                                else if ((fodFound == FilterOrDistinction.FILTER) && !DrillDownFilters.Contains(edf))
                                 {
                                     DrillDownFilters.Add(edf);
                                     gotNew = true;
