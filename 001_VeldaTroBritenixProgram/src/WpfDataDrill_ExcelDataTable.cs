@@ -552,7 +552,7 @@ namespace VeldaTro.Britenix.Program
             SigMarkerFillColour sm = SigMarkerFillColour.MarkerFillColour_None;
             // The marker cell is coloured only when the marker is the only line in its block.
             // Otherwise the colour belongs to the value cells.
-            if (trct.IsFirst && trct.IsLast)
+            if (trct.IsFirst && trct.IsLast && Col >= 0)
             {
                 sm = SigColourToExcel(Row, Col);
             }
