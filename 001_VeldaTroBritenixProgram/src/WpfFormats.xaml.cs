@@ -212,12 +212,12 @@ namespace VeldaTro.Britenix.Program {
             // Validation parses TextFormats again, so fslNew matches what the user sees before it
             // is copied.
             if (GetContentOK()) {
-                if (fslNew is null || fslNew.Count == 0) {
+                if (!(fsl is null) && (fslNew is null || fslNew.Count == 0)) {
                     // fsl is cleared and refilled rather than replaced, so the caller's reference
                     // to the list sees the result.
                     fsl.Clear();
                     fsl.StrFormatSyntax = "";
-                } else if (fslNew.FormatStatus == DefStatus.OK) {
+                } else if (!(fsl is null) && fslNew.FormatStatus == DefStatus.OK) {
                     // The entries are sorted before copying, so the stored order does not depend
                     // on the order of editing.
                     fslNew.Sort();
