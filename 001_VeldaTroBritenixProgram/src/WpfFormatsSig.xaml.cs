@@ -136,8 +136,11 @@ namespace VeldaTro.Britenix.Program
                 // along with its syntax text.
                 if (fslNew == null || fslNew.Count == 0)
                 {
-                    fsl.Clear();
-                    fsl.StrFormatSyntax = "";
+                    if (fsl != null)
+                    {
+                        fsl.Clear();
+                        fsl.StrFormatSyntax = "";
+                    }
                 }
                 else if (fslNew.FormatStatus == DefStatus.Used)
                 {
