@@ -422,6 +422,8 @@ namespace VeldaTro.Britenix.Program
             {
                 NewText = "";
             }
+            DialogResult = true;
+            Close();
         }
 
         private void ButtonCancel_Click(object sender, RoutedEventArgs e)
