@@ -461,7 +461,7 @@ namespace VeldaTro.Britenix.Program
                 {
                     tc.NewNameSet = true;
                 }
-                else if (tc.StrNewName.Length > 8)
+                if (tc.StrNewName.Length > 8)
                 {
                     TooLong = true;
                 }
