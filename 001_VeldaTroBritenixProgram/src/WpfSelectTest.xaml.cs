@@ -492,9 +492,12 @@ namespace VeldaTro.Britenix.Program
 
         private void ChangeEntry()
         {
-            // Called with ShowError false, only to refresh dteNew from the old entry; its result
-            // is not used.
-            MakeNewTest(false);
+            // Called with ShowError false to refresh dteNew from the old entry; when a test was
+            // built it becomes the test that ShowStart reads.
+            if (MakeNewTest(false))
+            {
+                dte = dteNew;
+            }
             try
             {
                 // The current entry is excluded from the choices so it cannot be picked again.
@@ -619,6 +622,7 @@ namespace VeldaTro.Britenix.Program
             try
             {
                 isNot = false;
+                checkBoxNegative.IsChecked = false;
                 fromLong = 0;
                 toLong = 0;
                 fromFloat = 0.0;
@@ -773,9 +777,8 @@ namespace VeldaTro.Britenix.Program
                 // leaves its button unchecked.
                 if (dte != null)
                 {
-                    // TestIsNegative is read here, but when the entry changes ShowStart sets isNot
-                    // to false and never clears the check box. The check box can then still show
-                    // Not while isNot is false until it is clicked again.
+                    // TestIsNegative is read here. ShowStart clears isNot and the check box first,
+                    // so both follow the stored test.
                     if (dte.TestIsNegative == true)
                     {
                         checkBoxNegative.IsChecked = true;
