@@ -211,11 +211,9 @@ namespace VeldaTro.Britenix.Program
                 WpfColourPicker WCP = new WpfColourPicker(Pdp, psMain, C_Color) {Owner = this};
                 if (WCP.ShowDialog() == true)
                 {
-                    // The chosen colour is stored as the project's highlight colour, and the brush
-                    // is built from that stored value.
-                    WpfHandleProjectSettings.StoreColorHighlight(psMain, WCP.GetSelectedColour());
+                    // The brush is built from the chosen colour.
                     SolidColorBrush I_Brush = new SolidColorBrush();
-                    I_Brush.Color = WpfHandleProjectSettings.GetColorHighlight(psMain);
+                    I_Brush.Color = WCP.GetSelectedColour();
                     return I_Brush;
                 }
             }
