@@ -43,8 +43,7 @@ namespace VeldaTro.Britenix.Program
             beforeRun = beforeRunIn;
             FontFamily = WpfHandleProjectSettings.GetFontFamilyGeneralWpf(psMain);
             FontSize = WpfHandleProjectSettings.GetFontSizeGeneralScaledWpf(psMain);
-            // This handler is attached here and never detached in this class, so the table set
-            // keeps a reference to this window after it closes.
+            // This handler is attached here and detached when the window closes.
             tdc.EhReloadTablesRequested += Tdc_EhReloadTablesRequested;
         }
         #endregion
@@ -68,6 +67,7 @@ namespace VeldaTro.Britenix.Program
                 if (r == MessageBoxResult.Cancel) { e.Cancel = true; return; }
                 if (r == MessageBoxResult.Yes && SaveChanges() == false) { e.Cancel = true; return; }
             }
+            tdc.EhReloadTablesRequested -= Tdc_EhReloadTablesRequested;
             if (Owner != null) Owner.Activate();
         }
         private void Help_Executed(object sender, ExecutedRoutedEventArgs e)
@@ -159,6 +159,7 @@ namespace VeldaTro.Britenix.Program
                     // A valid non-blank name ticks Use and a blank one clears it; drawing stops
                     // this programmatic change from being read as a user click.
                     CheckBoxUseWeight.IsChecked = (tdcg.EntryGlobalWeight != null);
+                    tdcg.Unweighted = !(CheckBoxUseWeight.IsChecked == true);
                     drawing = false;
                     ChangesMade();
                 }
