@@ -251,6 +251,7 @@ namespace VeldaTro.Britenix.Program
 			catch (Exception ex)
 			{
 				MessageBox.Show(ex.Message, AllTexts.INF_Banner_Request, MessageBoxButton.OK, MessageBoxImage.Error);
+				return;
 			}
 			finally
 			{
