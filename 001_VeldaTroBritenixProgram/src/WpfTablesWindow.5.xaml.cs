@@ -446,7 +446,7 @@ namespace VeldaTro.Britenix.Program
 						{
 							// The run of matches has just ended: if no table in it was selected,
 							// the name clashes with an unselected table. A matching run at the
-							// very end of TcList is never tested here, so it always passes.
+							// very end of TcList is tested after the loop.
 							if (boolTestOne)
 							{
 								if (!boolTestTwo)
@@ -459,6 +459,10 @@ namespace VeldaTro.Britenix.Program
 							}
 						}
 					}
+				}
+				if (boolTestOne && !boolTestTwo)
+				{
+					boolFound = false;
 				}
 			}
 			if (boolFound)
