@@ -340,7 +340,7 @@ namespace VeldaTro.Britenix.Program
                         {
                             while (ec.Count > 0)
                             {
-                                if (IsEntryValid(ec[0], false, false))
+                                if (IsEntryValid(ec[0], true, false))
                                 {
                                     ColsEntry.Text = ec[0].Name;
                                     ec.RemoveAt(0);
