@@ -42,8 +42,7 @@ namespace VeldaTro.Britenix.Program
                     if (entryCheck != null && entryCheck.HasResponseFromList)
                     {
                         int usCs = entryCheck.Name.LastIndexOfAny(new[] {'%', '_'});
-                        if (usCs < 0) return false;
-                        if (usCs < entryCheck.Name.Length - 1) return true;
+                        if (usCs >= 0 && usCs < entryCheck.Name.Length - 1) return true;
                     }
                 }
                 else if (tcShowingNow.IsArithmetic)
