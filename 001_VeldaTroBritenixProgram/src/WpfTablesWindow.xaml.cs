@@ -528,6 +528,7 @@ namespace VeldaTro.Britenix.Program
                 return;
             }
 
+            TablesDetailsClassic tdcKeep = tdc;
             tdc = new TablesDetailsClassic
                 { StrCreatorProject = Pdp.ProjectName, Ftiut = FileTypeInUseTables.Original };
             SetGlobalFormats(Pdp.StrGlobalFormats);
@@ -536,6 +537,7 @@ namespace VeldaTro.Britenix.Program
 
             if (!SaveNewQTF())
             {
+                tdc = tdcKeep;
                 return;
             }
 
@@ -553,10 +555,10 @@ namespace VeldaTro.Britenix.Program
 
             // A copy is kept so a cancelled open restores the current definition, even though the
             // chooser may have changed tdc.
-            TablesDetailsClassic tdcKeep = tdc.Clone();
+            TablesDetailsClassic tdcKeep = tdc?.Clone();
             if (ChooseQTF(false) == false)
             {
-                tdc = tdcKeep.Clone();
+                tdc = tdcKeep?.Clone();
             }
 
             ShowTableDetails();
@@ -615,6 +617,11 @@ namespace VeldaTro.Britenix.Program
         /// </summary>
         private void MenuGlobalToReflect_Click(object sender, RoutedEventArgs e)
         {
+            if (tdc == null)
+            {
+                return;
+            }
+
             string prJustDoneFix = Pdp.StrGlobalFormats;
             // Cleared first so that an empty global format list exports as empty rather than as
             // the project's earlier formats.
