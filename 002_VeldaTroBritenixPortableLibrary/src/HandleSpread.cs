@@ -117,7 +117,9 @@ namespace VeldaTro.Britenix.Portable.Library
                     strCell = GetCell.GetPortableStringFromDR(dr[dc]);
                 }
 
-                AddCSVText(strBuild, sfd.StrSeparator, strCell);
+                if (dc.Ordinal > 0)
+                    strBuild.Append(sfd.StrSeparator);
+                strBuild.Append(TextToColumn(strCell, sfd.StrSeparator));
             }
             strBuild.Append(Environment.NewLine);
             byte[] encodedRow = UTF8Encoding.UTF8.GetBytes(strBuild.ToString());
@@ -379,7 +381,9 @@ namespace VeldaTro.Britenix.Portable.Library
                             }
                         }
 
-                        AddCSVText(strBuild, sfd.StrSeparator, cell);
+                        if (dc.Ordinal > 0)
+                            strBuild.Append(sfd.StrSeparator);
+                        strBuild.Append(TextToColumn(cell, sfd.StrSeparator));
                     }
                     sfd.SwSpread.WriteLine(strBuild.ToString());
                     records++;
@@ -471,7 +475,9 @@ namespace VeldaTro.Britenix.Portable.Library
                     }
                 }
 
-                AddCSVText(strBuild, strSeparator, cell);
+                if (dc.Ordinal > 0)
+                    strBuild.Append(strSeparator);
+                strBuild.Append(TextToColumn(cell, strSeparator));
             }
 
             return strBuild.ToString();
@@ -491,7 +497,14 @@ namespace VeldaTro.Britenix.Portable.Library
             if (sb.Length > 0)
                 sb.Append(strSeparator);
 
-            sb.Append(strCell != null && !string.IsNullOrEmpty(strSeparator) && strCell.Contains(strSeparator) ? "\"" + strCell.Replace("\"", "\"\"").Replace("\r\n", "\n") + "\"" : TextToColumn(strCell));
+            sb.Append(TextToColumn(strCell, strSeparator));
+        }
+        /// <summary>
+        /// As TextToColumn, and a field holding the separator is quoted too.
+        /// </summary>
+        public static string TextToColumn(string strCell, string strSeparator)
+        {
+            return strCell != null && !string.IsNullOrEmpty(strSeparator) && strCell.Contains(strSeparator) ? "\"" + strCell.Replace("\"", "\"\"").Replace("\r\n", "\n") + "\"" : TextToColumn(strCell);
         }
         /// <summary>
         /// Wraps a field in quotes when it holds a comma, tab, quote, CR or LF. Quotes inside are
@@ -1383,6 +1396,15 @@ namespace VeldaTro.Britenix.Portable.Library
                         }
                         // Rows.Add copies the values out of items, so the same array can be reused
                         // for the next row.
+                        sfd.DtInUse.Rows.Add(items);
+                    }
+                    if (accumulateCombined > 0)
+                    {
+                        for (int i = accumulateCombined; i < ColumnsExpected; i++)
+                        {
+                            items[i] = DBNull.Value;
+                        }
+                        sfd.LinesShort++;
                         sfd.DtInUse.Rows.Add(items);
                     }
                     Thread.Sleep(0);
