@@ -61,7 +61,7 @@ namespace VeldaTro.Britenix.Portable.Library
             try
             {
                 MemoryStream ms = new MemoryStream(ByteSizeNeeded + 1);
-                // Encoding.Unicode makes each Write(char) emit exactly two bytes, which keeps the
+                // Each char is written as its 16-bit code unit, exactly two bytes, which keeps the
                 // header size correct for every char.
                 bw = new BinaryWriter(ms, Encoding.Unicode);
 
@@ -74,7 +74,7 @@ namespace VeldaTro.Britenix.Portable.Library
                 string str = RecordAsString;
                 foreach (char ch in str)
                 {
-                    bw.Write(ch);
+                    bw.Write((UInt16)ch);
                 }
                 returnRecord = ms.ToArray();
             }
@@ -139,7 +139,7 @@ namespace VeldaTro.Britenix.Portable.Library
             StringBuilder sb = new StringBuilder(iElements);
             for (int i = 0; i < iElements; i++)
             {
-                sb.Append(br.ReadChar());
+                sb.Append((char)br.ReadUInt16());
             }
             br.Dispose();
             return sb.ToString();
