@@ -751,10 +751,18 @@ namespace VeldaTro.Britenix.Portable.Library
                                                 // dealing with the 1st 
                                                 CountBase11 = CountBase11 - OverlapCountBase;
                                                 if (CountBase11 <= MinCellTest)
+                                                    {
+                                                    if (tf.Tos.ShowAllSigLevels)
+                                                        tf.AllMarkerMeanLevels[iColLp].Add(Double.NaN);              // possible a valid case : need something to say no test carried out 
                                                     continue;
+                                                    }
                                                 CountBase1Not11 = CountBase1Not11 - OverlapCountBaseNot1;
                                                 if (CountBase1Not11 <= 1)
+                                                    {
+                                                    if (tf.Tos.ShowAllSigLevels)
+                                                        tf.AllMarkerMeanLevels[iColLp].Add(Double.NaN);              // possible a valid case : need something to say no test carried out 
                                                     continue;
+                                                    }
 
                                                 CountBaseSquared11 = CountBaseSquared11 - OverlapCountBaseSquared;
                                                 CountSum11 = CountSum11 - OverlapCountSum;
@@ -763,10 +771,18 @@ namespace VeldaTro.Britenix.Portable.Library
                                                 // now deal with the second base - also similarly
                                                 CountBase2 = CountBase2 - OverlapCountBase;
                                                 if (CountBase2 <= MinCellTest)
+                                                    {
+                                                    if (tf.Tos.ShowAllSigLevels)
+                                                        tf.AllMarkerMeanLevels[iColLp].Add(Double.NaN);              // possible a valid case : need something to say no test carried out 
                                                     continue;
+                                                    }
                                                 CountBase2Not1 = CountBase2Not1 - OverlapCountBaseNot1;
                                                 if (CountBase2Not1 <= 1)
+                                                    {
+                                                    if (tf.Tos.ShowAllSigLevels)
+                                                        tf.AllMarkerMeanLevels[iColLp].Add(Double.NaN);              // possible a valid case : need something to say no test carried out 
                                                     continue;
+                                                    }
 
                                                 CountBaseSquared2 = CountBaseSquared2 - OverlapCountBaseSquared;
                                                 CountSum2 = CountSum2 - OverlapCountSum;
