@@ -536,11 +536,11 @@ namespace VeldaTro.Britenix.Portable.Library
                             EntryDataFiguresResponseInfo edfOppo = TrdCols.Edf.EdfriList[j];
                             if (formatSHG == 2 || formatSHG == 12)
                             {
-                                if (edfOppo.TextForOver != currentHolder) break;
+                                if (edfOppo.TextForOver >= 0 && edfOppo.TextForOver != currentHolder) break;
                             }
                             else
                             {
-                                if (edfOppo.TextForHeader != currentHolder) break;
+                                if (edfOppo.TextForHeader >= 0 && edfOppo.TextForHeader != currentHolder) break;
                             }
                             if (edfOppo.Response.ColIdentifier != ' ')
                             {
