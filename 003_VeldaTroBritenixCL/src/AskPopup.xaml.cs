@@ -146,8 +146,8 @@ namespace VeldaTro.Britenix.CL
             else if (ppAsk.AskType == PPAskType.Single)
             {
                 // Value is the 1-based position of the checked button, matching the item numbering
-                // used in Window_Loaded. With no button checked, Value keeps its preloaded number
-                // or 0.
+                // used in Window_Loaded. With no button checked, Value is -1.
+                Value = -1;
                 for (int i = 0; i < askPanel.Children.Count; i++)
                 {
                     RadioButton checkBox = askPanel.Children[i] as RadioButton;
