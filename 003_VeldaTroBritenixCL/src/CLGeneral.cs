@@ -71,7 +71,7 @@ namespace VeldaTro.Britenix.CL
                     sbLine.Append(cThis);
                 }
                 // Example: "x, y ! note\n,STARTDATA,rest" gives ["x", "y"] and stops at STARTDATA.
-                if (charPonter >= strScript.Length)
+                if (charPonter >= strScript.Length && sbLine.Length == 0)
                     break;
                 else
                 {
