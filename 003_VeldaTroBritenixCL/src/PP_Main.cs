@@ -254,7 +254,7 @@ namespace VeldaTro.Britenix.CL
                 if (intLength > 0)
                 {
                     long lAdd = ppData.Address;
-                    string strScript = clDetails.PPDetails.ScriptDetailsAll[ppData.FileNumber].StrScriptSyntax;
+                    string strScript = ppData.FileNumber < 0 ? ppData.StrPPOutput : clDetails.PPDetails.ScriptDetailsAll[ppData.FileNumber].StrScriptSyntax;
                     for (int i = 0; i < intLength; i++)
                     {
                         // Item text is limited to 3000 characters. CR and NUL are dropped and each
@@ -1332,7 +1332,7 @@ namespace VeldaTro.Britenix.CL
                                                 {
                                                     for (int i = clDetails.PPDetails.LoopDetailsAll.Count - 1; i >= 0; i--)
                                                     {
-                                                        PPLoopDetails ppPeek = clDetails.PPDetails.LoopDetailsAll.Peek();
+                                                        PPLoopDetails ppPeek = clDetails.PPDetails.LoopDetailsAll.ElementAt(i);
                                                         if (ppPeek.LoopIndex == nSBIndex)
                                                         {
                                                             ppPeek.LastTime = 1;
@@ -1441,7 +1441,7 @@ namespace VeldaTro.Britenix.CL
                                             {
                                                 intResult = PP_SkipCommand(clDetails, false, true);
                                             }
-                                            else if (ppPeek.LoopType == PPLoopType.Do && PP_GetIndexValue(clDetails, clDetails.PPDetails.LoopLast) == ppPeek.LoopEndValue)
+                                            else if (ppPeek.LoopType == PPLoopType.Do && (ppPeek.LoopIncrement > 0 ? PP_GetIndexValue(clDetails, clDetails.PPDetails.LoopLast) + ppPeek.LoopIncrement > ppPeek.LoopEndValue : PP_GetIndexValue(clDetails, clDetails.PPDetails.LoopLast) + ppPeek.LoopIncrement < ppPeek.LoopEndValue))
                                             {
                                                 intResult = PP_SkipCommand(clDetails, false, true);
                                             }
@@ -1851,6 +1851,7 @@ namespace VeldaTro.Britenix.CL
                         ppSecondDetails = ppDetails.ScriptDetailsCurrent.Clone();
                         ppSecondDetails.DoPPCode = blnMustProcess;
                         ppSecondDetails.AddressEnd = ppSecondDetails.Address - 1;
+                        ppDetails.DataSetDetailsAll.Add(ppSecondDetails.Clone());
                     }
                     ppIndexDetails = PP_GetIndexDetails(ppDetails, nDSIndex);
                     if (ppIndexDetails == null)
@@ -1869,7 +1870,7 @@ namespace VeldaTro.Britenix.CL
                     lData = lData + intAtColumn - 1;
                     intCol = intAtColumn - 1;
                 }
-                /*  ((C="filename") || (C=$Index$)) can add to, but not over-write values in, data set */
+                /*  ((C="filename") || (C=$Index$)) can add to, or with (B=) or (L=) replace values in, data set */
                 if (PP_IsNext(clDetails, 'C'))
                 {
                     /* This is loading data from a csv file, instead of explicit text */
@@ -2010,7 +2011,14 @@ namespace VeldaTro.Britenix.CL
                             DoPPCode = blnMustProcess,
                             NextChar = strFileData[(int)lStartAdd]
                         };
-                        ppDetails.DataSetDetailsAll.Add(ppSecondDetails.Clone());
+                        if (blnMakeData)
+                        {
+                            ppDetails.DataSetDetailsAll.Add(ppSecondDetails.Clone());
+                        }
+                        else
+                        {
+                            ppDetails.DataSetDetailsAll[(int)lData++] = ppSecondDetails.Clone();
+                        }
                         intCol++;
                         if (!blnSuccess)
                         {
@@ -2127,7 +2135,14 @@ namespace VeldaTro.Britenix.CL
                                 return PPCommandResult.LeavePP;
                             }
                         }
-                        ppDetails.DataSetDetailsAll.Add(ppSecondDetails.Clone());
+                        if (blnMakeData)
+                        {
+                            ppDetails.DataSetDetailsAll.Add(ppSecondDetails.Clone());
+                        }
+                        else
+                        {
+                            ppDetails.DataSetDetailsAll[(int)lData - 1] = ppSecondDetails.Clone();
+                        }
                         ppDetails.ScriptDetailsCurrent.AcceptBlanks = AcceptBlanksAtStart;
                         intCol++;
                         if (blnFinal)
@@ -3527,13 +3542,13 @@ namespace VeldaTro.Britenix.CL
                         for (int rn = 0; rn < ppIndexDetails.TableDetailsAll.DtFound.Rows.Count; rn++)
                         {
                             string strKnown = ppIndexDetails.TableDetailsAll.DtFound.Rows[rn].Field<string>(intCol);
-                            if (string.Compare(strValue, strKnown, true) == 0)
+                            if (isNumber || string.Compare(strValue, strKnown, true) == 0)
                             {
                                 if (isNumber)
                                 {
                                     if (PP_GetIntegerFromString(strKnown, out long lFound) && lValue == lFound)
                                     {
-                                        intRow = rn;
+                                        intRow = (rn + 1);
                                         blnFoundTable = true;
                                         break;
                                     }
@@ -4384,7 +4399,7 @@ namespace VeldaTro.Britenix.CL
                             // once nothing is left.
                             lValue = lNew - (lValue * lMultiply);
                         } while (lValue > 0);
-                        sbTemp = sbOutput.ToString();
+                        sbTemp = "";
                     }
                     else
                     {
