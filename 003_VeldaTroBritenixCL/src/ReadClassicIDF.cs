@@ -249,6 +249,8 @@ namespace VeldaTro.Britenix.CL
                             if (DataVar.i2Type == 4)
                             {
                                 System.Buffer.BlockCopy(dataOut, i0, int32Holder, 0, 4);
+                                if (dataIDF.i2FileVersion <= 3)     // older files hold the words in reverse order
+                                    int32Holder[0] = (int32Holder[0] << 16) | (int)((uint)int32Holder[0] >> 16);
                                 aDSrow[1] = (long)int32Holder[0];
                             }
                             else if (DataVar.i2Type == 8)
@@ -467,8 +469,7 @@ namespace VeldaTro.Britenix.CL
         /// length in its low 13 bits (0x1FFF, so up to 8191 words). With bit 0x4000 clear, that
         /// many literal words follow. With 0x4000 and 0x2000 both set, the run is copied from the
         /// same place in the previous record. With 0x4000 set and 0x2000 clear, the run is zeros.
-        /// Exceptions are shown in a message box and not rethrown, so the caller carries on with
-        /// whatever dataOut holds.
+        /// Exceptions are shown in a message box and then rethrown, so the caller stops reading.
         /// </summary>
         static private void ExpandRecord(byte[] dataCompressed, Int32 i4SizeCompressed, Int32 i4SizeRecOut, Int16[] dataOutPrevious, Int16[] dataOut)
         {
@@ -539,6 +540,7 @@ namespace VeldaTro.Britenix.CL
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                throw;
             }
         }
     }
