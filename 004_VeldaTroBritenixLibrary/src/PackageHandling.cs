@@ -27,7 +27,7 @@ namespace VeldaTro.Britenix.Library
             try
             {
                 ProjectDetailsPortable pdpLoaded = null;
-                zipPack = Package.Open(sProjectToOpen);
+                zipPack = Package.Open(sProjectToOpen, FileMode.Open, FileAccess.Read);
                 ppiList = ScanPackage(zipPack);
                 pdpLoaded = PackagePortable.LoadProjectFromPackage(ppiList, zipPack);
                 if (pdpLoaded == null)
@@ -61,7 +61,7 @@ namespace VeldaTro.Britenix.Library
             Package zipPack = null;
             try
             {
-                zipPack = Package.Open(sProjectToOpen);
+                zipPack = Package.Open(sProjectToOpen, FileMode.Open, FileAccess.Read);
                 List<PackagePartInfo> ppiList = ScanPackage(zipPack);
                 if (!(LoadInputOptionsFromPackage(ppiList, out ifo)))
                 {
