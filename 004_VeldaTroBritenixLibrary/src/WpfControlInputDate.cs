@@ -105,7 +105,7 @@ namespace VeldaTro.Britenix.Library
         }
 
         /// <summary>
-        /// Only Checked is wired; clearing the box does not recompute the value.
+        /// Wired to Checked and Unchecked, so clearing the box also recomputes the value.
         /// </summary>
         private void DateCheck_Checked(object sender, RoutedEventArgs e)
         {
@@ -187,9 +187,9 @@ namespace VeldaTro.Britenix.Library
                     BottomDisplay("");
                 }
 
-                // This sets the Empty button from BlankAllowed alone and overrides the lock-aware
+                // This sets the Empty button from BlankAllowed and the lock, matching the
                 // setting made in the constructor.
-                if (iwe.Qve.BlankAllowed)
+                if (iwe.Qve.BlankAllowed && (!isAnswerLock))
                 {
                     buttonEmpty.Visibility = Visibility.Visible;
                 }
@@ -254,7 +254,7 @@ namespace VeldaTro.Britenix.Library
                     iwe.Dlit = iwe.Qve.IsValidValue(iCheck.ToString());
                     if (iwe.Dlit == DataLogItemTypes.CorrectValue)
                     {
-                        iwe.IevNew = new InputEntryValue(0, InputEntryStatus.AnswerError, dateTimePickerInput.SelectedDate);
+                        iwe.IevNew = new InputEntryValue(0, InputEntryStatus.AnswerSet, dateTimePickerInput.SelectedDate);
                     }
                     else
                     {
