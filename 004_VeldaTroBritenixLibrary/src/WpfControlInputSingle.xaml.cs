@@ -390,9 +390,8 @@ namespace VeldaTro.Britenix.Library
                 }
             }
             preparing = false;
-            // Selection is set to 0 rather than -1, so IsRoutingToEnd afterwards reads the first
-            // response.
-            selection = 0;
+            // Selection is set to -1, so IsRoutingToEnd afterwards reports no routing.
+            selection = -1;
             IsValueOK(InputWhenChecking.Emptying);
         }
 
