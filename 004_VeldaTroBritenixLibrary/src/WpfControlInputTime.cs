@@ -171,6 +171,11 @@ namespace VeldaTro.Britenix.Library
         private void TimeCheck_Unchecked(object sender, RoutedEventArgs e)
         {
             timePicker.CanEdit(false);
+            if (!preparing)
+            {
+                GetValueNow();
+                IsValueOK(InputWhenChecking.UserValue);
+            }
         }
         public void SetBorder(SolidColorBrush scb)
         {
