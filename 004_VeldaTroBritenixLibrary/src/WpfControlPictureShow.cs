@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interop;
@@ -9,6 +10,10 @@ namespace VeldaTro.Britenix.Library
 {
     public partial class WpfControlPictureShow : UserControl
     {
+        [DllImport("gdi32.dll")]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         public WpfControlPictureShow()
         {
             InitializeComponent();
@@ -33,8 +38,16 @@ namespace VeldaTro.Britenix.Library
         /// </summary>
         public WpfControlPictureShow(Bitmap bitmapImage) : this()
         {
-            BitmapSource bs = Imaging.CreateBitmapSourceFromHBitmap(bitmapImage.GetHbitmap(), IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
-            PictureShowArea.Source = bs;
+            IntPtr hBitmap = bitmapImage.GetHbitmap();
+            try
+            {
+                BitmapSource bs = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                PictureShowArea.Source = bs;
+            }
+            finally
+            {
+                DeleteObject(hBitmap);
+            }
         }
     }
 }
