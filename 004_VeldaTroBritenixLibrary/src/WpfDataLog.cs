@@ -149,7 +149,8 @@ namespace VeldaTro.Britenix.Library
                     lvdlc.WhichImage = 2;
                 }
 
-                lvdlc.Serial = dli.SequenceAsString;
+                lvdlc.Serial = dli.SerialAsString;
+                lvdlc.Which = dli.SequenceAsString;
                 lvdlc.Entry = dli.EntryAsString;
                 lvdlc.Extra = dli.ExtraAsString;
                 lvdlc.Error = dli.ErrorAsString;
