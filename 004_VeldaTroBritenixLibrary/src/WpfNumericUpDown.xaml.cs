@@ -33,9 +33,10 @@ namespace VeldaTro.Britenix.Library
         /// </summary>
         private void WpfNumericUpDown_Loaded(object sender, RoutedEventArgs e)
         {
-            // Every Loaded resets the value to zero and raises the change event, so a value set
-            // before the control loads is overwritten.
-            Value = 0m;
+            // Loaded shows the current value in the text box without raising the change event.
+            settingText = true;
+            TextBox.Text = Value.ToString();
+            settingText = false;
         }
         // #################################################################################################
         /// <summary>
