@@ -121,7 +121,7 @@ namespace VeldaTro.Britenix.Library {
             this.AlphaSlider.IsEnabled = false;
             this.AlphaSet.Visibility = System.Windows.Visibility.Hidden;
             try {
-                // The pixel table is read from the image only once and then kept.
+                // The pixel table is read from the image once per image and then kept.
                 if (this.coloursImage == null) {
                     this.coloursImage = this.GetPixels((BitmapSource)this.ColorImage.Source);
                 }
@@ -194,6 +194,8 @@ namespace VeldaTro.Britenix.Library {
         private void Swatch_MouseLeftButtonDown(object sender, MouseButtonEventArgs e) {
             Image im = sender as Image;
             this.ColorImage.Source = im.Source;
+            this.coloursImage = null;
+            this.SetColour(this.selectedColor);
         }
 
         private void CanvImage_MouseMove(object sender, System.Windows.Input.MouseEventArgs e) {
