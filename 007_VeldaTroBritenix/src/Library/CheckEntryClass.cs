@@ -1344,7 +1344,7 @@ namespace VeldaTro.Britenix.Library
             bool someRenames = false;
             foreach (Entry nextE in pdpCheck.Entries)
             {
-                if (nextE.Name.IndexOf('%') >= 0)
+                if (nextE.Name != null && nextE.Name.IndexOf('%') >= 0)
                 {
                     someRenames = true;
                     ChangeInfo ci = new ChangeInfo(nextE) { NewName = nextE.Name.Replace('%', '_') };
@@ -1836,6 +1836,7 @@ namespace VeldaTro.Britenix.Library
                                         if (ci.Type == ChangeInfoTypes.Block)
                                         {
                                             ((DefArithMinMax)(object)da).EntryNames.Remove(de);
+                                            anyRemoved = true;
                                             if (((DefArithMinMax)(object)da).EntryNames.Count == 0)
                                             {
                                                 dac.Remove(da);
