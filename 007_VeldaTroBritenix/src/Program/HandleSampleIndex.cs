@@ -720,14 +720,15 @@ namespace VeldaTro.Britenix.Program
                     foreach (EntryDataInfo edi in sid.EdiSamplePoints)
                     {
                         int iValue = GetCell.GetIntFromDR(dr[edi.entry.Name]);
-                        if (iValue > 0)
+                        if (iValue > 0 && edi.entry.HasResponseFromList)
                         {
-                            // A response value v of an entry is counted in that entry's v-th
-                            // summary row. For example, if the entry's rows start at 1, a value of
-                            // 2 goes to row 2. A value of 0 or less is not counted under any
-                            // response.
-                            int iSummaryRow = sid.RowIndexFirsts[iEntry] + iValue - 1;
-                            AddSampleCounts(sid, dr, dtSummary.Rows[iSummaryRow]);
+                            // A response value v of an entry is counted in the summary row of the
+                            // entry's response numbered v. For example, with responses 1, 2 and 9,
+                            // a value of 9 goes to the entry's third row. A value of 0 or less, or
+                            // one that no response carries, is not counted under any response.
+                            int iResponse = ((QueVarEntry)edi.entry).ResponseList.FindIndexOfNumber(iValue);
+                            if (iResponse >= 0)
+                                AddSampleCounts(sid, dr, dtSummary.Rows[sid.RowIndexFirsts[iEntry] + iResponse]);
                         }
                         ++iEntry;
                     }
