@@ -37,10 +37,17 @@ namespace VeldaTro.Britenix.Program
                         if (RT.ResponseTexts.Count == qve.ResponseList.Count)
                         {
                             bool RTMatch = true;
+                            QueVarEntry qveFirst = (QueVarEntry)Pdp.Entries[Pdp.EntryFindEntryBase1(RT.EntryNames[0]) - 1];
                             for (int jj = 0; jj < qve.ResponseList.Count; jj++)
                             {
                                 bool ListBlank = string.IsNullOrWhiteSpace(RT.ResponseTexts[jj]);
                                 bool ResponseBlank = string.IsNullOrWhiteSpace(qve.ResponseList[jj].Text);
+                                // Answers at the same position must also carry the same number.
+                                if (qveFirst.ResponseList[jj].ResponseNumber != qve.ResponseList[jj].ResponseNumber)
+                                {
+                                    RTMatch = false;
+                                    break;
+                                }
                                 // Two blank texts at the same position count as equal. A blank
                                 // against a non-blank ends the match at once.
                                 if (!(ListBlank && ResponseBlank))
@@ -128,6 +135,7 @@ namespace VeldaTro.Britenix.Program
 
             foreach (SameResponseTexts RT in LstRT)
             {
+                QueVarEntry qveFirst = (QueVarEntry)Pdp.Entries[Pdp.EntryFindEntryBase1(RT.EntryNames[0]) - 1];
                 for (int jj = 0; jj < RT.ResponseTexts.Count; jj++)
                 {
                     if (!string.IsNullOrEmpty(RT.ResponseTexts[jj]))
@@ -140,10 +148,10 @@ namespace VeldaTro.Britenix.Program
                         {
                             dr[ii] = RT.EntryNames[ii];
                         }
-                        // The value written is the 1-based position in the list, not the
-                        // response's own number. The update method looks it up again through
+                        // The value written is the response's own number, shared by every entry
+                        // in the group. The update method looks it up again through
                         // GetResponseNumber.
-                        dr[max] = jj + 1;
+                        dr[max] = qveFirst.ResponseList[jj].ResponseNumber;
                         dr[max + 1] = RT.ResponseTexts[jj];                  
                         dt.Rows.Add(dr);
                     }
