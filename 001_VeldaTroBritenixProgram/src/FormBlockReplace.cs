@@ -109,7 +109,14 @@ namespace VeldaTro.Britenix.Program
             }
             else
             {
-                textBoxSearch.Text = Regex.Unescape(textBoxSearch.Text);
+                // Text that cannot be unescaped is left as it is.
+                try
+                {
+                    textBoxSearch.Text = Regex.Unescape(textBoxSearch.Text);
+                }
+                catch (ArgumentException)
+                {
+                }
                 textBoxReplace.Text = textBoxReplace.Text.Replace(@"\$", "$");
             }
         }
