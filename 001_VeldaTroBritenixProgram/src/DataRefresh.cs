@@ -396,8 +396,11 @@ namespace VeldaTro.Britenix.Program
 				try
 				{
 					// The archive must be taken before the preamble is written over the same file.
-					// If archiving fails, boolFail is set but the save still goes ahead.
-					RawDataTools.ArchiveRawData(rfdOut);
+					// If archiving fails, nothing is written over it.
+					if (!RawDataTools.ArchiveRawData(rfdOut))
+					{
+						return false;
+					}
 
 					if (drb.UsingVerbatimFile)
 					{
