@@ -244,7 +244,7 @@ namespace VeldaTro.Britenix.Program
 			tb.Tag = new DrillCellDragged (trRow.Trt, trCol.Trt, Row, Col);
 
 			// Only a marker cell that is alone in its row block gets the significance background.
-			if ( trct.IsFirst && trct.IsLast )
+			if ( trct.IsFirst && trct.IsLast && Col >= 0 )
 				BuildSigColour (Row, Col, tb);
 			return tb;
 			}
