@@ -1,7 +1,9 @@
+using System.Data;
 using System.IO;
 using System.Linq;
 using VeldaTro.Britenix.Library;
 using VeldaTro.Britenix.Portable.Library;
+using VeldaTro.Britenix.Program;
 using Xunit;
 
 namespace VeldaTro.Britenix.Tests
@@ -93,6 +95,28 @@ namespace VeldaTro.Britenix.Tests
             CheckEntryClass.CheckDataLocationsExtend(new EntryLog(), pdp, cncSuggested, out _);
             Assert.Empty(cncSuggested);
             Assert.DoesNotContain(pdp.DataLocs, d => d.DataLocation > 300);
+        }
+
+        /// <summary>
+        /// Project › Output response texts, one text edited, then Project › Update response texts: the
+        /// edit lands on its own answer, also when that answer is numbered 9 (Don't know) in third place.
+        /// </summary>
+        [Fact]
+        public void ResponseTextEditedInTheOutputUpdatesItsOwnAnswer()
+        {
+            ProjectDetailsPortable pdp = new ProjectDetailsPortable();
+            QuestionEntry q = new QuestionEntry { Name = "Q1", Text = "Agree", AnswerType = AnswerType.Single };
+            q.ResponseListMake();
+            foreach (string r in new[] { "Yes", "No", "Don't know" })
+                q.ResponseList.Add(new QuestionResponse { Text = r });
+            q.AllocateResponseNumbers();
+            q.ResponseList[2].ResponseNumber = 9;
+            pdp.Entries.Add(q);
+            DataSet ds = null;
+            ProjectAllTexts.OutputAllResponseTexts(pdp, ref ds);
+            ds.Tables[0].Rows[2][ds.Tables[0].Columns.Count - 1] = "Not sure";
+            ProjectAllTexts.UpdateResponseTexts(null, new ProjectDistinct { Pdp = pdp }, new EntryLog(), ds);
+            Assert.Equal(new[] { "Yes", "No", "Not sure" }, q.ResponseList.Select(r => r.Text));
         }
     }
 }
