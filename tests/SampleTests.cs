@@ -129,6 +129,37 @@ namespace VeldaTro.Britenix.Tests
             Assert.Equal(new object[] { 3L }, HandleSampleIndex.CreateAppointmentTable(pdp, ds).Rows.Cast<DataRow>().Select(r => r["Serial"]));
         }
 
+        [Fact]
+        public void SampleReportCountsAnAnswerNumberedOutOfOrderUnderItsOwnRow()
+        {
+            ProjectDetailsPortable pdp = new ProjectDetailsPortable { LocationSerial = 1, WidthSerial = 4 };
+            pdp.Entries.Add(new QuestionEntry { Name = "Telnum", Text = "Number", AnswerType = AnswerType.Character, DataLocation = 5, DataWidth = 12 });
+            QuestionEntry region = Single("Region", 17, 1, "North", "South", "Don't know");
+            region.ResponseList[2].ResponseNumber = 9;
+            region.UseForSample = true;
+            pdp.Entries.Add(region);
+            pdp.Entries.Add(Single("ZZZSST", 18, 1, "Used", "Failed"));
+            pdp.Entries.Add(Single("ZZZSTR", 19, 1, "One", "Two"));
+            pdp.Entries.Add(Single("ZZZSR0", 20, 2, "Complete", "No answer"));
+            pdp.Entries.Add(Single("ZZZSR1", 22, 2, "Complete", "No answer"));
+            DataRecordBlock drb = DataReadTests.ReadRaw(pdp, "0001" + "0131555123".PadRight(12) + "9", "0002" + "0207946000".PadRight(12) + "1");
+            string asc = Path.Combine(Path.GetDirectoryName(drb.DataName), "Study Sample.asc");
+            RawDataDetails rddOut = new RawDataDetails(pdp) { BuildingSampleForCATI = true };
+            Assert.True(rddOut.RawDataOpenWrite(asc, new DataLog("Save", asc, 10000L), out RawDataTypes rdt));
+            DataSet ds;
+            using (Timer answer = new Timer { Interval = 300 })
+            {
+                answer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) f.Close(); };
+                answer.Start();
+                RawDataTools.OutputRawDataPlus(new ProjectSettings(), drb, DataSelected.None, null, rddOut, new DataLog("Save", asc, 10000L));
+                rddOut.Dispose();
+                ds = HandleSampleIndex.SampleIndexRead(pdp, Path.ChangeExtension(asc, "qsp")).dsIndex;
+            }
+
+            // the total, then North, South and Don't know (9)
+            Assert.Equal(new object[] { 2, 1, 0, 1 }, ds.Tables["Summary"].Rows.Cast<DataRow>().Select(r => r[2] == System.DBNull.Value ? 0 : r[2]));
+        }
+
         static string[] Rows(DataTable dt) => dt.Rows.Cast<DataRow>().Select(r => string.Join(" ", r.ItemArray)).ToArray();
 
         static QuestionEntry Single(string name, int location, int width, params string[] responses)
