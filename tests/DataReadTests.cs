@@ -84,5 +84,15 @@ namespace VeldaTro.Britenix.Tests
             Assert.Equal(new[] { "ErrorDuplicateSerial  ", "ErrorResponseInvalid Q1 3", "ErrorResponseInvalid Q2 4" },
                 drb.dlLog.DataLogItems.Select(i => i.DataLogItemType + " " + i.EntryAsString + " " + i.ExtraAsString).OrderBy(t => t));
         }
+
+        /// <summary>
+        /// An MRDATA text record holding a character outside the basic plane reads back as written.
+        /// </summary>
+        [Fact]
+        public void MrdataRecordWithAnEmojiReadsBack()
+        {
+            string record = "0001 Zo\u00eb \U0001F600";
+            Assert.Equal(record, MRDATA.RawDataUnicodeIn(MRDATA.RawDataOut(record).Skip(12).ToArray()));
+        }
     }
 }
