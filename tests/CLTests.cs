@@ -37,5 +37,19 @@ namespace VeldaTro.Britenix.Tests
             Assert.Contains(">>PP Error: Faulty loop", log);
             Assert.Contains("line 1, position 9", log);
         }
+
+        [Fact]
+        public void SleTextIsLeftOutOnTheLastPassOfASteppedLoop()
+        {
+            Assert.True(RunPP("start control,\r\nfinish control,\r\n[*DO i=1:4:2][i][*SLE], [*END i]\r\n", out CLDetails cl));
+            Assert.EndsWith("\n1, 3\n", File.ReadAllText(cl.StrPPOutFullName).Replace("\r\n", "\n"));
+        }
+
+        [Fact]
+        public void DataSetDeclaredWithItsLengthGivesItsItems()
+        {
+            Assert.True(RunPP("start control,\r\nfinish control,\r\n[*DATA d(L=2)=x,y][d.1] [d.2]\r\n", out CLDetails cl));
+            Assert.EndsWith("\nx y\n", File.ReadAllText(cl.StrPPOutFullName).Replace("\r\n", "\n"));
+        }
     }
 }
