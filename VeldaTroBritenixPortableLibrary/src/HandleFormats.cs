@@ -542,7 +542,7 @@ namespace VeldaTro.Britenix.Portable.Library
             if (lc == 100)
                 return 99.9;
 
-            return (double)lc;
+            return lc;
         }
 
         /// <summary>

@@ -1268,7 +1268,7 @@ namespace VeldaTro.Britenix.Portable.Library
 
             // Any denominator near zero is clamped to 1e-30, so the division cannot produce
             // infinity or NaN.
-            if ((double)Math.Abs(d) < 1.0e-30)
+            if (Math.Abs(d) < 1.0e-30)
                 d = 1.0e-30; // lower limit of precision
 
             d = 1.0 / d;
@@ -1285,12 +1285,12 @@ namespace VeldaTro.Britenix.Portable.Library
                 aa = m * (b - m) * x / ((qam + m2) * (a + m2));
                 d = 1.0 + aa * d; // first step Lentz's method
 
-                if ((double)Math.Abs(d) < 1.0e-30)
+                if (Math.Abs(d) < 1.0e-30)
                     d = 1.0e-30;
 
                 c = 1.0 + aa / c;
 
-                if ((double)Math.Abs(c) < 1.0e-30)
+                if (Math.Abs(c) < 1.0e-30)
                     c = 1.0e-30;
 
                 d = 1.0 / d;
@@ -1301,12 +1301,12 @@ namespace VeldaTro.Britenix.Portable.Library
 
                 d = 1.0 + aa * d; // second step
 
-                if ((double)Math.Abs(d) < 1.0e-30)
+                if (Math.Abs(d) < 1.0e-30)
                     d = 1.0e-30;
 
                 c = 1.0 + aa / c;
 
-                if ((double)Math.Abs(c) < 1.0e-30)
+                if (Math.Abs(c) < 1.0e-30)
                     c = 1.0e-30;
 
                 d = 1.0 / d;
@@ -1314,7 +1314,7 @@ namespace VeldaTro.Britenix.Portable.Library
                 h *= del;
 
                 // are we done?
-                if ((double)Math.Abs(del - 1.0) < 3e-7)
+                if (Math.Abs(del - 1.0) < 3e-7)
                     break;
 
                 // we have not converged yet

@@ -2024,7 +2024,7 @@ namespace VeldaTro.Britenix.Portable.Library
 
             try
             {
-                int iPercent = (int)((rlpc.Count + 99) / 100);
+                int iPercent = (rlpc.Count + 99) / 100;
                 Int64 iRangeProgress = 0;
 
                 if (bwRaw != null) { bwRaw.ReportProgress(0, RawDataProgress.Collating); }
@@ -2047,9 +2047,9 @@ namespace VeldaTro.Britenix.Portable.Library
                     {
                         if (bwRaw != null)
                         {
-                            int iProgress = (int)(i * 100) / rlpc.Count;
+                            int iProgress = i * 100 / rlpc.Count;
                             bwRaw.ReportProgress(iProgress);
-                            iRangeProgress = (int)(rlpc.Count * (iProgress + 1)) / 100;
+                            iRangeProgress = rlpc.Count * (iProgress + 1) / 100;
                         }
                         System.Threading.Thread.Sleep(0);
                     }
