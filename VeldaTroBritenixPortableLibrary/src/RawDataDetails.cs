@@ -935,9 +935,9 @@ namespace VeldaTro.Britenix.Portable.Library
                                 }
                                 // This clamp fits the length into the int that RawLinePosition
                                 // takes.
-                                if (LengthLine > 2147483647)
+                                if (LengthLine > int.MaxValue)
                                 {
-                                    LengthLine = 2147483647;
+                                    LengthLine = int.MaxValue;
                                 }
                                 if (trimLastChar1A)
                                 {
@@ -1539,7 +1539,7 @@ namespace VeldaTro.Britenix.Portable.Library
                     bool isBinaryInBytes;
                     // Memory records start with a 12-byte header giving the length and whether the
                     // payload is binary or Unicode.
-                    MRDATA.InterpretIntro(rfd.BinaryReader.ReadBytes(12), out length, out isBinaryInBytes);
+                    MRDATA.InterpretIntro(rfd.BinaryReader.ReadBytes(MRDATA.BytesForMRDATAIntro), out length, out isBinaryInBytes);
                     if (isBinaryInBytes)
                     {
                         BinaryRecord = MRDATA.RawDataBinaryIn(rfd.BinaryReader.ReadBytes(length));

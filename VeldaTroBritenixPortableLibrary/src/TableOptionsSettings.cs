@@ -49,11 +49,11 @@ namespace VeldaTro.Britenix.Portable.Library
         /// <summary>
         /// Font size of labels
         /// </summary>
-        public int SizeLabel { get; set; } = 10;
+        public int SizeLabel { get; set; } = DefaultSize;
         /// <summary>
         /// Font size of identifiers
         /// </summary>
-        public int SizeIdentifier { get; set; } = 10;
+        public int SizeIdentifier { get; set; } = DefaultSize;
         /// <summary>
         /// Font size of figures
         /// </summary>
@@ -93,11 +93,11 @@ namespace VeldaTro.Britenix.Portable.Library
         /// <summary>
         /// Fill of labels
         /// </summary>
-        public string StrFillColourLabel { get; set; } = "FFFFFFFF";
+        public string StrFillColourLabel { get; set; } = DefaultFill;
         /// <summary>
         /// Fill of identifiers
         /// </summary>
-        public string StrFillColourIdentifier { get; set; } = "FFFFFFFF";
+        public string StrFillColourIdentifier { get; set; } = DefaultFill;
         /// <summary>
         /// Fill of cells significantly lower at the first level
         /// </summary>
@@ -125,11 +125,11 @@ namespace VeldaTro.Britenix.Portable.Library
         /// <summary>
         /// Font colour of labels
         /// </summary>
-        public string StrFontColourLabel { get; set; } = "FF000000";
+        public string StrFontColourLabel { get; set; } = DefaultFont;
         /// <summary>
         /// Font colour of identifiers
         /// </summary>
-        public string StrFontColourIdentifier { get; set; } = "FF000000";
+        public string StrFontColourIdentifier { get; set; } = DefaultFont;
         /// <summary>
         /// Font colour of unweighted figures
         /// </summary>
