@@ -30,8 +30,8 @@ namespace VeldaTro.Britenix.Portable.Library
 
                 // Column 3 holds the selection flag, where nonzero means selected. Rows outside
                 // the requested selection are skipped and get no slot in ArrayPositions.
-                if (dsSelected == DataSelected.ColumnSelectedOnly && GetCell.GetIntFromDR(dr[3]) == 0) continue;
-                if (dsSelected == DataSelected.NotColumnSelectedOnly && GetCell.GetIntFromDR(dr[3]) != 0) continue;
+                if (dsSelected == DataSelected.ColumnSelectedOnly && GetCell.GetIntFromDR(dr[(int)DataConstants.ColumnSelected]) == 0) continue;
+                if (dsSelected == DataSelected.NotColumnSelectedOnly && GetCell.GetIntFromDR(dr[(int)DataConstants.ColumnSelected]) != 0) continue;
 
                 long PositionRecordPut;
                 OutputRawSerial(rddOut, dr, ColumnsInData, out PositionRecordPut);
@@ -123,7 +123,7 @@ namespace VeldaTro.Britenix.Portable.Library
                     }
                     // Identifiers always exist
 
-                    rddOut.IdentifiersToRawRecord((long)datarow[1], rddOut.Pdp, BinaryRecord);
+                    rddOut.IdentifiersToRawRecord((long)datarow[(int)DataConstants.ColumnSerial], rddOut.Pdp, BinaryRecord);
 
                     // In card format each card occupies RecordLength slots, starting at
                     // CardNumberValue * DigitsForCardDivisor in the full record.
@@ -265,7 +265,7 @@ namespace VeldaTro.Britenix.Portable.Library
 
                     // Identifiers always exist
 
-                    rddOut.IdentifiersToRawRecord((long)datarow[1], rddOut.Pdp, sbRecord);
+                    rddOut.IdentifiersToRawRecord((long)datarow[(int)DataConstants.ColumnSerial], rddOut.Pdp, sbRecord);
 
                     if (rddOut.Pdp.CardDataFormat)
                     {
@@ -902,7 +902,7 @@ namespace VeldaTro.Britenix.Portable.Library
                 }
                 // Identifiers always exist
 
-                rddOut.IdentifiersToRawRecord((long)datarow[1], rddOut.Pdp, sbRecord);
+                rddOut.IdentifiersToRawRecord((long)datarow[(int)DataConstants.ColumnSerial], rddOut.Pdp, sbRecord);
                 strLineOut = sbRecord.ToString();
 
             }
