@@ -260,7 +260,7 @@ namespace VeldaTro.Britenix.Program
 
         private void DataCheckDataContinue(DataRecordBlock drb)
         {
-            drb.dlLog = new DataLog(AllTexts.INF_Log_Scan, drb.DataName, 0x2710L);
+            drb.dlLog = new DataLog(AllTexts.INF_Log_Scan, drb.DataName, 10000L);
             drb.CheckDataPrepare(false, false, DataGeneral.DataEditChecksNormal(this.pdMain.Pdp.RejectUnallocated), null);
             drb.CheckDataBackground();
             if (drb.dlLog.HasContents)
@@ -323,7 +323,7 @@ namespace VeldaTro.Britenix.Program
                 return;
             }
             long recordsWritten = 0L;
-            DataLog log = new DataLog(AllTexts.INF_Log_Save, drb.DataName, 0x2710L);
+            DataLog log = new DataLog(AllTexts.INF_Log_Save, drb.DataName, 10000L);
             // Each kind of data file is written back over itself as Data > Refresh writes it.
             DataFileType kind = DataGeneral.GetFileTypeFromName(drb.DataName, out _);
             new HistoryFileLine(drb.DataName, AllTexts.CON_Data_Save).HistoryFileAdd();
@@ -492,7 +492,7 @@ namespace VeldaTro.Britenix.Program
                             if (fileTypeFromName == DataFileType.Other)
                             {
                                 long recordsWritten = 0L;
-                                DataLog log = new DataLog(AllTexts.INF_Log_Save, dataFile, 0x2710L);
+                                DataLog log = new DataLog(AllTexts.INF_Log_Save, dataFile, 10000L);
                                 int[] savedColumns = null;
                                 try
                                 {
