@@ -293,7 +293,7 @@ namespace VeldaTro.Britenix.Program
                                     for (int respIndex1 = 1; respIndex1 <= ve.ResponseList.Count; respIndex1++)
                                     {
                                         VariableResponse vr = (VariableResponse)ve.ResponseList[respIndex1 - 1];
-                                        errorLocation = ((object)ve).ToString() + '/' + respIndex1.ToString();
+                                        errorLocation = ve.ToString() + '/' + respIndex1.ToString();
 
                                         try
                                         {
