@@ -818,7 +818,7 @@ namespace VeldaTro.Britenix.Program {
         }
         #endregion
 
-        #region Members the pieces call
+        #region SharedDetails
         /// <summary>
         /// Whether module number may run: only a loaded licence that is in force today and lists the
         /// module, or a module that comprises it in the module list, lets it run. Otherwise the user
