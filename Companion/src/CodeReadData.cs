@@ -901,8 +901,8 @@ namespace VeldaTro.Britenix.Program
             {
                 // The casts expect column 1 to hold a long serial and column 2 an int. A different
                 // type throws outside the per-row try, which ends the whole merge.
-                long lngSerial = (long)dr[1];
-                int Ver = (int)dr[2];
+                long lngSerial = (long)dr[(int)DataConstants.ColumnSerial];
+                int Ver = (int)dr[(int)DataConstants.ColumnSequence];
 
                 // A failure on one data row is logged with its serial, and the merge goes on with
                 // the next row.

@@ -66,11 +66,11 @@ namespace VeldaTro.Britenix.Program
                     // Column 1 must hold the serial as a long and column 2 an int. A different
                     // type throws InvalidCastException, and the outer catch then stops the whole
                     // export and shows the message.
-                    string strSerial = ((long)drData[1]).ToString();
+                    string strSerial = ((long)drData[(int)DataConstants.ColumnSerial]).ToString();
 
                     RawSerialDetail rsd = new RawSerialDetail(
-                        (long)drData[1],
-                        (int)drData[2]);
+                        (long)drData[(int)DataConstants.ColumnSerial],
+                        (int)drData[(int)DataConstants.ColumnSequence]);
 
                     // One check object serves the whole record. Its Entry is reassigned for each
                     // entry below, so IsFiltered tests the entry currently being written.
