@@ -80,15 +80,15 @@ namespace VeldaTro.Britenix.Program
 				{
 				// Percentages maintain cell type
 				if ( has_figs && tct == TableCellType.VerticalPercentages )
-					d_num = (double)tfNow.VerticalPercentages[Row, Col];
+					d_num = tfNow.VerticalPercentages[Row, Col];
 				else if ( has_figs && tct == TableCellType.HorizontalPercentages )
-					d_num = (double)tfNow.HorizontalPercentages[Row, Col];
+					d_num = tfNow.HorizontalPercentages[Row, Col];
 				else if ( show_ess )
 					d_num = tfNow.EffectiveSampleSize [Row, Col];
 				else if ( tfNow.TftToShow == TableFiguresType.WeightedCounts )
-					d_num = (double)tfNow.WeightedCounts[Row, Col];
+					d_num = tfNow.WeightedCounts[Row, Col];
 				else
-					d_num = (double)tfNow.RawCounts[Row, Col];
+					d_num = tfNow.RawCounts[Row, Col];
 				}
 			else // nothing common to all of row and col, So blank
 				show_rim = false; // stop showing nothing
@@ -113,39 +113,39 @@ namespace VeldaTro.Britenix.Program
 				// Means and deviations take precedence over every other format, and are only
 				// possible when a stats rim is involved.
 				if ( show_mean )
-					strNum = ((double)d_num).ToString (tfNow.Tos.StrFormatMeans(0));
+					strNum = d_num.ToString (tfNow.Tos.StrFormatMeans(0));
 				else if ( show_deviation )
-					strNum = ((double)d_num).ToString (tfNow.Tos.StrFormatStandardDeviation (0));
+					strNum = d_num.ToString (tfNow.Tos.StrFormatStandardDeviation (0));
 				else if ( show_unweighted || show_ess )
 					{
 					if ( has_figs && tct == TableCellType.VerticalPercentages )
-						strNum = ((double)d_num).ToString (tfNow.Tos.StrFormatPercentages(0));
+						strNum = d_num.ToString (tfNow.Tos.StrFormatPercentages(0));
 					else if ( has_figs && tct == TableCellType.HorizontalPercentages )
-						strNum = ((double)d_num).ToString (tfNow.Tos.StrFormatPercentages(0));
+						strNum = d_num.ToString (tfNow.Tos.StrFormatPercentages(0));
 					else
-						strNum = ((double)d_num).ToString (tfNow.Tos.StrFormatUnweighted(0));
+						strNum = d_num.ToString (tfNow.Tos.StrFormatUnweighted(0));
 					}
 				else if ( show_percentages )
 					{
 					if ( has_figs && tct == TableCellType.VerticalPercentages )
-						strNum = ((double)d_num).ToString (tfNow.Tos.StrFormatPercentages(0));
+						strNum = d_num.ToString (tfNow.Tos.StrFormatPercentages(0));
 					else if ( has_figs && tct == TableCellType.HorizontalPercentages )
-						strNum = ((double)d_num).ToString (tfNow.Tos.StrFormatPercentages(0));
+						strNum = d_num.ToString (tfNow.Tos.StrFormatPercentages(0));
 					else if ( show_unweighted )
-						strNum = ((double)d_num).ToString (tfNow.Tos.StrFormatUnweighted(0));
+						strNum = d_num.ToString (tfNow.Tos.StrFormatUnweighted(0));
 					else
-						strNum = ((double)d_num).ToString (tfNow.Tos.StrFormatWeightedFigures(0));
+						strNum = d_num.ToString (tfNow.Tos.StrFormatWeightedFigures(0));
 					}
 				else
 					{
 					if ( has_figs && tct == TableCellType.VerticalPercentages )
-						strNum = ((double)d_num).ToString (tfNow.Tos.StrFormatPercentages(0));
+						strNum = d_num.ToString (tfNow.Tos.StrFormatPercentages(0));
 					else if ( has_figs && tct == TableCellType.HorizontalPercentages )
-						strNum = ((double)d_num).ToString (tfNow.Tos.StrFormatPercentages(0));
+						strNum = d_num.ToString (tfNow.Tos.StrFormatPercentages(0));
 					else if ( show_unweighted )
-						strNum = ((double)d_num).ToString (tfNow.Tos.StrFormatUnweighted(0));
+						strNum = d_num.ToString (tfNow.Tos.StrFormatUnweighted(0));
 					else
-						strNum = ((double)d_num).ToString (tfNow.Tos.StrFormatWeightedFigures(0));
+						strNum = d_num.ToString (tfNow.Tos.StrFormatWeightedFigures(0));
 					}
 				}
 

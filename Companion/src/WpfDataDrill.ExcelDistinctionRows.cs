@@ -131,7 +131,7 @@ namespace VeldaTro.Britenix.Program
 
                     //SIG
                     SigMarkerFillColour iShade = DistinctionSigColour(dcr.formatSIG, dcr.Worse);
-                    C = OpenXMLHandling.MakeCell(++colsSoFar, xti.RowsSoFar, (double)dcr.formatSIG);
+                    C = OpenXMLHandling.MakeCell(++colsSoFar, xti.RowsSoFar, dcr.formatSIG);
 
                     C.StyleIndex = (uint)xti.Tsi.IndexStyleSTATD[0][(int)iShade];
                     newRow.AppendChild(C);
@@ -156,8 +156,8 @@ namespace VeldaTro.Britenix.Program
                         dcr.Dct == DistinctionCompareType.DifferenceInMeanValues)
                     {
                         // The cast forces floating-point division of the sum by the total.
-                        double dMeanA = (double)dcr.SumTest[0] / dcr.TotalTest[0]; //Trust the Counts are already testing valid
-                        double dMeanB = (double)dcr.SumTest[1] / dcr.TotalTest[1];
+                        double dMeanA = dcr.SumTest[0] / dcr.TotalTest[0]; //Trust the Counts are already testing valid
+                        double dMeanB = dcr.SumTest[1] / dcr.TotalTest[1];
                         C = OpenXMLHandling.MakeCell(++colsSoFar, xti.RowsSoFar, dMeanA);
                         C.StyleIndex = (uint)xti.Tsi.IndexStyleSTATM[0][3];
                         newRow.AppendChild(C);

@@ -292,8 +292,8 @@ namespace VeldaTro.Britenix.Program
                 {
                 // The sum is divided as a double so that a mean of whole values keeps its
                 // fraction.
-                dcdDisp.ValueA = (dcrNow.SumTest[0] / (double)dcrNow.TotalTest[0]).ToString(tosGlobal.StrFormatMeans(0));
-                dcdDisp.ValueB = (dcrNow.SumTest[1] / (double)dcrNow.TotalTest[1]).ToString(tosGlobal.StrFormatMeans(0));
+                dcdDisp.ValueA = (dcrNow.SumTest[0] / dcrNow.TotalTest[0]).ToString(tosGlobal.StrFormatMeans(0));
+                dcdDisp.ValueB = (dcrNow.SumTest[1] / dcrNow.TotalTest[1]).ToString(tosGlobal.StrFormatMeans(0));
                 }
                 if (dcrNow.Worse)
                 {

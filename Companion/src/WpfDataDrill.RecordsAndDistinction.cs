@@ -837,8 +837,8 @@ namespace VeldaTro.Britenix.Program
                             dcr.formatSIG = PortableStats.ProbabilityToPercentageTruncated(zscore); // use t-value to convert to percentage confidence
 
                             // flag up if averages are different independent of t-test result
-                            double meanA = dcr.SumTest[0] / (double)dcr.TotalTest[0];
-                            double meanB = dcr.SumTest[1] / (double)dcr.TotalTest[1];
+                            double meanA = dcr.SumTest[0] / dcr.TotalTest[0];
+                            double meanB = dcr.SumTest[1] / dcr.TotalTest[1];
 
                             // Worse is set whenever B's weighted mean is above A's, whatever the
                             // t-test result. Both means divide by the weighted totals, which the

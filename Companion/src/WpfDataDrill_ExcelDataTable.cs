@@ -144,7 +144,7 @@ namespace VeldaTro.Britenix.Program
                     {
                         cel = OpenXMLHandling.MakeCell(++colsSoFar, xti.RowsSoFar);
                     }
-                    cel.StyleIndex = (UInt32Value)(uint)xti.Tsi.IndexStyleRTL;
+                    cel.StyleIndex = (uint)xti.Tsi.IndexStyleRTL;
                     xlRow.AppendChild(cel);
 
                     //Now output each column
@@ -279,7 +279,7 @@ namespace VeldaTro.Britenix.Program
                 {
                     cel = OpenXMLHandling.MakeCell(++colsSoFar, xti.RowsSoFar);
                 }
-                cel.StyleIndex = (UInt32Value)(uint)xti.Tsi.IndexStyleRWL;
+                cel.StyleIndex = (uint)xti.Tsi.IndexStyleRWL;
                 xlRow.AppendChild(cel);
 
                 //Now output each column
@@ -409,12 +409,12 @@ namespace VeldaTro.Britenix.Program
                 if (isPercentage && tct == TableCellType.responseFirst)
                 {
                     cel = OpenXMLHandling.MakeCell(colOutput, xti.RowsSoFar, 
-                        (double)tfNow.VerticalPercentages[Row, Col]);
+                        tfNow.VerticalPercentages[Row, Col]);
                 }
                 else if (isPercentage && tct == TableCellType.responseMiddle)
                 {
                     cel = OpenXMLHandling.MakeCell(colOutput, xti.RowsSoFar, 
-                        (double)tfNow.HorizontalPercentages[Row, Col]);
+                        tfNow.HorizontalPercentages[Row, Col]);
                 }
                 else if (isEffective)
                 {
@@ -459,22 +459,22 @@ namespace VeldaTro.Britenix.Program
                 {
                     if (isMean) 
                     {
-                        cel.StyleIndex = (UInt32Value)(uint)xti.Tsi.IndexStyleSTATMU[0];
+                        cel.StyleIndex = (uint)xti.Tsi.IndexStyleSTATMU[0];
                     }
                     else if (isDeviation) 
                     {
-                        cel.StyleIndex = (UInt32Value)(uint)xti.Tsi.IndexStyleSTATDU[0];
+                        cel.StyleIndex = (uint)xti.Tsi.IndexStyleSTATDU[0];
                     }
                 }
                 else
                 {
                     if (isMean) 
                     {
-                        cel.StyleIndex = (UInt32Value)(uint)xti.Tsi.IndexStyleSTATM[0][(int)sm];
+                        cel.StyleIndex = (uint)xti.Tsi.IndexStyleSTATM[0][(int)sm];
                     }
                     else if (isDeviation) 
                     {
-                        cel.StyleIndex = (UInt32Value)(uint)xti.Tsi.IndexStyleSTATD[0][(int)sm];
+                        cel.StyleIndex = (uint)xti.Tsi.IndexStyleSTATD[0][(int)sm];
                     }
                 }
             }
@@ -482,53 +482,53 @@ namespace VeldaTro.Britenix.Program
             {
                 if (isPercentage && tct == TableCellType.responseFirst)
                 {
-                    cel.StyleIndex = (UInt32Value)(uint)xti.Tsi.IndexStyleBFPVU[0];
+                    cel.StyleIndex = (uint)xti.Tsi.IndexStyleBFPVU[0];
                 }
                 else if (isPercentage && tct == TableCellType.responseMiddle)
                 {
-                    cel.StyleIndex = (UInt32Value)(uint)xti.Tsi.IndexStyleBFPHU[0];
+                    cel.StyleIndex = (uint)xti.Tsi.IndexStyleBFPHU[0];
                 }
                 else
                 {
-                    cel.StyleIndex = (UInt32Value)(uint)xti.Tsi.IndexStyleBFU[0];
+                    cel.StyleIndex = (uint)xti.Tsi.IndexStyleBFU[0];
                 }
             }
             else if (isTotal)
             {
                 if (isPercentage && tct == TableCellType.responseFirst)
                 {
-                    cel.StyleIndex = (UInt32Value)(uint)xti.Tsi.IndexStyleBFPV[0];
+                    cel.StyleIndex = (uint)xti.Tsi.IndexStyleBFPV[0];
                 }
                 else if (isPercentage && tct == TableCellType.responseMiddle)
                 {
-                    cel.StyleIndex = (UInt32Value)(uint)xti.Tsi.IndexStyleBFPH[0];
+                    cel.StyleIndex = (uint)xti.Tsi.IndexStyleBFPH[0];
                 }
                 else if (isUnweighted)
                 {
-                    cel.StyleIndex = (UInt32Value)(uint)xti.Tsi.IndexStyleBFR[0];
+                    cel.StyleIndex = (uint)xti.Tsi.IndexStyleBFR[0];
                 }
                 else
                 {
-                    cel.StyleIndex = (UInt32Value)(uint)xti.Tsi.IndexStyleBFW[0];
+                    cel.StyleIndex = (uint)xti.Tsi.IndexStyleBFW[0];
                 }
             }
             else
             {
                 if (isPercentage && tct == TableCellType.responseFirst)
                 {
-                    cel.StyleIndex = (UInt32Value)(uint)xti.Tsi.IndexStyleNFPV[0][(int)sm];
+                    cel.StyleIndex = (uint)xti.Tsi.IndexStyleNFPV[0][(int)sm];
                 }
                 else if (isPercentage && tct == TableCellType.responseMiddle)
                 {
-                    cel.StyleIndex = (UInt32Value)(uint)xti.Tsi.IndexStyleNFPH[0][(int)sm];
+                    cel.StyleIndex = (uint)xti.Tsi.IndexStyleNFPH[0][(int)sm];
                 }
                 else if (isUnweighted)
                 {
-                    cel.StyleIndex = (UInt32Value)(uint)xti.Tsi.IndexStyleNFU[0][(int)sm];
+                    cel.StyleIndex = (uint)xti.Tsi.IndexStyleNFU[0][(int)sm];
                 }
                 else
                 {
-                    cel.StyleIndex = (UInt32Value)(uint)xti.Tsi.IndexStyleNFW[0][(int)sm];
+                    cel.StyleIndex = (uint)xti.Tsi.IndexStyleNFW[0][(int)sm];
                 }
             }
 
@@ -557,7 +557,7 @@ namespace VeldaTro.Britenix.Program
                 sm = SigColourToExcel(Row, Col);
             }
 
-            cel.StyleIndex = (UInt32Value)(uint)xti.Tsi.IndexStyleMK[(int)sm];
+            cel.StyleIndex = (uint)xti.Tsi.IndexStyleMK[(int)sm];
             xlRow.AppendChild(cel);
         }
 

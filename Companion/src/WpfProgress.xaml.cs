@@ -48,7 +48,7 @@ namespace VeldaTro.Britenix.Program
 
         internal void SetProgress(int percent)
         {
-            ShowProgress.Value = (double)percent;
+            ShowProgress.Value = percent;
         }
 
         private void ButtonCancel_Click(object sender, RoutedEventArgs e)
