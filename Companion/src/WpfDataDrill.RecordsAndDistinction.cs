@@ -237,7 +237,7 @@ namespace VeldaTro.Britenix.Program
 
             // Columns 1 and 2 must hold the serial as a long and its sub number as an int, or
             // these casts throw.
-            RawSerialDetail rsd = new RawSerialDetail((long) dr[1], (int) dr[2]);
+            RawSerialDetail rsd = new RawSerialDetail((long) dr[(int)DataConstants.ColumnSerial], (int) dr[(int)DataConstants.ColumnSequence]);
             DataRecordQuestionCheck drqc = new DataRecordQuestionCheck(dfd.dec, null, rsd, dr, dl);
             ObservableCollection<EntryDataFigures> filtersToCheck = null;
 
@@ -570,7 +570,7 @@ namespace VeldaTro.Britenix.Program
                 }
 
                 DataRecordBlock drb = dfd.drb;
-                RawSerialDetail rsd = new RawSerialDetail((long) dr[1], (int) dr[2]);
+                RawSerialDetail rsd = new RawSerialDetail((long) dr[(int)DataConstants.ColumnSerial], (int) dr[(int)DataConstants.ColumnSequence]);
                 DataRecordQuestionCheck drqc = new DataRecordQuestionCheck(dfd.dec, null, rsd, dr, dl);
                 DataLogItemTypes dlit = DataLogItemTypes.Unknown;
                 EntryDataFigures oldedf = null;

@@ -544,7 +544,7 @@ namespace VeldaTro.Britenix.Program
             bool allInclude = true;
             // Columns 1 and 2 of the data row are read as the serial and its detail, so rows must
             // keep that layout.
-            RawSerialDetail rsdDummy = new RawSerialDetail((long)dr[1], (int)dr[2]);
+            RawSerialDetail rsdDummy = new RawSerialDetail((long)dr[(int)DataConstants.ColumnSerial], (int)dr[(int)DataConstants.ColumnSequence]);
             new DataRecordQuestionCheck(dfd.dec, null, rsdDummy, dr, dl); //< so multiple singles checked!?
             foreach (EntryDataFiguresFilter edff in tf.EdffExtraFilters)
               {
