@@ -192,7 +192,7 @@ namespace VeldaTro.Britenix.Tests
             pdp.Entries.Add(new QuestionEntry { Name = "Q3", Text = "Count", AnswerType = AnswerType.Integer, DataLocation = 9, DataWidth = 2 });
             pdp.Entries.Add(new QuestionEntry { Name = "Q4", Text = "When", AnswerType = AnswerType.Time, DataLocation = 11, DataWidth = 4 });
             Assert.DoesNotContain(pdp.Entries, e => e.AnswerType == AnswerType.OTHER);
-            // WPFCombinations_2201: the combinations of Q2's answers overlap.
+            // WpfCombinations: the combinations of Q2's answers overlap.
             VariableEntry combs = new VariableEntry { Name = "VQ2_Combs", Text = "Brands used", AnswerType = AnswerType.Variable };
             combs.ResponseListMake();
             foreach (string syntax in new[] { "Q2/1", "Q2/1*Q2/3" })

@@ -11,7 +11,7 @@ namespace VeldaTro.Britenix.Tests
 {
     /// <summary>
     /// The tables window's arithmetic tables (checked, saved by Run all and opened again) and its
-    /// Global › To Reflect (WpfTablesWindow.xaml.cs, WpfTablesWindow.2.xaml.cs).
+    /// Global › To Reflect (WpfTablesWindow.xaml.cs, WpfTablesWindow.MenuAndToolHandlers.cs).
     /// </summary>
     public class TablesReflectTests
     {

@@ -8,7 +8,7 @@ namespace VeldaTro.Britenix.Tests
 {
     /// <summary>
     /// Analysis > Run tables and the tables window's Run all on a tables file: the checks they make
-    /// and the CL script they write (Companion.5.cs, WpfTablesWindow.3.xaml.cs).
+    /// and the CL script they write (Companion.5.cs, WpfTablesWindow.TablesListEditing.cs).
     /// </summary>
     public class TablesRunTests
     {
