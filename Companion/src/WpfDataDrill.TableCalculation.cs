@@ -348,8 +348,7 @@ namespace VeldaTro.Britenix.Program
           if (!edf.ResponsesInData.ContainsKey(iVal))
             {
             // NaN is only a placeholder; the key set alone records which responses occur.
-            double dummy1 = double.NaN;
-            edf.ResponsesInData.Add(iVal, dummy1);
+            edf.ResponsesInData.Add(iVal, double.NaN);
             }
           }
         else if (edf.Entry.AnswerType == AnswerType.Multiple)
@@ -359,8 +358,7 @@ namespace VeldaTro.Britenix.Program
             foreach (int iVal in i9Vals)
               if (!edf.ResponsesInData.ContainsKey(iVal))
                 {
-                double dummy1 = double.NaN;
-                edf.ResponsesInData.Add(iVal, dummy1);
+                edf.ResponsesInData.Add(iVal, double.NaN);
                 }
           }
         }
