@@ -180,7 +180,7 @@ namespace VeldaTro.Britenix.Program
                                         {
                                         // Stored as a fraction from 0 to 1 and multiplied by 100
                                         // for display, so 0.4235 shows as "42.35%".
-                                        double tmp10 = this.tfNow.VerticalPercentages[x.Row, x.Col];
+                                        double percentage = this.tfNow.VerticalPercentages[x.Row, x.Col];
                                         StackPanel sp8 = new StackPanel();
                                         sp8.Orientation = Orientation.Horizontal;
                                         sp8.Margin = new Thickness(-2);
@@ -189,7 +189,7 @@ namespace VeldaTro.Britenix.Program
                                         lab4.Content = AllTexts.INF_Table_RowPerc;
                                         sp8.Children.Add(lab4);
                                         Label lb3 = new Label();
-                                        lb3.Content = (tmp10 * 100.0).ToString("0.0####") + "%";
+                                        lb3.Content = (percentage * 100.0).ToString("0.0####") + "%";
                                         sp8.Children.Add(lb3);
                                         sp.Children.Add(sp8);
                                         // Confidence ranges are added only when the hover option
@@ -223,12 +223,12 @@ namespace VeldaTro.Britenix.Program
                                                         // The range is clamped to 0 to 100%, so a 3% share
                                                         // with a 5% margin shows as 0% to 8%, not a negative
                                                         // bound.
-                                                        double ciLower = (tmp10 - ciMargin) * 100.0;
+                                                        double ciLower = (percentage - ciMargin) * 100.0;
                                                         if (ciLower < 0.0)
                                                             {
                                                             ciLower = 0.0;
                                                             }
-                                                        double ciUpper = (tmp10 + ciMargin) * 100.0;
+                                                        double ciUpper = (percentage + ciMargin) * 100.0;
                                                         if (ciUpper > 100.0)
                                                             {
                                                             ciUpper = 100.0;
@@ -256,7 +256,7 @@ namespace VeldaTro.Britenix.Program
                                         // The same display and confidence logic as the block
                                         // above, applied to HorizontalPercentages, with the margin
                                         // computed on the horizontal base.
-                                        double tmp10 = this.tfNow.HorizontalPercentages[x.Row, x.Col];
+                                        double percentage = this.tfNow.HorizontalPercentages[x.Row, x.Col];
                                         StackPanel sp7 = new StackPanel();
                                         sp7.Orientation = Orientation.Horizontal;
                                         sp7.Margin = new Thickness(-2);
@@ -265,7 +265,7 @@ namespace VeldaTro.Britenix.Program
                                         lab.Content = AllTexts.INF_Table_ColPerc;
                                         sp7.Children.Add(lab);
                                         Label lb = new Label();
-                                        lb.Content = (tmp10 * 100.0).ToString("0.0####") + "%";
+                                        lb.Content = (percentage * 100.0).ToString("0.0####") + "%";
                                         sp7.Children.Add(lb);
                                         sp.Children.Add(sp7);
 
@@ -293,12 +293,12 @@ namespace VeldaTro.Britenix.Program
                                                     double ciMargin = this.ConfidenceIntervalMargin(this.pdp.FiArray, true, levelPercentage, x.Row, x.Col);
                                                     if (ciMargin >= 0)
                                                         {
-                                                        double ciLower = (tmp10 - ciMargin) * 100.0;
+                                                        double ciLower = (percentage - ciMargin) * 100.0;
                                                         if (ciLower < 0.0)
                                                             {
                                                             ciLower = 0.0;
                                                             }
-                                                        double ciUpper = (tmp10 + ciMargin) * 100.0;
+                                                        double ciUpper = (percentage + ciMargin) * 100.0;
                                                         if (ciUpper > 100.0)
                                                             {
                                                             ciUpper = 100.0;
@@ -325,18 +325,18 @@ namespace VeldaTro.Britenix.Program
                                     // cell.
                                     if (this.tfNow.StatsTotalTestValues != null)
                                         {
-                                        double tmp2 = this.tfNow.StatsTotalTestValues[x.Row, x.Col];
-                                        if (!double.IsNaN(tmp2))
+                                        double sigValue = this.tfNow.StatsTotalTestValues[x.Row, x.Col];
+                                        if (!double.IsNaN(sigValue))
                                             {
                                             bool isNeg = false;
-                                            if (tmp2 < 0)
+                                            if (sigValue < 0)
                                                 {
                                                 isNeg = true;
-                                                tmp2 = -tmp2;
+                                                sigValue = -sigValue;
                                                 }
                                             // Only results above 50% are reported. Weaker results
                                             // would add noise to the tooltip.
-                                            if (tmp2 > 50)
+                                            if (sigValue > 50)
                                                 {
                                                 StackPanel sp2C = new StackPanel();
                                                 sp2C.Orientation = Orientation.Horizontal;
@@ -348,11 +348,11 @@ namespace VeldaTro.Britenix.Program
                                                 Label lab3C = new Label();
                                                 if (isNeg)
                                                     {
-                                                    lab3C.Content = tmp2.ToString("0.0####") + "% " + AllTexts.INF_Sig_Lower;
+                                                    lab3C.Content = sigValue.ToString("0.0####") + "% " + AllTexts.INF_Sig_Lower;
                                                     }
                                                 else
                                                     {
-                                                    lab3C.Content = tmp2.ToString("0.0####") + "% " + AllTexts.INF_Sig_Higher;
+                                                    lab3C.Content = sigValue.ToString("0.0####") + "% " + AllTexts.INF_Sig_Higher;
                                                     }
                                                 sp2C.Children.Add(lab3C);
                                                 sp.Children.Add(sp2C);
@@ -374,16 +374,16 @@ namespace VeldaTro.Britenix.Program
                                             // cnt must be incremented for every compared column,
                                             // including skipped ones, to keep the result array
                                             // aligned with the column list.
-                                            double tmp2 = this.tfNow.AllMarkerPropLevels[x.Row, x.Col][cnt++];
-                                            if (!double.IsNaN(tmp2))
+                                            double sigValue = this.tfNow.AllMarkerPropLevels[x.Row, x.Col][cnt++];
+                                            if (!double.IsNaN(sigValue))
                                                 {
                                                 bool isNeg = false;
-                                                if (tmp2 < 0)
+                                                if (sigValue < 0)
                                                     {
                                                     isNeg = true;
-                                                    tmp2 = -tmp2;
+                                                    sigValue = -sigValue;
                                                     }
-                                                if (tmp2 > 50)
+                                                if (sigValue > 50)
                                                     {
                                                     // j is an index into the response list and gives the
                                                     // letter of the column being compared with. Columns
@@ -406,11 +406,11 @@ namespace VeldaTro.Britenix.Program
                                                         Label lab3D = new Label();
                                                         if (isNeg)
                                                             {
-                                                            lab3D.Content = tmp2.ToString("0.0####") + "% " + AllTexts.INF_Sig_Lower;
+                                                            lab3D.Content = sigValue.ToString("0.0####") + "% " + AllTexts.INF_Sig_Lower;
                                                             }
                                                         else
                                                             {
-                                                            lab3D.Content = tmp2.ToString("0.0####") + "% " + AllTexts.INF_Sig_Higher;
+                                                            lab3D.Content = sigValue.ToString("0.0####") + "% " + AllTexts.INF_Sig_Higher;
                                                             }
                                                         spD.Children.Add(lab3D);
                                                         sp.Children.Add(spD);
@@ -430,14 +430,14 @@ namespace VeldaTro.Britenix.Program
                                     // The displayed value follows the table's current figure type.
                                     // Weighted tables show weighted counts, and every other type
                                     // falls back to raw counts.
-                                    double[,] array5 = null;
+                                    double[,] shownCounts = null;
                                     if (this.tfNow.TftToShow == TableFiguresType.WeightedCounts)
                                         {
-                                        array5 = this.tfNow.WeightedCounts;
+                                        shownCounts = this.tfNow.WeightedCounts;
                                         }
                                     else
                                         {
-                                        array5 = this.tfNow.RawCounts;
+                                        shownCounts = this.tfNow.RawCounts;
                                         }
                                     StackPanel sp10 = new StackPanel();
                                     sp10.Orientation = Orientation.Horizontal;
@@ -447,21 +447,21 @@ namespace VeldaTro.Britenix.Program
                                     lab.Content = AllTexts.INF_Table_Value;
                                     sp10.Children.Add(lab);
                                     Label lb = new Label();
-                                    lb.Content = array5[x.Row, x.Col].ToString("0.0####");
+                                    lb.Content = shownCounts[x.Row, x.Col].ToString("0.0####");
                                     sp10.Children.Add(lb);
                                     sp.Children.Add(sp10);
                                     if (this.tfNow.StatsTotalTestValues != null)
                                         {
-                                        double tmp2 = this.tfNow.StatsTotalTestValues[x.Row, x.Col];
-                                        if (!double.IsNaN(tmp2))
+                                        double sigValue = this.tfNow.StatsTotalTestValues[x.Row, x.Col];
+                                        if (!double.IsNaN(sigValue))
                                             {
                                             bool isNeg = false;
-                                            if (tmp2 < 0)
+                                            if (sigValue < 0)
                                                 {
                                                 isNeg = true;
-                                                tmp2 = -tmp2;
+                                                sigValue = -sigValue;
                                                 }
-                                            if (tmp2 > 50)
+                                            if (sigValue > 50)
                                                 {
                                                 StackPanel spC = new StackPanel();
                                                 spC.Orientation = Orientation.Horizontal;
@@ -473,11 +473,11 @@ namespace VeldaTro.Britenix.Program
                                                 Label lab2C = new Label();
                                                 if (isNeg)
                                                     {
-                                                    lab2C.Content = tmp2.ToString("0.0####") + "% " + AllTexts.INF_Sig_Lower;
+                                                    lab2C.Content = sigValue.ToString("0.0####") + "% " + AllTexts.INF_Sig_Lower;
                                                     }
                                                 else
                                                     {
-                                                    lab2C.Content = tmp2.ToString("0.0####") + "% " + AllTexts.INF_Sig_Higher;
+                                                    lab2C.Content = sigValue.ToString("0.0####") + "% " + AllTexts.INF_Sig_Higher;
                                                     }
                                                 spC.Children.Add(lab2C);
                                                 sp.Children.Add(spC);
@@ -496,16 +496,16 @@ namespace VeldaTro.Britenix.Program
                                         int cnt = 0;
                                         foreach (int j in this.tfNow.ColumnsToCompare[x.Col])
                                             {
-                                            double tmp2 = this.tfNow.AllMarkerMeanLevels[x.Col][cnt++];
-                                            if (!double.IsNaN(tmp2))
+                                            double sigValue = this.tfNow.AllMarkerMeanLevels[x.Col][cnt++];
+                                            if (!double.IsNaN(sigValue))
                                                 {
                                                 bool isNeg = false;
-                                                if (!double.IsNaN(tmp2) && tmp2 < 0)
+                                                if (!double.IsNaN(sigValue) && sigValue < 0)
                                                     {
                                                     isNeg = true;
-                                                    tmp2 = -tmp2;
+                                                    sigValue = -sigValue;
                                                     }
-                                                if (tmp2 > 50)
+                                                if (sigValue > 50)
                                                     {
                                                     char ci = this.tfNow.TrdCols.Edf.EdfriList[j].Response.ColIdentifier;
                                                     if (ci != ' ')
@@ -524,11 +524,11 @@ namespace VeldaTro.Britenix.Program
                                                         Label lab3D = new Label();
                                                         if (isNeg)
                                                             {
-                                                            lab3D.Content = tmp2.ToString("0.0####") + "% " + AllTexts.INF_Sig_Lower;
+                                                            lab3D.Content = sigValue.ToString("0.0####") + "% " + AllTexts.INF_Sig_Lower;
                                                             }
                                                         else
                                                             {
-                                                            lab3D.Content = tmp2.ToString("0.0####") + "% " + AllTexts.INF_Sig_Higher;
+                                                            lab3D.Content = sigValue.ToString("0.0####") + "% " + AllTexts.INF_Sig_Higher;
                                                             }
                                                         spD.Children.Add(lab3D);
                                                         sp.Children.Add(spD);
@@ -597,13 +597,13 @@ namespace VeldaTro.Britenix.Program
                 // the flag passed is true.
                 int systemBase = (int)HandleFormats.GetFormatValueNumeric(this.pdp.FiArray, FormatID.Crossbreak_Multistat_Option, this.tosGlobal.fsl);
                 int percBase = (int)HandleFormats.GetFormatValueNumeric(this.pdp.FiArray, FormatID.PercentageBase, this.tosGlobal.fsl);
-                double[,] tmp5a;
-                double[,] tmp5b;
-                double[,] tmp5c;
-                List<double[]> tmp6a;
-                List<double[]> tmp6b;
-                List<double[]> tmp6c;
-                PortableStats.StatsWhichFigures((systemBase > 4 || percBase > 2), this.tfNow, out tmp5a, out tmp5b, out tmp5c, out tmp6a, out tmp6b, out tmp6c);
+                double[,] countsToUse;
+                double[,] countsSquaredToUse;
+                double[,] samplesToUse;
+                List<double[]> countsToUseO;
+                List<double[]> countsSquaredToUseO;
+                List<double[]> samplesToUseO;
+                PortableStats.StatsWhichFigures((systemBase > 4 || percBase > 2), this.tfNow, out countsToUse, out countsSquaredToUse, out samplesToUse, out countsToUseO, out countsSquaredToUseO, out samplesToUseO);
                 double popSize = 1.0;
                 // The base is the total the proportion was taken over. A horizontal proportion
                 // uses its row's value in the total column, and a vertical one uses its column's
@@ -611,11 +611,11 @@ namespace VeldaTro.Britenix.Program
                 // returns.
                 if (isHorizontal)
                     {
-                    popSize = tmp5c[Row, this.tfNow.TrdCols.WhichIsTotal];
+                    popSize = samplesToUse[Row, this.tfNow.TrdCols.WhichIsTotal];
                     }
                 else
                     {
-                    popSize = tmp5c[this.tfNow.TrdRows.WhichIsTotal, Col];
+                    popSize = samplesToUse[this.tfNow.TrdRows.WhichIsTotal, Col];
                     }
                 // Standard error of a proportion, sqrt(p(1 - p) / n). For example, p = 0.4 and n =
                 // 100 give sqrt(0.0024) ≈ 0.049. With p at 0 or 1 the error is 0, so the interval
