@@ -30,8 +30,8 @@ namespace VeldaTro.Britenix.Program
                     {
                         if (trow.Trt == Portable.Library.TableRimType.Normal)
                         {
-                            bool oversNectScore = false;
-                            bool headersNectScore = false;
+                            bool oversWritten = false;
+                            bool headersWritten = false;
                             // Over and header banners exist only for response-info lists. Any
                             // other list type falls through to the plain right-border case below.
                             if (tfNow.TrdCols.Edf != null)
@@ -58,7 +58,7 @@ namespace VeldaTro.Britenix.Program
                                     }
                                     if (contYes)
                                     {
-                                        oversNectScore = true;
+                                        oversWritten = true;
                                         // AddNewRow advances xti.RowsSoFar, and every cell below
                                         // uses that new row number.
                                         rowNow = Library.OpenXMLHandling.AddNewRow(xti);
@@ -152,7 +152,7 @@ namespace VeldaTro.Britenix.Program
                                     }
                                     if (contYes)
                                     {
-                                        headersNectScore = true;
+                                        headersWritten = true;
                                         rowNow = Library.OpenXMLHandling.AddNewRow(xti);
                                         xti.XlSheetData.AppendChild(rowNow);
                                         colsSoFar = 0;
@@ -221,7 +221,7 @@ namespace VeldaTro.Britenix.Program
                             // With no banner rows written, the label rows still need vertical
                             // lines at both edges of the normal block. For example, PositionInView
                             // 3 and NumNormalToShow 5 give borders at columns 2 and 7.
-                            if (!oversNectScore && !headersNectScore)
+                            if (!oversWritten && !headersWritten)
                             {
                                 xti.RightBorders.Add(trow.PositionInView - 1);
                                 xti.RightBorders.Add(trow.PositionInView + tfNow.TrdCols.NumNormalToShow - 1);
