@@ -40,11 +40,11 @@ namespace VeldaTro.Britenix.Program
                 else
                 {
                     List<string> sl;
-                    int ngrg;
+                    int gridRows;
                     // Zero grid rows for the typed name means the text may carry a trailing part
                     // after '%', '_' or '.'; the retry below strips that part once and looks the
                     // name up again.
-                    if ((ngrg = Library.CreateSTP.GetGridRowEntries(Pdp, t, out ecGrid, out sl)) == 0)
+                    if ((gridRows = Library.CreateSTP.GetGridRowEntries(Pdp, t, out ecGrid, out sl)) == 0)
                     {
                         int sp;
                         // With none of the three separator characters there is no shorter name to
@@ -65,9 +65,9 @@ namespace VeldaTro.Britenix.Program
                         drawingTables = true;
                         RowsEntry.Text = t;
                         drawingTables = df;
-                        ngrg = Library.CreateSTP.GetGridRowEntries(Pdp, t, out ecGrid, out sl);
+                        gridRows = Library.CreateSTP.GetGridRowEntries(Pdp, t, out ecGrid, out sl);
                     }
-                    if (ngrg > 0)
+                    if (gridRows > 0)
                     {
                         ButtonRowCheckImage.Source = (ImageSource)this.FindResource("ImageDefinitionOK");
                         // A grid row question yields SpecialOK and leaves entryRow null; the grid

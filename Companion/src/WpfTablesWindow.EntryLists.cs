@@ -41,8 +41,8 @@ namespace VeldaTro.Britenix.Program
                     // separator, falls through to the type rules.
                     if (entryCheck != null && entryCheck.HasResponseFromList)
                     {
-                        int usCs = entryCheck.Name.LastIndexOfAny(new[] {'%', '_'});
-                        if (usCs >= 0 && usCs < entryCheck.Name.Length - 1) return true;
+                        int lastSeparator = entryCheck.Name.LastIndexOfAny(new[] {'%', '_'});
+                        if (lastSeparator >= 0 && lastSeparator < entryCheck.Name.Length - 1) return true;
                     }
                 }
                 else if (tcShowingNow.IsArithmetic)

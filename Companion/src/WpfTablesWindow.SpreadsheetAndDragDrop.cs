@@ -255,7 +255,7 @@ namespace VeldaTro.Britenix.Program
             ShowTablesNowSelected();
         }
 
-        private void ColsEntry_DragEnter(object reffo, DragEventArgs dea)
+        private void ColsEntry_DragEnter(object sender, DragEventArgs dea)
         {
             try
             {
@@ -301,7 +301,7 @@ namespace VeldaTro.Britenix.Program
             dea.Handled = true;
         }
 
-        private void ColsEntry_Drop(object reffo, DragEventArgs dea)
+        private void ColsEntry_Drop(object sender, DragEventArgs dea)
         {
             try
             {
@@ -411,7 +411,7 @@ namespace VeldaTro.Britenix.Program
             dea.Handled = true;
         }
 
-        private void RowsEntry_DragEnter(object reffo, DragEventArgs dea)
+        private void RowsEntry_DragEnter(object sender, DragEventArgs dea)
         {
             try
             {
@@ -450,7 +450,7 @@ namespace VeldaTro.Britenix.Program
             dea.Handled = true;
         }
 
-        private void RowsEntry_Drop(object reffo, DragEventArgs dea)
+        private void RowsEntry_Drop(object sender, DragEventArgs dea)
         {
             try
             {
@@ -546,7 +546,7 @@ namespace VeldaTro.Britenix.Program
             dea.Handled = true;
         }
 
-        private void Quantity_DragEnter(object reffo, DragEventArgs dea)
+        private void Quantity_DragEnter(object sender, DragEventArgs dea)
         {
             try
             {
@@ -585,7 +585,7 @@ namespace VeldaTro.Britenix.Program
             dea.Handled = true;
         }
 
-        private void Quantity_Drop(object reffo, DragEventArgs dea)
+        private void Quantity_Drop(object sender, DragEventArgs dea)
         {
             try
             {

@@ -622,7 +622,7 @@ namespace VeldaTro.Britenix.Program
                 return;
             }
 
-            string prJustDoneFix = Pdp.StrGlobalFormats;
+            string formatsBefore = Pdp.StrGlobalFormats;
             // Cleared first so that an empty global format list exports as empty rather than as
             // the project's earlier formats.
             Pdp.StrGlobalFormats = "";
@@ -635,14 +635,14 @@ namespace VeldaTro.Britenix.Program
 
             // The message is shown only when the export carried formats that differ from those the
             // project already had.
-            if (!string.IsNullOrEmpty(Pdp.StrGlobalFormats) && Pdp.StrGlobalFormats != prJustDoneFix)
+            if (!string.IsNullOrEmpty(Pdp.StrGlobalFormats) && Pdp.StrGlobalFormats != formatsBefore)
             {
                 MessageBox.Show(AllTexts.INF_Formats_Default + " " + Pdp.StrGlobalFormats, AllTexts.INF_Banner_Information, MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
 
             // Restored whatever ExportReflect did, so the change made for the export never
             // outlives this call.
-            Pdp.StrGlobalFormats = prJustDoneFix;
+            Pdp.StrGlobalFormats = formatsBefore;
         }
 
         #endregion Menus - Global, Reflect
