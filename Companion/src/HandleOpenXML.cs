@@ -1,5 +1,5 @@
 namespace HandleOpenXML
 {
     // The namespace that the program's Excel windows import (using HandleOpenXML). Its Excel
-    // classes, OpenXMLTables among them, live in VeldaTro.Britenix.Library (part 008).
+    // classes, OpenXMLTables among them, live in VeldaTro.Britenix.Library (VeldaTroBritenixExcel).
 }
