@@ -348,8 +348,7 @@ namespace VeldaTro.Britenix.Program
           if (!edf.ResponsesInData.ContainsKey(iVal))
             {
             // NaN is only a placeholder; the key set alone records which responses occur.
-            double dummy1 = double.NaN;
-            edf.ResponsesInData.Add(iVal, dummy1);
+            edf.ResponsesInData.Add(iVal, double.NaN);
             }
           }
         else if (edf.Entry.AnswerType == AnswerType.Multiple)
@@ -359,8 +358,7 @@ namespace VeldaTro.Britenix.Program
             foreach (int iVal in i9Vals)
               if (!edf.ResponsesInData.ContainsKey(iVal))
                 {
-                double dummy1 = double.NaN;
-                edf.ResponsesInData.Add(iVal, dummy1);
+                edf.ResponsesInData.Add(iVal, double.NaN);
                 }
           }
         }
@@ -544,7 +542,7 @@ namespace VeldaTro.Britenix.Program
             bool allInclude = true;
             // Columns 1 and 2 of the data row are read as the serial and its detail, so rows must
             // keep that layout.
-            RawSerialDetail rsdDummy = new RawSerialDetail((long)dr[1], (int)dr[2]);
+            RawSerialDetail rsdDummy = new RawSerialDetail((long)dr[(int)DataConstants.ColumnSerial], (int)dr[(int)DataConstants.ColumnSequence]);
             new DataRecordQuestionCheck(dfd.dec, null, rsdDummy, dr, dl); //< so multiple singles checked!?
             foreach (EntryDataFiguresFilter edff in tf.EdffExtraFilters)
               {

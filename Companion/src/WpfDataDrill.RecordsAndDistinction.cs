@@ -237,7 +237,7 @@ namespace VeldaTro.Britenix.Program
 
             // Columns 1 and 2 must hold the serial as a long and its sub number as an int, or
             // these casts throw.
-            RawSerialDetail rsd = new RawSerialDetail((long) dr[1], (int) dr[2]);
+            RawSerialDetail rsd = new RawSerialDetail((long) dr[(int)DataConstants.ColumnSerial], (int) dr[(int)DataConstants.ColumnSequence]);
             DataRecordQuestionCheck drqc = new DataRecordQuestionCheck(dfd.dec, null, rsd, dr, dl);
             ObservableCollection<EntryDataFigures> filtersToCheck = null;
 
@@ -570,7 +570,7 @@ namespace VeldaTro.Britenix.Program
                 }
 
                 DataRecordBlock drb = dfd.drb;
-                RawSerialDetail rsd = new RawSerialDetail((long) dr[1], (int) dr[2]);
+                RawSerialDetail rsd = new RawSerialDetail((long) dr[(int)DataConstants.ColumnSerial], (int) dr[(int)DataConstants.ColumnSequence]);
                 DataRecordQuestionCheck drqc = new DataRecordQuestionCheck(dfd.dec, null, rsd, dr, dl);
                 DataLogItemTypes dlit = DataLogItemTypes.Unknown;
                 EntryDataFigures oldedf = null;
@@ -837,8 +837,8 @@ namespace VeldaTro.Britenix.Program
                             dcr.formatSIG = PortableStats.ProbabilityToPercentageTruncated(zscore); // use t-value to convert to percentage confidence
 
                             // flag up if averages are different independent of t-test result
-                            double meanA = dcr.SumTest[0] / (double)dcr.TotalTest[0];
-                            double meanB = dcr.SumTest[1] / (double)dcr.TotalTest[1];
+                            double meanA = dcr.SumTest[0] / dcr.TotalTest[0];
+                            double meanB = dcr.SumTest[1] / dcr.TotalTest[1];
 
                             // Worse is set whenever B's weighted mean is above A's, whatever the
                             // t-test result. Both means divide by the weighted totals, which the
