@@ -366,7 +366,7 @@ namespace VeldaTro.Britenix.CL
                 {
                     clDetails.ShowDetails = true;
                     clDetails.PPDetails.PPInfo = true;
-                    clDetails.PPDetails.LastFewKeep = 400;
+                    clDetails.PPDetails.LastFewKeep = PPDetails.CLPPLASTFEWMAX;
 
                 }
                 /* Command [*NOPPINDB] */
@@ -474,7 +474,7 @@ namespace VeldaTro.Britenix.CL
                     {
                         // If the chunk is already near 3000 characters, the command's output is
                         // held in StrKeepOutput and sent at the start of the next chunk.
-                        if (sbText.Length + strChunk.Length >= 3000)
+                        if (sbText.Length + strChunk.Length >= PPDetails.CLPPMAXCHUNK)
                         {
                             clDetails.PPDetails.LineToGo = 0;
                             clDetails.PPDetails.ExtraTextNeeded = PPToDo.Done;
@@ -505,7 +505,7 @@ namespace VeldaTro.Britenix.CL
                     }
                     sbText.Append(clDetails.PPDetails.ScriptDetailsCurrent.NextChar);
                     // This forces a break in very long lines that have no newline.
-                    if (sbText.Length >= 3000)
+                    if (sbText.Length >= PPDetails.CLPPMAXCHUNK)
                     {
                         break;
                     }
@@ -570,7 +570,7 @@ namespace VeldaTro.Britenix.CL
                 }
                 if (strNewOut.Length > 0)
                 {
-                    if (sbText.Length + NextChar.Length >= 3000)
+                    if (sbText.Length + NextChar.Length >= PPDetails.CLPPMAXCHUNK)
                     {
                         clDetails.PPDetails.LineToGo = 0;
                         clDetails.PPDetails.ExtraTextNeeded = PPToDo.Done;
@@ -1376,7 +1376,7 @@ namespace VeldaTro.Britenix.CL
                                         else if (PP_MustBeNext(clDetails, "FO"))
                                         {
                                             clDetails.PPDetails.PPInfo = false;
-                                            clDetails.PPDetails.LastFewKeep = 100;
+                                            clDetails.PPDetails.LastFewKeep = PPDetails.CLPPLASTFEWMIN;
                                             intResult = PPCommandResult.CheckAndLeave;
                                         }
                                     }
@@ -1488,7 +1488,7 @@ namespace VeldaTro.Britenix.CL
                                             else if (PP_MustBeNext(clDetails, "FO"))
                                             {
                                                 clDetails.PPDetails.PPInfo = true;
-                                                clDetails.PPDetails.LastFewKeep = 400;
+                                                clDetails.PPDetails.LastFewKeep = PPDetails.CLPPLASTFEWMAX;
                                                 intResult = PPCommandResult.CheckAndLeave;
                                             }
                                         }
