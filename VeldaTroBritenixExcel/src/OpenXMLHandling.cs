@@ -190,7 +190,7 @@ namespace VeldaTro.Britenix.Library
                  select r).Single().Id;
 			// The sheet number is the count of existing sheets plus one, so it stays unique only
 			// while no sheet is removed.
-			sheetNumber = (int)xlSheets.ChildElements.Count + 1;
+			sheetNumber = xlSheets.ChildElements.Count + 1;
 			Sheet xlSheet = new Sheet { Id = strId, SheetId = (uint)sheetNumber, Name = strSheetName };
 			xlSheets.Append(xlSheet);
 			return xlSheetPart;
