@@ -482,10 +482,10 @@ namespace VeldaTro.Britenix.Library
                     if (iwe.IevNew.ObjectValue != null)
                     {
                         var iNewEntry = (int)iwe.IevNew.ObjectValue;
-                        var iiahh = qe.ResponseList.FindIndexOfNumber(iNewEntry);
-                        if (iiahh >= 0)
+                        var indexNew = qe.ResponseList.FindIndexOfNumber(iNewEntry);
+                        if (indexNew >= 0)
                         {
-                            strEnt = qe.ResponseList[iiahh].InputKeyDisplay;
+                            strEnt = qe.ResponseList[indexNew].InputKeyDisplay;
                         }
                     }
                 }

@@ -523,15 +523,15 @@ namespace VeldaTro.Britenix.Library
                 }
                 if (strQDFLine.StartsWith("C I S "))                  // Reserved Serials
                 {
-                    string[] resterws = strQDFLine.Substring(5).Split(new char[] { ',' });
+                    string[] reservedSerials = strQDFLine.Substring(5).Split(new char[] { ',' });
                     // At least six comma-separated values are needed. Only the first six are used,
                     // and any that fail to parse stay 0.
-                    if (resterws.Length >= 6)
+                    if (reservedSerials.Length >= 6)
                     {
                         Pdp.ReservedSerials = new List<long>(new long[6]);
                         for (int i = 0; i < 6; i++)
                         {
-                            if (Int64.TryParse(resterws[i], out long vRes))
+                            if (Int64.TryParse(reservedSerials[i], out long vRes))
                             {
                                 Pdp.ReservedSerials[i] = vRes;
                             }
@@ -599,16 +599,16 @@ namespace VeldaTro.Britenix.Library
                     {
                         strQDFFaultText = AllTexts.ERR_Global_Duplicate;      // only process first occurence
                     }
-                    int regixDigits = UseIntFromString(strQDFLine.Remove(0, 3), out bool Failed);
+                    int cardDigits = UseIntFromString(strQDFLine.Remove(0, 3), out bool Failed);
                     // Only 2 or 3 digits are accepted. SaveToProjectFile writes "C K" only for 3,
                     // so 2 is taken to be the usual value.
-                    if (Failed || regixDigits < 2 || regixDigits > 3)
+                    if (Failed || cardDigits < 2 || cardDigits > 3)
                     {
                         strQDFFaultText = AllTexts.ERR_Global_Digits;
                     }
                     else
                     {
-                        Pdp.DigitsForCard = regixDigits;
+                        Pdp.DigitsForCard = cardDigits;
                         HasWrap = true;
                     }
                     continue;
@@ -2154,8 +2154,8 @@ namespace VeldaTro.Britenix.Library
                                 {
                                     try
                                     {
-                                        Match mterSet = RegexStoreParse.regexName.Match(strQDFLine);
-                                        ((QuestionEntry)newEntry).EntryPreSelect = new EntryPreSelectBlock(mterSet.Result("${name}").Trim(), true, false);
+                                        Match matchPreSelect = RegexStoreParse.regexName.Match(strQDFLine);
+                                        ((QuestionEntry)newEntry).EntryPreSelect = new EntryPreSelectBlock(matchPreSelect.Result("${name}").Trim(), true, false);
                                         continue;
                                     }
                                     catch (Exception e)
@@ -2461,8 +2461,8 @@ namespace VeldaTro.Britenix.Library
                                     // so 0 means no colour. For example, a file value of 1 gives
                                     // Win32 colour 0. The colour is kept as an 8-digit hex ARGB
                                     // string.
-                                    System.Drawing.Color arav = System.Drawing.ColorTranslator.FromWin32(cRGB - 1);
-                                    string argbHex = arav.ToArgb().ToString("X8");
+                                    System.Drawing.Color groupColour = System.Drawing.ColorTranslator.FromWin32(cRGB - 1);
+                                    string argbHex = groupColour.ToArgb().ToString("X8");
                                     wEgrp.GroupColourARGB = argbHex;
                                 }
                             }
@@ -2484,30 +2484,30 @@ namespace VeldaTro.Britenix.Library
                         // A layout block is created for the value and then checked. A block whose
                         // values are all zero is not written out by SaveEntryToQDF.
                         Qx.CreateLayoutValuesBlock();
-                        int valrs = UseIntFromString(strQDFLine.Remove(0, 6), out bool Failed);
+                        int layoutValue = UseIntFromString(strQDFLine.Remove(0, 6), out bool Failed);
                         if (Failed)
                         {
                             strQDFFaultText = AllTexts.ERR_Entry_Page;
                         }
                         if (strQDFLine[4] == 'C')
                         {
-                            Qx.LayoutValues.ValueQuestCols = valrs;
+                            Qx.LayoutValues.ValueQuestCols = layoutValue;
                         }
                         else if (strQDFLine[4] == 'G')
                         {
-                            Qx.LayoutValues.ValueQuestGridWidth = valrs;
+                            Qx.LayoutValues.ValueQuestGridWidth = layoutValue;
                         }
                         else if (strQDFLine[4] == 'L')
                         {
-                            Qx.LayoutValues.ValueQuestLength = valrs;
+                            Qx.LayoutValues.ValueQuestLength = layoutValue;
                         }
                         else if (strQDFLine[4] == 'N')
                         {
-                            Qx.LayoutValues.ValueQuestBefore = valrs;
+                            Qx.LayoutValues.ValueQuestBefore = layoutValue;
                         }
                         else if (strQDFLine[4] == 'W')
                         {
-                            Qx.LayoutValues.ValueQuestWidth = valrs;
+                            Qx.LayoutValues.ValueQuestWidth = layoutValue;
                         }
                         else
                         {
@@ -3408,18 +3408,18 @@ namespace VeldaTro.Britenix.Library
                 }
                 for (int i = 0; i < Pdp.Entries.Count; i++)
                 {
-                    Entry Enti = Pdp.Entries[i];
+                    Entry entryHere = Pdp.Entries[i];
                     // Only stored variables up to LastQ are turned into questions. Later
                     // variables, and those with no column, are written as variables.
                     if (!Pdp.ProjectIsReflect && Pdp.IsMakingReflect && i <= LastQ)     // If projectIsReflect false and wantReflect true: Is work project - convert variables back to questions for reflect file
                     {
-                        VariableEntry Vner = Enti as VariableEntry;
-                        if (Vner != null && Vner.StoreInData)
+                        VariableEntry veHere = entryHere as VariableEntry;
+                        if (veHere != null && veHere.StoreInData)
                         {
-                            Enti = Pdp.MakeQuestionFromVariable(Vner);      // we want question but are dealing with variable - convert
+                            entryHere = Pdp.MakeQuestionFromVariable(veHere);      // we want question but are dealing with variable - convert
                         }
                     }
-                    SaveEntryToQDF(Pdp, twQDF, Enti);
+                    SaveEntryToQDF(Pdp, twQDF, entryHere);
                 }
                 // The "Z" line ends the file. LoadFromProjectFile stops at it.
                 twQDF.WriteLine("Z ");
