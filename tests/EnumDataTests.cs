@@ -165,7 +165,7 @@ namespace VeldaTro.Britenix.Tests
         }
 
         /// <summary>
-        /// The six names of issue 26 as their jobs set and test them: Data › Refresh writes a CSV
+        /// The six names as their jobs set and test them: Data › Refresh writes a CSV
         /// file back over itself, a reminder card reads back as set, each Raw › Type choice is kept,
         /// a Time question lets CSV data export, an integer question is a table row, and a
         /// combinations variable is multi-coded.

@@ -8,7 +8,7 @@ namespace VeldaTro.Britenix.Tests
 {
     /// <summary>
     /// The enum names that the tables windows and the entry editors test meet the values that the
-    /// library's checkers set (issue 17, tables and entry editing).
+    /// library's checkers set (tables and entry editing).
     /// </summary>
     public class EnumTablesTests
     {
