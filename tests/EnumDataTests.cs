@@ -171,7 +171,7 @@ namespace VeldaTro.Britenix.Tests
         /// combinations variable is multi-coded.
         /// </summary>
         [Fact]
-        public void IssueNamesReachTheirBranches()
+        public void JobNamesReachTheirBranches()
         {
             string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
             // DataRefresh.DataSaveCSV locks the file it read (LockRawFile), then saves it with RawData.
