@@ -2743,8 +2743,7 @@ namespace VeldaTro.Britenix.Library
                         {
                             Qr.AdditionalTextList = new AdditionalTextCollection();
                         }
-                        AdditionalText Axt01 = new AdditionalText(AdditionalTexts.ListNumbers, ParseGeneral.TextFromQDF(strQDFLine.Remove(0, 4)));
-                        Qr.AdditionalTextList.Add(Axt01);
+                        Qr.AdditionalTextList.Add(new AdditionalText(AdditionalTexts.ListNumbers, ParseGeneral.TextFromQDF(strQDFLine.Remove(0, 4))));
                     }
                     else
                     {
@@ -2752,8 +2751,7 @@ namespace VeldaTro.Britenix.Library
                         {
                             ((QuestionEntry)newEntry).AdditionalTextList = new AdditionalTextCollection();
                         }
-                        AdditionalText Axt02 = new AdditionalText(AdditionalTexts.ListNumbers, ParseGeneral.TextFromQDF(strQDFLine.Remove(0, 4)));
-                        ((QuestionEntry)newEntry).AdditionalTextList.Add(Axt02);
+                        ((QuestionEntry)newEntry).AdditionalTextList.Add(new AdditionalText(AdditionalTexts.ListNumbers, ParseGeneral.TextFromQDF(strQDFLine.Remove(0, 4))));
                     }
                 }
                 else if (strQDFLine.StartsWith("X B "))
@@ -2770,8 +2768,7 @@ namespace VeldaTro.Britenix.Library
                         {
                             Qr.AdditionalTextList = new AdditionalTextCollection();
                         }
-                        AdditionalText Axt03 = new AdditionalText(AdditionalTexts.ButtonTitle, ParseGeneral.TextFromQDF(strQDFLine.Remove(0, 4)));
-                        Qr.AdditionalTextList.Add(Axt03);
+                        Qr.AdditionalTextList.Add(new AdditionalText(AdditionalTexts.ButtonTitle, ParseGeneral.TextFromQDF(strQDFLine.Remove(0, 4))));
                     }
                     else
                     {
@@ -2779,8 +2776,7 @@ namespace VeldaTro.Britenix.Library
                         {
                             ((QuestionEntry)newEntry).AdditionalTextList = new AdditionalTextCollection();
                         }
-                        AdditionalText Axt04 = new AdditionalText(AdditionalTexts.ButtonTitle, ParseGeneral.TextFromQDF(strQDFLine.Remove(0, 4)));
-                        ((QuestionEntry)newEntry).AdditionalTextList.Add(Axt04);
+                        ((QuestionEntry)newEntry).AdditionalTextList.Add(new AdditionalText(AdditionalTexts.ButtonTitle, ParseGeneral.TextFromQDF(strQDFLine.Remove(0, 4))));
                     }
                 }
                 else if (strQDFLine.StartsWith("X C "))
@@ -2867,8 +2863,7 @@ namespace VeldaTro.Britenix.Library
                         {
                             Qr.AdditionalTextList = new AdditionalTextCollection();
                         }
-                        AdditionalText Axt05 = new AdditionalText(AdditionalTexts.ExtraText, ParseGeneral.TextFromQDF(strQDFLine.Remove(0, 4)));
-                        Qr.AdditionalTextList.Add(Axt05);
+                        Qr.AdditionalTextList.Add(new AdditionalText(AdditionalTexts.ExtraText, ParseGeneral.TextFromQDF(strQDFLine.Remove(0, 4))));
                     }
                     else
                     {
@@ -2876,8 +2871,7 @@ namespace VeldaTro.Britenix.Library
                         {
                             ((QuestionEntry)newEntry).AdditionalTextList = new AdditionalTextCollection();
                         }
-                        AdditionalText Axt06 = new AdditionalText(AdditionalTexts.ExtraText, ParseGeneral.TextFromQDF(strQDFLine.Remove(0, 4)));
-                        ((QuestionEntry)newEntry).AdditionalTextList.Add(Axt06);
+                        ((QuestionEntry)newEntry).AdditionalTextList.Add(new AdditionalText(AdditionalTexts.ExtraText, ParseGeneral.TextFromQDF(strQDFLine.Remove(0, 4))));
                     }
                 }
                 else if (strQDFLine.StartsWith("X Q "))
