@@ -165,13 +165,13 @@ namespace VeldaTro.Britenix.Tests
         }
 
         /// <summary>
-        /// The six names of issue 26 as their jobs set and test them: Data › Refresh writes a CSV
+        /// The six names as their jobs set and test them: Data › Refresh writes a CSV
         /// file back over itself, a reminder card reads back as set, each Raw › Type choice is kept,
         /// a Time question lets CSV data export, an integer question is a table row, and a
         /// combinations variable is multi-coded.
         /// </summary>
         [Fact]
-        public void IssueNamesReachTheirBranches()
+        public void JobNamesReachTheirBranches()
         {
             string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
             // DataRefresh.DataSaveCSV locks the file it read (LockRawFile), then saves it with RawData.
