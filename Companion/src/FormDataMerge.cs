@@ -1819,10 +1819,10 @@ namespace VeldaTro.Britenix.Program
           return;
 
         // variable length records cannot be written to a fixed length file
-        if ((drb.RawDataDetails != null) && ! ((PT.RawDataDetails)drb.RawDataDetails).IsFixedLineSize)
+        if ((drb.RawDataDetails != null) && ! drb.RawDataDetails.IsFixedLineSize)
           if (string.Compare(System.IO.Path.GetExtension(ofd.FileName), ".CSI", ignoreCase: true) == 0)
           {
-            if (((PT.RawDataDetails)drb.RawDataDetails).RawDataType == PT.RawDataTypes.Cbe_5)
+            if (drb.RawDataDetails.RawDataType == PT.RawDataTypes.Cbe_5)
               MessageBox.Show(PT.AllTexts.ERR_Raw_CBE, PT.AllTexts.INF_Banner_Request,
                 MessageBoxButtons.OK, MessageBoxIcon.Error);
             else

@@ -334,7 +334,7 @@ namespace VeldaTro.Britenix.Program {
         // Entries are scanned 1-based; the 1-based position is kept in the item Tag and shown as
         // the sequence column, so callers can map a selection back to the project entry.
         for (int i=1; i<=this.pdMain.Pdp.Entries.Count; i++) {
-          Entry ent=(Entry)pdMain.Pdp.Entries[i-1];
+          Entry ent=pdMain.Pdp.Entries[i-1];
           // find entry at top
           if (this.sNameAtStart!=null) {
             // Name matches ignore case, both for the start name and the forbidden name.

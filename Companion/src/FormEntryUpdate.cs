@@ -1195,7 +1195,7 @@ namespace VeldaTro.Britenix.Program
         {
             // Text input fills a question, so a new question is made first when another type is
             // shown.
-            if ((EntryTypes)eui.euib.EntryShowing.EntryType != EntryTypes.Question) 
+            if (eui.euib.EntryShowing.EntryType != EntryTypes.Question) 
                 EntryUpdateAddQuestion();
             QuestionTextIn();
         }
@@ -1241,9 +1241,9 @@ namespace VeldaTro.Britenix.Program
             // does nothing.
             if (ShowAppliedTab())
             {
-                if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Question)
+                if (eui.euib.EntryShowing.EntryType == EntryTypes.Question)
                     usercontrolQ.AddFilterApplication(FiltersAppliedImages.Question);
-                if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Variable)
+                if (eui.euib.EntryShowing.EntryType == EntryTypes.Variable)
                     usercontrolV.AddFilterApplication(FiltersAppliedImages.Question);
             }
         }
@@ -1252,9 +1252,9 @@ namespace VeldaTro.Britenix.Program
         {
             if (ShowAppliedTab())
             {
-                if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Question)
+                if (eui.euib.EntryShowing.EntryType == EntryTypes.Question)
                     usercontrolQ.AddFilterApplication(FiltersAppliedImages.NotQuestion);
-                if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Variable)
+                if (eui.euib.EntryShowing.EntryType == EntryTypes.Variable)
                     usercontrolV.AddFilterApplication(FiltersAppliedImages.NotQuestion);
             }
         }
@@ -1263,9 +1263,9 @@ namespace VeldaTro.Britenix.Program
         {
             if (ShowAppliedTab())
             {
-                if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Question)
+                if (eui.euib.EntryShowing.EntryType == EntryTypes.Question)
                     usercontrolQ.AddFilterApplication(FiltersAppliedImages.Response);
-                if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Variable)
+                if (eui.euib.EntryShowing.EntryType == EntryTypes.Variable)
                     usercontrolV.AddFilterApplication(FiltersAppliedImages.Response);
             }
         }
@@ -1274,9 +1274,9 @@ namespace VeldaTro.Britenix.Program
         {
             if (ShowAppliedTab())
             {
-                if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Question)
+                if (eui.euib.EntryShowing.EntryType == EntryTypes.Question)
                     usercontrolQ.AddFilterApplication(FiltersAppliedImages.NotResponse);
-                if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Variable)
+                if (eui.euib.EntryShowing.EntryType == EntryTypes.Variable)
                     usercontrolV.AddFilterApplication(FiltersAppliedImages.NotResponse);
             }
         }
@@ -1285,9 +1285,9 @@ namespace VeldaTro.Britenix.Program
         {
             if (ShowAppliedTab())
             {
-                if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Question)
+                if (eui.euib.EntryShowing.EntryType == EntryTypes.Question)
                     usercontrolQ.FilterApplicationSelectAll();
-                if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Variable)
+                if (eui.euib.EntryShowing.EntryType == EntryTypes.Variable)
                     usercontrolV.FilterApplicationSelectAll();
             }
         }
@@ -1297,10 +1297,10 @@ namespace VeldaTro.Britenix.Program
             if (ShowAppliedTab())
             {
                 // Cut deletes only after a successful copy, so a failed copy loses nothing.
-                if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Question
+                if (eui.euib.EntryShowing.EntryType == EntryTypes.Question
                   && usercontrolQ.FilterApplicationCopy())
                     usercontrolQ.FilterApplicationDelete();
-                if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Variable
+                if (eui.euib.EntryShowing.EntryType == EntryTypes.Variable
                   && usercontrolV.FilterApplicationCopy())
                     usercontrolV.FilterApplicationDelete();
             }
@@ -1310,9 +1310,9 @@ namespace VeldaTro.Britenix.Program
         {
             if (ShowAppliedTab())
             {
-                if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Question)
+                if (eui.euib.EntryShowing.EntryType == EntryTypes.Question)
                     usercontrolQ.FilterApplicationCopy();
-                if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Variable)
+                if (eui.euib.EntryShowing.EntryType == EntryTypes.Variable)
                     usercontrolV.FilterApplicationCopy();
             }
         }
@@ -1321,9 +1321,9 @@ namespace VeldaTro.Britenix.Program
         {
             if (ShowAppliedTab())
             {
-                if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Question)
+                if (eui.euib.EntryShowing.EntryType == EntryTypes.Question)
                     usercontrolQ.FilterApplicationPaste();
-                if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Variable)
+                if (eui.euib.EntryShowing.EntryType == EntryTypes.Variable)
                     usercontrolV.FilterApplicationPaste();
             }
         }
@@ -1667,7 +1667,7 @@ namespace VeldaTro.Britenix.Program
             entryIsOnList = false;
             try
             {
-                if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Question)
+                if (eui.euib.EntryShowing.EntryType == EntryTypes.Question)
                 { // This sets the current Q info used elsewhere in this file.
                     eui.euib.QeShowing = (QuestionEntry)eui.euib.EntryShowing;
                     // Only questions and variables become the anchor for placing new entries.
@@ -1675,7 +1675,7 @@ namespace VeldaTro.Britenix.Program
                     Text = sDialogOriginal + AllTexts.INF_Separator_Text + AllTexts.INF_Entry_Question;
                     menuResponseZero.Checked = eui.euib.QeShowing.ZeroStart;
                 }
-                else if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Variable)
+                else if (eui.euib.EntryShowing.EntryType == EntryTypes.Variable)
                 {
                     eui.euib.VeShowing = (VariableEntry)eui.euib.EntryShowing;
                     eliLastFixed = eui.euib.EliShowing;
@@ -1683,7 +1683,7 @@ namespace VeldaTro.Britenix.Program
                     // Variables always use response-based filters.
                     eui.euib.FilterIsResponse = true;
                 }
-                else if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Filter)
+                else if (eui.euib.EntryShowing.EntryType == EntryTypes.Filter)
                 {
                     Text = sDialogOriginal + AllTexts.INF_Separator_Text + AllTexts.INF_Entry_Filter;
                     eui.euib.FilterIsEntry = true;
@@ -1713,7 +1713,7 @@ namespace VeldaTro.Britenix.Program
                 EntryUpdateShowStatus();
                 EntryUpdateShowPanel();
 
-                if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Question)
+                if (eui.euib.EntryShowing.EntryType == EntryTypes.Question)
                 {
                     ToolResponseAnalysisClear();
                     try
@@ -1739,7 +1739,7 @@ namespace VeldaTro.Britenix.Program
                           MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                 }
-                else if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Filter)
+                else if (eui.euib.EntryShowing.EntryType == EntryTypes.Filter)
                 {
                     ToolResponseAnalysisClear();
                     try
@@ -1758,7 +1758,7 @@ namespace VeldaTro.Britenix.Program
                           MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                 }
-                else if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Variable)
+                else if (eui.euib.EntryShowing.EntryType == EntryTypes.Variable)
                 {
                     try
                     {
@@ -2104,19 +2104,19 @@ namespace VeldaTro.Britenix.Program
                 // Check whether the mandatory fields are filled.
                 if (!askedFor)
                 {
-                    if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Question ||
-                      (EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Filter ||
-                      (EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Variable)
+                    if (eui.euib.EntryShowing.EntryType == EntryTypes.Question ||
+                      eui.euib.EntryShowing.EntryType == EntryTypes.Filter ||
+                      eui.euib.EntryShowing.EntryType == EntryTypes.Variable)
                     {
                         if (eui.euib.EntryShowing.Name == null || eui.euib.EntryShowing.Name.Trim() == "")
                         {
                             MessageBox.Show(AllTexts.ERR_Name_Missing,
                               AllTexts.INF_Banner_Unable, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                            if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Question)
+                            if (eui.euib.EntryShowing.EntryType == EntryTypes.Question)
                                 usercontrolQ.SetFocusToName();
-                            else if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Filter)
+                            else if (eui.euib.EntryShowing.EntryType == EntryTypes.Filter)
                                 usercontrolFE.SetFocusToName();
-                            else if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Variable)
+                            else if (eui.euib.EntryShowing.EntryType == EntryTypes.Variable)
                                 usercontrolV.SetFocusToName();
                             // Only a new entry with a blank name may be thrown away. A blank name
                             // on an existing entry is reported and focused, but leaving is still
@@ -2171,7 +2171,7 @@ namespace VeldaTro.Britenix.Program
                 var log = new EntryLog(AllTexts.INF_Log_Inspect, eui.euib.EntryShowing.Name);
 
                 // When a new question uses a weights field without individual locations, set the repeats to 10.
-                if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Question && eui.euib.NewThisEntry)
+                if (eui.euib.EntryShowing.EntryType == EntryTypes.Question && eui.euib.NewThisEntry)
                 {
                     // Only new questions get defaults here. With location treatment off, a zero
                     // width is replaced by the default width.
@@ -2195,24 +2195,24 @@ namespace VeldaTro.Britenix.Program
                 }
 
                 // Before checking, move the automatic data locations of related entries around.
-                if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Question)
+                if (eui.euib.EntryShowing.EntryType == EntryTypes.Question)
                     pdMain.Pdp.EntryLocsReset(eui.euib.EntryShowing, eui.euib.EliShowing.LastKnownBase1);
 
                 // Check the definition for proper entry and response numbers before saving.
-                if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Filter)
+                if (eui.euib.EntryShowing.EntryType == EntryTypes.Filter)
                 {
                     // A faulty filter or variable definition blocks leaving, and blocks an
                     // explicit check from reaching the log.
                     if (usercontrolFE.IsDefinitionFaulty(false)) return false;
                 }
-                else if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Variable &&
+                else if (eui.euib.EntryShowing.EntryType == EntryTypes.Variable &&
                   usercontrolV.IsDefinitionFaulty(false))
                 {
                     return false;
                 }
 
                 // Remove attributes that do not apply to the answer type, and resize certain others.
-                if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Question)
+                if (eui.euib.EntryShowing.EntryType == EntryTypes.Question)
                 {
                     // Clear settings that the answer type cannot use. Time6 and Time4 force fixed
                     // widths of 8 and 6. YearMonthCE sets its width to zero.
@@ -2256,7 +2256,7 @@ namespace VeldaTro.Britenix.Program
                 }
 
                 // Place the filter entry at its proper position in the project list.
-                if (! askedFor && (EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Filter)
+                if (! askedFor && eui.euib.EntryShowing.EntryType == EntryTypes.Filter)
                 {
                     // A filter's place is set by the project list, not by the user, so its list
                     // info is rebuilt at the position the filter must hold.
@@ -2358,7 +2358,7 @@ namespace VeldaTro.Britenix.Program
                     // after the catch, so InEntryShow is still cleared.
                     return;
                 }
-                else if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Question)
+                else if (eui.euib.EntryShowing.EntryType == EntryTypes.Question)
                 {
                     panelForFilter.Hide();
                     panelForVariable.Hide();
@@ -2369,7 +2369,7 @@ namespace VeldaTro.Britenix.Program
                     UCQuestionCreate();
                     usercontrolQ.Show();
                 }
-                else if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Filter)
+                else if (eui.euib.EntryShowing.EntryType == EntryTypes.Filter)
                 {
                     panelForQuestion.Hide();
                     panelForVariable.Hide();
@@ -2378,7 +2378,7 @@ namespace VeldaTro.Britenix.Program
                     UCFilterCreate();
                     usercontrolFE.Show();
                 }
-                else if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Variable)
+                else if (eui.euib.EntryShowing.EntryType == EntryTypes.Variable)
                 {
                     panelForQuestion.Hide();
                     panelForFilter.Hide();
@@ -2438,7 +2438,7 @@ namespace VeldaTro.Britenix.Program
                 }
 
                 // Switch to another tab ?
-                if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Question)
+                if (eui.euib.EntryShowing.EntryType == EntryTypes.Question)
                 {
                     // Bring the tab holding the part about to change into view first, so the user
                     // sees what the next press will undo.
@@ -2465,7 +2465,7 @@ namespace VeldaTro.Britenix.Program
                     }
                 }
 
-                if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Variable)
+                if (eui.euib.EntryShowing.EntryType == EntryTypes.Variable)
                 {
                     int tabCurrent = usercontrolV.TabsVariableWhichTab(pu.EntryPart);
                     if (tabCurrent != usercontrolV.tabIndexVariableLast)
@@ -2521,11 +2521,11 @@ namespace VeldaTro.Britenix.Program
 
                 EntryUpdateShowStatus();
 
-                if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Filter)
+                if (eui.euib.EntryShowing.EntryType == EntryTypes.Filter)
                 {
                     usercontrolFE.EntryUpdateUndoFilterEntry(partAffected);
                 }
-                else if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Question)
+                else if (eui.euib.EntryShowing.EntryType == EntryTypes.Question)
                 {
                     // A whole-list change reselects from the current selection. A single-response
                     // change selects the changed response, but only when its index is in range,
@@ -2554,7 +2554,7 @@ namespace VeldaTro.Britenix.Program
                     // Display other question aspects.
                     usercontrolQ.EntryUpdateShowQuestion(partAffected, true, true);
                 }
-                else if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Variable)
+                else if (eui.euib.EntryShowing.EntryType == EntryTypes.Variable)
                 {
                     if (partAffected == EntryParts.ResponseList)
                     {
@@ -2756,17 +2756,17 @@ namespace VeldaTro.Britenix.Program
             if (eui.euib.ForbidNewEntries) return;
 
             if (eui.euib.EntryShowing == null) return;
-            if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Question)
+            if (eui.euib.EntryShowing.EntryType == EntryTypes.Question)
             {
                 if (!mainClass.LicensedNumber(3009))
                     return;
             }
-            else if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Filter)
+            else if (eui.euib.EntryShowing.EntryType == EntryTypes.Filter)
             {
                 if (!mainClass.LicensedNumber(3029))
                     return;
             }
-            else if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Variable)
+            else if (eui.euib.EntryShowing.EntryType == EntryTypes.Variable)
             {
                 if (!mainClass.LicensedNumber(3033))
                     return;
@@ -2777,7 +2777,7 @@ namespace VeldaTro.Britenix.Program
             {
                 if (! EntryUpdateCheckOK(false)) return;
 
-                if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Question)
+                if (eui.euib.EntryShowing.EntryType == EntryTypes.Question)
                 {
                     // The clone gets a new name and, for questions, a new data location, so it
                     // does not clash with the original.
@@ -2801,7 +2801,7 @@ namespace VeldaTro.Britenix.Program
 
                     eui.euib.EliShowing = new EntryListInfo(nextPos, qc);
                 }
-                else if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Filter)
+                else if (eui.euib.EntryShowing.EntryType == EntryTypes.Filter)
                 {
                     FilterEntry fc = (FilterEntry)eui.euib.EntryShowing.Clone();
                     fc.Name = pdMain.Pdp.NewNameForCopy(fc.Name);
@@ -2810,7 +2810,7 @@ namespace VeldaTro.Britenix.Program
 
                     eui.euib.EliShowing = new EntryListInfo(nextPos, fc);
                 }
-                else if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Variable)
+                else if (eui.euib.EntryShowing.EntryType == EntryTypes.Variable)
                 {
                     VariableEntry vc = (VariableEntry)eui.euib.EntryShowing.Clone();
                     vc.Name = pdMain.Pdp.NewNameForCopy(vc.Name);
@@ -2905,8 +2905,8 @@ namespace VeldaTro.Britenix.Program
             if (eui.euib.EntryShowing == null) return;
             // Count needs a Weights answer and Score needs a response list. These are tested
             // before the entry check, so a wrong request does not trigger a check.
-            if ((EntryTypes)eui.euib.EntryShowing.EntryType != EntryTypes.Question
-          && (EntryTypes)eui.euib.EntryShowing.EntryType != EntryTypes.Variable)
+            if (eui.euib.EntryShowing.EntryType != EntryTypes.Question
+          && eui.euib.EntryShowing.EntryType != EntryTypes.Variable)
             {
                 MessageBox.Show(AllTexts.ERR_Entry_Type, AllTexts.INF_Banner_User,
                   MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -2967,12 +2967,12 @@ namespace VeldaTro.Britenix.Program
         // Menu or button to move the focus to the prevous response.
         internal void MoveResponsePrevious()
         {
-            if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Question)
+            if (eui.euib.EntryShowing.EntryType == EntryTypes.Question)
             {
                 usercontrolQ.ResponsePrevious();
                 return;
             }
-            if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Variable)
+            if (eui.euib.EntryShowing.EntryType == EntryTypes.Variable)
             {
                 usercontrolV.VResponsePrevious();
             }
@@ -2981,24 +2981,24 @@ namespace VeldaTro.Britenix.Program
         // Menu or button to move the focus to the next response.
         internal void MoveResponseNext()
         {
-            if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Question)
+            if (eui.euib.EntryShowing.EntryType == EntryTypes.Question)
             {
                 usercontrolQ.ResponseNext();
                 return;
             }
-            if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Variable)
+            if (eui.euib.EntryShowing.EntryType == EntryTypes.Variable)
                 usercontrolV.VResponseNext();
         }
 
         // Tidy the responses of the entry being shown.
         internal void RefreshResponse()
         {
-            if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Question)
+            if (eui.euib.EntryShowing.EntryType == EntryTypes.Question)
             {
                 usercontrolQ.ResponsesTidy();
                 return;
             }
-            if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Variable)
+            if (eui.euib.EntryShowing.EntryType == EntryTypes.Variable)
                 usercontrolV.VResponsesTidy();
         }
 
@@ -3230,11 +3230,11 @@ namespace VeldaTro.Britenix.Program
                 }
 
                 // Sets the display depending on the type of entry.
-                if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Question)
+                if (eui.euib.EntryShowing.EntryType == EntryTypes.Question)
                 {
                     usercontrolQ.QuestionToolResponseAnalysisSet();
                 }
-                else if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Variable)
+                else if (eui.euib.EntryShowing.EntryType == EntryTypes.Variable)
                 {
                     usercontrolV.VariableToolResponseAnalysisSet();
                 }
@@ -3255,12 +3255,12 @@ namespace VeldaTro.Britenix.Program
         // Call when the displayed response analysis has been changed by its form.
         private void ToolResponseAnalysisChanged(ToolResponseAnalysis tra)
         {
-            if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Question)
+            if (eui.euib.EntryShowing.EntryType == EntryTypes.Question)
             {
                 usercontrolQ.QuestionToolResponseAnalysisChanged(tra);
                 return;
             }
-            if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Variable)
+            if (eui.euib.EntryShowing.EntryType == EntryTypes.Variable)
                 usercontrolV.VariableToolResponseAnalysisChanged(tra);
         }
 
@@ -3302,7 +3302,7 @@ namespace VeldaTro.Britenix.Program
                 }
 
                 // Sets the display depending on the type of entry.
-                if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Question)
+                if (eui.euib.EntryShowing.EntryType == EntryTypes.Question)
                 {
                     usercontrolQ.QuestionToolResponseInputSet();
                 }
@@ -3323,7 +3323,7 @@ namespace VeldaTro.Britenix.Program
         // Call when the displayed response input has been changed by its form.
         private void ToolResponseInputChanged(ToolResponseInput tri)
         {
-            if ((EntryTypes)eui.euib.EntryShowing.EntryType == EntryTypes.Question)
+            if (eui.euib.EntryShowing.EntryType == EntryTypes.Question)
             {
                 usercontrolQ.QuestionToolResponseInputChanged(tri);
             }

@@ -664,9 +664,9 @@ namespace VeldaTro.Britenix.Program {
                 // Example: 10 entries with the last selected one at 10 gives iLast 11, which is
                 // greater than 10, so the marker is appended.
                 if (iLast > pdMain.Pdp.Entries.Count) {
-                    pdMain.Pdp.AddEntry((Entry)(progLast), false);
+                    pdMain.Pdp.AddEntry(progLast, false);
                 } else {
-                    pdMain.Pdp.InsertEntry(iLast - 1, (Entry)(progLast));
+                    pdMain.Pdp.InsertEntry(iLast - 1, progLast);
                 }
                 // Set the new information
                 elicUse = new Portable.Library.EntryListInfoCollection(ec);
@@ -720,9 +720,9 @@ namespace VeldaTro.Britenix.Program {
                 progLast.Name = sGroupName;
                 ec.Add(progLast);
                 if (iLast > pdMain.Pdp.Entries.Count) {
-                    pdMain.Pdp.AddEntry((Entry)(progLast), false);
+                    pdMain.Pdp.AddEntry(progLast, false);
                 } else {
-                    pdMain.Pdp.InsertEntry(iLast - 1, (Entry)(progLast));
+                    pdMain.Pdp.InsertEntry(iLast - 1, progLast);
                 }
                 // Set the new information
                 elicUse = new Portable.Library.EntryListInfoCollection(ec);

@@ -195,7 +195,7 @@ namespace VeldaTro.Britenix.Program
 
                 // Save entry and range to use.
                 rl.rlt = FormResponsesVAdd.ResponseLogicTypes.By;
-                rl.entryToUse = (QueVarEntry)qvThis;
+                rl.entryToUse = qvThis;
                 rl.IsNot = dlgRange.IsNot;
                 rl.From = dlgRange.From;
                 rl.To = dlgRange.To;

@@ -1399,7 +1399,7 @@ namespace VeldaTro.Britenix.Program
 
             try
             {
-                DefArith dt = (DefArith)dacSelected[0];
+                DefArith dt = dacSelected[0];
                 if (dt.ArithIsOperator)
                 {
                     if (dt.ArithType == DefArithTypes.Plus)
@@ -2285,7 +2285,7 @@ namespace VeldaTro.Britenix.Program
 
                         for(int i = 0; i < eui.euib.Dac.Count; i++)
                         {
-                            DefArith dt = (DefArith)eui.euib.Dac[i];
+                            DefArith dt = eui.euib.Dac[i];
  
                             if (dt.OrderLevel > h)
                             {
@@ -2299,7 +2299,7 @@ namespace VeldaTro.Britenix.Program
 
                         for(int i = 0; i < eui.euib.Dac.Count; i++)
                         {
-                            DefArith dt = (DefArith)eui.euib.Dac[i];
+                            DefArith dt = eui.euib.Dac[i];
                             if(dt.OrderLevel == h && dt.ArithIsOperator)
                             {
 

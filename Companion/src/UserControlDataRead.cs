@@ -746,7 +746,7 @@ namespace VeldaTro.Britenix.Program
                 dfd.drb.ClearChecks();
                 // The files of earlier raw details on this block are closed before new details
                 // replace them.
-                if (dfd.drb.RawDataDetails != null) ((RawDataDetails)dfd.drb.RawDataDetails).ClearAllFiles();
+                if (dfd.drb.RawDataDetails != null) dfd.drb.RawDataDetails.ClearAllFiles();
                 rdd = new RawDataDetails(pdMain.Pdp);
                 dfd.drb.RawDataDetails = rdd;
                 dfd.drb.DataName = dfd.strFullName;
@@ -1753,7 +1753,7 @@ namespace VeldaTro.Britenix.Program
                 // closed now.
                 if (dfo.MayNeedReload == false && dfd.drb.RawDataDetails != null)
                 {
-                    ((RawDataDetails)dfd.drb.RawDataDetails).CloseAllFiles();         // not needed any more
+                    dfd.drb.RawDataDetails.CloseAllFiles();         // not needed any more
                 }
                 // just in case the user stopped it - do not do more work in this case
                 if (dfd.drb.WasStopped) stopUsed = true;                            // tell user it was stopped

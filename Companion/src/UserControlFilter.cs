@@ -707,7 +707,7 @@ namespace VeldaTro.Britenix.Program
         dteClone = null;
         if (dte != null)
           {
-          dteClone = (DefTestEntry)dte.Clone ();
+          dteClone = dte.Clone ();
           }
         fst = new FormSelectTest (mainClass, pdMain, entryname, entryNew, dteClone);
         if (fst.ShowDialog () != DialogResult.OK)

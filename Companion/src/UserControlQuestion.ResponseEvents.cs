@@ -96,18 +96,18 @@ namespace VeldaTro.Britenix.Program
                                 EntryUpdateQuestion(EntryParts.QuestionResponses);  // Forces change on use.
 
                                 // Change base questions for the responses selected.
-                                for (int i = 0; i < ((QueVarEntry)eui.euib.QeShowing).ResponseList.Count; i++)
+                                for (int i = 0; i < eui.euib.QeShowing.ResponseList.Count; i++)
                                 {
                                     // Clones are compared by reference, so each selected response
                                     // is swapped for a new object both here and in the question's
                                     // list, keeping the two lists pointing at the same instance.
                                     for (int j = 0; j < rcSelected.Count; j++)
                                     {
-                                        if (rcSelected[j] == ((QueVarEntry)eui.euib.QeShowing).ResponseList[i])
+                                        if (rcSelected[j] == eui.euib.QeShowing.ResponseList[i])
                                         {
                                             // Clone to ensure its replaced in display.
                                             rcSelected[j] = rcSelected[j].Clone();
-                                            ((QueVarEntry)eui.euib.QeShowing).ResponseList[i] = rcSelected[j];
+                                            eui.euib.QeShowing.ResponseList[i] = rcSelected[j];
                                         }
                                     }
                                 }
@@ -117,7 +117,7 @@ namespace VeldaTro.Britenix.Program
                                     // The base filter is set after the swap so that only the
                                     // clones change and the displayed items see a replaced object.
                                     int Index = Indexes[i];
-                                    ((QuestionResponse)((QueVarEntry)eui.euib.QeShowing).ResponseList[Index]).BaseFilter 
+                                    ((QuestionResponse)eui.euib.QeShowing.ResponseList[Index]).BaseFilter 
                                         = new BaseFilter(FilterTypes.Question, fe.Name);
                                 }
 
@@ -197,15 +197,15 @@ namespace VeldaTro.Britenix.Program
                             EntryUpdateQuestion(EntryParts.QuestionResponses);  // Forces change on use.
 
                             // Change base questions for the responses selected.
-                            for (int i = 0; i < ((QueVarEntry)eui.euib.QeShowing).ResponseList.Count; i++)
+                            for (int i = 0; i < eui.euib.QeShowing.ResponseList.Count; i++)
                             {
                                 for (int j = 0; j < rcSelected.Count; j++)
                                 {
-                                    if (rcSelected[j] == ((QueVarEntry)eui.euib.QeShowing).ResponseList[i])
+                                    if (rcSelected[j] == eui.euib.QeShowing.ResponseList[i])
                                     {
                                         // Clone to ensure its replaced in display.
                                         rcSelected[j] = rcSelected[j].Clone();
-                                        ((QueVarEntry)eui.euib.QeShowing).ResponseList[i] = rcSelected[j];
+                                        eui.euib.QeShowing.ResponseList[i] = rcSelected[j];
                                     }
                                 }
                             }
@@ -216,7 +216,7 @@ namespace VeldaTro.Britenix.Program
                                 // ResponseList, which holds only while the view shows the response
                                 // list in the same order.
                                 int Index = Indexes[i];
-                                ((QuestionResponse)((QueVarEntry)eui.euib.QeShowing).ResponseList[Index]).BaseFilter
+                                ((QuestionResponse)eui.euib.QeShowing.ResponseList[Index]).BaseFilter
                                     = new BaseFilter(FilterTypes.Question, ec[i].Name);
                             }
 
@@ -368,7 +368,7 @@ namespace VeldaTro.Britenix.Program
                 return false;
             }
             // Questions with individual locations skip the data location checks entirely.
-            if (!((QueVarEntry)eui.euib.QeShowing).IndividualLocations)
+            if (!eui.euib.QeShowing.IndividualLocations)
             {
                 if (Pdp.DataLocationTreatment == DataLocationTreatments.Exclude)
                 {

@@ -166,10 +166,10 @@ namespace VeldaTro.Britenix.Program
             // rcSelected. This keeps the list's own order.
             if (this.rcSelected.Count == this.eui.euib.QeShowing.ResponseList.Count)
             {
-                return CompanionTools.ClipboardObjectOut(new ClipboardResponses(this.eui.euib.QeShowing.Name, (ResponseCollection)this.eui.euib.QeShowing.ResponseList), General.GetExtraTypes());
+                return CompanionTools.ClipboardObjectOut(new ClipboardResponses(this.eui.euib.QeShowing.Name, this.eui.euib.QeShowing.ResponseList), General.GetExtraTypes());
             }
 
-            return CompanionTools.ClipboardObjectOut(new ClipboardResponses(this.eui.euib.QeShowing.Name, (ResponseCollection)this.rcSelected), General.GetExtraTypes());
+            return CompanionTools.ClipboardObjectOut(new ClipboardResponses(this.eui.euib.QeShowing.Name, this.rcSelected), General.GetExtraTypes());
         }
 
         internal void ResponsesDelete()

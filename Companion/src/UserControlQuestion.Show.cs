@@ -349,7 +349,7 @@ namespace VeldaTro.Britenix.Program
                                             // This compares with ==. Unless QuestionResponse
                                             // overloads that operator, it tests for the same
                                             // object rather than for equal content.
-                                            if (((QuestionResponse)resp) == ((QuestionResponse)qr))
+                                            if (((QuestionResponse)resp) == qr)
                                             {
                                                 new_item.Selected = true;
                                                 lviResponseSelectedFront = new_item;
@@ -978,7 +978,7 @@ namespace VeldaTro.Britenix.Program
                                     {
                                         foreach (Response resp in rcSelected)
                                         {
-                                            if (((QuestionResponse)resp) == ((QuestionResponse)qr))
+                                            if (((QuestionResponse)resp) == qr)
                                             {
                                                 new_item.Selected = true;
                                                 CountSelected++;

@@ -16,7 +16,7 @@ namespace VeldaTro.Britenix.Program
         internal void ResponseNext()
         {
             tabControlQuestion.SelectedIndex = tabControlQuestion.TabPages.IndexOf(tabPageQuestionResponses);
-            if (((QueVarEntry)eui.euib.QeShowing).ResponseList != null)
+            if (eui.euib.QeShowing.ResponseList != null)
             {
                 if (listViewQuestionResponsesFull.Items.Count > 0)
                 {
@@ -53,7 +53,7 @@ namespace VeldaTro.Britenix.Program
             // The selection is cleared before the null check, so a question with no option list
             // still ends with nothing selected.
             ClearResponsesSelected(true);
-            if (((QueVarEntry)eui.euib.QeShowing).ResponseList != null)
+            if (eui.euib.QeShowing.ResponseList != null)
             {
                 if (listViewQuestionResponses.Items.Count > 0)
                 {
@@ -73,7 +73,7 @@ namespace VeldaTro.Britenix.Program
         /// <param name="ZeroIsSet"></param>
         internal void ResponsesStartAtZero(bool ZeroIsSet)
         {
-            ((QueVarEntry)eui.euib.QeShowing).ZeroStart = ZeroIsSet;
+            eui.euib.QeShowing.ZeroStart = ZeroIsSet;
             // change response numbers to match
             this.eui.euib.QeShowing.AllocateResponseKeys(this.Pdp.UseAllDigits);
             // The screen is refreshed after the keys are reallocated, so it shows the renumbered
@@ -90,11 +90,11 @@ namespace VeldaTro.Britenix.Program
             // renumbered options and not from the old keys.
             this.eui.euib.QeShowing.DictResponseTexts = null;
 
-            if (((QueVarEntry)eui.euib.QeShowing).ResponseList != null)
+            if (eui.euib.QeShowing.ResponseList != null)
             {
-                if (((List<Response>)((QueVarEntry)eui.euib.QeShowing).ResponseList).Count > 0)
+                if (eui.euib.QeShowing.ResponseList.Count > 0)
                 {
-                    ((QueVarEntry)eui.euib.QeShowing).AllocateResponseNumbers();
+                    eui.euib.QeShowing.AllocateResponseNumbers();
                     this.eui.euib.QeShowing.AllocateResponseKeys(this.Pdp.UseAllDigits);
 
                     // InputDataAllocate Columns...
@@ -130,7 +130,7 @@ namespace VeldaTro.Britenix.Program
                         {
                             tra.isInUse = true;
                             tra.howMany = rcSelected.Count;
-                            tra.sAppliesTo = ((Entry)this.eui.euib.QeShowing).Name;
+                            tra.sAppliesTo = this.eui.euib.QeShowing.Name;
                             bool scoreStart = false;
                             foreach (QuestionResponse QR in rcSelected)
                             {
@@ -323,7 +323,7 @@ namespace VeldaTro.Britenix.Program
                         EntryUpdateQuestion(EntryParts.All, null);
                         // check go along responses - if the actual response is not located 
                         // then have to clone
-                        for (int rIndex = 0; rIndex < ((QueVarEntry)eui.euib.QeShowing).ResponseList.Count; ++rIndex)
+                        for (int rIndex = 0; rIndex < eui.euib.QeShowing.ResponseList.Count; ++rIndex)
                         {
                             for (int rcIndex = 0; rcIndex < rcSelected.Count; ++rcIndex)
                             {
@@ -331,11 +331,11 @@ namespace VeldaTro.Britenix.Program
                                 // still the very instance held in the question's list is replaced
                                 // by its clone. An option that already matches by value but is a
                                 // different object is left as it is.
-                                if (object.ReferenceEquals(rcSelected[rcIndex], ((QueVarEntry)eui.euib.QeShowing).ResponseList[rIndex]))
+                                if (object.ReferenceEquals(rcSelected[rcIndex], eui.euib.QeShowing.ResponseList[rIndex]))
                                 {
                                     // previously shared
                                     rcSelected[rcIndex] = rcSelected[rcIndex].Clone();
-                                    ((QueVarEntry)eui.euib.QeShowing).ResponseList[rIndex] = rcSelected[rcIndex];
+                                    eui.euib.QeShowing.ResponseList[rIndex] = rcSelected[rcIndex];
                                 }
                             }
                         }
@@ -466,7 +466,7 @@ namespace VeldaTro.Britenix.Program
                         {
                             tri.isInUse = true;
                             tri.howMany = rcSelected.Count;
-                            tri.sAppliesTo = ((Entry)this.eui.euib.QeShowing).Name;
+                            tri.sAppliesTo = this.eui.euib.QeShowing.Name;
 
                             foreach (QuestionResponse QR in rcSelected)
                             {

@@ -196,7 +196,7 @@ namespace VeldaTro.Britenix.Program {
                     this.AddFilterStart();
                     FilterEntry textItem = (FilterEntry)dea.Data.GetData(typeof(FilterEntry).ToString());
                     BaseFilter baseFilter = new BaseFilter(FilterTypes.Filter, textItem.Name);
-                    ((QueVarEntry)this.eui.euib.VeShowing).FiltersApplied.AddBase(baseFilter);
+                    this.eui.euib.VeShowing.FiltersApplied.AddBase(baseFilter);
                     this.AddFilterEnd();
                 }
                 else if (dea.Data.GetDataPresent(typeof(EntryCollection).ToString())) {
@@ -207,7 +207,7 @@ namespace VeldaTro.Britenix.Program {
                         if (current.EntryType == EntryTypes.Filter) {
                             FilterEntry filterEntry = (FilterEntry)current;
                             BaseFilter baseFilter2 = new BaseFilter(FilterTypes.Filter, filterEntry.Name);
-                            ((QueVarEntry)this.eui.euib.VeShowing).FiltersApplied.AddBase(baseFilter2);
+                            this.eui.euib.VeShowing.FiltersApplied.AddBase(baseFilter2);
                             flag = true;
                         }
                     }
@@ -378,7 +378,7 @@ namespace VeldaTro.Britenix.Program {
                     // The changed response is recorded before KeepForUndo so that the undo
                     // snapshot is tied to the right response.
                     if (Entry.EntryPartIsResponseOne(entryPart)) {
-                        ((QueVarEntry)this.eui.euib.VeShowing).ResponseThatChanged = this.eui.euib.ResponseActive;
+                        this.eui.euib.VeShowing.ResponseThatChanged = this.eui.euib.ResponseActive;
                     }
                     this.eui.euib.VeShowing.KeepForUndo(entryPart);
                     int num;
@@ -413,29 +413,29 @@ namespace VeldaTro.Britenix.Program {
                                 veShowing.DataLocation = num2;
                                 switch (veShowing.AnswerType) {
                                     case AnswerType.ReadBeforeInterview: {
-                                        if (((QueVarEntry)veShowing).ResponseList == null) {
-                                            ((QueVarEntry)veShowing).DataWidth = 1;
+                                        if (veShowing.ResponseList == null) {
+                                            veShowing.DataWidth = 1;
                                             break;
                                         }
-                                        ((QueVarEntry)veShowing).DataWidth = ((QueVarEntry)veShowing).ResponseList.Count.ToString().Length;
+                                        veShowing.DataWidth = veShowing.ResponseList.Count.ToString().Length;
                                         break;
                                     }
                                     case AnswerType.ReadAfterInterview: {
                                         // With no response list the defaults are a width of 1 and
                                         // 9 repeats.
-                                        if (((QueVarEntry)veShowing).ResponseList == null) {
-                                            ((QueVarEntry)veShowing).DataWidth = 1;
-                                            ((QueVarEntry)veShowing).DataRepeats = 9;
+                                        if (veShowing.ResponseList == null) {
+                                            veShowing.DataWidth = 1;
+                                            veShowing.DataRepeats = 9;
                                             break;
                                         }
-                                        ((QueVarEntry)veShowing).DataWidth = ((QueVarEntry)veShowing).ResponseList.Count.ToString().Length;
-                                        ((QueVarEntry)veShowing).DataRepeats = ((QueVarEntry)veShowing).ResponseList.Count;
+                                        veShowing.DataWidth = veShowing.ResponseList.Count.ToString().Length;
+                                        veShowing.DataRepeats = veShowing.ResponseList.Count;
                                         // Without card data format the repeats are capped at 100;
                                         // with card format they are capped by the space left on
                                         // the record instead.
                                         if (!this.pdMain.Pdp.CardDataFormat) {
-                                            if (((QueVarEntry)veShowing).DataRepeats > 100) {
-                                                ((QueVarEntry)veShowing).DataRepeats = 100;
+                                            if (veShowing.DataRepeats > 100) {
+                                                veShowing.DataRepeats = 100;
                                             }
                                         }
                                         else {
@@ -444,18 +444,18 @@ namespace VeldaTro.Britenix.Program {
                                             // leave 70 columns, so width 2 allows at most 35
                                             // repeats.
                                             int num3 = this.pdMain.Pdp.RecordLength - this.pdMain.Pdp.LocationCardEnd;
-                                            if (((QueVarEntry)veShowing).DataRepeats > num3 / ((QueVarEntry)veShowing).DataWidth) {
-                                                ((QueVarEntry)veShowing).DataRepeats = num3 / ((QueVarEntry)veShowing).DataWidth;
+                                            if (veShowing.DataRepeats > num3 / veShowing.DataWidth) {
+                                                veShowing.DataRepeats = num3 / veShowing.DataWidth;
                                             }
                                         }
                                         break;
                                     }
                                     case AnswerType.OpenDate: {
-                                        ((QueVarEntry)veShowing).DataWidth = 15;
+                                        veShowing.DataWidth = 15;
                                         break;
                                     }
                                     case AnswerType.OpenDateTime: {
-                                        ((QueVarEntry)veShowing).DataWidth = 9;
+                                        veShowing.DataWidth = 9;
                                         break;
                                     }
                                 }
@@ -478,8 +478,8 @@ namespace VeldaTro.Britenix.Program {
                             // The upper bound is the data width minus 2, so width 6 allows up to 4
                             // decimal places. The value is written only when it parses and
                             // actually changes.
-                            if (this.textBoxDecimalPlaces.Enabled && CompanionTools.ValueFromTextBox(this.mainClass.psMain, this.textBoxDecimalPlaces, true, 1, ((QueVarEntry)this.eui.euib.VeShowing).DataWidth - 2, out num, false) && num != ((QueVarEntry)this.eui.euib.VeShowing).DecimalPlaces) {
-                                ((QueVarEntry)this.eui.euib.VeShowing).DecimalPlaces = num;
+                            if (this.textBoxDecimalPlaces.Enabled && CompanionTools.ValueFromTextBox(this.mainClass.psMain, this.textBoxDecimalPlaces, true, 1, this.eui.euib.VeShowing.DataWidth - 2, out num, false) && num != this.eui.euib.VeShowing.DecimalPlaces) {
+                                this.eui.euib.VeShowing.DecimalPlaces = num;
                             }
                             break;
                         // These parts return before the view refresh and the changed-entry
@@ -493,30 +493,30 @@ namespace VeldaTro.Britenix.Program {
                             // the text drops the whole block only when it also holds no base
                             // filters, so applied filters are never lost by emptying the text.
                             if (this.textBoxBaseText.Text.Length > 0) {
-                                if (((QueVarEntry)this.eui.euib.VeShowing).FiltersApplied == null) {
-                                    ((QueVarEntry)this.eui.euib.VeShowing).FiltersApplied = new FiltersAppliedBlock();
+                                if (this.eui.euib.VeShowing.FiltersApplied == null) {
+                                    this.eui.euib.VeShowing.FiltersApplied = new FiltersAppliedBlock();
                                 }
-                                ((QueVarEntry)this.eui.euib.VeShowing).FiltersApplied.BaseText = this.textBoxBaseText.Text;
+                                this.eui.euib.VeShowing.FiltersApplied.BaseText = this.textBoxBaseText.Text;
                             }
-                            else if (((QueVarEntry)this.eui.euib.VeShowing).FiltersApplied != null) {
-                                ((QueVarEntry)this.eui.euib.VeShowing).FiltersApplied.BaseText = null;
-                                if (((QueVarEntry)this.eui.euib.VeShowing).FiltersApplied.BaseCount == 0) {
-                                    ((QueVarEntry)this.eui.euib.VeShowing).FiltersApplied = null;
+                            else if (this.eui.euib.VeShowing.FiltersApplied != null) {
+                                this.eui.euib.VeShowing.FiltersApplied.BaseText = null;
+                                if (this.eui.euib.VeShowing.FiltersApplied.BaseCount == 0) {
+                                    this.eui.euib.VeShowing.FiltersApplied = null;
                                 }
                             }
                             break;
                         case EntryParts.UseForSample:
-                            ((QueVarEntry)this.eui.euib.VeShowing).AllowForward = this.checkBoxAllowForward.Checked;
-                            ((QueVarEntry)this.eui.euib.VeShowing).UseForSample = this.checkBoxVariableSample.Checked;
+                            this.eui.euib.VeShowing.AllowForward = this.checkBoxAllowForward.Checked;
+                            this.eui.euib.VeShowing.UseForSample = this.checkBoxVariableSample.Checked;
                             // With a dialler using the Blaise CAWI socket, a sample variable is
                             // forced to also be a quota variable. The checkbox is set before
                             // UseForQuota is read on the next statement, so that order must be
                             // kept.
-                            if (this.pdMain.Pdp.NeedsDialler && this.pdMain.Pdp.SocketToUse == SocketCATI.BlaiseCAWI && ((QueVarEntry)this.eui.euib.VeShowing).UseForSample) {
+                            if (this.pdMain.Pdp.NeedsDialler && this.pdMain.Pdp.SocketToUse == SocketCATI.BlaiseCAWI && this.eui.euib.VeShowing.UseForSample) {
                                 this.checkBoxVariableQuota.Checked = true;
                             }
-                            ((QueVarEntry)this.eui.euib.VeShowing).UseForQuota = this.checkBoxVariableQuota.Checked;
-                            ((QueVarEntry)this.eui.euib.VeShowing).IgnoreCase = this.checkBoxIgnoreCase.Checked;
+                            this.eui.euib.VeShowing.UseForQuota = this.checkBoxVariableQuota.Checked;
+                            this.eui.euib.VeShowing.IgnoreCase = this.checkBoxIgnoreCase.Checked;
                             break;
                         case EntryParts.Name:
                             // A read-only name is never written back, not even to strip
@@ -556,12 +556,12 @@ namespace VeldaTro.Britenix.Program {
                             // Width and repeats are each checked against the limits for the
                             // current answer type. Locations are recalculated once at the end, and
                             // only if at least one of the two changed.
-                            if (this.textBoxWidth.Enabled && CompanionTools.ValueFromTextBox(this.mainClass.psMain, this.textBoxWidth, false, this.eui.euib.VeShowing.GetMinWidthClassic(), this.eui.euib.VeShowing.GetMaxWidthClassic(), out num, false) && num != ((QueVarEntry)this.eui.euib.VeShowing).DataWidth) {
-                                ((QueVarEntry)this.eui.euib.VeShowing).DataWidth = num;
+                            if (this.textBoxWidth.Enabled && CompanionTools.ValueFromTextBox(this.mainClass.psMain, this.textBoxWidth, false, this.eui.euib.VeShowing.GetMinWidthClassic(), this.eui.euib.VeShowing.GetMaxWidthClassic(), out num, false) && num != this.eui.euib.VeShowing.DataWidth) {
+                                this.eui.euib.VeShowing.DataWidth = num;
                                 lengthsChanged = true;
                             }
-                            if (this.textBoxRepeats.Enabled && CompanionTools.ValueFromTextBox(this.mainClass.psMain, this.textBoxRepeats, false, 1, this.eui.euib.VeShowing.GetMaxRepeatsClassic(), out num, false) && num != ((QueVarEntry)this.eui.euib.VeShowing).DataRepeats) {
-                                ((QueVarEntry)this.eui.euib.VeShowing).DataRepeats = num;
+                            if (this.textBoxRepeats.Enabled && CompanionTools.ValueFromTextBox(this.mainClass.psMain, this.textBoxRepeats, false, 1, this.eui.euib.VeShowing.GetMaxRepeatsClassic(), out num, false) && num != this.eui.euib.VeShowing.DataRepeats) {
+                                this.eui.euib.VeShowing.DataRepeats = num;
                                 lengthsChanged = true;
                             }
                             if (lengthsChanged) {

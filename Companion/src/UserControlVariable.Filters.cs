@@ -14,7 +14,7 @@ namespace VeldaTro.Britenix.Program
             try
             {
                 FormEntryChoose.EntryChooseTypes srt = FormEntryChoose.EntryChooseTypes.FiltersOnly;
-                FormEntryChoose feq = new FormEntryChoose(mainClass, pdMain, srt, ((Entry)eui.euib.VeShowing).Name, ((Entry)eui.euib.VeShowing).Name);
+                FormEntryChoose feq = new FormEntryChoose(mainClass, pdMain, srt, eui.euib.VeShowing.Name, eui.euib.VeShowing.Name);
                 if (feq.ShowDialog() != DialogResult.OK)
                 {
                     return false;
@@ -35,7 +35,7 @@ namespace VeldaTro.Britenix.Program
                     bas = new BaseFilter(FilterTypes.NotQuestion, key);
                 }
 
-                ((QueVarEntry)eui.euib.VeShowing).FiltersApplied.AddBase(bas);
+                eui.euib.VeShowing.FiltersApplied.AddBase(bas);
                 AddFilterEnd();
             }
             catch (Exception exc)
@@ -53,9 +53,9 @@ namespace VeldaTro.Britenix.Program
         private void AddFilterStart()
         {
             EntryUpdateVariable(EntryParts.FiltersApplied, null);
-            if (((QueVarEntry)eui.euib.VeShowing).FiltersApplied == null)
+            if (eui.euib.VeShowing.FiltersApplied == null)
             {
-                ((QueVarEntry)eui.euib.VeShowing).FiltersApplied = new FiltersAppliedBlock();
+                eui.euib.VeShowing.FiltersApplied = new FiltersAppliedBlock();
             }
         }
 
@@ -65,7 +65,7 @@ namespace VeldaTro.Britenix.Program
         /// </summary>
         private void AddFilterEnd()
         {
-            pdMain.Pdp.Entries.BasesTidy(((QueVarEntry)eui.euib.VeShowing).FiltersApplied);
+            pdMain.Pdp.Entries.BasesTidy(eui.euib.VeShowing.FiltersApplied);
 
             EntryUpdateShowVariable(EntryParts.FiltersApplied, true, false);
             CompanionTools.EntryHasBeenChanged(pdMain, eui.formOwner, eui.euib.VeShowing);
@@ -92,7 +92,7 @@ namespace VeldaTro.Britenix.Program
             // while a partial selection is pasted as a collection of cloned filters.
             if (listViewFiltersApplied.SelectedItems.Count == listViewFiltersApplied.Items.Count)
             {
-                return CompanionTools.ClipboardObjectOut(((QueVarEntry)eui.euib.VeShowing).FiltersApplied, General.GetExtraTypes());
+                return CompanionTools.ClipboardObjectOut(eui.euib.VeShowing.FiltersApplied, General.GetExtraTypes());
             }
 
             BaseFilterCollection filtersApplied = new BaseFilterCollection();
@@ -100,7 +100,7 @@ namespace VeldaTro.Britenix.Program
             foreach (int i in listViewFiltersApplied.SelectedIndices)
             {
                 // Each filter is cloned so the clipboard copy shares no objects with the entry.
-                BaseFilter bf = ((QueVarEntry)eui.euib.VeShowing).FiltersApplied.BaseList[i].Clone();
+                BaseFilter bf = eui.euib.VeShowing.FiltersApplied.BaseList[i].Clone();
                 filtersApplied.Add(bf);
             }
             return CompanionTools.ClipboardObjectOut(filtersApplied, General.GetExtraTypes());
@@ -122,17 +122,17 @@ namespace VeldaTro.Britenix.Program
             // With 1 and 3 selected, item 1 is removed, then item 2, which was 3 before.
             foreach (int i in listViewFiltersApplied.SelectedIndices)
             {
-                ((QueVarEntry)eui.euib.VeShowing).FiltersApplied.BaseList.RemoveAt(i - removeCount);
+                eui.euib.VeShowing.FiltersApplied.BaseList.RemoveAt(i - removeCount);
                 ++removeCount;
             }
 
-            pdMain.Pdp.Entries.BasesTidy(((QueVarEntry)eui.euib.VeShowing).FiltersApplied);
+            pdMain.Pdp.Entries.BasesTidy(eui.euib.VeShowing.FiltersApplied);
 
             // An empty block is set to null, the same state as a variable that never had filters,
             // which the delete-all check relies on.
-            if (((QueVarEntry)eui.euib.VeShowing).FiltersApplied.BaseList.Count == 0)
+            if (eui.euib.VeShowing.FiltersApplied.BaseList.Count == 0)
             {
-                ((QueVarEntry)eui.euib.VeShowing).FiltersApplied = null;
+                eui.euib.VeShowing.FiltersApplied = null;
             }
 
             EntryUpdateShowVariable(EntryParts.FiltersApplied, true, false);
@@ -174,7 +174,7 @@ namespace VeldaTro.Britenix.Program
                     // Answering anything other than Yes appends the pasted question filters to the
                     // existing ones. With no existing filters, or with Yes, the entry gets a clone
                     // of the pasted block.
-                    if (((QueVarEntry)eui.euib.VeShowing).HasFiltersApplied)
+                    if (eui.euib.VeShowing.HasFiltersApplied)
                     {
                         if (MessageBox.Show(AllTexts.QUE_Paste_Replace, AllTexts.INF_Banner_Question, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) != DialogResult.Yes)
                         {
@@ -188,16 +188,16 @@ namespace VeldaTro.Britenix.Program
                         {
                             if (filterOut.FilterType != FilterTypes.Filter && filterOut.FilterType != FilterTypes.NotFilter)
                             {
-                                ((QueVarEntry)eui.euib.VeShowing).FiltersApplied.AddBase(filterOut);
+                                eui.euib.VeShowing.FiltersApplied.AddBase(filterOut);
                             }
                         }
                     }
                     else
                     {
-                        ((QueVarEntry)eui.euib.VeShowing).FiltersApplied = flc.Clone();
+                        eui.euib.VeShowing.FiltersApplied = flc.Clone();
                     }
 
-                    pdMain.Pdp.Entries.BasesTidy(((QueVarEntry)eui.euib.VeShowing).FiltersApplied);
+                    pdMain.Pdp.Entries.BasesTidy(eui.euib.VeShowing.FiltersApplied);
 
                     EntryUpdateShowVariable(EntryParts.FiltersApplied, true, false);
                     CompanionTools.EntryHasBeenChanged(pdMain, eui.formOwner, eui.euib.VeShowing);
@@ -214,19 +214,19 @@ namespace VeldaTro.Britenix.Program
                     // The block may be null when the variable had no filters yet, so it is created
                     // before filters are appended.
                     EntryUpdateVariable(EntryParts.FiltersApplied, null);
-                    if (((QueVarEntry)eui.euib.VeShowing).FiltersApplied == null)
+                    if (eui.euib.VeShowing.FiltersApplied == null)
                     {
-                        ((QueVarEntry)eui.euib.VeShowing).FiltersApplied = new FiltersAppliedBlock();
+                        eui.euib.VeShowing.FiltersApplied = new FiltersAppliedBlock();
                     }
 
                     foreach (BaseFilter filterOut in bfc)
                     {
                         if (filterOut.FilterType != FilterTypes.Filter && filterOut.FilterType != FilterTypes.NotFilter)
                         {
-                            ((QueVarEntry)eui.euib.VeShowing).FiltersApplied.AddBase(filterOut);
+                            eui.euib.VeShowing.FiltersApplied.AddBase(filterOut);
                         }
                     }
-                    pdMain.Pdp.Entries.BasesTidy(((QueVarEntry)eui.euib.VeShowing).FiltersApplied);
+                    pdMain.Pdp.Entries.BasesTidy(eui.euib.VeShowing.FiltersApplied);
 
                     EntryUpdateShowVariable(EntryParts.FiltersApplied, true, false);
                     CompanionTools.EntryHasBeenChanged(pdMain, eui.formOwner, eui.euib.VeShowing);
@@ -246,7 +246,7 @@ namespace VeldaTro.Britenix.Program
         internal void FilterApplicationDeleteAll()
         {
             // A null block means there is nothing to delete, so the selection error is shown.
-            if (((QueVarEntry)eui.euib.VeShowing).FiltersApplied == null)
+            if (eui.euib.VeShowing.FiltersApplied == null)
             {
                 MessageBox.Show(AllTexts.ERR_Selected_None, AllTexts.INF_Banner_User, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
@@ -254,7 +254,7 @@ namespace VeldaTro.Britenix.Program
 
             EntryUpdateVariable(EntryParts.FiltersApplied, null);
 
-            ((QueVarEntry)eui.euib.VeShowing).FiltersApplied = null;
+            eui.euib.VeShowing.FiltersApplied = null;
 
             EntryUpdateShowVariable(EntryParts.FiltersApplied, true, false);
             CompanionTools.EntryHasBeenChanged(pdMain, eui.formOwner, eui.euib.VeShowing);
@@ -291,7 +291,7 @@ namespace VeldaTro.Britenix.Program
                 eue = EntryParts.ResponseTextAndDefinition;
             }
 
-            ((QueVarEntry)eui.euib.VeShowing).ResponseThatChanged = eui.euib.ResponseActive;
+            eui.euib.VeShowing.ResponseThatChanged = eui.euib.ResponseActive;
             VariableResponse vr = (VariableResponse)eui.euib.ResponseActive;
 
             if (vr.dtc.DefinitionStatus == DefStatus.Set || vr.dtc.DefinitionStatus == DefStatus.None)

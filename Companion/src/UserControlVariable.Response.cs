@@ -77,11 +77,11 @@ namespace VeldaTro.Britenix.Program {
             try {
                 ClearVResponsesSelected(false);
 
-                if ((eui.euib.VeShowing.HasResponseFromList) && (((QueVarEntry)eui.euib.VeShowing).ResponseList != null)) {
+                if ((eui.euib.VeShowing.HasResponseFromList) && (eui.euib.VeShowing.ResponseList != null)) {
                     foreach (ListViewItem lviToFind in this.listViewVariableResponses.SelectedItems) {
                         int indexFound = lviToFind.Index;
 
-                        if ((indexFound >= 0) && (indexFound < ((QueVarEntry)eui.euib.VeShowing).ResponseList.Count)) {
+                        if ((indexFound >= 0) && (indexFound < eui.euib.VeShowing.ResponseList.Count)) {
                             if (this.rcSelected == null) {
                                 this.rcSelected = new ResponseCollection();
 
@@ -91,7 +91,7 @@ namespace VeldaTro.Britenix.Program {
                                 lviResponseSelectedFront = this.listViewVariableResponses.Items[indexFound];
                             }
 
-                            this.rcSelected.Add(((QueVarEntry)eui.euib.VeShowing).ResponseList[indexFound]);
+                            this.rcSelected.Add(eui.euib.VeShowing.ResponseList[indexFound]);
 
                             // After every selected index, ResponseActive is reset to the first
                             // response collected. The focus index, by contrast, ends on the last
@@ -130,11 +130,11 @@ namespace VeldaTro.Britenix.Program {
 
                 ClearVResponsesSelected(false);
 
-                if ((eui.euib.VeShowing.HasResponseFromList) && (((QueVarEntry)eui.euib.VeShowing).ResponseList != null)) {
+                if ((eui.euib.VeShowing.HasResponseFromList) && (eui.euib.VeShowing.ResponseList != null)) {
                     // Indices beyond the response list are skipped, so t counts only the rows that
                     // map to a response. Example: 3 selected rows over a 2-item list gives t = 2.
                     foreach (int indexFound in this.listViewVariableResponsesFull.SelectedIndices) {
-                        if ((indexFound >= 0) && (indexFound < ((QueVarEntry)eui.euib.VeShowing).ResponseList.Count)) {
+                        if ((indexFound >= 0) && (indexFound < eui.euib.VeShowing.ResponseList.Count)) {
                             if (this.rcSelected == null) {
                                 this.rcSelected = new ResponseCollection();
 
@@ -142,7 +142,7 @@ namespace VeldaTro.Britenix.Program {
                                 lviResponseSelectedFront = this.listViewVariableResponses.Items[indexFound];
                             }
 
-                            this.rcSelected.Add(((QueVarEntry)eui.euib.VeShowing).ResponseList[indexFound]);
+                            this.rcSelected.Add(eui.euib.VeShowing.ResponseList[indexFound]);
 
                             t++;
 
@@ -177,7 +177,7 @@ namespace VeldaTro.Britenix.Program {
 
         internal bool MoveToVResponse(VariableResponse responseNeeded) {
             try {
-                int indexFound = ((QueVarEntry)eui.euib.VeShowing).ResponseFindIndexOf(responseNeeded);
+                int indexFound = eui.euib.VeShowing.ResponseFindIndexOf(responseNeeded);
 
                 // A response that already has the focus returns false and leaves the selection
                 // alone. If ResponseFindIndexOf returns a value outside the list, the Items lookup
@@ -213,7 +213,7 @@ namespace VeldaTro.Britenix.Program {
                     int indexOfLineToFocus = this.listViewVariableResponsesFull.Items.Count - 1;
 
                     // focus on last Response in List:
-                    if ((((QueVarEntry)eui.euib.VeShowing).ResponseList != null) && (this.indexResponseWithFocus >= 0) && (this.indexResponseWithFocus < ((QueVarEntry)eui.euib.VeShowing).ResponseList.Count))
+                    if ((eui.euib.VeShowing.ResponseList != null) && (this.indexResponseWithFocus >= 0) && (this.indexResponseWithFocus < eui.euib.VeShowing.ResponseList.Count))
                         indexOfLineToFocus = this.indexResponseWithFocus;
 
                     this.listViewVariableResponsesFull.Items[indexOfLineToFocus].Focused = true;
@@ -305,12 +305,12 @@ namespace VeldaTro.Britenix.Program {
                     doInsert = true;
                 }
                 else
-                    ((QueVarEntry)eui.euib.VeShowing).ResponseListMake();
+                    eui.euib.VeShowing.ResponseListMake();
 
                 // When appending, the dialog is told the next position, which is the current
                 // count. Example: 4 responses gives 4.
                 if (indexInsertAt < 0)
-                    indexInsertAt = ((QueVarEntry)eui.euib.VeShowing).ResponseList.Count;
+                    indexInsertAt = eui.euib.VeShowing.ResponseList.Count;
 
                 FormResponsesVAdd formResponsesAdd = new FormResponsesVAdd(this.mainClass, this.pdMain, eui.euib.VeShowing.Name, indexInsertAt);
 
@@ -320,9 +320,9 @@ namespace VeldaTro.Britenix.Program {
 
                     foreach (VariableResponse vr in formResponsesAdd.rcToAdd) {
                         if (doInsert)
-                            ((QueVarEntry)eui.euib.VeShowing).ResponseList.Insert(indexInsertAt++, vr);
+                            eui.euib.VeShowing.ResponseList.Insert(indexInsertAt++, vr);
                         else
-                            ((QueVarEntry)eui.euib.VeShowing).ResponseList.Add(vr);
+                            eui.euib.VeShowing.ResponseList.Add(vr);
 
                         this.rcSelected.Add(vr);
                     }
@@ -332,7 +332,7 @@ namespace VeldaTro.Britenix.Program {
                     if (doInsert)
                         this.indexResponseWithFocus = indexInsertAt;
                     else
-                        this.indexResponseWithFocus = ((QueVarEntry)eui.euib.VeShowing).ResponseList.Count - 1;
+                        this.indexResponseWithFocus = eui.euib.VeShowing.ResponseList.Count - 1;
 
                     VResponsesTidy();
 
@@ -369,10 +369,10 @@ namespace VeldaTro.Britenix.Program {
                     doInsert = true;
                 }
                 else
-                    ((QueVarEntry)eui.euib.VeShowing).ResponseListMake();
+                    eui.euib.VeShowing.ResponseListMake();
 
                 if (indexInsertAt < 0)
-                    indexInsertAt = ((QueVarEntry)eui.euib.VeShowing).ResponseList.Count;
+                    indexInsertAt = eui.euib.VeShowing.ResponseList.Count;
 
                 FormResponsesVBy formResponseByAdd = new FormResponsesVBy(this.mainClass, this.pdMain, eui.euib.VeShowing.Name, indexInsertAt);
 
@@ -382,9 +382,9 @@ namespace VeldaTro.Britenix.Program {
 
                     foreach (VariableResponse vr in formResponseByAdd.rcToAdd) {
                         if (doInsert)
-                            ((QueVarEntry)eui.euib.VeShowing).ResponseList.Insert(indexInsertAt++, vr);
+                            eui.euib.VeShowing.ResponseList.Insert(indexInsertAt++, vr);
                         else
-                            ((QueVarEntry)eui.euib.VeShowing).ResponseList.Add(vr);
+                            eui.euib.VeShowing.ResponseList.Add(vr);
 
                         this.rcSelected.Add(vr);
                     }
@@ -392,7 +392,7 @@ namespace VeldaTro.Britenix.Program {
                     if (doInsert)
                         this.indexResponseWithFocus = indexInsertAt;
                     else
-                        this.indexResponseWithFocus = ((QueVarEntry)eui.euib.VeShowing).ResponseList.Count - 1;
+                        this.indexResponseWithFocus = eui.euib.VeShowing.ResponseList.Count - 1;
 
                     VResponsesTidy();
 
@@ -419,8 +419,8 @@ namespace VeldaTro.Britenix.Program {
 
                 this.tabControlVariable.SelectedIndex = this.tabControlVariable.TabPages.IndexOf(this.tabPageVariableResponses);
 
-                if (((QueVarEntry)eui.euib.VeShowing).ResponseList == null)
-                    ((QueVarEntry)eui.euib.VeShowing).ResponseListMake();
+                if (eui.euib.VeShowing.ResponseList == null)
+                    eui.euib.VeShowing.ResponseListMake();
 
                 int indexInsertAt = -1;
 
@@ -445,12 +445,12 @@ namespace VeldaTro.Britenix.Program {
                 VariableResponse vrNew = new VariableResponse();
 
                 if (doInsert) {
-                    ((QueVarEntry)eui.euib.VeShowing).ResponseList.Insert(indexInsertAt, vrNew);
+                    eui.euib.VeShowing.ResponseList.Insert(indexInsertAt, vrNew);
                     this.indexResponseWithFocus = indexInsertAt;
                 }
                 else {
-                    ((QueVarEntry)eui.euib.VeShowing).ResponseList.Add(vrNew);
-                    this.indexResponseWithFocus = ((QueVarEntry)eui.euib.VeShowing).ResponseList.Count - 1; ;
+                    eui.euib.VeShowing.ResponseList.Add(vrNew);
+                    this.indexResponseWithFocus = eui.euib.VeShowing.ResponseList.Count - 1; ;
                 }
 
                 this.rcSelected.Add(vrNew);
@@ -501,10 +501,10 @@ namespace VeldaTro.Britenix.Program {
                     // A response that can no longer be found (index -1) leaves that pair
                     // unswapped.
                     if ((l >= 0) && (r >= 0)) {
-                        VariableResponse vrSwap = (VariableResponse)((QueVarEntry)eui.euib.VeShowing).ResponseList[l];
+                        VariableResponse vrSwap = (VariableResponse)eui.euib.VeShowing.ResponseList[l];
 
-                        ((QueVarEntry)eui.euib.VeShowing).ResponseList[l] = ((QueVarEntry)eui.euib.VeShowing).ResponseList[r];
-                        ((QueVarEntry)eui.euib.VeShowing).ResponseList[r] = vrSwap;
+                        eui.euib.VeShowing.ResponseList[l] = eui.euib.VeShowing.ResponseList[r];
+                        eui.euib.VeShowing.ResponseList[r] = vrSwap;
                     }
 
                     indexStart++;
@@ -530,7 +530,7 @@ namespace VeldaTro.Britenix.Program {
         private int VResponseFindOne(VariableResponse vrFind) {
             int indexCount = 0;
 
-            foreach (VariableResponse vrMain in ((QueVarEntry)eui.euib.VeShowing).ResponseList) {
+            foreach (VariableResponse vrMain in eui.euib.VeShowing.ResponseList) {
                 if (vrMain == vrFind)
                     return indexCount;
 
@@ -589,8 +589,8 @@ namespace VeldaTro.Britenix.Program {
             // searching from the end. Each removal below then moves it down one.
             VariableResponse vrDownOne = (VariableResponse)this.rcSelected[this.rcSelected.Count - 1];
 
-            for (int i = ((QueVarEntry)eui.euib.VeShowing).ResponseList.Count - 1; i >= 0; i--) {
-                if (((QueVarEntry)eui.euib.VeShowing).ResponseList[i] == vrDownOne) {
+            for (int i = eui.euib.VeShowing.ResponseList.Count - 1; i >= 0; i--) {
+                if (eui.euib.VeShowing.ResponseList[i] == vrDownOne) {
                     this.indexResponseWithFocus = i;
                     break;
                 }
@@ -599,9 +599,9 @@ namespace VeldaTro.Britenix.Program {
             foreach (VariableResponse vrDel in this.rcSelected) {
                 // Each selected response is found by reference from the end, and only its first
                 // match is removed. Example: with focus at 6 and 3 deleted, the focus becomes 3.
-                for (int i = ((QueVarEntry)eui.euib.VeShowing).ResponseList.Count - 1; i >= 0; i--) {
-                    if (((QueVarEntry)eui.euib.VeShowing).ResponseList[i] == vrDel) {
-                        ((QueVarEntry)eui.euib.VeShowing).ResponseList.RemoveAt(i);
+                for (int i = eui.euib.VeShowing.ResponseList.Count - 1; i >= 0; i--) {
+                    if (eui.euib.VeShowing.ResponseList[i] == vrDel) {
+                        eui.euib.VeShowing.ResponseList.RemoveAt(i);
                         this.indexResponseWithFocus--;
                         break;
                     }
@@ -609,13 +609,13 @@ namespace VeldaTro.Britenix.Program {
             }
 
             // A focus that has fallen outside the shortened list is dropped to -1.
-            if ((this.indexResponseWithFocus < 0) || (this.indexResponseWithFocus >= ((QueVarEntry)eui.euib.VeShowing).ResponseList.Count))
+            if ((this.indexResponseWithFocus < 0) || (this.indexResponseWithFocus >= eui.euib.VeShowing.ResponseList.Count))
                 this.indexResponseWithFocus = -1;
 
             // An emptied list is set to null rather than left empty. Other code here tests
             // ResponseList for null, and the add paths rebuild it through ResponseListMake.
-            if (((QueVarEntry)eui.euib.VeShowing).ResponseList.Count == 0)
-                ((QueVarEntry)eui.euib.VeShowing).ResponseList = null;
+            if (eui.euib.VeShowing.ResponseList.Count == 0)
+                eui.euib.VeShowing.ResponseList = null;
 
             this.rcSelected = null;
 

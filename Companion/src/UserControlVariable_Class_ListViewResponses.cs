@@ -38,7 +38,7 @@ namespace VeldaTro.Britenix.Program
                 }
                 else
                 {
-                    ((QueVarEntry)eui.euib.VeShowing).ResponseListMake();
+                    eui.euib.VeShowing.ResponseListMake();
                 }
                 Boolean ifSpecific = false;
                 // An index past the last item is not an insertion point. For example, with 4
@@ -69,9 +69,9 @@ namespace VeldaTro.Britenix.Program
                     EntryUpdateVariable(EntryParts.Responses, null);
 
                     // Deal with the response list being null
-                    if (((QueVarEntry)eui.euib.VeShowing).ResponseList == null)
+                    if (eui.euib.VeShowing.ResponseList == null)
                     {
-                        ((QueVarEntry)eui.euib.VeShowing).ResponseList = new ResponseCollection();
+                        eui.euib.VeShowing.ResponseList = new ResponseCollection();
                     }
 
                     // Check first
@@ -120,7 +120,7 @@ namespace VeldaTro.Britenix.Program
                             VResponseCheckDefinition(vr.dtc, elFormula);
 
                             // Insert into the specified place
-                            ((QueVarEntry)eui.euib.VeShowing).ResponseList.Insert(iDisplayIndex++, vr);
+                            eui.euib.VeShowing.ResponseList.Insert(iDisplayIndex++, vr);
                             // rcSelected keeps the pasted responses in clipboard order for the
                             // analysis panel.
                             rcSelected.Add(vr);
@@ -144,13 +144,13 @@ namespace VeldaTro.Britenix.Program
                             VResponseCheckDefinition(vr.dtc, elFormula);
 
                             // Put it at the end
-                            ((QueVarEntry)eui.euib.VeShowing).ResponseList.Add(vr);
+                            eui.euib.VeShowing.ResponseList.Add(vr);
                             // Same as above: only the pasted responses end up in rcSelected.
                             rcSelected.Add(vr);
                         }
 
                         // Put selection at end - 1
-                        indexResponseWithFocus = ((QueVarEntry)eui.euib.VeShowing).ResponseList.Count - 1;
+                        indexResponseWithFocus = eui.euib.VeShowing.ResponseList.Count - 1;
                     }
 
                     // Renumbering must come after all inserts, so the numbers follow the new
@@ -185,7 +185,7 @@ namespace VeldaTro.Britenix.Program
                 IsDefinitionFaulty(true);
 
                 // Save
-                ((QueVarEntry)eui.euib.VeShowing).ResponseListMake();
+                eui.euib.VeShowing.ResponseListMake();
 
                 tabControlVariable.SelectedIndex = tabControlVariable.TabPages.IndexOf(tabPageVariableResponses);
                 // The paste needs one clipboard response for each selected response, so the
@@ -209,7 +209,7 @@ namespace VeldaTro.Britenix.Program
 
                     // If there are differing amounts, the reason could simply be that we
                     // want all of them
-                    if (iLenClip != iCountSelected && iCountSelected == 0 && iLenClip == ((QueVarEntry)eui.euib.VeShowing).ResponseList.Count)
+                    if (iLenClip != iCountSelected && iCountSelected == 0 && iLenClip == eui.euib.VeShowing.ResponseList.Count)
                     {
                         // With nothing selected, a clipboard that is exactly as long as the whole
                         // list is taken to mean all of them. For example, 5 responses, none
@@ -266,7 +266,7 @@ namespace VeldaTro.Britenix.Program
             tabControlVariable.SelectedIndex = tabControlVariable.TabPages.IndexOf(tabPageVariableResponses);
             // The old selection is cleared first, so exactly one response ends up selected.
             ClearVResponsesSelected(true);
-            if (((QueVarEntry)eui.euib.VeShowing).ResponseList != null && listViewVariableResponsesFull.Items.Count > 0)
+            if (eui.euib.VeShowing.ResponseList != null && listViewVariableResponsesFull.Items.Count > 0)
             {
                 listViewVariableResponsesFull.Items[0].Selected = true;
                 listViewVariableResponsesFull.EnsureVisible(0);
@@ -284,7 +284,7 @@ namespace VeldaTro.Britenix.Program
         {
             IsDefinitionFaulty(true);
             tabControlVariable.SelectedIndex = tabControlVariable.TabPages.IndexOf(tabPageVariableResponses);
-            if (((QueVarEntry)eui.euib.VeShowing).ResponseList != null && listViewVariableResponsesFull.Items.Count > 0)
+            if (eui.euib.VeShowing.ResponseList != null && listViewVariableResponsesFull.Items.Count > 0)
             {
                 // With nothing selected, this starts at the top.
                 int iNdx = 0;
@@ -316,7 +316,7 @@ namespace VeldaTro.Britenix.Program
         {
             IsDefinitionFaulty(true);
             tabControlVariable.SelectedIndex = tabControlVariable.TabPages.IndexOf(tabPageVariableResponses);
-            if (((QueVarEntry)eui.euib.VeShowing).ResponseList != null && listViewVariableResponsesFull.Items.Count > 0)
+            if (eui.euib.VeShowing.ResponseList != null && listViewVariableResponsesFull.Items.Count > 0)
             {
                 // With nothing selected, this goes to the last item.
                 int iNdx = listViewVariableResponsesFull.Items.Count - 1;
@@ -345,7 +345,7 @@ namespace VeldaTro.Britenix.Program
             ClearVResponsesSelected(true);
             // The guard reads listViewVariableResponses, but the selection is made in
             // listViewVariableResponsesFull.
-            if (((QueVarEntry)eui.euib.VeShowing).ResponseList != null && listViewVariableResponses.Items.Count > 1)
+            if (eui.euib.VeShowing.ResponseList != null && listViewVariableResponses.Items.Count > 1)
             {
                 int iNdx = listViewVariableResponses.Items.Count - 1;
                 listViewVariableResponsesFull.Items[iNdx].Selected = true;
@@ -402,9 +402,9 @@ namespace VeldaTro.Britenix.Program
                     if (listViewVariableResponsesFull.Items[i].Selected)
                     {
                         // The list view's selection flags are not changed by this move.
-                        Response r = ((QueVarEntry)eui.euib.VeShowing).ResponseList[i];
-                        ((QueVarEntry)eui.euib.VeShowing).ResponseList.RemoveAt(i);
-                        ((QueVarEntry)eui.euib.VeShowing).ResponseList.Insert(i - 1, r);
+                        Response r = eui.euib.VeShowing.ResponseList[i];
+                        eui.euib.VeShowing.ResponseList.RemoveAt(i);
+                        eui.euib.VeShowing.ResponseList.Insert(i - 1, r);
                         ifMoved = true;
                     }
                 }
@@ -470,9 +470,9 @@ namespace VeldaTro.Britenix.Program
                 {
                     if (listViewVariableResponsesFull.Items[i].Selected)
                     {
-                        Response r = ((QueVarEntry)eui.euib.VeShowing).ResponseList[i];
-                        ((QueVarEntry)eui.euib.VeShowing).ResponseList.RemoveAt(i);
-                        ((QueVarEntry)eui.euib.VeShowing).ResponseList.Insert(i + 1, r);
+                        Response r = eui.euib.VeShowing.ResponseList[i];
+                        eui.euib.VeShowing.ResponseList.RemoveAt(i);
+                        eui.euib.VeShowing.ResponseList.Insert(i + 1, r);
                         ifMoved = true;
                     }
                 }
@@ -503,9 +503,9 @@ namespace VeldaTro.Britenix.Program
         {
             // Numbers are reallocated from the current order. A null or empty list is skipped, but
             // the analysis panel is still refreshed.
-            if (((QueVarEntry)eui.euib.VeShowing).ResponseList != null && ((QueVarEntry)eui.euib.VeShowing).ResponseList.Count > 0)
+            if (eui.euib.VeShowing.ResponseList != null && eui.euib.VeShowing.ResponseList.Count > 0)
             {
-                ((QueVarEntry)eui.euib.VeShowing).AllocateResponseNumbers();
+                eui.euib.VeShowing.AllocateResponseNumbers();
             }
 
             // Settings
