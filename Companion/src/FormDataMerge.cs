@@ -1230,7 +1230,7 @@ namespace VeldaTro.Britenix.Program
             drMerge[mcd.ColsInMerge[0]] = System.DBNull.Value;
             return new NewMergeValue(NewValueMergeType.FaultyValue);
           }
-          return new NewMergeValue(NewValueMergeType.NewValue, (long)theNum);
+          return new NewMergeValue(NewValueMergeType.NewValue, theNum);
         }
 
         if (mcd.entry.AnswerType == PT.AnswerType.Real)
@@ -1241,7 +1241,7 @@ namespace VeldaTro.Britenix.Program
             drMerge[mcd.ColsInMerge[0]] = System.DBNull.Value;
             return new NewMergeValue(NewValueMergeType.FaultyValue);
           }
-          return new NewMergeValue(NewValueMergeType.NewValue, (double)theNum);
+          return new NewMergeValue(NewValueMergeType.NewValue, theNum);
         }
 
         if (mcd.entry.AnswerType == PT.AnswerType.Date)
@@ -1553,7 +1553,7 @@ namespace VeldaTro.Britenix.Program
                 // not shown here.
                 dr[0] = 2;
                 dr[1] = (long)0;
-                dr[2] = (long)numRow;
+                dr[2] = numRow;
                 dr[3] = 1;
 
                 // The loop starts at 0 here so the key column is copied into the new record as

@@ -144,7 +144,7 @@ namespace VeldaTro.Britenix.Program
             }
             // The listview row index is used directly as the dulc index. This holds only while
             // ShowReadyList adds rows in dulc order without sorting.
-            int iFile = (int)listViewUsedData.SelectedIndices[0];
+            int iFile = listViewUsedData.SelectedIndices[0];
 
             Portable.Library.DataFileData dfd = dulc[iFile].dfd;
             // Entries found only on disk have no DataFileData, so there is nothing in memory to
@@ -226,7 +226,7 @@ namespace VeldaTro.Britenix.Program
                 DialogResult = DialogResult.None;
                 return;
             }
-            int iFile = (int)listViewUsedData.SelectedIndices[0];
+            int iFile = listViewUsedData.SelectedIndices[0];
             // strFullFileName is set only on this path, together with DialogResult.OK, so callers
             // should read it only after an OK result.
             strFullFileName = dulc[iFile].strFullName;

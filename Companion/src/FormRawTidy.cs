@@ -683,7 +683,7 @@ namespace VeldaTro.Britenix.Program
         long valueStart;
         // Unlike the live checks, this call passes true as its last argument. A failed check
         // returns before DialogResult is set, so the dialog stays open for correction.
-        if (!CompanionTools.ValueFromTextBox(mainClass.psMain, textBoxFaultyStart, false, (long)minValueSerial, maxNewStart, out valueStart, true))
+        if (!CompanionTools.ValueFromTextBox(mainClass.psMain, textBoxFaultyStart, false, minValueSerial, maxNewStart, out valueStart, true))
           return;
       }
 
@@ -692,7 +692,7 @@ namespace VeldaTro.Britenix.Program
         long maxNewStart = maxValueSerial - rdd.RawSerialDetailCollection.DuplicatedSerialNumbers;
 
         long valueStart;
-        if (!CompanionTools.ValueFromTextBox(mainClass.psMain, textBoxDuplicateStart, false, (long)minValueSerial, maxNewStart, out valueStart, true))
+        if (!CompanionTools.ValueFromTextBox(mainClass.psMain, textBoxDuplicateStart, false, minValueSerial, maxNewStart, out valueStart, true))
           return;
       }
 
@@ -701,7 +701,7 @@ namespace VeldaTro.Britenix.Program
         long maxNewStart = maxValueSerial - rdd.RawSerialDetailCollection.Count;
 
         long valueStart;
-        if (!CompanionTools.ValueFromTextBox(mainClass.psMain, textBoxNewStart, false, (long)minValueSerial, maxNewStart, out valueStart, true))
+        if (!CompanionTools.ValueFromTextBox(mainClass.psMain, textBoxNewStart, false, minValueSerial, maxNewStart, out valueStart, true))
           return;
       }
 
@@ -737,7 +737,7 @@ namespace VeldaTro.Britenix.Program
       long maxNewStart = maxValueSerial - rdd.RawSerialDetailCollection.FaultySerialNumbers;
 
       long valueStart;
-      if (CompanionTools.ValueFromTextBox(mainClass.psMain, textBoxFaultyStart, false, (long)minValueSerial, maxNewStart, out valueStart, false))
+      if (CompanionTools.ValueFromTextBox(mainClass.psMain, textBoxFaultyStart, false, minValueSerial, maxNewStart, out valueStart, false))
       {
         // Serials are allocated one per faulty record, counting up from the start. For example, a
         // start of 100 with 5 faulty serials gives 100 to 104.
@@ -768,7 +768,7 @@ namespace VeldaTro.Britenix.Program
       long maxNewStart = maxValueSerial - rdd.RawSerialDetailCollection.DuplicatedSerialNumbers;
 
       long valueStart;
-      if (CompanionTools.ValueFromTextBox(mainClass.psMain, textBoxDuplicateStart, false, (long)minValueSerial, maxNewStart, out valueStart, false))
+      if (CompanionTools.ValueFromTextBox(mainClass.psMain, textBoxDuplicateStart, false, minValueSerial, maxNewStart, out valueStart, false))
       {
         long valueEnd = valueStart + rdd.RawSerialDetailCollection.DuplicatedSerialNumbers - 1;
         labelDuplicateEnd.Text = valueEnd.ToString();
@@ -795,7 +795,7 @@ namespace VeldaTro.Britenix.Program
       long maxNewStart = maxValueSerial - rdd.RawSerialDetailCollection.Count;
 
       long valueStart;
-      if (CompanionTools.ValueFromTextBox(mainClass.psMain, textBoxNewStart, false, (long)minValueSerial, maxNewStart, out valueStart, false))
+      if (CompanionTools.ValueFromTextBox(mainClass.psMain, textBoxNewStart, false, minValueSerial, maxNewStart, out valueStart, false))
       {
         // For example, 250 records starting at 1 run from 1 to 250.
         long valueEnd = valueStart + rdd.RawSerialDetailCollection.Count - 1;
@@ -818,8 +818,8 @@ namespace VeldaTro.Britenix.Program
       // The offset range keeps shifted serials inside the allowed range. For example, with a
       // lowest serial of 10, a highest of 500 and a maximum of 9999, the accepted offsets run from
       // 9 to 9499.
-      long maxNewStart = (long)(maxValueSerial - rdd.RawSerialDetailCollection.HighestSerialNumber);
-      long minNewStart = (long)(rdd.RawSerialDetailCollection.LowestSerialNumber - 1);
+      long maxNewStart = maxValueSerial - rdd.RawSerialDetailCollection.HighestSerialNumber;
+      long minNewStart = rdd.RawSerialDetailCollection.LowestSerialNumber - 1;
 
       long valueStart;
       // The result is not stored. The call only checks the text as it is typed.
