@@ -381,8 +381,7 @@ namespace VeldaTro.Britenix.Program
 
                 // The match ignores case, so a file found twice under names that differ only in
                 // letter case appears once in the list.
-                int iStrangely = String.Compare(dulc[i].strFullName, strFullName, true);
-                if (iStrangely == 0)
+                if (String.Compare(dulc[i].strFullName, strFullName, true) == 0)
                 {
                     return true;
                 }

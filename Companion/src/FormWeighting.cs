@@ -1740,9 +1740,8 @@ namespace VeldaTro.Britenix.Program
                 changingProject = false;
                 return;
             }
-            var ecikm = FormEntryChoose.EntryChooseTypes.Float;
 
-            var fecs = new FormEntryChoose(mainClass, pdMain, ecikm, strLastUsedWeight, null);
+            var fecs = new FormEntryChoose(mainClass, pdMain, FormEntryChoose.EntryChooseTypes.Float, strLastUsedWeight, null);
             if (fecs.ShowDialog() != DialogResult.OK)
             {
                 return;
