@@ -1230,7 +1230,7 @@ namespace VeldaTro.Britenix.Program
             drMerge[mcd.ColsInMerge[0]] = System.DBNull.Value;
             return new NewMergeValue(NewValueMergeType.FaultyValue);
           }
-          return new NewMergeValue(NewValueMergeType.NewValue, (long)theNum);
+          return new NewMergeValue(NewValueMergeType.NewValue, theNum);
         }
 
         if (mcd.entry.AnswerType == PT.AnswerType.Real)
@@ -1241,7 +1241,7 @@ namespace VeldaTro.Britenix.Program
             drMerge[mcd.ColsInMerge[0]] = System.DBNull.Value;
             return new NewMergeValue(NewValueMergeType.FaultyValue);
           }
-          return new NewMergeValue(NewValueMergeType.NewValue, (double)theNum);
+          return new NewMergeValue(NewValueMergeType.NewValue, theNum);
         }
 
         if (mcd.entry.AnswerType == PT.AnswerType.Date)
@@ -1553,7 +1553,7 @@ namespace VeldaTro.Britenix.Program
                 // not shown here.
                 dr[0] = 2;
                 dr[1] = (long)0;
-                dr[2] = (long)numRow;
+                dr[2] = numRow;
                 dr[3] = 1;
 
                 // The loop starts at 0 here so the key column is copied into the new record as
@@ -1819,10 +1819,10 @@ namespace VeldaTro.Britenix.Program
           return;
 
         // variable length records cannot be written to a fixed length file
-        if ((drb.RawDataDetails != null) && ! ((PT.RawDataDetails)drb.RawDataDetails).IsFixedLineSize)
+        if ((drb.RawDataDetails != null) && ! drb.RawDataDetails.IsFixedLineSize)
           if (string.Compare(System.IO.Path.GetExtension(ofd.FileName), ".CSI", ignoreCase: true) == 0)
           {
-            if (((PT.RawDataDetails)drb.RawDataDetails).RawDataType == PT.RawDataTypes.Cbe_5)
+            if (drb.RawDataDetails.RawDataType == PT.RawDataTypes.Cbe_5)
               MessageBox.Show(PT.AllTexts.ERR_Raw_CBE, PT.AllTexts.INF_Banner_Request,
                 MessageBoxButtons.OK, MessageBoxIcon.Error);
             else
