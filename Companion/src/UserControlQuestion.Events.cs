@@ -823,9 +823,9 @@ namespace VeldaTro.Britenix.Program
         {
             if (radioButtonConstantSelect.Checked)
             {
-                ChangePreSelect();
                 int i1 = textBoxConstant.SelectionStart;
                 int i2 = textBoxConstant.SelectionLength;
+                ChangePreSelect();
                 textBoxConstant.Focus();
                 textBoxConstant.SelectionStart = i1;
                 textBoxConstant.SelectionLength = i2;
