@@ -689,17 +689,17 @@ namespace VeldaTro.Britenix.Program
             {
                 long lValue = 0;
 
-                // Starts from the default value. Whole table has no code of its own here, so
-                // choosing it keeps that default value.
+                // Starts from the default value, which is kept only when no choice is ticked.
                 FormatInfoNumeric fin = fiDefault[((int)FormatID.SigGroups)] as FormatInfoNumeric;
                 if (fin != null) lValue = fin.ValueLong;
 
                 // Same codes as ShowContentGroups, so a stored value shows the same choice when
-                // the dialog opens again.
+                // the dialog opens again. Whole table is stored as 3, beside 1 and 2 (0 turns the tests off).
                 if (GroupHeader.IsChecked == true) lValue = 1;
                 else if (GroupOver.IsChecked == true) lValue = 2;
                 else if (GroupHeaderAnd.IsChecked == true) lValue = 11;
                 else if (GroupOverAnd.IsChecked == true) lValue = 12;
+                else if (GroupTotal.IsChecked == true) lValue = 3;
 
                 FormatSetting fs = fslNew.GetNamedFormat(FormatID.SigGroups);
 
