@@ -726,10 +726,8 @@ namespace VeldaTro.Britenix.Program
 			// possible test for no selected project or projects
 			if (mainClass.SetSelectedList(true) <= 0)  // true = copy the ProjectListInfo to the ProjectList
 				return (false);
-			// IgnorePatternWhitespace is always set. An unescaped space or # in a
-			// regular-expression search is then ignored or read as a comment. In plain mode
-			// Regex.Escape escapes spaces and #, so this affects only regex mode.
-			RegexOptions ro = RegexOptions.IgnorePatternWhitespace;
+			// A space or # in a regular-expression search is matched as typed.
+			RegexOptions ro = RegexOptions.None;
 			if (checkBoxIgnoreCase.Checked)
 			{
 				ro |= RegexOptions.IgnoreCase;
