@@ -1856,9 +1856,8 @@ namespace VeldaTro.Britenix.Program
 					return;
 				}
 				Regex Rin = null;
-				// IgnorePatternWhitespace is always on, so spaces in a regular-expression search
-				// are ignored unless they are escaped.
-				RegexOptions rOpt = RegexOptions.IgnorePatternWhitespace;
+				// A space or # in a regular-expression search is matched as typed.
+				RegexOptions rOpt = RegexOptions.None;
 				if (bri.IgnoreCase)
 				{
 					rOpt |= RegexOptions.IgnoreCase;
@@ -1961,7 +1960,7 @@ namespace VeldaTro.Britenix.Program
 					return;
 				}
 				Regex Rin = null;
-				RegexOptions rOpt = RegexOptions.IgnorePatternWhitespace;
+				RegexOptions rOpt = RegexOptions.None;
 				if (briRef.IgnoreCase)
 				{
 					rOpt |= RegexOptions.IgnoreCase;

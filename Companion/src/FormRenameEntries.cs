@@ -621,7 +621,7 @@ namespace VeldaTro.Britenix.Program
                     return;
                 }
                 System.Text.RegularExpressions.Regex reg = null;
-                System.Text.RegularExpressions.RegexOptions reo = System.Text.RegularExpressions.RegexOptions.IgnorePatternWhitespace;
+                System.Text.RegularExpressions.RegexOptions reo = System.Text.RegularExpressions.RegexOptions.None;
                 if (bri.IgnoreCase)
                 {
                     reo |= System.Text.RegularExpressions.RegexOptions.IgnoreCase;

@@ -304,9 +304,8 @@ namespace VeldaTro.Britenix.Program
                 //
                 Regex rxSearchText = null;
 
-                // IgnorePatternWhitespace also applies to escaped plain text. Regex.Escape escapes
-                // spaces, so literal spaces still match.
-                RegexOptions ro = RegexOptions.IgnorePatternWhitespace;
+                // A space or # in a regular-expression search is matched as typed.
+                RegexOptions ro = RegexOptions.None;
                 if (briLeft.IgnoreCase)
                 {
                     ro |= RegexOptions.IgnoreCase;
@@ -645,7 +644,7 @@ namespace VeldaTro.Britenix.Program
                 //
                 Regex rxSearchText = null;
 
-                RegexOptions ro = RegexOptions.IgnorePatternWhitespace;
+                RegexOptions ro = RegexOptions.None;
                 if (briRight.IgnoreCase)
                 {
                     ro |= RegexOptions.IgnoreCase;
