@@ -399,9 +399,8 @@ namespace VeldaTro.Britenix.Program
         //for example Context_Help/changesandtests.htm
 
         string strTopic = @"Context_Help\" + strHelpTopic + ".htm";
-        // The help file name is relative, so it is resolved from the current directory and not the
-        // program folder.
-        Help.ShowHelp(this, "Companion.chm", HelpNavigator.Topic, strTopic);
+        // The help file is taken from the program folder, as the current directory may be elsewhere.
+        Help.ShowHelp(this, Path.Combine(sProgramFolder, "Companion.chm"), HelpNavigator.Topic, strTopic);
       }
       catch (System.Exception ex)
       {

@@ -18,7 +18,7 @@ namespace VeldaTro.Britenix.Library
         {
             try
             {
-                Help.ShowHelp(null, "Companion.chm", HelpNavigator.Topic, @"Context_Help\" + strTopic.ToLower() + ".htm");
+                Help.ShowHelp(null, System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Companion.chm"), HelpNavigator.Topic, @"Context_Help\" + strTopic.ToLower() + ".htm");
             }
             catch (Exception ex)
             {
