@@ -95,14 +95,13 @@ namespace VeldaTro.Britenix.Program {
                         }
                     }
 
-                    // Every entry must have the first entry's answer type. The message is not
-                    // shown when the entry has a response list and the first type was single or
-                    // multiple choice, but the method still returns without building a grid.
+                    // Every entry must have the first entry's answer type, except that single and
+                    // multiple choice entries with response lists may be mixed in one grid.
                     if ( e.AnswerType != answerType ) {
                         if ( !e.HasResponseFromList || ( answerType != AnswerType.SingleChoice && answerType != AnswerType.MultipleChoice ) ) {
                             MessageBox.Show( AllTexts.ERR_Grid_Type + Environment.NewLine + e.Name, AllTexts.INF_Banner_User, MessageBoxButtons.OK, MessageBoxIcon.Hand );
+                            return;
                         }
-                        return;
                     }
 
                     // maxCategoryCount comes from the first entry, so every list entry must have
