@@ -32,7 +32,7 @@ namespace VeldaTro.Britenix.Library
             get
             {
                 // Throws ArgumentOutOfRangeException when a field is outside its range, e.g. hours
-                // 24 or minutes -1, which the arrow keys and the setters can produce.
+                // 24 or minutes 75, which the setters can produce.
                 return new DateTime(VeldaTro.Britenix.Portable.Library.EntryConstants.MinimumYear, 1, 1, this._hours, this._mins, this._secs);
             }
 
@@ -56,8 +56,8 @@ namespace VeldaTro.Britenix.Library
         }
 
         /// <summary>
-        /// Arrow keys step the matching field with no wrap or bound and raise no event, so 23 plus
-        /// Up gives 24 and 0 plus Down gives -1.
+        /// Arrow keys step the matching field within its range, without wrapping, and raise no
+        /// event, so 23 plus Up stays 23 and 0 plus Down stays 0.
         /// </summary>
         private void Down(object sender, KeyEventArgs args)
         {
@@ -67,12 +67,12 @@ namespace VeldaTro.Britenix.Library
             {
                 case "hour":
                     {
-                        if (args.Key == Key.Up)
+                        if (args.Key == Key.Up && this._hours < 23)
                         {
                             this._hours += 1;
                         }
 
-                        if (args.Key == Key.Down)
+                        if (args.Key == Key.Down && this._hours > 0)
                         {
                             this._hours -= 1;
                         }
@@ -82,12 +82,12 @@ namespace VeldaTro.Britenix.Library
 
                 case "min":
                     {
-                        if (args.Key == Key.Up)
+                        if (args.Key == Key.Up && this._mins < 59)
                         {
                             this._mins += 1;
                         }
 
-                        if (args.Key == Key.Down)
+                        if (args.Key == Key.Down && this._mins > 0)
                         {
                             this._mins -= 1;
                         }
@@ -97,12 +97,12 @@ namespace VeldaTro.Britenix.Library
 
                 case "sec":
                     {
-                        if (args.Key == Key.Up)
+                        if (args.Key == Key.Up && this._secs < 59)
                         {
                             this._secs += 1;
                         }
 
-                        if (args.Key == Key.Down)
+                        if (args.Key == Key.Down && this._secs > 0)
                         {
                             this._secs -= 1;
                         }
