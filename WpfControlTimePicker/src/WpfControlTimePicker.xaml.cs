@@ -31,8 +31,8 @@ namespace VeldaTro.Britenix.Library
         {
             get
             {
-                // Throws ArgumentOutOfRangeException when a field is outside its range, e.g. hours
-                // 24 or minutes 75, which the setters can produce.
+                // The arrow keys and the setters keep each field in its range, so this does not
+                // throw.
                 return new DateTime(VeldaTro.Britenix.Portable.Library.EntryConstants.MinimumYear, 1, 1, this._hours, this._mins, this._secs);
             }
 
@@ -122,9 +122,9 @@ namespace VeldaTro.Britenix.Library
             set
             {
                 int result;
-                // Text that does not parse as an integer, including empty text, leaves the field
-                // unchanged; any integer is accepted with no range check.
-                if (Int32.TryParse(value, out result))
+                // Text that does not parse as an integer, including empty text, or an integer
+                // outside 0 to 23, leaves the field unchanged.
+                if (Int32.TryParse(value, out result) && result >= 0 && result < 24)
                 {
                     // The event fires only on an actual change, so re-setting the same value stays
                     // silent.
@@ -146,7 +146,7 @@ namespace VeldaTro.Britenix.Library
             set
             {
                 int result;
-                if (Int32.TryParse(value, out result))
+                if (Int32.TryParse(value, out result) && result >= 0 && result < 60)
                 {
                     if (this._mins != result)
                     {
@@ -166,7 +166,7 @@ namespace VeldaTro.Britenix.Library
             set
             {
                 int result;
-                if (Int32.TryParse(value, out result))
+                if (Int32.TryParse(value, out result) && result >= 0 && result < 60)
                 {
                     if (this._secs != result)
                     {
