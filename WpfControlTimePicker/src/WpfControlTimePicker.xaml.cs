@@ -235,7 +235,7 @@ namespace VeldaTro.Britenix.Library
         private void BringFocusH_Click(object sender, MouseButtonEventArgs e)
         {
             // Subscribers are notified before the box is cleared. Clearing only empties the text;
-            // the stored field keeps its old value because nothing writes the text back.
+            // the stored field keeps its old value because empty text does not parse.
             this.TimeClicked?.Invoke(this, new EventArgs());
             this.strHours.Clear();
         }
