@@ -185,7 +185,7 @@ namespace VeldaTro.Britenix.Program
 			// 
 			// helpProviderCompanion
 			// 
-			this.helpProviderCompanion.HelpNamespace = "Companion.chm";
+			this.helpProviderCompanion.HelpNamespace = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Companion.chm");
 			// 
 			// buttonReplace
 			// 

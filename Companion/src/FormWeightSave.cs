@@ -448,7 +448,7 @@ namespace VeldaTro.Britenix.Program
 			//
 			//helpProviderCompanion
 			//
-			helpProviderCompanion.HelpNamespace="Companion.chm";
+			helpProviderCompanion.HelpNamespace = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Companion.chm");
 			//
 			//labelTitle
 			//
