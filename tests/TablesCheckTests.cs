@@ -50,5 +50,26 @@ namespace VeldaTro.Britenix.Tests
                 Assert.Contains(log.EntryLogFaults, f => f.Problem == t.Item2);
             }
         }
+
+        /// <summary>
+        /// The tables window's row chooser (TableClassic.ChangeRowEntry) moves table T1 from Q1 to
+        /// the value variable W, which gives it 100 rows and RNA, and back to Q1: the list row
+        /// drops the row limit and RNA again.
+        /// </summary>
+        [Fact]
+        public void TableChangedBackToListRowDropsRowsAndRNA()
+        {
+            ProjectDetailsPortable pdp = ProjectFileTests.SmallProject();
+            pdp.Entries.Add(new VariableEntry { Name = "W", Text = "Weight", AnswerType = AnswerType.Float, DefinitionArithSyntax = "1" });
+            TablesDetailsClassic tdc = new TablesDetailsClassic();
+            QTFParsingClass.LoadFromTablesFile(pdp, new EntryLog(), new StringReader("C F small.qdf\r\nK B B\r\nK N [T1] Gender\r\nK H [Q2] \r\nK V [Q1] \r\nK E E\r\nZ \r\n"), tdc);
+            TableClassic tc = tdc.TcList[0];
+            tc.ChangeRowEntry(pdp, pdp.Entries.GetEntry("W"));
+            Assert.Equal("RNA", tc.StrDisplayFormats);
+            tc.ChangeRowEntry(pdp, pdp.Entries.GetEntry("Q1"));
+
+            Assert.Equal(0, tc.MaxRows);
+            Assert.Null(tc.StrDisplayFormats);
+        }
     }
 }

@@ -501,9 +501,9 @@ namespace VeldaTro.Britenix.Portable.Library
           }
           if (EntryRow.HasResponseFromList)
           {
-            // Only tables that are not Standard or Grid, and overlays, lose the RNA format here.
-            // Standard and Grid tables keep theirs.
-            if (!(Tct == TableClassicType.Standard || Tct == TableClassicType.Grid) || IsOverlay)
+            // A table that is not an overlay loses the RNA format and row limit that its previous
+            // value or text row gave it, as added below.
+            if (WasRowAValueOrText && !IsOverlay)
             {
               // remoive RNA (logical true) format if set
               if (FsList != null)
