@@ -365,7 +365,7 @@ namespace VeldaTro.Britenix.Portable.Library
                         if (!string.IsNullOrWhiteSpace(tdcParse.Tdcg.StrGlobalFooter))
                             curError = AllTexts.ERR_Global_Duplicate;
                         else
-                            tdcParse.Tdcg.StrGlobalFooter = entry.Remove(0, 6);
+                            tdcParse.Tdcg.StrGlobalFooter = ParseGeneral.TextFromQDF(entry.Remove(0, 6));
                 }
                 else if (entry.Remove(0, 4).StartsWith("N"))
                     tdcParse.Tdcg.NewStyleFilters = true;
