@@ -644,7 +644,7 @@ namespace VeldaTro.Britenix.Library
 			DataTableOptions dto = new DataTableOptions
 			{
 				Dtos = iOptions,
-				ColumnsOut = GetAllCols(dt),
+				ColumnsOut = null,	// no list: each table writes all of its own columns
 				StringsToNumbers = true
 			};
 			return CreateExcelDocument(dto, ds, strFilePath);
