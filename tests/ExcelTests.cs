@@ -53,6 +53,28 @@ namespace VeldaTro.Britenix.Tests
         }
 
         [Fact]
+        public void CellFormatWithoutNumberFormatLoads()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".xlsx");
+            using (SpreadsheetDocument doc = SpreadsheetDocument.Create(file, DocumentFormat.OpenXml.SpreadsheetDocumentType.Workbook))
+            {
+                doc.AddWorkbookPart().Workbook = new Workbook(new Sheets());
+                // AddCellFormat leaves the number format id off when no number format is asked for.
+                doc.WorkbookPart.AddNewPart<WorkbookStylesPart>().Stylesheet = new Stylesheet(new CellFormats(new CellFormat(), new CellFormat { FontId = 0 }));
+                Cell styled = OpenXMLHandling.MakeTextCell("A2", "Ann");
+                styled.StyleIndex = 1;
+                WorksheetPart wp = doc.WorkbookPart.AddNewPart<WorksheetPart>();
+                wp.Worksheet = new Worksheet(new SheetData(new Row(OpenXMLHandling.MakeTextCell("A1", "Name")) { RowIndex = 1 }, new Row(styled) { RowIndex = 2 }));
+                doc.WorkbookPart.Workbook.Sheets.Append(new Sheet { Id = doc.WorkbookPart.GetIdOfPart(wp), SheetId = 1, Name = "Data" });
+            }
+            SpreadFileDetails sfd = new SpreadFileDetails(false) { StrFullFileName = file, ElLogSpread = new EntryLog() };
+            OpenXMLHandling.LoadXLSXToDataSet(sfd);
+            File.Delete(file);
+            Assert.False(sfd.ElLogSpread.HasContents);
+            Assert.Equal("Ann", sfd.DtInUse.Rows.Cast<DataRow>().Single()["Name"]);
+        }
+
+        [Fact]
         public void ColumnNamesGoBothWays()
         {
             int[] cols = { 1, 26, 27, 52, 703 };

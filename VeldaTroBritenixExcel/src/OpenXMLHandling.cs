@@ -1076,7 +1076,8 @@ namespace VeldaTro.Britenix.Library
 													var celFormat = (CellFormat) formats.ElementAt((int) u32);
 													if (celFormat != null)
 													{
-														UInt32 numberFormatIdxCurr = (UInt32) celFormat.NumberFormatId;
+														// A format without a number format id has the General format, id 0.
+														UInt32 numberFormatIdxCurr = celFormat.NumberFormatId?.Value ?? 0;
 														// Built-in number format ids 14 to 17 are treated as
 														// dates and 18 to 21 as times; custom formats with
 														// ids of 164 or more are not recognised here, so
