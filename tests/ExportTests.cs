@@ -57,5 +57,21 @@ namespace VeldaTro.Britenix.Tests
             Assert.Equal(new[] { "1 Alpha", "2 Beta", "3 Gamma" }, vars[2].Descendants("value").Select(v => (string)v.Attribute("code") + " " + v.Value));
             Assert.Equal(new[] { "   1213", "   212", "   32" }, File.ReadAllLines(Path.ChangeExtension(qdf, ".asc")).Select(l => l.TrimEnd()));
         }
+
+        [Fact]
+        public void QuantumScriptKeepsTheRestOfATitleItSplits()
+        {
+            ProjectDetailsPortable pdp = ProjectFileTests.SmallProject();
+            pdp.Entries[0].Text = string.Concat(Enumerable.Repeat("Gender of the person ", 15)) + "asked last";
+            string qt = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".qt");
+            EntryLog log = new EntryLog();
+            HandleExports.SaveToQuantumFile(log, qt, pdp);
+
+            Assert.Empty(log.EntryLogFaults);
+            string[] lines = File.ReadAllLines(qt);
+            int ttl = System.Array.FindIndex(lines, l => l.StartsWith("TTL"));
+            Assert.EndsWith("*", lines[ttl]);
+            Assert.Equal("TTL" + pdp.Entries[0].Text, lines[ttl].TrimEnd('*') + lines[ttl + 1]);
+        }
     }
 }

@@ -1989,15 +1989,15 @@ namespace VeldaTro.Britenix.Library
                     }
                     else
                     {
-                        // Whatever lies past the break point moves to a new builder and is carried
-                        // on. The part written out ends with '*' so the line continues on the next
-                        // line.
+                        // Whatever lies past the break point is kept in a second builder and put
+                        // back into the caller's builder once the part before it is written. The
+                        // part written out ends with '*' so the line continues on the next line.
                         StringBuilder sb2 = new StringBuilder(sb.ToString());
                         sb2.Remove(0, iFit); 
                         sb.Length = iFit;
                         sb.Append('*');
                         QuanLineOut(sb, sw);
-                        sb = sb2;
+                        sb.Append(sb2);
                     }
                     iLastSpace = -1;
                     iLastBreak = -1;
