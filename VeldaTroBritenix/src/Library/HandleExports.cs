@@ -667,10 +667,9 @@ namespace VeldaTro.Britenix.Library
                     //
                     try
                     {
-                        // This tests "< 0", whereas the entry-building loop skips on "<= 0". An
-                        // entry with zero columns is skipped there but is not skipped here, so
-                        // jOut can advance for a column that was never added.
-                        if (drb.ColumnsInData[jj] < 0)
+                        // As in the entry-building loop, an entry with no column in the data
+                        // was never added, so it takes no output column here either.
+                        if (drb.ColumnsInData[jj] <= 0)
                         {
                             continue;
                         }
