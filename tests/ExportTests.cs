@@ -1,8 +1,11 @@
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Xml.Linq;
+using System.Xml.Serialization;
 using VeldaTro.Britenix.Library;
 using VeldaTro.Britenix.Portable.Library;
+using VeldaTro.Britenix.Program;
 using Xunit;
 
 namespace VeldaTro.Britenix.Tests
@@ -72,6 +75,24 @@ namespace VeldaTro.Britenix.Tests
             int ttl = System.Array.FindIndex(lines, l => l.StartsWith("TTL"));
             Assert.EndsWith("*", lines[ttl]);
             Assert.Equal("TTL" + pdp.Entries[0].Text, lines[ttl].TrimEnd('*') + lines[ttl + 1]);
+        }
+
+        [Fact]
+        public void ExportRunThatFailsBuildingTheTableWritesNothingAndFails()
+        {
+            ProjectDetailsPortable pdp = ProjectFileTests.SmallProject();
+            string data = DataReadTests.ReadRaw(pdp, "0001213 ").DataName, def = Path.ChangeExtension(data, ".xml");
+            GeneralProject.SetProjectFullPath(pdp, Path.ChangeExtension(data, ".qdf"));
+            EntryDataInfoCollection edic = new EntryDataInfoCollection(pdp);
+            DataExportDetails ded = new DataExportDetails { eo = ExportOverall.ReadableCSV, StrDataFile = Path.GetFileName(data), elec = new EntryListExportCollection() };
+            for (int i = 0; i < 2; i++)  // Q1 named twice: its second column cannot be added
+                ded.elec.Add(new EntryListExport(DataConstants.Nothing, pdp.Entries[0], edic[0].columnInData, new ExportTypeHowInfo(ded.eo)));
+            using (StreamWriter sw = new StreamWriter(def))
+                new XmlSerializer(typeof(DataExportDetails)).Serialize(sw, ded);
+            MethodInfo run = typeof(DataExportDetails).Assembly.GetType("VeldaTro.Britenix.Program.CodeRunDataExport").GetMethod("DoExportNow");
+
+            Assert.False((bool)run.Invoke(null, new object[] { true, new ProjectDistinct { Pdp = pdp }, def }));
+            Assert.False(File.Exists(data + " " + AllTexts.INF_Data_ExportedAuto + ".csv"));
         }
     }
 }

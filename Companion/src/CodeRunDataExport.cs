@@ -291,8 +291,8 @@ namespace VeldaTro.Britenix.Program
         /// Builds the output table from the sized entries. First the column headers, then an
         /// optional question-text row, then one row per record that passes the filter. Returns the
         /// number of record rows, not counting the question-text row. Per-cell failures are logged
-        /// in dlLog and the row is still written. Any other failure shows a message and returns the
-        /// rows counted so far.
+        /// in dlLog and the row is still written. Any other failure is thrown on to the caller, which
+        /// reports it and writes no file.
         /// </summary>
         public static int CreateExportedData(DataExportDetails ded, DataFileData dfd, DefTestCollection dtc,
                                                                 out DataLog dlLog, out SpreadFileDetails sfdOutput)
@@ -797,9 +797,9 @@ namespace VeldaTro.Britenix.Program
                 // than pending additions.
                 dtOut.AcceptChanges();
                 }
-            catch (Exception exc)
+            catch (Exception)
                 {
-                MessageBox.Show(exc.Message, AllTexts.INF_Banner_Request, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                throw;
                 }
             return rowCount;
             }
