@@ -243,7 +243,7 @@ namespace VeldaTro.Britenix.CL
             return (0);
         }
         
-        static int CLOpenFileForWrite(CLDetails clDetails, string strFullName, SafeFileHandle phfFile)
+        static int CLOpenFileForWrite(CLDetails clDetails, string strFullName, out SafeFileHandle phfFile)
         {
             string cp = "";
             if (File.Exists(strFullName))
@@ -253,6 +253,7 @@ namespace VeldaTro.Britenix.CL
             }
             else
             {
+                phfFile = null;
                 CLShowTop(clDetails, CLTexts.PPERR_File_Write, "File Error: ", cp);
                 return (-1);
             }
