@@ -667,10 +667,9 @@ namespace VeldaTro.Britenix.Library
                     //
                     try
                     {
-                        // This tests "< 0", whereas the entry-building loop skips on "<= 0". An
-                        // entry with zero columns is skipped there but is not skipped here, so
-                        // jOut can advance for a column that was never added.
-                        if (drb.ColumnsInData[jj] < 0)
+                        // As in the entry-building loop, an entry with no column in the data
+                        // was never added, so it takes no output column here either.
+                        if (drb.ColumnsInData[jj] <= 0)
                         {
                             continue;
                         }
@@ -1989,15 +1988,15 @@ namespace VeldaTro.Britenix.Library
                     }
                     else
                     {
-                        // Whatever lies past the break point moves to a new builder and is carried
-                        // on. The part written out ends with '*' so the line continues on the next
-                        // line.
+                        // Whatever lies past the break point is kept in a second builder and put
+                        // back into the caller's builder once the part before it is written. The
+                        // part written out ends with '*' so the line continues on the next line.
                         StringBuilder sb2 = new StringBuilder(sb.ToString());
                         sb2.Remove(0, iFit); 
                         sb.Length = iFit;
                         sb.Append('*');
                         QuanLineOut(sb, sw);
-                        sb = sb2;
+                        sb.Append(sb2);
                     }
                     iLastSpace = -1;
                     iLastBreak = -1;
