@@ -694,7 +694,7 @@ namespace VeldaTro.Britenix.Program
                 if (fin != null) lValue = fin.ValueLong;
 
                 // Same codes as ShowContentGroups, so a stored value shows the same choice when
-                // the dialog opens again. Whole table is stored as 3, beside 1 and 2 (0 turns the tests off).
+                // the dialog opens again. Whole table is stored as 3, since 0 turns the tests off.
                 if (GroupHeader.IsChecked == true) lValue = 1;
                 else if (GroupOver.IsChecked == true) lValue = 2;
                 else if (GroupHeaderAnd.IsChecked == true) lValue = 11;
